@@ -1,0 +1,126 @@
+using Akka.Actor;
+using Akka.Event;
+using Android.Support.V4.App;
+using Landatro.CSuite.Core.Enums;
+using Landatro.CSuite.Core.Models;
+using Landatro.CSuite.SharedClient.CustomExceptions;
+using Landatro.CSuite.SharedClient.Helpers;
+using Landatro.CSuite.SharedClient.Messages;
+using Landatro.CSuite.SharedClient.Models;
+using GalaSoft.MvvmLight.Threading;
+using Realms;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Landatro.CSuite.SharedClient.Actors
+{
+    public partial class LocalStorageActor : ReceiveActor
+    {
+        private async void EvaporateMessages()
+        {
+            Realm realm = RealmDatabase.GetInstance(_accountId);
+            try
+            {
+                // Seconds counted from DateTimeOffset ticks (1 tick = 100 ns, so 10,000,000 ticks
+                // per second). EvaporateTime must use the same seconds-since-year-1 scale, or the
+                // comparison fails.
+                var currentTimeSeconds = DateTimeOffset.UtcNow.Ticks / TimeSpan.TicksPerSecond;
+                List<string> usersWithVaporMsgs = new List<string>();
+                // Only opened messages whose timer is set (greater than zero) and already due are
+                // selected. Unopened messages never expire here.
+                IQueryable<Message> vaporMessages = realm.All<Message>()
+                    .Where(f => f.EvaporateTime > 0 && f.EvaporateTime <= currentTimeSeconds &&
+                    (f._status == (int)MessageStatus.Opened || f._status == (int)MessageStatus.OpenedWaitingResponse ||
+                    f._status == (int)MessageStatus.OpenedAndRequestPending));
+
+                await realm.WriteAsync(temprealm =>
+                {
+                    //removing vapored messages
+                    foreach (var item in vaporMessages.AsEnumerable())
+                    {
+                        // Each message is looked up again through the write transaction's realm,
+                        // and deletes go through that instance.
+                        var mainObjects = temprealm.All<Message>()
+                                                .Where(f => f.MessageId == item.MessageId)
+                                                .FirstOrDefault();
+                        if (mainObjects != null)
+                        {
+                            // Only these message types carry an attached file to delete from
+                            // storage.
+                            if (mainObjects.MsgType == (int)KeepMsgPattern.Document ||
+                               mainObjects.MsgType == (int)KeepMsgPattern.Image ||
+                               mainObjects.MsgType == (int)KeepMsgPattern.Video ||
+                               mainObjects.MsgType == (int)KeepMsgPattern.Audio)
+                            {
+                                MessageFileDeleteHelper.DeleteFile(mainObjects);
+                            }
+
+                            temprealm.Remove(mainObjects);
+
+                            // Each address is recorded once, so recents are refreshed once per
+                            // conversation.
+                            if (!usersWithVaporMsgs.Contains(mainObjects.Address))
+                            {
+                                usersWithVaporMsgs.Add(mainObjects.Address);
+                            }
+
+                            // The notification id is derived from UniqueTimeStamp modulo
+                            // int.MaxValue so it fits an int. For example, 2147483650 % 2147483647
+                            // = 3.
+                            var notificationId = (int)(mainObjects.UniqueTimeStamp % int.MaxValue);
+                            NotificationManagerCompat.From(Android.App.Application.Context).Cancel(notificationId);
+
+                            // remove received msg if parent and child's are removed from db
+                            if (mainObjects.ParentMessageId == 0 && mainObjects._status == (int)MessageStatus.Received && mainObjects.ChildMessageCount != null)
+                            {
+                                // Replies to a received top-level message are removed together
+                                // with it.
+                                var childObjects = temprealm.All<Message>()
+                                               .Where(f => f.ParentMessageId == mainObjects.MessageId)
+                                               .ToList();
+
+                                foreach (var item1 in childObjects)
+                                {
+                                    temprealm.Remove(item1);
+                                }
+                            }
+                        }
+                    }
+                });
+
+                //get remaining vapored messages
+                var evaporateMessages = realm.All<Message>()
+                    .Where(f => f.EvaporateTime > 0 && (f._status == (int)MessageStatus.Opened ||
+                    f._status == (int)MessageStatus.OpenedWaitingResponse || f._status == (int)MessageStatus.OpenedAndRequestPending))
+                    .OrderByDescending(f => f.EvaporateTime).FirstOrDefault();
+
+                // This picks the largest EvaporateTime among the opened, timed messages still
+                // stored, not the earliest.
+                if (evaporateMessages != null)
+                {
+                    Sender.Tell(new RemainingVaporMessagesAvailable(evaporateMessages.EvaporateTime));
+                }
+                else
+                {
+                    // The no-argument form tells the sender that no timed messages remain.
+                    Sender.Tell(new RemainingVaporMessagesAvailable());
+                }
+
+                // Update recent chats after removing user's vapor messages.
+                RealmDatabase.UpdateRecents(usersWithVaporMsgs.Distinct().ToList(), _accountId);
+            }
+            catch (Exception exp)
+            {
+                // Errors are logged and not rethrown. A failure before the reply means the sender
+                // gets no message.
+                Logger.Log(exp, Akka.Event.LogLevel.ErrorLevel, Comman.ErrorAt.DatabaseError, nameof(LocalStorageActor));
+            }
+            finally
+            {
+                // The flag is cleared whether or not the cleanup succeeded.
+                readRealmInstance = false;
+            }
+        }
+    }
+}

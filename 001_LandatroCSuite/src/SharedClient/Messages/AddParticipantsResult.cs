@@ -1,0 +1,26 @@
+using Landatro.CSuite.Core.Requests;
+
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// Reports the outcome of adding participants to a group for one receiving device.
+    /// </summary>
+    public class AddParticipantsResult
+    {
+        public string GroupId { get; private set; }
+
+        public string ReceiverDeviceId { get; private set; }
+
+        /// <summary>
+        /// Result code returned for that add request.
+        /// </summary>
+        public Errors Response { get; private set; }
+
+        public AddParticipantsResult(string groupID, string receiverDeviceId, Errors response)
+        {
+            GroupId = groupID;
+            ReceiverDeviceId = receiverDeviceId;
+            Response = response;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// Removes the stored draft for this chat.
+    /// </summary>
+    public class DeleteDraftMessage
+    {
+        public string UserId { get; private set; }
+
+        public DeleteDraftMessage(string userId)
+        {
+            UserId = userId;
+        }
+    }
+
+}

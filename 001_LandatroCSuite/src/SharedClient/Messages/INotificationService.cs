@@ -1,0 +1,61 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// These enums number their members from 0, so the first member of each is also its default
+    /// value.
+    /// </summary>
+    public enum FriendActionType
+    {
+        Add,
+        Update,
+        Delete,
+        Favourite
+    }
+
+    public enum BroadcastActionType
+    {
+        Add,
+        Remove,
+        DeleteBroadcast
+    }
+
+    public enum NoteActionType
+    {
+        None,
+        Add,
+        Update,
+        Remove,
+        UnlockNote,
+        LockNote
+    }
+
+    public enum MessageError
+    {
+        NetworkFailure,
+        NoDevices,
+        Unkown
+    }
+
+    public enum NetworkType
+    {
+        EDGE,
+        UMTS,
+        LTE,
+        WiFi,
+        Ethernet
+    }
+
+    public enum Platform
+    {
+        Android,
+        iOS,
+        Windows,
+        Desktop
+    }
+
+    public enum AckType
+    {
+        Normal,
+        AdminEvent
+    }
+}

@@ -1,0 +1,18 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// Constructor order is account id, then token.
+    /// </summary>
+    public class MessageSaved
+    {
+        public string MessageToken { get; private set; }
+
+        public string AccountId { get; private set; }
+
+        public MessageSaved(string accountId, string token)
+        {
+            AccountId = accountId;
+            MessageToken = token;
+        }
+    }
+}

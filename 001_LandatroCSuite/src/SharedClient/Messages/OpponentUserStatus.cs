@@ -1,0 +1,27 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    using System;
+
+    /// <summary>
+    /// A status message from the other user, with its event id and creation time.
+    /// </summary>
+    public class OpponentUserStatus
+    {
+        public string _EventId { get; private set; }
+        public DateTimeOffset _CreatedAt { get; private set; }
+        public string _UserStatusMessage { get; private set; }
+        public string _UserId { get; private set; }
+
+        /// <summary>
+        /// Arguments come in a different order from the properties; createdAt is third.
+        /// </summary>
+        public OpponentUserStatus(string EventId, string UserStatusMessage, DateTimeOffset createdAt, string userID)
+        {
+            _EventId = EventId;
+            _UserStatusMessage = UserStatusMessage;
+            _UserId = userID;
+            _CreatedAt = createdAt;
+        }
+    }
+
+}

@@ -1,0 +1,16 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// Sets the rating for the call with the given call id.
+    /// </summary>
+    public class UpdateVoiceCallRating
+    {
+        public float CallRating { get; private set; }
+        public string Sid { get; private set; }
+        public UpdateVoiceCallRating(float callRating, string sid)
+        {
+            CallRating = callRating;
+            Sid = sid;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Landatro.CSuite.Core.Events;
+using Landatro.CSuite.Core.Rooms;
+
+namespace Landatro.CSuite.SharedClient
+{
+    public class SaveGroupParticipants
+    {
+        public GroupChangedNotificationV1 Notification { get; private set; }
+
+        public SaveGroupParticipants(GroupChangedNotificationV1 notification)
+        {
+            Notification = notification;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Landatro.CSuite.Core
+{
+    /// <summary>
+    /// Result of an account add or remove, or a timeout.
+    /// </summary>
+    public enum AccountsUpdateStatus
+    {
+        AddSuccess,
+
+        AddFailed,
+
+        RemoveSuccess,
+
+        RemoveFailed,
+
+        TimedOut
+    }
+}

@@ -1,0 +1,24 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// Admin-sent events numbered by position, so reordering the members changes the values on the
+    /// wire.
+    /// </summary>
+    public enum AdminEventType
+    {
+        ContactAdded,
+        ContactRemoved,
+        ContactEdited,
+        ContactActive,
+        ContactInActive,
+        WIPE,
+        FileTrack,
+        AppUpdateAvailable,
+        AccountSettings,
+        RemoveDevice,
+
+        GroupUserAdded,
+        GroupUserRemoved,
+        RemovedGroupFromTenant,
+    }
+}

@@ -1,0 +1,34 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// Why a call ended; None is 0 and the rest follow in order.
+    /// </summary>
+    public enum CallDisconnectedReason
+    {
+        None = 0,
+
+        RemoteUserOffline,
+
+        Busy,
+
+        CallWaiting,
+
+        RejectedbyRemote,
+
+        End,
+
+        GSMCallAccepted,
+
+        CallFailed,
+
+        TimeOut,
+
+        NoAnswer,
+
+        ConferenceCallClosed,
+
+        Cancel,
+
+        Rejected
+    }
+}

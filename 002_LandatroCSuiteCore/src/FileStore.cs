@@ -1,0 +1,14 @@
+namespace Landatro.CSuite.Core
+{
+    /// <summary>
+    /// Where a file is stored.
+    /// </summary>
+    public enum FileStore
+    {
+        Internal,
+
+        External,
+
+        Cloud
+    }
+}

@@ -1,0 +1,22 @@
+namespace Landatro.CSuite.Core
+{
+    /// <summary>
+    /// Actions that can be taken on a group.
+    /// </summary>
+    public enum GroupActionType
+    {
+        AddParticipant,
+
+        DeleteParticipant,
+
+        MakeAdmin,
+
+        RemoveAsAdmin,
+
+        LeaveGroup,
+
+        EditGroup,
+
+        DeleteGroup
+    }
+}

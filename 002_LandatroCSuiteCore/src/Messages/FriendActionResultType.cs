@@ -1,0 +1,20 @@
+namespace Landatro.CSuite.Core.Messages
+{
+    /// <summary>
+    /// Results of adding, updating or removing a friend.
+    /// </summary>
+    public enum FriendActionResultType
+    {
+        AddFriendSuccessful,
+
+        AddFriendFailed,
+
+        UpdateFriendSuccessful,
+
+        UpdateFriendFailed,
+
+        RemoveFriendSuccessful,
+
+        RemoveFriendFailed
+    }
+}

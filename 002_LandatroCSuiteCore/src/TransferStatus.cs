@@ -1,0 +1,21 @@
+namespace Landatro.CSuite.Core
+{
+    /// <summary>
+    /// Transfer states; InProgress is 0.
+    /// </summary>
+    public enum TransferStatus
+    {
+        InProgress,
+
+        Completed,
+
+        Paused,
+
+        Failed,
+
+        Cancelled,
+
+        Waiting
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Landatro.CSuite.Core
+{
+    /// <summary>
+    /// Normal or conference call.
+    /// </summary>
+    public enum VoiceCallType
+    {
+        Normal,
+
+        Conference
+    }
+}
