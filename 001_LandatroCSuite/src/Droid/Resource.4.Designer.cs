@@ -67,7 +67,7 @@ namespace Landatro.CSuite.Droid {
 			}
 		}
 		
-		public class Layout {
+		public partial class Layout {
 			
 			public const int abc_action_bar_title_item = 2130968576;
 			
@@ -447,7 +447,7 @@ namespace Landatro.CSuite.Droid {
 			}
 		}
 		
-		public class Menu {
+		public partial class Menu {
 			
 			public const int call_info_menu = 2131886080;
 			

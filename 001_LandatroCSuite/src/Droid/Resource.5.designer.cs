@@ -3,7 +3,7 @@
 namespace Landatro.CSuite.Droid {
 	public partial class Resource {
 		
-		public class String {
+		public partial class String {
 			
 			public const int ApplicationName = 2131361896;
 			
