@@ -1,0 +1,8 @@
+namespace Landatro.CSuite.SharedClient.Models
+{
+    public enum ConversationType
+    {
+        OneToOne,
+        Group
+    }
+}
