@@ -1,0 +1,9 @@
+namespace Landatro.CSuite.SharedClient.Messages
+{
+    /// <summary>
+    /// Resumes the paused upload.
+    /// </summary>
+    public class ResumeFile
+    {
+    }
+}

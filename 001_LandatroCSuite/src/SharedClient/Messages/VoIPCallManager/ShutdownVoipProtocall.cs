@@ -1,0 +1,9 @@
+namespace Landatro.CSuite.SharedClient.Messages.VoIPCallManager
+{
+    /// <summary>
+    /// Shuts the IAX engine down.
+    /// </summary>
+    public class ShutdownVoipProtocall
+    {
+    }
+}
