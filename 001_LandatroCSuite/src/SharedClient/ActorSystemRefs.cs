@@ -4,7 +4,6 @@ using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Services;
 using Landatro.CSuite.SharedClient.Services.VOIP;
 using Landatro.CSuite.SharedClient.ViewModels;
-using Microsoft.AppCenter.Analytics;
 using System;
 using System.Collections.Generic;
 using Serilog;
@@ -12,11 +11,9 @@ using Serilog.Events;
 using Serilog.Core;
 using System.IO;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.CSuite.SharedClient.Util;
 using Newtonsoft.Json;
 using System.Linq;
 using System.Security.Cryptography;
-using PCLCrypto;
 
 namespace Landatro.CSuite.SharedClient
 {

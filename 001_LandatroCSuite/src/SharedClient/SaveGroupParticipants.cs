@@ -1,5 +1,4 @@
 using Landatro.CSuite.Core.Events;
-using Landatro.CSuite.Core.Rooms;
 
 namespace Landatro.CSuite.SharedClient
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Landatro.CSuite.SharedClient.Helpers;
-using Xamarin.Forms;
 
 namespace Landatro.CSuite.SharedClient
 {

@@ -5,8 +5,6 @@ namespace Landatro.CSuite.SharedClient.Actors
     using ESS.ServerClient.Core.Entities;
     using Akka.Actor;
     using Landatro.CSuite.Core.Messages;
-    using ESS.ServerClient.Core.Entities.Requests;
-    using ESS.ServerClient.Core.Entities.Responses;
     using System.Linq;
     using Landatro.CSuite.SharedClient;
     using Landatro.CSuite.SharedClient.Helpers;

@@ -14,7 +14,6 @@ namespace Landatro.CSuite.SharedClient.Actors
     using Akka.Event;
 
     using Serilog;
-    using ESS.ServerClient.Core.Messages.PushMessages;
 
     /// <summary>
     /// The AccountManagerActor:

@@ -11,7 +11,6 @@ using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.Server.Client;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage.DataMovement;
 using Landatro.CSuite.SharedClient.Services;

@@ -1,5 +1,4 @@
 using Akka.Actor;
-using PCLStorage;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Requests;

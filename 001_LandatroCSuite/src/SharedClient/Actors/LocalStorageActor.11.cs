@@ -1,14 +1,11 @@
 using Akka.Actor;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.Core.BusinessModel;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.SharedClient.Extensions;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.CSuite.SharedClient.Networking;
 using Landatro.CSuite.SharedClient.Services;
-using Landatro.CSuite.SharedClient.Utils;
 using Realms;
 using System;
 using System.Collections.Generic;

@@ -9,17 +9,11 @@ using Akka;
 using Akka.Actor;
 using Akka.Event;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.Core.Interfaces.XMPP;
 using Landatro.CSuite.Core.Requests;
-using Landatro.CSuite.Core.Responses;
-using Landatro.CSuite.SharedClient.Backend;
-using Landatro.CSuite.SharedClient.EventArg;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Realms;
-using Xamarin.Forms;
-using Conversation = Landatro.CSuite.SharedClient.Models.Conversation;
 
 #endregion Using Directives
 

@@ -8,9 +8,6 @@ using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
-using Landatro.CSuite.SharedClient.Messages.AccountSettingsManagements;
-using Landatro.CSuite.SharedClient.Messages.FriendsChats;
-using Landatro.CSuite.SharedClient.Messages.GroupChats;
 using Landatro.CSuite.SharedClient.Models;
 using Serilog;
 

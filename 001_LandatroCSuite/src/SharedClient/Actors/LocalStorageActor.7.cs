@@ -5,7 +5,6 @@ using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core.Requests;
-using Landatro.CSuite.Core.Responses;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;

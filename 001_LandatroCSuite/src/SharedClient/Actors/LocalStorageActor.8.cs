@@ -1,9 +1,7 @@
 using Akka.Actor;
 using Akka.Event;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.Core.Databases;
 using Landatro.CSuite.Core.Messages;
-using Landatro.CSuite.Core.Models;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;

@@ -1,13 +1,9 @@
 using Akka.Actor;
 using Akka.Event;
-using Android.Support.V4.App;
 using Landatro.CSuite.Core.Enums;
-using Landatro.CSuite.Core.Models;
-using Landatro.CSuite.SharedClient.CustomExceptions;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using GalaSoft.MvvmLight.Threading;
 using Realms;
 using System;
 using System.Collections.Generic;

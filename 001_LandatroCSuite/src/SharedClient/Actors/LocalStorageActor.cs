@@ -1,6 +1,5 @@
 using Akka.Actor;
 using Akka.Event;
-using Landatro.CSuite.Core.Helpers;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
@@ -9,11 +8,8 @@ using Landatro.CSuite.SharedClient.Models;
 using Newtonsoft.Json;
 using Realms;
 using Serilog;
-using Syncfusion.XForms.EffectsView;
 using System;
 using System.Collections.Generic;
-using Xamarin.Forms;
-using Application = Xamarin.Forms.Application;
 using DeviceInfo = Landatro.CSuite.Core.Entities.DeviceInfo;
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -1,5 +1,4 @@
 using Akka.Actor;
-using ESS.ServerClient.AI.Messages;
 using Landatro.CSuite.Core.Messages;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;

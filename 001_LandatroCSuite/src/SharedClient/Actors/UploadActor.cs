@@ -5,10 +5,8 @@ using Akka.Actor;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.Core.Models;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
-using Landatro.CSuite.SharedClient.Messages.CloudStorage;
 using Landatro.CSuite.SharedClient.Models;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage.DataMovement;
@@ -24,7 +22,6 @@ using System.Threading;
 using System.IO;
 using Microsoft.WindowsAzure.Storage;
 using Landatro.CSuite.SharedClient.Actors;
-using CSuite.Core;
 using System.Linq.Expressions;
 
 namespace Landatro.CSuite.SharedClient.Actors

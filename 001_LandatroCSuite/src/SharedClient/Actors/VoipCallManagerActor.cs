@@ -2,7 +2,6 @@ using Akka.Actor;
 using Akka.Event;
 using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.Droid;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Messages.VoIPCallManager;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Landatro.CSuite.Core.Entities;
-using Landatro.CSuite.Core.Base;
 using Landatro.CSuite.Core.Events;
 
 namespace Landatro.CSuite.SharedClient.Messages

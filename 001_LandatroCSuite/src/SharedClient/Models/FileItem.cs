@@ -4,9 +4,7 @@ using Realms;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Requests;
-using static Landatro.CSuite.Core.EssConstants;
 using MessageType = Landatro.CSuite.Core.Requests.MessageType;
-using static Landatro.CSuite.Core.RestfulRoutes;
 
 namespace Landatro.CSuite.SharedClient.Models
 {

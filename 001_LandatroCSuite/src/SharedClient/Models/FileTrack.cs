@@ -1,6 +1,5 @@
 using System;
 using Realms;
-using Landatro.CSuite.Core.Abstract;
 using Landatro.CSuite.Core.Entities;
 
 namespace Landatro.CSuite.SharedClient.Models

@@ -1,6 +1,5 @@
 using System;
 using Realms;
-using Landatro.CSuite.SharedClient.Constants;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Requests;
 

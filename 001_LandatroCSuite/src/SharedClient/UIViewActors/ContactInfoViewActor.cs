@@ -1,5 +1,4 @@
 using Akka.Actor;
-using Landatro.CSuite.SharedClient.ActorClientModel;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.ViewModels;
 

@@ -2,7 +2,6 @@ using System;
 using Akka.Actor;
 using Landatro.CSuite.Core.Messages;
 using Landatro.CSuite.SharedClient.ViewModels;
-using ESS.ServerClient.Core.Messages;
 
 
 namespace Landatro.CSuite.SharedClient.UIViewActors

@@ -1,5 +1,4 @@
 using Akka.Actor;
-using Landatro.CSuite.SharedClient.Messages.ViewModel.Outbound;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.ViewModels;

@@ -1,11 +1,7 @@
 using System;
 using Akka.Actor;
-using Landatro.CSuite.SharedClient.Enums;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
-using Landatro.CSuite.SharedClient.Messages.Account.Outbound;
-using Landatro.CSuite.SharedClient.Messages.ViewModel.Internal;
-using Landatro.CSuite.SharedClient.Messages.ViewModel.Outbound;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
 

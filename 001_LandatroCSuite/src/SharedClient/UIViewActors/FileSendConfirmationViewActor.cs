@@ -1,6 +1,5 @@
 using Akka.Actor;
 using Landatro.CSuite.SharedClient.ViewModels;
-using Landatro.CSuite.SharedClient.Messages.ViewModel.Internal;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

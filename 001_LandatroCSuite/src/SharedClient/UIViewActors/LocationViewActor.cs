@@ -1,13 +1,9 @@
 using Akka.Actor;
-using Android.Graphics;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.CSuite.SharedClient.MyNotificationHub;
 using Landatro.CSuite.SharedClient.ViewModels;
-using PCLStorage;
 using Refit;
-using IFile = PCLStorage.IFile;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

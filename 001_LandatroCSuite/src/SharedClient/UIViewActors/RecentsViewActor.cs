@@ -8,7 +8,6 @@ using Landatro.CSuite.Core.Messages;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
-using Xamarin.Forms;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using Landatro.CSuite.SharedClient.Helpers;
 using System.Collections.ObjectModel;

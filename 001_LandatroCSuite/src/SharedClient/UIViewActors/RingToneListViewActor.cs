@@ -5,7 +5,6 @@ using Landatro.CSuite.Core.Messages;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
-using Xamarin.Forms;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

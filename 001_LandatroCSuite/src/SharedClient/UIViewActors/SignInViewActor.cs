@@ -1,11 +1,8 @@
 using Akka.Actor;
 using Landatro.CSuite.Core.Messages;
 using Landatro.CSuite.SharedClient.Actors;
-using Landatro.CSuite.SharedClient.Dependency;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
-using Landatro.CSuite.SharedClient.Services.Api;
-using Landatro.CSuite.SharedClient.Services.Api.Messages;
 using Landatro.CSuite.SharedClient.ViewModels;
 using System;
 

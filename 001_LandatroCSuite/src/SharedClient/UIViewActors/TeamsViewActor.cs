@@ -3,15 +3,12 @@ using Landatro.CSuite.SharedClient.ViewModels;
 using System.Collections.Generic;
 using ESS.ServerClient.Core;
 using ESS.ServerClient.Core.Requests;
-using Landatro.CSuite.SharedClient.Services.Api;
-using Landatro.CSuite.SharedClient.Services.Api.Messages;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Models;
 using ESS.ServerClient.Core.Entities;
 using Landatro.CSuite.SharedClient.Actors;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.Core.Messages;
-using Landatro.CSuite.SharedClient.Dependency;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using Akka.Actor;
-using Android.Content;
-using Android.Provider;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Akka.Actor;
-using Android.OS;
-using Android.Views;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;

@@ -1,4 +1,3 @@
-using ESS.Security.Cryptography.ESSPCL;
 using GalaSoft.MvvmLight.Command;
 
 namespace Landatro.CSuite.SharedClient.ViewModels

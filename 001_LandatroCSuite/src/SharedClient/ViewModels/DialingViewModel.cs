@@ -1,7 +1,5 @@
 using System;
-using Landatro.CSuite.SharedClient.Helpers.Extensions;
 using Landatro.CSuite.SharedClient.Messages;
-using Landatro.CSuite.SharedClient.Models.Json.VOIP;
 using Landatro.CSuite.SharedClient.Services;
 using Landatro.CSuite.SharedClient.Services.VOIP;
 using GalaSoft.MvvmLight.Command;
@@ -9,7 +7,6 @@ using Akka.Actor;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using System.Threading.Tasks;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.CSuite.Actors;
 using Landatro.CSuite.SharedClient.ViewModels;
 namespace Landatro.CSuite.SharedClient.ViewModels
 {

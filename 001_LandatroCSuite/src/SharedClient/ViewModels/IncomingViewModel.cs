@@ -2,7 +2,6 @@ using Akka.Actor;
 using Akka.Util.Internal;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Landatro.CSuite.SharedClient.ProtoDto;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Ioc;

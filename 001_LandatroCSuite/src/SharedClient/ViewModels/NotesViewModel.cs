@@ -5,12 +5,9 @@ using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using Landatro.CSuite.SharedClient.Helpers;
 using GalaSoft.MvvmLight.Command;
-using Landatro.CSuite.SharedClient.Activities;
 using Realms;
 using Akka.Actor;
-using Android.Widget;
 using Landatro.CSuite.Core;
-using Landatro.CSuite.SharedClient.Utils;
 
 namespace Landatro.CSuite.SharedClient.ViewModels
 {

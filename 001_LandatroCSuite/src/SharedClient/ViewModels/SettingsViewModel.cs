@@ -9,7 +9,6 @@ using Akka.Routing;
 
 using System.IO;
 
-using Xamarin.Forms;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using Landatro.CSuite.SharedClient.Models;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using static Landatro.CSuite.SharedClient.Helpers.ImageManipulator;
 using Akka.Actor;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Helpers;

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
-using Android.Runtime;
-using Android.Views;
-using static Android.OS.Build;
 
 namespace Landatro.CSuite.SharedClient.Services.VOIP
 {
