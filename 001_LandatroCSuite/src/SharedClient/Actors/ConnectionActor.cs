@@ -57,6 +57,7 @@ using Errors = Landatro.CSuite.Core.Requests.Errors;
 using LastSeenInfo = Landatro.CSuite.Core.Entities.LastSeenInfo;
 using Presence = Landatro.CSuite.Core.Presence;
 using SharedUtils = Landatro.CSuite.SharedClient.Helpers.SharedUtils;
+using DeviceInfo = Landatro.CSuite.Core.Entities.DeviceInfo;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

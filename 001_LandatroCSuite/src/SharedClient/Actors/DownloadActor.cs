@@ -11,8 +11,8 @@ using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Microsoft.WindowsAzure.Storage.Blob;
-using Microsoft.WindowsAzure.Storage.DataMovement;
+using Microsoft.Azure.Storage.Blob;
+using Microsoft.Azure.Storage.DataMovement;
 using Landatro.CSuite.SharedClient.Services;
 using Serilog;
 
@@ -123,7 +123,7 @@ namespace Landatro.CSuite.SharedClient.Actors
         public SingleTransferContext GetSingleTransferContext(TransferCheckpoint checkpoint, long totalFileSize, string callbackId)
         {
             var context = new SingleTransferContext(checkpoint);
-            context.ProgressHandler = new Progress<Microsoft.WindowsAzure.Storage.DataMovement.TransferStatus>(progress =>
+            context.ProgressHandler = new Progress<Microsoft.Azure.Storage.DataMovement.TransferStatus>(progress =>
             {
                 var tranferredSize = (progress.BytesTransferred / ((double)totalFileSize)) * 100;
                 ActorSystemRefs.AccountManager.Tell(new TransferProgress(_accountId, callBackID, tranferredSize));
@@ -190,10 +190,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     Console.WriteLine("\nTransfer started...\nPress 'c' to temporarily cancel your transfer...\n");
                     // The overwrite callback is set only after DownloadAsync has completed, so it
                     // has no effect on this transfer.
-                    context.ShouldOverwriteCallback = delegate (object source, object destination)
-                    {
-                        return true;
-                    };
+                    context.ShouldOverwriteCallbackAsync = (source, destination) => Task.FromResult(true);
 
                     context = null;
                 }

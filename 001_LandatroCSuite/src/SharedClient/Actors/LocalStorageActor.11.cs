@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
+using VoiceCallLog = Landatro.CSuite.SharedClient.Models.VoiceCallLog;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -13,8 +13,6 @@ namespace Landatro.CSuite.SharedClient.Actors
     {
         private AccountContext context;
 
-        private string _accountId;
-
         public LocalStorageActor(IActorRef unused)
         {
             // ReceiveAny is registered before every typed handler. Storage requests are forwarded

@@ -11,6 +11,7 @@ using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Realms;
 using Serilog;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -16,6 +16,7 @@ using System.IO;
 using Landatro.CSuite.SharedClient.Services;
 using System.Net.Http;
 using Microsoft.AspNetCore.SignalR.Client;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -14,6 +14,7 @@ using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Realms;
+using UserStatus = Landatro.CSuite.SharedClient.Models.UserStatus;
 
 #endregion Using Directives
 

@@ -433,6 +433,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                     noteitem.ImageIndexPosition = message.NoteItem.ImageIndexPosition;
                 }
             });
+            foreach (var notesSusbscriber in NotesSubscribers)
+            {
+                notesSusbscriber.Tell(new NotesUpdated(message.NoteItem.NoteId, message.type));
+            }
         }
 
         /// <summary>

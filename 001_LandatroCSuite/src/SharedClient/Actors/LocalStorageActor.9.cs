@@ -8,6 +8,7 @@ using Realms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -11,6 +11,7 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using DeviceInfo = Landatro.CSuite.Core.Entities.DeviceInfo;
+using UserStatus = Landatro.CSuite.SharedClient.Models.UserStatus;
 namespace Landatro.CSuite.SharedClient.Actors
 {
     public partial class LocalStorageActor : ReceiveActor
@@ -493,26 +494,6 @@ namespace Landatro.CSuite.SharedClient.Actors
                         break;
                 }
             });
-        }
-
-        /// <summary>
-        /// Upserts one note, then tells every notes subscriber its id and change type.
-        /// </summary>
-        private void HandleSaveNoteItem(SaveNoteItem message)
-        {
-            Realm realm = RealmDatabase.GetInstance(_accountId);
-            realm.Write(() =>
-            {
-                // Passing true makes Add an update-or-insert keyed on the primary key, so saving
-                // an existing note replaces it instead of throwing.
-                realm.Add(message.NoteItem, true);
-            });
-            // Subscribers are notified only after the write commits. If Write throws, no one is
-            // told.
-            foreach (var notesSusbscriber in NotesSubscribers)
-            {
-                notesSusbscriber.Tell(new NotesUpdated(message.NoteItem.NoteId, message.type));
-            }
         }
 
         /// <summary>

@@ -8,8 +8,8 @@ using Landatro.CSuite.Core;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
-using Microsoft.WindowsAzure.Storage.Blob;
-using Microsoft.WindowsAzure.Storage.DataMovement;
+using Microsoft.Azure.Storage.Blob;
+using Microsoft.Azure.Storage.DataMovement;
 using Newtonsoft.Json;
 using Refit;
 using Serilog;
@@ -20,7 +20,7 @@ using TransferStatus = Landatro.CSuite.Core.TransferStatus;
 using System.Diagnostics;
 using System.Threading;
 using System.IO;
-using Microsoft.WindowsAzure.Storage;
+using Microsoft.Azure.Storage;
 using Landatro.CSuite.SharedClient.Actors;
 using System.Linq.Expressions;
 
@@ -183,9 +183,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     context = GetSingleTransferContext(checkpoint, fileLength, destinationPath);
                     // Always returning true replaces any existing blob at the destination without
                     // asking.
-                    context.ShouldOverwriteCallback += delegate (object source, object destination) {
-                        return true;
-                    };
+                    context.ShouldOverwriteCallbackAsync = (source, destination) => Task.FromResult(true);
 
                     // A fresh source is made for each upload, so a pause from an earlier upload
                     // does not cancel this one.
@@ -331,7 +329,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
             SingleTransferContext context = new SingleTransferContext(checkpoint);
 
-            context.ProgressHandler = new Progress<Microsoft.WindowsAzure.Storage.DataMovement.TransferStatus>((progress) =>
+            context.ProgressHandler = new Progress<Microsoft.Azure.Storage.DataMovement.TransferStatus>((progress) =>
             {
                 Console.BackgroundColor = ConsoleColor.Red;
                 Console.ForegroundColor = ConsoleColor.White;

@@ -13,6 +13,7 @@ using Serilog;
 using Microsoft.WindowsAzure.Storage.Blob;
 using System.Threading.Tasks;
 using System.Linq;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 namespace Landatro.CSuite.SharedClient.Helpers
 {

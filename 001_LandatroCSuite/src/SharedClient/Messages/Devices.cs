@@ -2,6 +2,7 @@ using System;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core.Requests;
+using ClientEventType = Landatro.CSuite.Core.Events.ClientEventType;
 
 namespace Landatro.CSuite.SharedClient.Messages
 {

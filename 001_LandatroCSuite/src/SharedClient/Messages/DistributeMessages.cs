@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using Landatro.CSuite.SharedClient.Models;
 using Akka.Actor;
 using Landatro.CSuite.Core;
+using DeviceInfo = Landatro.CSuite.Core.Entities.DeviceInfo;
 
 namespace Landatro.CSuite.SharedClient.Messages
 {

@@ -12,6 +12,8 @@ using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.Services;
 using Landatro.CSuite.SharedClient.ViewModels;
 using Realms;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
+using UserStatus = Landatro.CSuite.Core.Requests.UserStatus;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

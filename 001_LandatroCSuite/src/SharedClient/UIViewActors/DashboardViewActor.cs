@@ -9,6 +9,8 @@ using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Helpers;
 using Landatro.CSuite.Core.Events;
+using Message = Landatro.CSuite.SharedClient.Messages.Message;
+using ClientEventType = Landatro.CSuite.Core.Events.ClientEventType;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

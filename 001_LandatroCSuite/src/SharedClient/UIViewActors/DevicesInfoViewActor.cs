@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ClientEventType = Landatro.CSuite.Core.Events.ClientEventType;
 
 namespace Landatro.CSuite.SharedClient.UIViewActors
 {

@@ -8,6 +8,7 @@ using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
 using Realms;
 using static Landatro.CSuite.SharedClient.Helpers.RealmDatabase;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 
 namespace Landatro.CSuite.SharedClient.UIViewActors

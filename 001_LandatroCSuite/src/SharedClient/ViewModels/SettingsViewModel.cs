@@ -13,6 +13,7 @@ using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.UIViewActors;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.Helpers;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
 
 namespace Landatro.CSuite.SharedClient.ViewModels
 {
