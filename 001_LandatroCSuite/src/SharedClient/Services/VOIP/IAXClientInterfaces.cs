@@ -3,12 +3,6 @@ using System;
 namespace Landatro.CSuite.SharedClient.Services.VOIP
 {
     public delegate void LevelsEventHandler(object sender, IAXLevelsEventArgs e);
-    public delegate void NetStatsEventHandler(object sender, IAXNetStatsEventArgs e);
-    public delegate void RegistrationEventHandler(object sender, IAXRegistrationEventArgs e);
-    public delegate void StateEventHandler(object sender, IAXStateEventArgs e);
-    public delegate void TextEventHandler(object sender, IAXTextEventArgs e);
-    public delegate void UrlEventHandler(object sender, IAXUrlEventArgs e);
-    public delegate void VideoEventHandler(object sender, IAXVideoEventArgs e);
 
     public delegate void OnAudioLevelDelegate(int input, int output);
     public delegate void OnIAXEventDelegate(EventType type, iaxc_event e);
