@@ -13,6 +13,26 @@ namespace Landatro.CSuite.Core
 
         RemoveFailed,
 
-        TimedOut
+        TimedOut,
+
+        Added,
+
+        Created,
+
+        Delete,
+
+        Removed,
+
+        Failed,
+
+        NotFound,
+
+        AccountSaveSuccess,
+
+        AccountSaveFailedWithException,
+
+        AccountDeleteSuccess,
+
+        AccountDeleteFailedWithException
     }
 }

@@ -15,6 +15,30 @@ namespace Landatro.CSuite.Core
 
         ConferenceCall = 4,
 
-        MissedConferenceCall=5
+        MissedConferenceCall=5,
+
+        UnansweredCall = 6,
+
+        JoinedCall = 7,
+
+        INITIATOR = 8,
+
+        INITIATOR_WHILE_CALLING = 9,
+
+        Audio = 10,
+
+        AudioRoom = 11,
+
+        Custom = 12,
+
+        Vibrate = 13,
+
+        Video = 14,
+
+        IncomingCall = Incoming,
+
+        OutGoingCall = Outgoing,
+
+        MissedCall = Missed
     }
 }

@@ -21,6 +21,20 @@ namespace Landatro.CSuite.Core
 
         Downloaded,
 
-        Failed
+        Failed,
+
+        Complete,
+
+        Pending,
+
+        Normal,
+
+        OnCloud = Cloud,
+
+        NotDownloaded = Cloud,
+
+        Queued = UploadQueue,
+
+        Completed = Complete
     }
 }

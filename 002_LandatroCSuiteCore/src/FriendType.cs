@@ -16,5 +16,63 @@ namespace Landatro.CSuite.Core
         Subscription,
 
         RemoteGroup,
+
+        None,
+
+        Default,
+
+        Self,
+
+        Owner,
+
+        Account,
+
+        Support,
+
+        SupportGroup,
+
+        SystemGroup,
+
+        PublicGroup,
+
+        DynamicGroup,
+
+        BroadcastCast,
+
+        Device,
+
+        CSuite,
+
+        FutureForce,
+
+        SMS,
+
+        Severa,
+
+        Favorite,
+
+        Recents,
+
+        Missed,
+
+        Pool,
+
+        Registered,
+
+        Unregistered,
+
+        User = Friend,
+
+        Single = Friend,
+
+        Individual = Friend,
+
+        Person = Friend,
+
+        Contact = Friend,
+
+        Group = RemoteGroup,
+
+        PrivateGroup = RemoteGroup
     }
 }

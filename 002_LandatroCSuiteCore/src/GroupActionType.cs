@@ -17,6 +17,22 @@ namespace Landatro.CSuite.Core
 
         EditGroup,
 
-        DeleteGroup
+        DeleteGroup,
+
+        Create,
+
+        Decline,
+
+        AudioConference,
+
+        VideoConference,
+
+        Add = AddParticipant,
+
+        Added = AddParticipant,
+
+        Leave = LeaveGroup,
+
+        Deleted = DeleteGroup
     }
 }

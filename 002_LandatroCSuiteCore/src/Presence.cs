@@ -12,5 +12,11 @@ namespace Landatro.CSuite.Core
         InCall,
 
         Busy,
+
+        Disconnected,
+
+        LastActiveTime,
+
+        Typing
     }
 }

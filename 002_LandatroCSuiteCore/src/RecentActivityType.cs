@@ -5,6 +5,14 @@ namespace Landatro.CSuite.Core
     /// </summary>
     public enum RecentActivityType
     {
-        Message
+        Message,
+        Friend,
+        Deleted,
+        DirtyMessage,
+        Conversation = Message,
+        sendMessage = Message,
+        New = Message,
+        AddedToGroup = Message,
+        Default = Message
     }
 }

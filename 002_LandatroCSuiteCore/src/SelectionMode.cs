@@ -21,6 +21,72 @@ namespace Landatro.CSuite.Core
 
         NewCall,
 
-        AddParticipant
+        AddParticipant,
+
+        New,
+
+        SendData,
+
+        ViewFriend,
+
+        FriendSelection,
+
+        GroupApproval,
+
+        GroupInvite,
+
+        GroupMembers,
+
+        GroupRemove,
+
+        GroupSwitch,
+
+        CreateBroadcast,
+
+        StartSecureChat,
+
+        GroupAudioCall,
+
+        VideoChatInitiation,
+
+        ShareContentContact,
+
+        SingleOrMultipleConfirm,
+
+        MultipleConfirm,
+
+        MultipleWithConference,
+
+        ConferenceConfirm,
+
+        ExistingFriends,
+
+        PrivateGroup,
+
+        PublicGroup,
+
+        BroadCast = Broadcast,
+
+        ForwardMessage = Forward,
+
+        Chat = NewChat,
+
+        StartChat = NewChat,
+
+        OneToOneCall = NewCall,
+
+        StartVoiceCall = NewCall,
+
+        StartVoipCall = NewCall,
+
+        CreateGroup = Group,
+
+        GroupChat = Group,
+
+        AddGroupContacts = AddParticipant,
+
+        P2GroupCall = GroupCall,
+
+        ConferenceCallInGroup = ConferenceCall
     }
 }

@@ -15,7 +15,16 @@ namespace Landatro.CSuite.Core
 
         Cancelled,
 
-        Waiting
+        Waiting,
 
+        NotStarted,
+
+        Pending,
+
+        Queued,
+
+        Started = InProgress,
+
+        Complete = Completed
     }
 }

@@ -7,6 +7,22 @@ namespace Landatro.CSuite.Core
     {
         Normal,
 
-        Conference
+        Conference,
+
+        OneToOne = Normal,
+
+        oneToOne = Normal,
+
+        OneOnOne = Normal,
+
+        Direct = Normal,
+
+        Friend = Normal,
+
+        OneToMany = Conference,
+
+        GroupCall = Conference,
+
+        Multiple = Conference
     }
 }

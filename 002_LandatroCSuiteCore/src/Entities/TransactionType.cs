@@ -13,6 +13,18 @@ namespace Landatro.CSuite.Core.Entities
         Edit = 5,
         Remove = 6,
         Share = 7,
-        Forward = 8
+        Forward = 8,
+        FileUploaded = 9,
+        FileDownloaded = 10,
+        TrackFile = 11,
+        MessageReceived = 12,
+        VoiceCallStarted = 13,
+        VoiceCallEnded = 14,
+        AudioCallStarted = 15,
+        AudioCallEnded = 16,
+        ConferenceCallJoined = 17,
+        ConferenceCallLeaved = 18,
+        FileOpened = Open,
+        FileClosed = Close
     }
 }

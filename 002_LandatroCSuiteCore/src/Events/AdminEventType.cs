@@ -20,5 +20,19 @@ namespace Landatro.CSuite.Core.Events
         GroupUserAdded,
         GroupUserRemoved,
         RemovedGroupFromTenant,
+
+        AcceptContact,
+
+        RejectContactRequest,
+
+        AddContact = ContactAdded,
+
+        UpdateContact = ContactEdited,
+
+        DeleteContact = ContactRemoved,
+
+        Ensurewipe = WIPE,
+
+        UpdateAccountInformation = AccountSettings
     }
 }

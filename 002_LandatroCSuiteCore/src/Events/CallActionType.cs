@@ -42,6 +42,22 @@ namespace Landatro.CSuite.Core.Events
 
         ConfrenceCallRequest,
 
-        ConfrenceCallRejected
+        ConfrenceCallRejected,
+
+        IAXCallAccepted,
+
+        ActiveIAXCallExists,
+
+        ActiveIAXCallDoesNotExist,
+
+        UnableToMatchIAXCall,
+
+        JingleRequest = SessionInitiate,
+
+        HangUp = SessionTerminate,
+
+        ConferenceCallRequest = ConfrenceCallRequest,
+
+        ConferenceRejected = ConfrenceCallRejected
     }
 }

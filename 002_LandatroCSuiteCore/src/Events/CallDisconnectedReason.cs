@@ -29,6 +29,26 @@ namespace Landatro.CSuite.Core.Events
 
         Cancel,
 
-        Rejected
+        Rejected,
+
+        Unanswered,
+
+        Missed,
+
+        Unavailable = RemoteUserOffline,
+
+        UserBusy = Busy,
+
+        CallRejected = RejectedbyRemote,
+
+        TechnicalError = CallFailed,
+
+        ConferenceEnded = ConferenceCallClosed,
+
+        CancelCall = Cancel,
+
+        DeclineOnIncomingCall = Rejected,
+
+        Declined = Rejected
     }
 }

@@ -19,6 +19,44 @@ namespace Landatro.CSuite.Core.Events
 
         RemovedGroup,
 
-        EditGroupName
+        EditGroupName,
+
+        Remove,
+
+        Update,
+
+        New_Admin,
+
+        GroupAvatarRemoved,
+
+        CreateGroup = NewGroupAdded,
+
+        Add = ParticipantsAdded,
+
+        AddParticipant = ParticipantsAdded,
+
+        Joined = ParticipantsAdded,
+
+        LeftGroup = ParticipantsLeft,
+
+        LeaveParticipant = ParticipantsLeft,
+
+        Exited = ParticipantsLeft,
+
+        KickParticipant = Remove,
+
+        Removed = Remove,
+
+        GroupParticipantsUpdated = Update,
+
+        NameUpdated = NewName,
+
+        GroupAvatarUpdated = NewAvatar,
+
+        Make_As_Admin = MakeAsAdmin,
+
+        Delete = RemovedGroup,
+
+        GroupRemoved = RemovedGroup
     }
 }

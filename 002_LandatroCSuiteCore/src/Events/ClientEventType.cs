@@ -20,6 +20,10 @@ namespace Landatro.CSuite.Core.Events
 
         AppForeGround,
 
-        DeleteMessageForEveryOne
+        DeleteMessageForEveryOne,
+
+        Force,
+
+        Logout
     }
 }

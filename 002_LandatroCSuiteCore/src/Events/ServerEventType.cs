@@ -21,6 +21,16 @@ namespace Landatro.CSuite.Core.Events
 
         UserPresence,
 
-        DeleteMessageForEveryOne
+        DeleteMessageForEveryOne,
+
+        SaveAccountInformation = UserAccountInfo,
+
+        UserLivePresence = UserPresence,
+
+        DownloadProfile = SetAvatar,
+
+        DeleteProfile = RemoveAvatar,
+
+        DeleteMessageForAll = DeleteMessageForEveryOne
     }
 }

@@ -7,6 +7,8 @@ namespace Landatro.CSuite.Core.Events
     {
         Message,
 
-        FileTrack
+        FileTrack,
+
+        Unknown
     }
 }

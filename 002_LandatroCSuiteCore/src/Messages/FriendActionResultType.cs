@@ -15,6 +15,18 @@ namespace Landatro.CSuite.Core.Messages
 
         RemoveFriendSuccessful,
 
-        RemoveFriendFailed
+        RemoveFriendFailed,
+
+        Success = AddFriendSuccessful,
+
+        AddFriendFailedError = AddFriendFailed,
+
+        UpdateFriendSuccess = UpdateFriendSuccessful,
+
+        UpdateFriendFailedWithException = UpdateFriendFailed,
+
+        DeleteFriendSuccess = RemoveFriendSuccessful,
+
+        DeleteFriendFailedWithException = RemoveFriendFailed
     }
 }

@@ -22,6 +22,32 @@ namespace Landatro.CSuite.Core.Requests
 
         UserStatusMessage,
 
-        DeleteMessageForEveryOne
+        DeleteMessageForEveryOne,
+
+        UpdateAvatar,
+
+        AvatarChange,
+
+        StatusChange,
+
+        ChangedDisplayName,
+
+        UserFineTuning,
+
+        AccountStateChanging,
+
+        AccountStateChanged,
+
+        Error,
+
+        CreateAvatar = SetAvatar,
+
+        DeleteAvtar = RemoveAvatar,
+
+        LastSeenChange = LastSeenTime,
+
+        CreateCustomUserStatus = UserStatusMessage,
+
+        DeleteMessageTrackForAll = DeleteMessageForEveryOne
     }
 }

@@ -58,6 +58,36 @@ namespace Landatro.CSuite.Core.Requests
 
         TrackIdNotFoundIntheServer,
 
-        SetOrRemoveAvatar_OnlyAdminCanSetOrRemove
+        SetOrRemoveAvatar_OnlyAdminCanSetOrRemove,
+
+        UserDeviceRemoved,
+
+        UserRemoved,
+
+        AccountLicenseReached,
+
+        PreviousSessionNotClosed,
+
+        DeviceDeleted,
+
+        IncorrectResponse,
+
+        UserLastSeenNotFound,
+
+        None = Success,
+
+        NONE = Success,
+
+        NoError = Success,
+
+        NO_ERR = Success,
+
+        OK = Success,
+
+        Ok = Success,
+
+        MaximumNoOfDevicesReached = DevicesLimitReached,
+
+        ServerError = InternalSereverError
     }
 }

@@ -4,10 +4,13 @@ namespace Landatro.CSuite.Core.Requests
 {
     /// <summary>
     /// Combinable message flags, each a distinct power of two; for example Text | Image | GroupChat
-    /// gives 4108.
+    /// gives 4108. Every other name is either a combination of these flags (GroupImage is
+    /// GroupChat | Image, PrivateAudio is Audio | Evaporate) or carries one more bit of its own
+    /// (Typing, Reply, Encrypted...), so HasFlag(name) holds exactly for the kinds the name covers.
+    /// The underlying type is long: the bits from 31 up do not fit an int.
     /// </summary>
     [Flags]
-    public enum MessageType
+    public enum MessageType : long
     {
         None=0,
         Evaporate=1,
@@ -23,6 +26,169 @@ namespace Landatro.CSuite.Core.Requests
         CallNotifications=1024,
         Voice=2048,
         GroupChat=4096,
-        ForwardLocked=8192
+        ForwardLocked=8192,
+
+        // Kinds of their own, one new bit each.
+        FutureForce=1L<<14,
+        SMS=1L<<15,
+        SystemGroup=1L<<16,
+        PublicGroup=1L<<17,
+        GroupCreated=1L<<18,
+        Profile=1L<<19,
+        MsgFileText=1L<<20,
+        Typing=1L<<21,
+        KeyExchange=1L<<22,
+        Device=1L<<23,
+        EnboxFile=1L<<24,
+        EnteliDoxLink=1L<<25,
+        MessageDrop=1L<<26,
+        TransferComplete=1L<<27,
+        Reply=1L<<28,
+        Deleted=1L<<29,
+        Uploading=1L<<30,
+        UploadingFailed=1L<<31,
+        Encrypted=1L<<32,
+        ReadNotification=1L<<33,
+        ReceivedNotification=1L<<34,
+        ExpiredNotification=1L<<35,
+        ExpiredNotificationAck=1L<<36,
+
+        // Other names for single flags.
+        Normal=None,
+        Message=Text,
+        ChatMessage=Text,
+        Vaporize=Evaporate,
+        Group=GroupChat,
+        Info=Event,
+        ImageMessage=Image,
+        ImageDefault=Image,
+        AttachementImage=Image,
+        CameraPhoto=Image,
+        GalleryPhoto=Image,
+        GifImage=Image,
+        PdfImage=Image,
+        ImageMaxSize=Image,
+        VideoMessage=Video,
+        CameraVideo=Video,
+        VideoMaxSize=Video,
+        FileMessage=File,
+        FileAttachment=File,
+        Document=File,
+        SharedFile=File,
+        MsgCreateGroup=GroupCreated|Event,
+
+        // Evaporating ("private", "secret") kinds.
+        PrivateMessage=Text|Evaporate,
+        EvaporateImage=Image|Evaporate,
+        SecretImage=Image|Evaporate,
+        EvaporateVideo=Video|Evaporate,
+        SecretVideo=Video|Evaporate,
+        PrivateAudio=Audio|Evaporate,
+        SecretAudio=Audio|Evaporate,
+        PrivateFileAttachment=File|Evaporate,
+        SecretFile=File|Evaporate,
+        PrivateContact=Contact|Evaporate,
+
+        // Broadcast kinds.
+        TextForBroadcast=Text|Broadcast,
+        ImageForBroadcast=Image|Broadcast,
+        VideoForBroadcast=Video|Broadcast,
+        AudioForBroadcast=Audio|Broadcast,
+        FileForBroadcast=File|Broadcast,
+        ContactForBroadcast=Contact|Broadcast,
+        LocationForBroadcast=Location|Broadcast,
+
+        // Group kinds.
+        GroupText=GroupChat|Text,
+        GroupMessage=GroupChat|Text,
+        GroupImage=GroupChat|Image,
+        GroupVideo=GroupChat|Video,
+        GroupAudio=GroupChat|Audio,
+        GroupFile=GroupChat|File,
+        GroupFileAttachment=GroupChat|File,
+        PrivateGroupFile=GroupChat|File,
+        GroupContact=GroupChat|Contact,
+        GroupLocation=GroupChat|Location,
+        GroupEvent=GroupChat|Event,
+        GroupPrivateMessage=GroupMessage|Evaporate,
+        GroupPrivateAudio=GroupAudio|Evaporate,
+        GroupPrivateContact=GroupContact|Evaporate,
+        GroupPrivateFileAttachment=GroupFileAttachment|Evaporate,
+        SystemGroupText=SystemGroup|GroupText,
+        SystemGroupFile=SystemGroup|GroupFile,
+        PublicGroupMessage=PublicGroup|GroupMessage,
+        PublicGroupPrivateMessage=PublicGroup|GroupPrivateMessage,
+        PublicGroupAudio=PublicGroup|GroupAudio,
+        PublicGroupPrivateAudio=PublicGroup|GroupPrivateAudio,
+        PublicGroupContact=PublicGroup|GroupContact,
+        PublicGroupPrivateContact=PublicGroup|GroupPrivateContact,
+        PublicGroupFileAttachment=PublicGroup|GroupFileAttachment,
+        PublicGroupPrivateFileAttachment=PublicGroup|GroupPrivateFileAttachment,
+
+        // Kinds sent to SMS contacts.
+        SMSImage=SMS|Image,
+        SMSEvaporateImage=SMS|EvaporateImage,
+        SMSVideo=SMS|Video,
+        SMSEvaporateVideo=SMS|EvaporateVideo,
+
+        // Replies and deleted messages.
+        ImageReply=Image|Reply,
+        VideoReply=Video|Reply,
+        VoiceReply=Voice|Reply,
+        FileReply=File|Reply,
+        DeletedImage=Image|Deleted,
+        DeletedVideo=Video|Deleted,
+        DeletedVoice=Voice|Deleted,
+        DeletedFile=File|Deleted,
+        DeletedImageReply=ImageReply|Deleted,
+        DeletedVideoReply=VideoReply|Deleted,
+        DeletedVoiceReply=VoiceReply|Deleted,
+        DeletedFileReply=FileReply|Deleted,
+
+        // Attachments on their way up, and encrypted attachments.
+        ImageUploading=Image|Uploading,
+        VideoUploading=Video|Uploading,
+        AudioUploading=Audio|Uploading,
+        FileUploading=File|Uploading,
+        ImageUploadingFailed=Image|UploadingFailed,
+        VideoUploadingFailed=Video|UploadingFailed,
+        AudioUploadingFailed=Audio|UploadingFailed,
+        FileUploadingFailed=File|UploadingFailed,
+        EncryptedImage=Image|Encrypted,
+        EncryptedVideo=Video|Encrypted,
+        EncryptedAudio=Audio|Encrypted,
+        EncryptedFile=File|Encrypted,
+        EncryptedSecretImage=SecretImage|Encrypted,
+        EncryptedSecretVideo=SecretVideo|Encrypted,
+        EncryptedSecretAudio=SecretAudio|Encrypted,
+        EncryptedSecretFile=SecretFile|Encrypted,
+
+        // Read, received and expiry notices about a message of each kind.
+        TextReadNotification=Text|ReadNotification,
+        TextReceivedNotification=Text|ReceivedNotification,
+        TextExpiredNotification=Text|ExpiredNotification,
+        TextExpiredNotificationAck=Text|ExpiredNotificationAck,
+        ImageReadNotification=Image|ReadNotification,
+        ImageReceivedNotification=Image|ReceivedNotification,
+        ImageExpiredNotification=Image|ExpiredNotification,
+        ImageExpiredNotificationAck=Image|ExpiredNotificationAck,
+        VideoReadNotification=Video|ReadNotification,
+        VideoReceivedNotification=Video|ReceivedNotification,
+        VideoExpiredNotification=Video|ExpiredNotification,
+        VideoExpiredNotificationAck=Video|ExpiredNotificationAck,
+        AudioReadNotification=Audio|ReadNotification,
+        AudioReceivedNotification=Audio|ReceivedNotification,
+        AudioExpiredNotification=Audio|ExpiredNotification,
+        AudioExpiredNotificationAck=Audio|ExpiredNotificationAck,
+        FileExpiredNotification=File|ExpiredNotification,
+        FileExpiredNotificationAck=File|ExpiredNotificationAck,
+        ContactReadNotification=Contact|ReadNotification,
+        ContactReceivedNotification=Contact|ReceivedNotification,
+        ContactExpiredNotification=Contact|ExpiredNotification,
+        ContactExpiredNotificationAck=Contact|ExpiredNotificationAck,
+        LocationReadNotification=Location|ReadNotification,
+        LocationReceivedNotification=Location|ReceivedNotification,
+        LocationExpiredNotification=Location|ExpiredNotification,
+        LocationExpiredNotificationAck=Location|ExpiredNotificationAck
     }
 }

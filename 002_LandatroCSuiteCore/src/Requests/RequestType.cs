@@ -11,6 +11,8 @@ namespace Landatro.CSuite.Core.Requests
 
         ServerRequest,
 
-        ClientRequest
+        ClientRequest,
+
+        Group
     }
 }

@@ -11,6 +11,10 @@ namespace Landatro.CSuite.Core.Requests
 
         Online,
 
-        StatusMessage
+        StatusMessage,
+
+        LastSeen,
+
+        Default = None
     }
 }

@@ -27,8 +27,35 @@ namespace ESS.ServerClient.Core.Entities
 
         TrailExpired = 10,
 
-        LicenseExpired =11
+        LicenseExpired =11,
 
+        InternetConnection = 12,
+
+        KeyPairMismatch = 13,
+
+        Success = Authorized,
+
+        ValidUser = Authorized,
+
+        InValidUser = NotAuthorized,
+
+        EmailIdNotConfirmed = UserEmailIsNotConfirmed,
+
+        InactivePendingEmailConfirm = UserEmailIsNotConfirmed,
+
+        InvalidEmailId = InvalidUserNameOrEmailAddress,
+
+        InvalidCredentails = InvalidPassword,
+
+        UserNameOrPasswordInvalid = InvalidPassword,
+
+        NotIsActiveUser = UserIsNotActive,
+
+        InactivePendingApproval = UserIsNotActive,
+
+        TenentIDIsInvalid = InvalidTenancyName,
+
+        AccountBlocked = LockedOut
     }
 
 }

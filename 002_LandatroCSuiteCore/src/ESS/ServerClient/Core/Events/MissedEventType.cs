@@ -21,6 +21,20 @@ namespace ESS.ServerClient.Core.Events
 
         IncomingAdminEvent,
 
-        IncomingMessageTrackEvent
+        IncomingMessageTrackEvent,
+
+        Message = IncomingMessage,
+
+        ServerEvent = IncomingServerEvent,
+
+        GetFriendsPage = IncomingFriendsPage,
+
+        GetFriendInfoPage = IncomingFriendsInfoPage,
+
+        GroupEvent = GroupChangedNotification,
+
+        AdminEvent = IncomingAdminEvent,
+
+        MessageTrackEvent = IncomingMessageTrackEvent
     }
 }

@@ -12,6 +12,8 @@ namespace Microsoft.Azure.Devices.Client.Transport.Mqtt
         Opening = 0x02,
         Open = 0x04,
         Closed = 0x20,
-        Error = 0x40
+        Error = 0x40,
+        Connecting = Opening,
+        Errored = Error
     }
 }
