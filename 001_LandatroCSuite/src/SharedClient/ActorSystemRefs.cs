@@ -46,6 +46,7 @@ namespace Landatro.CSuite.SharedClient
         public static IEncryptionService EncryptionService { get; set; }
         public static Dictionary<string, string> ConnectionHeaders = new Dictionary<string, string>();
         public static AppSettings appSettings;
+        public static DatabaseIO DbIO = new DatabaseIO();
         public static bool IsAccountActorsCreated { get; set; }
         /// <summary>
         /// Can be called only once. A second call throws because System is already set.

@@ -38,7 +38,7 @@ namespace Landatro.CSuite.SharedClient
         Serializer serializer = new Serializer();
         MultithreadEventLoopGroup eventLoopGroup;
         Exception fatalException;
-        readonly TaskCompletionSource connectCompletion = new TaskCompletionSource();
+        readonly DotNetty.Common.Concurrency.TaskCompletionSource connectCompletion = new DotNetty.Common.Concurrency.TaskCompletionSource();
         int state = (int)TransportState.NotInitialized;
         int FailureCount=0;
         System.Timers.Timer reconnectTimer = new System.Timers.Timer();

@@ -19,6 +19,13 @@ namespace Landatro.CSuite.SharedClient
         FileDownloadFailed,
         FileDownloaded,
         SeenAckFail,
-        Seen
+        Seen,
+        FailedSend,
+        PendingSend,
+        Saved,
+        Opened,
+        OpenedWaitingResponse,
+        OpenedAndRequestPending,
+        Local
     }
 }

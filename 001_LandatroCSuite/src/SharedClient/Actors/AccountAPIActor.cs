@@ -8,6 +8,7 @@ namespace Landatro.CSuite.SharedClient.Actors
     using System.Linq;
     using Landatro.CSuite.SharedClient;
     using Landatro.CSuite.SharedClient.Helpers;
+    using Landatro.CSuite.SharedClient.Utility;
     using Landatro.CSuite.SharedClient.Messages;
     using ESS.ServerClient.Core;
 

@@ -310,19 +310,19 @@ namespace Landatro.CSuite.SharedClient.Actors
                         else
                         {
                             // Trigger file upload
-                            var file = RealmDatabase.GetFileItemFromMessageToken(UserID, sendMessage.Message.MessageToken);
-                            if (file != null)
+                            var uploadFile = RealmDatabase.GetFileItemFromMessageToken(UserID, sendMessage.Message.MessageToken);
+                            if (uploadFile != null)
                             {
-                                var clonedFileItem = file.Clone();
+                                var clonedFileItem = uploadFile.Clone();
                                 // The stored parent path starts with '/', which is trimmed because
                                 // Path.Combine discards the base when the second part is rooted.
                                 // For example, base "/data/x" plus parent "/chat" gives
                                 // "/data/x/chat".
-                                var resourceParentPath = Path.Combine(appSettings.InternalStorageBasePath, file.Parent.TrimStart('/'));
-                                var fullPath = Path.Combine(resourceParentPath, file.FilePath);
+                                var resourceParentPath = Path.Combine(appSettings.InternalStorageBasePath, uploadFile.Parent.TrimStart('/'));
+                                var fullPath = Path.Combine(resourceParentPath, uploadFile.FilePath);
 
                                 var transferItem = new TransferHistory();
-                                transferItem.FileId = file.FileId;
+                                transferItem.FileId = uploadFile.FileId;
                                 transferItem.IsDownload = false;
                                 transferItem.Status = TransferStatus.InProgress;
                                 transferItem.CurrentSize = 0;
@@ -333,7 +333,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                                 localStorageActor.Tell(new UpdateMessageStatus(sendMessage.Message.MessageToken, MessageStatus.FileUploading, DateTimeOffset.UtcNow));
                                 // The upload is queued after the status change, so the UI shows
                                 // uploading before any progress arrives.
-                                cloudStorageActor.Tell(new UploadFile(file.FileId, fullPath, file.RelativePath, FileItemType.Chat));
+                                cloudStorageActor.Tell(new UploadFile(uploadFile.FileId, fullPath, uploadFile.RelativePath, FileItemType.Chat));
                             }
                         }
 

@@ -75,7 +75,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 {
                     // This local shadows the appSettings field inside the loop; it is the
                     // per-account settings used only for the license check.
-                    var appSettings = new AccountSettings(accountId.Key);
+                    var appSettings = new SharedClient.AccountSettings(accountId.Key);
                     if (!appSettings.IsAccountLicenseExpired)
                     {
                         // Only accounts whose license has not expired get a worker, so Accounts

@@ -58,6 +58,9 @@ using LastSeenInfo = Landatro.CSuite.Core.Entities.LastSeenInfo;
 using Presence = Landatro.CSuite.Core.Presence;
 using SharedUtils = Landatro.CSuite.SharedClient.Helpers.SharedUtils;
 using DeviceInfo = Landatro.CSuite.Core.Entities.DeviceInfo;
+using PushedEvent = Landatro.CSuite.Core.Events.PushedEvent;
+using ChangesType = Landatro.CSuite.Core.Events.ChangesType;
+using AdminEventType = Landatro.CSuite.Core.Events.AdminEventType;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.IO;
 using Message = Landatro.CSuite.SharedClient.Models.Message;
 using MessageType = Landatro.CSuite.Core.Requests.MessageType;
+using Akka.Event;
 #pragma warning disable RECS0165
 #pragma warning disable RECS0165
 
@@ -467,7 +468,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         || msg.Type == MessageType.PdfImage || msg.Type == MessageType.Contact
                         || msg.Type == MessageType.VideoMaxSize || msg.Type == MessageType.ImageMaxSize) //Delete File Item
                     {
-                        RealmDatabase.DeleteFileItems(msg.MessageToken, _accountId);
+                        RealmDatabase.DeleteFileItems(msg, _accountId);
                     }
                     // The type is copied before the removal, because a removed Realm object can no
                     // longer be read.
@@ -492,7 +493,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         realm.Write(() =>
                         {
-                            if (!msgType.HasFlag(SharedClient.Models.MessageType.Typing))
+                            if (!msgType.HasFlag(MessageType.Typing))
                             {
                                 var devicemessagelist = realm.All<DeviceMessage>()
                                     .Where(m => m.MessageToken == message.messageToken).ToList();
@@ -620,7 +621,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         
                       msg._status = (int)message.Status;
-                        if (msg.Status == Landatro.CSuite.SharedClient.Models.MessageStatus.Sent &&
+                        if (msg.Status == Landatro.CSuite.SharedClient.MessageStatus.Sent &&
                             (msg.Type.HasFlag(MessageType.Vaporize)) && (msg.Sender == ActorSystemRefs.ActiveAccount))
                         {
                             // EvaporateTime starts as a duration in seconds and becomes an
@@ -636,11 +637,11 @@ namespace Landatro.CSuite.SharedClient.Actors
                         }
                         // Delivered and Seen each keep their own timestamp, taken from the same
                         // incoming field.
-                        if (message.Status == Landatro.CSuite.SharedClient.Models.MessageStatus.Delivered)
+                        if (message.Status == Landatro.CSuite.SharedClient.MessageStatus.Delivered)
                         {
                             msg.DeliveredAt = message.DeliveredOrSeenAt;
                         }
-                        else if (message.Status == Landatro.CSuite.SharedClient.Models.MessageStatus.Seen)
+                        else if (message.Status == Landatro.CSuite.SharedClient.MessageStatus.Seen)
                         {
                             msg.SeenAt = message.DeliveredOrSeenAt;
 

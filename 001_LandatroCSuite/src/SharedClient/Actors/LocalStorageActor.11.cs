@@ -13,11 +13,17 @@ using System.Linq;
 using System.Threading.Tasks;
 using Message = Landatro.CSuite.SharedClient.Models.Message;
 using VoiceCallLog = Landatro.CSuite.SharedClient.Models.VoiceCallLog;
+using Akka.Event;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {
     public partial class LocalStorageActor : ReceiveActor
     {
+        /// <summary>
+        /// The account's store, as the other parts open it.
+        /// </summary>
+        private Realm realm => RealmDatabase.GetInstance(_accountId);
+
         private async Task UpdateCallLogsInLocalDB(UpdateVoiceCallRating message)
         {
             var item = realm.All<VoiceCallLog>().Where(x => x.VoiceCallSid == message.VoiceCallSid).FirstOrDefault();

@@ -12,6 +12,7 @@ using Landatro.CSuite.SharedClient.Models;
 using Realms;
 using Serilog;
 using Message = Landatro.CSuite.SharedClient.Models.Message;
+using FetchAckType = Landatro.CSuite.SharedClient.Messages.AckType;
 
 namespace Landatro.CSuite.SharedClient.Actors
 {

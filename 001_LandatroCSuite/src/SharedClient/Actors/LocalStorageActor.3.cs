@@ -88,11 +88,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                     var defaultMessage = string.Empty;
                     realm.Write(() =>
                     {
-                        recentUsers.Add(message.Messagetarackdata.Sender);
-                        recentUsers.Add(message.Messagetarackdata.Recipient);
-                        // The other party in the conversation is picked: the recipient when this
-                        // account sent the message, otherwise the sender.
-                        defaultMessage = (message.Messagetarackdata.Sender.Equals(_accountId)) ? message.Messagetarackdata.Recipient : message.Messagetarackdata.Sender;
+                        recentUsers.Add(_accountId);
+                        recentUsers.Add(message.ConversationFriendId);
+                        // The other party in the conversation is the conversation friend.
+                        defaultMessage = message.ConversationFriendId;
                     });
                     RealmDatabase.UpdateRecents(recentUsers.Distinct().ToList(), _accountId);
                     //deleting messages always refreshing message

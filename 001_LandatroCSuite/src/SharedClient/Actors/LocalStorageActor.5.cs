@@ -41,7 +41,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     Friend newGroup = new Friend();
                     newGroup.UserId = participants.Notification.GroupId;
                     newGroup.DisplayName = participants.Notification.Name;
-                    newGroup.FriendType = (int)FriendType.Group;
+                    newGroup.FriendType = FriendType.Group;
                     newGroup.IsAvatar = participants.Notification.IsAvatarExist;
                     realmInstance.Write(() =>
                     {
@@ -119,7 +119,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             msgOb.GroupId = participants.Notification.GroupId;
                             msgOb.Sender = participants.Notification.GroupId.ToString();
                             msgOb.Recipient = _accountId;
-                            msgOb.Type = (int)MessageType.GroupChat;
+                            msgOb.Type = MessageType.GroupChat;
                             msgOb.SenderName = participants.Notification.Name;
                             // For example, with group name "Team" and owner "Ana" this gives "You
                             // have been added to Team by Ana".
@@ -150,7 +150,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             msgOb.GroupId = participants.Notification.GroupId;
                             msgOb.Sender = participants.Notification.GroupId.ToString();
                             msgOb.Recipient = _accountId;
-                            msgOb.Type = (int)MessageType.GroupChat;
+                            msgOb.Type = MessageType.GroupChat;
                             msgOb.SenderName = participants.Notification.Name;
                             msgOb.Text = $"You have been added to {msgOb.SenderName} by {changesAuthorInfo.DisplayName}";
                             ActorSystemRefs.NotificationActor.Tell(new ShowGroupCreateNotification(_accountId, msgOb));

@@ -395,6 +395,14 @@ namespace Landatro.CSuite.SharedClient.Actors
         }
 
         /// <summary>
+        /// The "You added" group event for a participant this account added.
+        /// </summary>
+        private void AddMessageToRecents(AddParticipantsResult groupParticipants, string displayName, bool groupExists, bool isAdmin)
+        {
+            SaveGroupEventMessage(groupParticipants.GroupId, "You added ", displayName, DateTimeOffset.UtcNow);
+        }
+
+        /// <summary>
         /// Both the message and its recents entry are queued to this actor. They are processed in
         /// order after the current handler finishes, not synchronously.
         /// </summary>

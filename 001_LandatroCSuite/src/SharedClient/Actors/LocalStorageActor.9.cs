@@ -14,6 +14,11 @@ namespace Landatro.CSuite.SharedClient.Actors
 {
     public partial class LocalStorageActor : ReceiveActor
     {
+        /// <summary>
+        /// Set while a vapor-message cleanup reads the store.
+        /// </summary>
+        private bool readRealmInstance;
+
         private async void EvaporateMessages()
         {
             Realm realm = RealmDatabase.GetInstance(_accountId);
@@ -39,16 +44,16 @@ namespace Landatro.CSuite.SharedClient.Actors
                         // Each message is looked up again through the write transaction's realm,
                         // and deletes go through that instance.
                         var mainObjects = temprealm.All<Message>()
-                                                .Where(f => f.MessageId == item.MessageId)
+                                                .Where(f => f.MessageToken == item.MessageToken)
                                                 .FirstOrDefault();
                         if (mainObjects != null)
                         {
                             // Only these message types carry an attached file to delete from
                             // storage.
-                            if (mainObjects.MsgType == (int)KeepMsgPattern.Document ||
-                               mainObjects.MsgType == (int)KeepMsgPattern.Image ||
-                               mainObjects.MsgType == (int)KeepMsgPattern.Video ||
-                               mainObjects.MsgType == (int)KeepMsgPattern.Audio)
+                            if (mainObjects._type == (int)KeepMsgPattern.Document ||
+                               mainObjects._type == (int)KeepMsgPattern.Image ||
+                               mainObjects._type == (int)KeepMsgPattern.Video ||
+                               mainObjects._type == (int)KeepMsgPattern.Audio)
                             {
                                 MessageFileDeleteHelper.DeleteFile(mainObjects);
                             }
@@ -57,24 +62,21 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                             // Each address is recorded once, so recents are refreshed once per
                             // conversation.
-                            if (!usersWithVaporMsgs.Contains(mainObjects.Address))
+                            var address = string.IsNullOrEmpty(mainObjects.GroupId) ? (mainObjects.Sender == _accountId ? mainObjects.Recipient : mainObjects.Sender) : mainObjects.GroupId;
+                            if (!usersWithVaporMsgs.Contains(address))
                             {
-                                usersWithVaporMsgs.Add(mainObjects.Address);
+                                usersWithVaporMsgs.Add(address);
                             }
 
-                            // The notification id is derived from UniqueTimeStamp modulo
-                            // int.MaxValue so it fits an int. For example, 2147483650 % 2147483647
-                            // = 3.
-                            var notificationId = (int)(mainObjects.UniqueTimeStamp % int.MaxValue);
-                            NotificationManagerCompat.From(Android.App.Application.Context).Cancel(notificationId);
+                            ActorSystemRefs.NotificationService?.ClearNotification();
 
                             // remove received msg if parent and child's are removed from db
-                            if (mainObjects.ParentMessageId == 0 && mainObjects._status == (int)MessageStatus.Received && mainObjects.ChildMessageCount != null)
+                            if (!mainObjects.IsReplyMsg && mainObjects._status == (int)MessageStatus.Received)
                             {
                                 // Replies to a received top-level message are removed together
                                 // with it.
                                 var childObjects = temprealm.All<Message>()
-                                               .Where(f => f.ParentMessageId == mainObjects.MessageId)
+                                               .Where(f => f.ReplyMessageToken == mainObjects.MessageToken)
                                                .ToList();
 
                                 foreach (var item1 in childObjects)

@@ -451,8 +451,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                         HandleSaveAccountSettings(sas);
                         break;
                     case nameof(SaveTackingData):
-                        SaveTackingData std = obj as SaveTackingData;
-                        HandleSaveTackingData(std);
+                        SaveTackingData stdt = obj as SaveTackingData;
+                        HandleSaveTackingData(stdt);
                         break;
                     case nameof(OpponentUserStatus):
                         OpponentUserStatus ous = obj as OpponentUserStatus;
@@ -509,7 +509,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 {
                     // Realm.Remove needs objects that are managed by this Realm. Items from
                     // another instance or never added make the write throw.
-                    realm.Remove(noteItem);
+                    realm.Remove(realm.Find<NoteItem>(noteItem));
                 }
             });
             foreach (var notesSusbscriber in NotesSubscribers)

@@ -202,7 +202,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                                         _log.Info("SessionTerminate received : SID: {0},ReceiverDeviceId:{1}", jingleMessage.Sid, jingleMessage.ReceiverDeviceId);
                                         if (jingleMessage.CallType == CallType.UnansweredCall || jingleMessage.CallType == CallType.MissedCall)
                                         {
-                                            LandatroApplication.NotificationService.MissedCallNotification(jingleMessage, jingleMessage.SenderId, CallerDisplayName);
+                                            ActorSystemRefs.NotificationService.MissedCallNotification(jingleMessage, jingleMessage.SenderId, CallerDisplayName);
                                         }
                                     }
                                 }
@@ -274,8 +274,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                         CallerDisplayName = CallerDisplayName.TrimEnd(',');
                     }
 
-                    ActorSystemRefs.Navigation.NavigateTo("InCallPage", new InCall(activeJingleMessages[callAccepted.SessionId].Initiator, CallerDisplayName,
-                        activeJingleMessages[callAccepted.SessionId].RecipientIds, activeJingleMessages[callAccepted.SessionId].VoiceCallType, activeJingleMessages[callAccepted.SessionId].Sid, activeJingleMessages[callAccepted.SessionId].AccountId, isMuteEnable, isSpeakerEnable), NavigationType.Modally);
+                    ActorSystemRefs.Navigation.NavigateTo("InCallPage", new object[] { new InCall(activeJingleMessages[callAccepted.SessionId].Initiator, CallerDisplayName,
+                        activeJingleMessages[callAccepted.SessionId].RecipientIds, activeJingleMessages[callAccepted.SessionId].VoiceCallType, activeJingleMessages[callAccepted.SessionId].Sid, activeJingleMessages[callAccepted.SessionId].AccountId, isMuteEnable, isSpeakerEnable) }, NavigationType.Modally);
                     // AnswerCall runs on the thread pool and is not awaited, so the notification
                     // and ring stop below happen while answering is still in progress.
                     AnswerCall(activeJingleMessages[callAccepted.SessionId]);
@@ -770,8 +770,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                             CallerDisplayName = CallerDisplayName.TrimEnd(',');
                         }
 
-                        ActorSystemRefs.Navigation.NavigateTo("InCallPage", new InCall(msg.Initiator, CallerDisplayName,
-                       msg.RecipientIds, msg.VoiceCallType, msg.Sid, msg.AccountId, isMuteEnable, isSpeakerEnable), NavigationType.Modally);
+                        ActorSystemRefs.Navigation.NavigateTo("InCallPage", new object[] { new InCall(msg.Initiator, CallerDisplayName,
+                       msg.RecipientIds, msg.VoiceCallType, msg.Sid, msg.AccountId, isMuteEnable, isSpeakerEnable) }, NavigationType.Modally);
 
                         ActorSystemRefs.NotificationActor.Tell(msg);
 

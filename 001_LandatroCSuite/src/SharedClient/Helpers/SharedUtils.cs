@@ -496,7 +496,7 @@ namespace Landatro.CSuite.SharedClient.Helpers
                     }
 
 
-                    appSettings.ExternalStorageBasePath = Android.OS.Environment.ExternalStorageDirectory.AbsolutePath;
+                    appSettings.ExternalStorageBasePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
 
                     accountSettings.NotesBasePath = newDirNotes;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Requests;
 
 namespace Landatro.CSuite.SharedClient.Messages
@@ -16,11 +18,17 @@ namespace Landatro.CSuite.SharedClient.Messages
         /// </summary>
         public Errors Response { get; private set; }
 
-        public AddParticipantsResult(string groupID, string receiverDeviceId, Errors response)
+        public List<GroupChatParticipant> ParticipantsArray { get; private set; }
+
+        /// <summary>
+        /// Without a participant list the result carries an empty one.
+        /// </summary>
+        public AddParticipantsResult(string groupID, string receiverDeviceId, Errors response, List<GroupChatParticipant> participantsArray = null)
         {
             GroupId = groupID;
             ReceiverDeviceId = receiverDeviceId;
             Response = response;
+            ParticipantsArray = participantsArray ?? new List<GroupChatParticipant>();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Landatro.CSuite.SharedClient.Messages
 {
@@ -13,6 +14,21 @@ namespace Landatro.CSuite.SharedClient.Messages
         public bool IsDelete { get; private set; }
 
         public string UserId { get; private set; }
+
+        /// <summary>
+        /// The user whose status this is; null for the account's own status.
+        /// </summary>
+        public string OwnerId { get; set; }
+
+        public string Message => StatusMsges?.FirstOrDefault()?.StatusMsg;
+
+        public int StatusType => StatusMsges?.FirstOrDefault()?._StatusType ?? 0;
+
+        public DateTimeOffset? DateCreated => StatusMsges?.FirstOrDefault()?._DateCreated ?? DateTimeOffset.UtcNow;
+
+        public DateTimeOffset? DateEdited => DateTimeOffset.UtcNow;
+
+        public DateTimeOffset? ExpireTime => StatusMsges?.FirstOrDefault()?._ExpiresAfter;
 
         /// <summary>
         /// The first argument becomes UserId. ModifiedDate is never set here and stays at its

@@ -1,6 +1,7 @@
 namespace Landatro.CSuite.SharedClient.Messages
 {
 	using System.Collections.Generic;
+	using System.Linq;
 
 	using Landatro.CSuite.SharedClient.Models;
 
@@ -10,6 +11,11 @@ namespace Landatro.CSuite.SharedClient.Messages
 	public class DeleteCallLogs
 	{
 		public List<VoiceCallLog> CallLogItems { get; private set; }
+
+		/// <summary>
+		/// The call sids of the logs to delete.
+		/// </summary>
+		public List<string> CallLogs => CallLogItems?.Select(c => c.VoiceCallSid).ToList();
 
         public DeleteCallLogs(List<VoiceCallLog> callLogItems)
         {

@@ -1,5 +1,6 @@
 using Landatro.CSuite.SharedClient.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Landatro.CSuite.SharedClient.Messages
 {
@@ -9,6 +10,11 @@ namespace Landatro.CSuite.SharedClient.Messages
     public class DeleteRecents
     {
         public List<RecentActivity> Messages { get; private set; }
+
+        /// <summary>
+        /// The user name of the first entry.
+        /// </summary>
+        public string UniqueId => Messages?.FirstOrDefault()?.UserName;
 
         public DeleteRecents(List<RecentActivity> messages)
         {

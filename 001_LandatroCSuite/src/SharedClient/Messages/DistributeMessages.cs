@@ -57,6 +57,8 @@ namespace Landatro.CSuite.SharedClient.Messages
         public string UserID { get; private set; }
         public RecentActivityType RecentAction { get; private set; }
 
+        public string UserName => UserID;
+
         public RemoveDirtyRecents(string userID, RecentActivityType recentAction)
         {
             UserID = userID;

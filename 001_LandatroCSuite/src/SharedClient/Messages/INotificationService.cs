@@ -16,7 +16,8 @@ namespace Landatro.CSuite.SharedClient.Messages
     {
         Add,
         Remove,
-        DeleteBroadcast
+        DeleteBroadcast,
+        Clear
     }
 
     public enum NoteActionType
@@ -56,6 +57,9 @@ namespace Landatro.CSuite.SharedClient.Messages
     public enum AckType
     {
         Normal,
-        AdminEvent
+        AdminEvent,
+        BroadCast,
+        Self,
+        History
     }
 }

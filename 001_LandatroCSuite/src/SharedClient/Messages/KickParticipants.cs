@@ -35,6 +35,8 @@ namespace Landatro.CSuite.SharedClient.Messages
 
         public List<string> ParticipantIds { get; private set; }
 
+        public List<string> Participants => ParticipantIds;
+
         public Core.Requests.Errors Response { get; private set; }
 
         /// <summary>

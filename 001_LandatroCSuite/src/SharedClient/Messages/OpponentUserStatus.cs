@@ -11,6 +11,10 @@ namespace Landatro.CSuite.SharedClient.Messages
         public DateTimeOffset _CreatedAt { get; private set; }
         public string _UserStatusMessage { get; private set; }
         public string _UserId { get; private set; }
+        public string InboxId => _UserId;
+        public int _StatusType => 0;
+        public DateTimeOffset? _DateCreated => _CreatedAt;
+        public DateTimeOffset? _DateEdited => _CreatedAt;
 
         /// <summary>
         /// Arguments come in a different order from the properties; createdAt is third.

@@ -7,6 +7,13 @@ namespace Landatro.CSuite.SharedClient.Messages
     {
         public long RecentVaporMessageTime { get; private set; }
 
+        /// <summary>
+        /// No timed messages remain; the time stays 0.
+        /// </summary>
+        public RemainingVaporMessagesAvailable()
+        {
+        }
+
         public RemainingVaporMessagesAvailable(long recentVaporMessageTime)
         {
             RecentVaporMessageTime = recentVaporMessageTime;

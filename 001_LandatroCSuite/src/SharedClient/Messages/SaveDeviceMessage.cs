@@ -18,6 +18,17 @@ namespace Landatro.CSuite.SharedClient.Messages
 
         public DateTimeOffset SeenAt { get; private set; }
 
+        /// <summary>
+        /// The row to store, keyed by device id and message token.
+        /// </summary>
+        public Models.DeviceMessage DeviceMessage => new Models.DeviceMessage
+        {
+            Id = DeviceId + "_" + MessageToken,
+            DeviceId = DeviceId,
+            MessageToken = MessageToken,
+            _status = (int)Status
+        };
+
 
         /// <summary>
         /// Leaves both DeliverAt and SeenAt at their defaults.

@@ -67,6 +67,8 @@ namespace Landatro.CSuite.SharedClient.Messages
         public TransactionType Type { get; private set; }
 
         public string ReciverName { get; private set; }
+        public TransactionType TransactionType => Type;
+        public Models.CSuiteType CSuiteType { get; private set; }
         public TrackingMessageInfo(string trackId, string senderId, string receiverId, string groupId, double duration,
             TransactionType tranType, string receiverName)
         {

@@ -14,6 +14,8 @@ namespace Landatro.CSuite.SharedClient.Messages
         /// </summary>
         public FileStatus FileStatus;
 
+        public string FileId => CallBackID;
+
         public UpdateFileStatus(string _callBackID, FileStatus status)
 		{
 			this.CallBackID = _callBackID;

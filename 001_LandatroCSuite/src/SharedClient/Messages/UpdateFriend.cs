@@ -15,6 +15,8 @@ namespace Landatro.CSuite.SharedClient.Messages
         /// A public field, unlike the other members, so it stays writable after construction.
         /// </summary>
         public AckType AckType;
+
+        public bool IsCreate => ActionType == FriendActionType.Add;
         public UpdateFriend(FriendActionType actionType, FriendV1 friend, string eventId, AckType ackType)
         {
             ActionType = actionType;

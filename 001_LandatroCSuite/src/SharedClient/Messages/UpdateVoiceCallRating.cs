@@ -7,6 +7,8 @@ namespace Landatro.CSuite.SharedClient.Messages
     {
         public float CallRating { get; private set; }
         public string Sid { get; private set; }
+        public decimal Rating => (decimal)CallRating;
+        public string VoiceCallSid => Sid;
         public UpdateVoiceCallRating(float callRating, string sid)
         {
             CallRating = callRating;

@@ -103,6 +103,32 @@ namespace Landatro.CSuite.SharedClient.Models
         //to track upload/download progress
         [Realms.Ignored]
         public double progress { get; set; }
+
+        public FileStatus FileStatus
+        {
+            get => Status;
+            set => Status = value;
+        }
+
+        /// <summary>
+        /// A group's avatar row has the group id as its file name.
+        /// </summary>
+        public string FileName => FilePath;
+
+        [Realms.Preserve]
+        public int IsAvatar { get; set; }
+
+        [Realms.Preserve]
+        public string AvatarPath { get; set; }
+
+        [Realms.Preserve]
+        public int _client { get; set; }
+
+        public Client Client
+        {
+            get => (Client)this._client;
+            set => this._client = (int)value;
+        }
         
         /// <summary>
         /// Orders by the concatenation of Name and FilePath, so "ab"+"c" and "a"+"bc" compare

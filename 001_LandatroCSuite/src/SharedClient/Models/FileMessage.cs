@@ -123,7 +123,7 @@ namespace Landatro.CSuite.SharedClient.Models
         /// ignoring Text. The new Message is always marked Unsent whatever Status holds, and
         /// Duration, Thumbnail and the names are not passed on.
         /// </summary>
-        public Message Serialize()
+        public Messages.Message Serialize()
         {
             var fileContent = 
                 JsonConvert.SerializeObject(
@@ -135,7 +135,7 @@ namespace Landatro.CSuite.SharedClient.Models
                         Extension = Extension
                     });
 
-            var msg =  new Message(MessageToken, Sender, Recipient, fileContent, Type, CreatedAt, TrackId, EvaporateTime, IsReplyMsg, ReplyMessageToken, GroupId, MessageStatus.Unsent);
+            var msg =  new Messages.Message(MessageToken, Sender, Recipient, fileContent, Type, CreatedAt, TrackId, EvaporateTime, IsReplyMsg, ReplyMessageToken, GroupId, MessageStatus.Unsent);
 
             return msg;
         }

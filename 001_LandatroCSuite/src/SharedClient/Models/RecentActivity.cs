@@ -44,5 +44,11 @@ namespace Landatro.CSuite.SharedClient.Models
         public bool IsDirty { get; set; }
 
         public bool IsIncomingMessage { get; set; }
+
+        public string Name { get; set; }
+
+        public string AvatarFileName { get; set; }
+
+        public DateTimeOffset UpdatedAt { get; set; }
     }
 }

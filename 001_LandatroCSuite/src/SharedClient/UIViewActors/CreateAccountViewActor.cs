@@ -18,7 +18,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (message)
                 {
-                    case CreateAccountViewActorCommands.CreateAccountCommand:
+                    case CreateAccountViewActorCommands.CreateAccount:
                         try
                         {
                             var createAccountMessage = await ActorSystemRefs.AccountAPIActor.Ask(new CreateAccount(_viewModel.FirstName,

@@ -13,13 +13,13 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
         {
             _viewModel = viewModel;
 
-            // RecordAudio is accepted but does nothing. Other values of CustomCamViewActorCommands
+            // LoadStateData is accepted but does nothing. Other values of CustomCamViewActorCommands
             // are also received and ignored.
             Receive<CustomCamViewActorCommands>(message =>
             {
                 switch (message)
                 {
-                    case CustomCamViewActorCommands.RecordAudio:
+                    case CustomCamViewActorCommands.LoadStateData:
                         break;
                 }
             });

@@ -33,7 +33,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             //Handles the event calls in Dashboard Page
             Receive <DashboardViewActorCommands>(async (command) =>  
             {
-                if (command == DashboardViewActorCommands.LoadOwnerAccount)
+                if (command == DashboardViewActorCommands.LoadStateData)
                 {
                     var activeAccountId = ActorSystemRefs.ActiveAccount;
                     var settingsInstance = new AccountSettings(activeAccountId);
@@ -355,69 +355,69 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 case FriendType.Friend:
                     message = new Message(
-                    messageId: Guid.NewGuid().ToString(),
-                    sender: ActorSystemRefs.ActiveAccount,
-                    reciever: friend.UserId,
-                    payload: _viewModel.SharedContent,
-                    type: msgType,
-                    isDelivered: DateTimeOffset.UtcNow.UtcDateTime,
-                    notifyId: Guid.NewGuid().ToString(),
-                    vaporTime: vaporTime,
-                    isSent: false,
-                    eTag: string.Empty,
-                    groupMemberId: null,
-                    searchStatus: MessageStatus.Unsent);
+                    Guid.NewGuid().ToString(),
+                    ActorSystemRefs.ActiveAccount,
+                    friend.UserId,
+                    _viewModel.SharedContent,
+                    msgType,
+                    DateTimeOffset.UtcNow.UtcDateTime,
+                    Guid.NewGuid().ToString(),
+                    vaporTime,
+                    false,
+                    string.Empty,
+                    null,
+                    MessageStatus.Unsent);
                     break;
 
                 case FriendType.SystemGroup:
                     message = new Message(
-                   messageId: Guid.NewGuid().ToString(),
-                   sender: ActorSystemRefs.ActiveAccount,
-                   reciever: friend.UserId,
-                   payload: _viewModel.SharedContent,
-                   type: msgType,
-                   isDelivered: DateTimeOffset.UtcNow.UtcDateTime,
-                   notifyId: Guid.NewGuid().ToString(),
-                   vaporTime: vaporTime,
-                   isSent: false,
-                   eTag: string.Empty,
-                   groupMemberId: friend.UserId,
-                   searchStatus: MessageStatus.Unsent);
+                   Guid.NewGuid().ToString(),
+                   ActorSystemRefs.ActiveAccount,
+                   friend.UserId,
+                   _viewModel.SharedContent,
+                   msgType,
+                   DateTimeOffset.UtcNow.UtcDateTime,
+                   Guid.NewGuid().ToString(),
+                   vaporTime,
+                   false,
+                   string.Empty,
+                   friend.UserId,
+                   MessageStatus.Unsent);
                     break;
                 // Private groups leave the method here through SendBroadcastMessage, already
                 // marked Sent, and never reach the SendMessage below.
                 case FriendType.PrivateGroup:
                     message = new Message(
-                   messageId: Guid.NewGuid().ToString(),
-                   sender: ActorSystemRefs.ActiveAccount,
-                   reciever: friend.UserId,
-                   payload: _viewModel.SharedContent,
-                   type: msgType,
-                   isDelivered: DateTimeOffset.UtcNow.UtcDateTime,
-                   notifyId: Guid.NewGuid().ToString(),
-                   vaporTime: vaporTime,
-                   isSent: false,
-                   eTag: string.Empty,
-                   groupMemberId: null,
-                   searchStatus: MessageStatus.Sent); 
+                   Guid.NewGuid().ToString(),
+                   ActorSystemRefs.ActiveAccount,
+                   friend.UserId,
+                   _viewModel.SharedContent,
+                   msgType,
+                   DateTimeOffset.UtcNow.UtcDateTime,
+                   Guid.NewGuid().ToString(),
+                   vaporTime,
+                   false,
+                   string.Empty,
+                   null,
+                   MessageStatus.Sent); 
                     // The friend's UserId travels both inside the message and as the broadcast
                     // target.
                     ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(message,friend.UserId));
                     return;
                 case FriendType.Broadcast:
                     message = new Message(
-                    messageId: Guid.NewGuid().ToString(),
-                    sender: ActorSystemRefs.ActiveAccount,
-                    reciever: friend.UserId,
-                    payload: _viewModel.SharedContent,
-                    type: msgType,
-                    isDelivered: DateTimeOffset.UtcNow.UtcDateTime,
-                    notifyId: Guid.NewGuid().ToString(),
-                    vaporTime: vaporTime,
-                    isSent: false,
-                    eTag: string.Empty,
-                    groupMemberId: null,
-                    searchStatus: MessageStatus.Unsent);
+                    Guid.NewGuid().ToString(),
+                    ActorSystemRefs.ActiveAccount,
+                    friend.UserId,
+                    _viewModel.SharedContent,
+                    msgType,
+                    DateTimeOffset.UtcNow.UtcDateTime,
+                    Guid.NewGuid().ToString(),
+                    vaporTime,
+                    false,
+                    string.Empty,
+                    null,
+                    MessageStatus.Unsent);
                     break;
 
             }
@@ -450,24 +450,24 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             
             var fileMessage = new FileMessage(
                                 messageId,
-                                utcNow: DateTime.UtcNow,
-                                recieverUserId: friend.UserId,
-                                senderUserId: ActorSystemRefs.ActiveAccount,
-                                senderDisplayName: accountSettings.DisplayName,
-                                recieverDisplayName: friend.DisplayName,
-                                filename: fileName,
-                                containerRefId: containerRefId,
-                                extension: extension,
-                                fileSize: fileSize,
-                                transferredBytesCount: 0,
-                                isSent: MessageStatus.FileWaitingToUpload,
-                                type: type,
-                                category: notifyId,
-                                privateKey: null,
-                                evaporateTime: evaporateTime,
-                                isEvaporated: false,
-                                eTag: string.Empty,
-                                groupMemberId: groupId);
+                                DateTime.UtcNow,
+                                friend.UserId,
+                                ActorSystemRefs.ActiveAccount,
+                                accountSettings.DisplayName,
+                                friend.DisplayName,
+                                fileName,
+                                containerRefId,
+                                extension,
+                                fileSize,
+                                0,
+                                MessageStatus.FileWaitingToUpload,
+                                type,
+                                notifyId,
+                                null,
+                                evaporateTime,
+                                false,
+                                string.Empty,
+                                groupId);
             // The account manager receives the serialized file message wrapped in the same
             // SendMessage used for text.
             var message = fileMessage.Serialize();

@@ -118,7 +118,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                     {
                                         UserId = item.UserId,
                                         DeviceId = item.DeviceId,
-                                        Platform = item.Type,
+                                        Platform = (Core.Enums.Platform)item.Type,
                                         DeviceName = item.DeviceName
                                     };
                                     devicesList.Add(d);

@@ -16,7 +16,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (message)
                 {
-                    case EmailViewActorCommands.ButtonCommand:
+                    case EmailViewActorCommands.GetTeams:
                     
                             try
                             {

@@ -21,8 +21,8 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (command)
                 {
-                    // Conf is accepted but triggers no work, so sending it has no effect.
-                    case FileSendConfirmationViewActorCommands.Conf: { break; }
+                    // LoadStateData is accepted but triggers no work, so sending it has no effect.
+                    case FileSendConfirmationViewActorCommands.LoadStateData: { break; }
                 }
             });
         }

@@ -21,13 +21,13 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 
         private void Ready()
         {
-            // Retrieve is the only command that does any work. Other command values are accepted
+            // LoadStateData is the only command that does any work. Other command values are accepted
             // and ignored.
             Receive<FileTrackViewActorCommands>(command => 
                 {
                     switch(command)
                     {
-                        case FileTrackViewActorCommands.Retrieve:
+                        case FileTrackViewActorCommands.LoadStateData:
                             var fileTracks = RealmDatabase.GetFileTrackItems(_viewModel.FileTrackId, ActorSystemRefs.ActiveAccount);
                             // With no records the previous FileTrackList is left as it was, rather
                             // than being replaced by an empty list.

@@ -78,7 +78,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 		{
 			switch (command)
 			{
-				case FriendsViewActorCommands.InitializeView:
+				case FriendsViewActorCommands.LoadStateData:
 					IQueryable<Friend> friends = null;
 					switch (_viewModel.SelectionMode)
 					{

@@ -21,7 +21,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (cmd)
                 {
-                    case ViewActorCommands.None:
+                    case ViewActorCommands.LoadStateData:
                         break;
                 }
             });

@@ -34,7 +34,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
         {
             Receive<RecentsViewActorCommands>(command =>
             {
-                if (command == RecentsViewActorCommands.RefreshList)
+                if (command == RecentsViewActorCommands.LoadStateData)
                 {                    
                         // Sorting newest first means both branches below keep that order, since
                         // the group filter only drops entries.

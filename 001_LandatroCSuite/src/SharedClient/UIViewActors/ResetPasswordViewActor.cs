@@ -19,7 +19,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (message)
                 {
-                    case ResetPasswordViewActorCommands.ResetCommand:
+                    case ResetPasswordViewActorCommands.SetPassword:
 
                         try
                         {

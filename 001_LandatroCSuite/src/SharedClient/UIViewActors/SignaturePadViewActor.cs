@@ -14,7 +14,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (message)
                 {
-                    case SignaturePadViewActorCommands.SaveSignatureCommand:
+                    case SignaturePadViewActorCommands.LoadStateData:
                         break;
                 }
             });

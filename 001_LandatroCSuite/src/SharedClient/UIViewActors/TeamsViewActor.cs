@@ -24,7 +24,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             {
                 switch (message)
                 {
-                    case TeamsViewActorCommands.LoadTeams:
+                    case TeamsViewActorCommands.LoadStateData:
                         break;
                     case TeamsViewActorCommands.SelectTeam:
                         _viewModel.NavigateTo();

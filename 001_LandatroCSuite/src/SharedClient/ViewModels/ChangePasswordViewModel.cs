@@ -161,7 +161,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
             IsBusy = true;
             // Ask waits with no timeout given; the reply must be a ChangePasswordResponse or the
             // cast throws.
-            ChangePasswordResponse responce = (ChangePasswordResponse)await ActorSystemRefs.AccountAPIActor.Ask(new ChangePasswordRequest(accountSettings.Email, OldPassword, NewPassword, accountSettings.TenantName));
+            ChangePasswordResponse responce = (ChangePasswordResponse)await ActorSystemRefs.AccountAPIActor.Ask(new ChangePasswordRequest { Email = accountSettings.Email, OldPassword = OldPassword, NewPassword = NewPassword, TeamName = accountSettings.TenantName });
             switch (responce)
             {
                 case ChangePasswordResponse.Success:

@@ -224,6 +224,13 @@ namespace Landatro.CSuite.SharedClient.ViewModels
             }
         }
 
+        /// <summary>
+        /// Shows nothing: the call manager's network-statistics handler keeps no statistics.
+        /// </summary>
+        private void ExecuteStatisticsCommand()
+        {
+        }
+
         public Task ExecuteTapSpeakerCommand(bool isFlag)
         {
             // IsFlag is set on the calling thread so the bound speaker state updates at once,
