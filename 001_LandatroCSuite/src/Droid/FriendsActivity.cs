@@ -11,6 +11,7 @@ using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Support.V4.View;
 using Android.Support.V7.Widget;
+using SearchView = Android.Support.V7.Widget.SearchView;
 using Android.Text;
 using Android.Views;
 using Android.Widget;

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Akka.Actor;
 using Android.App;
 using Android.App.Job;
 using Android.Content;

@@ -21,6 +21,7 @@ using Android.Support.V4.Content;
 using Android.Net;
 using Android.Provider;
 using System.Drawing;
+using Bitmap = Android.Graphics.Bitmap;
 
 namespace Landatro.CSuite.Droid
 {
