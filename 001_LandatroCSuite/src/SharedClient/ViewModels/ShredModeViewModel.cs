@@ -205,6 +205,12 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         }
 
         /// <summary>
+        /// Notified under ShredEnabledPropertyName; the screen then sets its switch from
+        /// IsShredModeEnabled.
+        /// </summary>
+        public bool ShreddedEnabled => IsShredModeEnabled;
+
+        /// <summary>
         /// Gets or sets the ShredMode property.
         /// </summary>
         public bool IsShredModeEnabled

@@ -23,7 +23,11 @@ namespace Landatro.CSuite.SharedClient.Services.VOIP
         JingleCallAccepted,
         InCall,
         Hold,
-        Merge
+        Merge,
+        /// <summary>
+        /// No call on: the same value as Idle, for screens that ask whether a call is on.
+        /// </summary>
+        None = Idle
     }
 
     public enum CallStatus
