@@ -14,5 +14,7 @@ namespace Landatro.CSuite.Core.Entities
         public bool IsAvatarExist { get; set; }
 
         public bool IsAdmin { get; set; }
+
+        public String GroupId { get; set; }
     }
 }

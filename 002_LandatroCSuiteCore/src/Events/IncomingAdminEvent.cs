@@ -1,0 +1,12 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// An administrator's change of kind Type; Data is its JSON payload.
+    /// </summary>
+    public class IncomingAdminEvent : PushedEvent
+    {
+        public string EventId { get; set; }
+        public AdminEventType Type { get; set; }
+        public string Data { get; set; }
+    }
+}

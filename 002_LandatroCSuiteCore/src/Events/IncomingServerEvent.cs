@@ -1,0 +1,12 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// A server notice of kind Type; Data is its JSON payload.
+    /// </summary>
+    public class IncomingServerEvent : PushedEvent
+    {
+        public string EventId { get; set; }
+        public ServerEventType Type { get; set; }
+        public string Data { get; set; }
+    }
+}

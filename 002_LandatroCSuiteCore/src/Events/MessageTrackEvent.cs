@@ -1,0 +1,12 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// A tracked file or call event; Data is the FileTrackInfo as JSON.
+    /// </summary>
+    public class MessageTrackEvent : PushedEvent
+    {
+        public string EventId { get; set; }
+        public TrackEventType EventType { get; set; }
+        public string Data { get; set; }
+    }
+}

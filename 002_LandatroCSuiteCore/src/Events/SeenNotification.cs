@@ -1,0 +1,11 @@
+namespace Landatro.CSuite.Core.Events
+{
+    /// <summary>
+    /// A message (EventId is its token) was seen on the device SenderDeviceId.
+    /// </summary>
+    public class SeenNotification : PushedEvent
+    {
+        public string EventId { get; set; }
+        public string SenderDeviceId { get; set; }
+    }
+}

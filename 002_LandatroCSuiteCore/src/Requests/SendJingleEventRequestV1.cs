@@ -1,0 +1,28 @@
+using Landatro.CSuite.Core.Events;
+
+namespace Landatro.CSuite.Core.Requests
+{
+    /// <summary>
+    /// Call signalling for RecipientIds; CallCreatedTime in UTC ticks.
+    /// </summary>
+    public class SendJingleEventRequestV1 : BaseRequest
+    {
+        public string SenderUserId { get; set; }
+        public string SenderDeviceId { get; set; }
+        public string ReceiverDeviceId { get; set; }
+        public string Initiator { get; set; }
+        public string[] RecipientIds { get; set; }
+        public CallActionType Action { get; set; }
+        public CallType CallType { get; set; }
+        public VoiceCallType VoiceCallType { get; set; }
+        public string Displayname { get; set; }
+        public string VoiceCallSid { get; set; }
+        public string ConferenceRoomNo { get; set; }
+        public string ConferenceCallName { get; set; }
+        public string ConferenceCallId { get; set; }
+        public bool IsCallActive { get; set; }
+        public bool IsGroupCall { get; set; }
+        public long CallCreatedTime { get; set; }
+        public CallDisconnectedReason ReasonForCallDisconnection { get; set; }
+    }
+}
