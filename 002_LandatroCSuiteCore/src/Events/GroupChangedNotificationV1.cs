@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Landatro.CSuite.Core.Entities;
 
 namespace Landatro.CSuite.Core.Events
@@ -17,6 +16,6 @@ namespace Landatro.CSuite.Core.Events
         public bool IsAvatarExist { get; set; }
         public string ChangesAuthorId { get; set; }
         public string AddOrRemoveBy { get; set; }
-        public List<GroupChatParticipant> Participants { get; set; }
+        public GroupChatParticipant[] Participants { get; set; }
     }
 }
