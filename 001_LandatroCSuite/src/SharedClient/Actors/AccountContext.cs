@@ -7,6 +7,11 @@ namespace Landatro.CSuite.SharedClient.Actors
     /// </summary>
     public class AccountContext
     {
+        /// <summary>
+        /// Key of this context in SharedUtils.UserContexts.
+        /// </summary>
+        public string Id { get; set; }
+
         public string UserId { get; set; }
 
         public IActorRef AccountDispatcher { get; set; }

@@ -582,7 +582,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             // only as a carrier for the instance helpers below. Context and account id must be set
             // before any of them run, so that StoreGroupUpdation and SaveGroupEventMessage work
             // against the account passed in here.
-            LocalStorageActor localStorageActor = new LocalStorageActor(null);
+            LocalStorageActor localStorageActor = new LocalStorageActor((IActorRef)null);
             localStorageActor.context = context;
             localStorageActor._accountId = context.UserId;
 
@@ -980,6 +980,36 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                 default: break;
             }
+        }
+
+        /// <summary>
+        /// Tells the group-info and friends subscribers that the group's stored data changed.
+        /// </summary>
+        private void StoreGroupUpdation(string groupId)
+        {
+            foreach (var subscriber in GroupInfoSubscribers.Concat(FriendsSubscribers))
+            {
+                subscriber.Tell(new UpdateGroupInfo(groupId, Core.Requests.Errors.NONE, Core.Events.ChangesType.Update));
+            }
+        }
+
+        private List<GroupParticipants> ListOfParticipantsGroup(string groupId)
+        {
+            return RealmDatabase.GetGroupParticipants(_accountId, groupId).ToList();
+        }
+
+        private System.Threading.Tasks.Task<List<GroupParticipants>> ListOfParticipantsGroupAsync(string groupId)
+        {
+            return System.Threading.Tasks.Task.FromResult(ListOfParticipantsGroup(groupId));
+        }
+
+        /// <summary>
+        /// Stores the friend (update or insert) in the account's store.
+        /// </summary>
+        private void SaveFriend(Friend friend)
+        {
+            var realm = RealmDatabase.GetInstance(_accountId);
+            realm.Write(() => realm.Add(friend, true));
         }
     }
 }

@@ -12,5 +12,10 @@ namespace Landatro.CSuite.SharedClient.Helpers
         {
             return RealmDatabase.GetInstance(name);
         }
+
+        public Realm get(string userId)
+        {
+            return GetInstance(userId);
+        }
     }
 }

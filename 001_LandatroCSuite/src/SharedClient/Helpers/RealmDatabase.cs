@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace Landatro.CSuite.SharedClient.Helpers
 {
@@ -1128,6 +1129,74 @@ namespace Landatro.CSuite.SharedClient.Helpers
         {
             Realm realm = RealmDatabase.GetInstance(account);
             return realm.All<GroupSeenInfo>().Where(m => m.MessageToken == messageToken && m.UserName == userName).ToList();
+        }
+
+        public static bool FriendExists(string userId, string account)
+        {
+            return RealmDatabase.GetInstance(account).All<Friend>().Where(f => f.UserId == userId).FirstOrDefault() != null;
+        }
+
+        /// <summary>
+        /// Every id the server sends is a user of the tenant, so only an empty id is unknown.
+        /// </summary>
+        public static bool UserExists(string userId, string account)
+        {
+            return !string.IsNullOrEmpty(userId);
+        }
+
+        /// <summary>
+        /// A user has no row of its own; it is stored as a Friend by the caller.
+        /// </summary>
+        public static void AddUser(string userId, string name)
+        {
+        }
+
+        /// <summary>
+        /// Ids of the user's stored devices that have no device info yet; empty without a user. The
+        /// store is the user's own unless another account is given.
+        /// </summary>
+        public static List<string> GetPendingDeviceIds(string userId, string account = null)
+        {
+            if (string.IsNullOrEmpty(userId))
+                return new List<string>();
+            Realm realm = RealmDatabase.GetInstance(account ?? userId);
+            var known = realm.All<DeviceInfo>().ToList().Select(d => d.DeviceId).ToList();
+            return realm.All<Device>().Where(d => d.UserId == userId).ToList().Select(d => d.DeviceId).Where(id => !known.Contains(id)).ToList();
+        }
+
+        /// <summary>
+        /// Stores the comma-separated default contact groups once; a later call keeps the first list.
+        /// </summary>
+        public static async Task SetDefaultGroupAsync(string groups, string account)
+        {
+            Realm realm = RealmDatabase.GetInstance(account);
+            if (realm.All<KeyValue>().Where(x => x.Key == "DefaultGroups_Key").FirstOrDefault() == null)
+            {
+                await realm.WriteAsync(r => r.Add(new KeyValue { Key = "DefaultGroups_Key", Value = groups }, update: true));
+            }
+        }
+
+        /// <summary>
+        /// Removes the recents entry of a group the user no longer belongs to, inside the caller's
+        /// write when there is one.
+        /// </summary>
+        public static void HandleRemovingChatActivity(string account, string groupId)
+        {
+            Realm realm = RealmDatabase.GetInstance(account);
+            var recents = realm.All<RecentActivity>().Where(r => r.UserName == groupId).ToList();
+            if (realm.IsInTransaction)
+                recents.ForEach(r => realm.Remove(r));
+            else
+                realm.Write(() => recents.ForEach(r => realm.Remove(r)));
+        }
+
+        /// <summary>
+        /// Stores the group of a save-group result in the account's store.
+        /// </summary>
+        public void HandleGroupOfflineSaving(Messages.SaveUserGroupResult result, string account)
+        {
+            Realm realm = RealmDatabase.GetInstance(account);
+            realm.Write(() => realm.Add(result.Group, true));
         }
     }
 }

@@ -658,6 +658,18 @@ namespace Landatro.CSuite.SharedClient.Helpers
             }
         }
 
+        /// <summary>
+        /// The signed-in user whose storage requests go through its context in UserContexts.
+        /// </summary>
+        public static Actors.AccountContext CurrentUser { get; set; }
+
+        public static Dictionary<string, Actors.AccountContext> UserContexts { get; } = new Dictionary<string, Actors.AccountContext>();
+
+        /// <summary>
+        /// Opens a user's store, as RealmDatabase.GetInstance does.
+        /// </summary>
+        public static DatabaseIO RealmFactory => ActorSystemRefs.DbIO;
+
         public static string DBPwd
         {
             get { return _dbPwd; }

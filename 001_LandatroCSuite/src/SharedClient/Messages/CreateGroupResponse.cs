@@ -9,6 +9,17 @@ namespace Landatro.CSuite.SharedClient.Messages
     {
         public CreateGroupChatResponse CreateResponse { get; private set; }
 
+        public string GroupId => CreateResponse?.GroupId;
+
+        public string DisplayName => CreateResponse?.GroupName;
+
+        /// <summary>
+        /// The creating user and the group picture's file id; the server's answer carries neither.
+        /// </summary>
+        public string OwnerId { get; set; }
+
+        public string FileId { get; set; }
+
         public CreateGroupResponse(CreateGroupChatResponse response)
         {
             CreateResponse = response;

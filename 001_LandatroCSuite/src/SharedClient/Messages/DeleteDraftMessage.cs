@@ -7,6 +7,10 @@ namespace Landatro.CSuite.SharedClient.Messages
     {
         public string UserId { get; private set; }
 
+        public Models.ConversationType ConversationType { get; set; }
+
+        public string RecipientId => UserId;
+
         public DeleteDraftMessage(string userId)
         {
             UserId = userId;

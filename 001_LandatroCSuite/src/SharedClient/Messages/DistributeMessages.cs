@@ -20,6 +20,20 @@ namespace Landatro.CSuite.SharedClient.Messages
         /// properties.
         /// </summary>
         public AckType AckType;
+
+        /// <summary>
+        /// Each batch is one whole page, acknowledged by its own event id.
+        /// </summary>
+        public List<FriendV1> Friends => Items;
+        public int FriendCount => Items?.Count ?? 0;
+        public bool PageEnd => true;
+        public List<string> EventIds => new List<string> { EventId };
+
+        /// <summary>
+        /// The account whose devices are checked for missing info; not set by the chat link.
+        /// </summary>
+        public string UserGoogleId { get; set; }
+
         public ReceivedFriends(string eventId,
          List<FriendV1> items, AckType ackType)
         {

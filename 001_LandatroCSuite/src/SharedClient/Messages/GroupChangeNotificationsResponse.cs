@@ -1,5 +1,7 @@
 namespace Landatro.CSuite.SharedClient.Messages
 {
+    using System.Collections.Generic;
+    using Landatro.CSuite.Core.Entities;
     using Landatro.CSuite.Core.Events;
 
     /// <summary>
@@ -8,6 +10,10 @@ namespace Landatro.CSuite.SharedClient.Messages
     public class GroupChangeNotificationsResponse
     {
         public GroupChangedNotificationV1 GroupChangedNotification { get; private set; }
+
+        public string GroupId => GroupChangedNotification?.GroupId;
+
+        public IEnumerable<GroupChatParticipant> ChangedObjects => GroupChangedNotification?.Participants;
 
         public GroupChangeNotificationsResponse(GroupChangedNotificationV1 groupChangedNotification)
         {

@@ -59,7 +59,11 @@ namespace Landatro.CSuite.SharedClient.Messages
         Normal,
         AdminEvent,
         BroadCast,
-        Self,
-        History
+        /// <summary>
+        /// A friends page pushed for this account (as Normal) or from the admin history (as
+        /// AdminEvent).
+        /// </summary>
+        Self = Normal,
+        History = AdminEvent
     }
 }

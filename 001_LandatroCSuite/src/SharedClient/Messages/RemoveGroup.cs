@@ -1,5 +1,6 @@
 namespace Landatro.CSuite.SharedClient.Messages
 {
+    using System.Collections.Generic;
     using Landatro.CSuite.Core.Requests;
 
     /// <summary>
@@ -28,6 +29,11 @@ namespace Landatro.CSuite.SharedClient.Messages
         public string GroupId { get; set; }
         public string ReceiverDeviceId { get; set; }
         public Errors Response { get; private set; }
+
+        /// <summary>
+        /// The participants removed with the group, filled in when it is removed locally.
+        /// </summary>
+        public List<string> FriendIds { get; set; }
 
         public RemoveGroupResult(string groupID, string receiverdeviceID, Errors response)
         {

@@ -1,9 +1,17 @@
 namespace Landatro.CSuite.SharedClient.Messages
 {
+    using Landatro.CSuite.SharedClient.Models;
+
     /// <summary>
-    /// Reply to SaveUserGroupMessage; a non-null result is saved offline as well.
+    /// Reply to SaveUserGroupMessage: the group, which is then saved offline as well.
     /// </summary>
     public class SaveUserGroupResult
     {
+        public Friend Group { get; private set; }
+
+        public SaveUserGroupResult(Friend group)
+        {
+            Group = group;
+        }
     }
 }

@@ -57,6 +57,8 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public bool IsFavourite { get; set; }
 
+        public bool NotificationsEnabled { get; set; }
+
         public bool IsGroup { get; set; }
 
         public bool IsGroupDeleted { get; set; }

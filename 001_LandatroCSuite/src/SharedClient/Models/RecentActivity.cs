@@ -47,6 +47,8 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public string Name { get; set; }
 
+        public string FriendId => UserName;
+
         public string AvatarFileName { get; set; }
 
         public DateTimeOffset UpdatedAt { get; set; }
