@@ -5,7 +5,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class DeliveryNotification : PushedEvent
     {
-        public string EventId { get; set; }
         public string SenderDeviceId { get; set; }
     }
 }

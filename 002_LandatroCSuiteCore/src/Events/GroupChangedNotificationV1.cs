@@ -7,7 +7,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class GroupChangedNotificationV1 : PushedEvent
     {
-        public string EventId { get; set; }
         public string ReceiverDeviceId { get; set; }
         public ChangesType Type { get; set; }
         public string GroupId { get; set; }

@@ -5,7 +5,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class IncomingAdminEvent : PushedEvent
     {
-        public string EventId { get; set; }
         public AdminEventType Type { get; set; }
         public string Data { get; set; }
     }

@@ -7,7 +7,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class IncomingFriendsPageV1 : PushedEvent
     {
-        public string EventId { get; set; }
         public FriendV1[] Items { get; set; }
     }
 }

@@ -7,7 +7,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class IncomingMessageV1 : PushedEvent
     {
-        public string EventId { get; set; }
         public string FromUserId { get; set; }
         public string FromDeviceId { get; set; }
         public string ToUserId { get; set; }

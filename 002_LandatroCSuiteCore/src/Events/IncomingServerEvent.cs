@@ -5,7 +5,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class IncomingServerEvent : PushedEvent
     {
-        public string EventId { get; set; }
         public ServerEventType Type { get; set; }
         public string Data { get; set; }
     }

@@ -5,7 +5,6 @@ namespace Landatro.CSuite.Core.Events
     /// </summary>
     public class MessageTrackEvent : PushedEvent
     {
-        public string EventId { get; set; }
         public TrackEventType EventType { get; set; }
         public string Data { get; set; }
     }
