@@ -1,0 +1,234 @@
+// Stand-in for the Android framework (Mono.Android): Android.Graphics and .Drawables, holding only
+// what this app calls. A Bitmap is the encoded picture (PNG/JPEG/GIF bytes) with its size read from
+// the header; it is stored as it came (no scaling, rotating or re-encoding).
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Android.Runtime;
+
+namespace Android.Graphics
+{
+    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+    public enum Format { Unknown = 0, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4, Opaque = -1, Transparent = -2, Translucent = -3 }
+
+    public struct Color : IEquatable<Color>
+    {
+        readonly int argb;
+        public Color(int argb) { this.argb = argb; }
+        public Color(int r, int g, int b) : this(r, g, b, 255) { }
+        public Color(int r, int g, int b, int a) { argb = (a << 24) | (r << 16) | (g << 8) | b; }
+        public byte A => (byte)(argb >> 24);
+        public byte R => (byte)(argb >> 16);
+        public byte G => (byte)(argb >> 8);
+        public byte B => (byte)argb;
+        public int ToArgb() => argb;
+        public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
+        public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
+        public static Color ParseColor(string colorString)
+        {
+            if (!colorString.StartsWith("#")) throw new ArgumentException("Unknown color");
+            var value = Convert.ToUInt32(colorString.Substring(1), 16);
+            if (colorString.Length == 7) value |= 0xFF000000;
+            else if (colorString.Length != 9) throw new ArgumentException("Unknown color");
+            return new Color(unchecked((int)value));
+        }
+        public static explicit operator int(Color color) => color.argb;
+        public static bool operator ==(Color a, Color b) => a.argb == b.argb;
+        public static bool operator !=(Color a, Color b) => a.argb != b.argb;
+        public bool Equals(Color other) => argb == other.argb;
+        public override bool Equals(object obj) => obj is Color c && c.argb == argb;
+        public override int GetHashCode() => argb;
+        public override string ToString() => "#" + argb.ToString("X8");
+
+        public static Color Black => new Color(unchecked((int)0xFF000000));
+        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
+        public static Color Gray => new Color(unchecked((int)0xFF808080));
+        public static Color DarkGray => new Color(unchecked((int)0xFFA9A9A9));
+        public static Color LightGray => new Color(unchecked((int)0xFFD3D3D3));
+        public static Color Red => new Color(unchecked((int)0xFFFF0000));
+        public static Color Green => new Color(unchecked((int)0xFF008000));
+        public static Color Blue => new Color(unchecked((int)0xFF0000FF));
+        public static Color Orange => new Color(unchecked((int)0xFFFFA500));
+        public static Color Transparent => new Color(0x00FFFFFF);
+    }
+
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        internal readonly byte[] Data;
+        internal Bitmap(byte[] data, int width, int height) { Data = data; Width = width; Height = height; }
+        public int Width { get; }
+        public int Height { get; }
+        public int ByteCount => Width * Height * 4;
+        public bool IsRecycled { get; private set; }
+        public void Recycle() => IsRecycled = true;
+        public bool Compress(CompressFormat format, int quality, Stream stream)
+        {
+            stream.Write(Data, 0, Data.Length);
+            return true;
+        }
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) => source;
+        public static Bitmap CreateBitmap(int width, int height, Config config)
+            => new Bitmap(Png(width, height, Enumerable.Repeat((byte)255, width * height * 3).ToArray()), width, height);
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => src;
+
+        // An RGB picture as a PNG file (8 bits per channel, no filter).
+        internal static byte[] Png(int width, int height, byte[] rgb)
+        {
+            var raw = new MemoryStream();
+            for (int y = 0; y < height; y++) { raw.WriteByte(0); raw.Write(rgb, y * width * 3, width * 3); }
+            var z = new MemoryStream();
+            using (var zlib = new ZLibStream(z, CompressionLevel.Fastest, true)) raw.WriteTo(zlib);
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static byte[] BigEndian(int v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            var body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            uint crc = 0xFFFFFFFF;
+            foreach (var b in body)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            s.Write(BigEndian(data.Length));
+            s.Write(body);
+            s.Write(BigEndian((int)~crc));
+        }
+
+        public sealed class Config : Java.Lang.Object
+        {
+            Config() { }
+            public static Config Argb8888 { get; } = new Config();
+            public static Config Rgb565 { get; } = new Config();
+        }
+
+        public sealed class CompressFormat : Java.Lang.Object
+        {
+            CompressFormat() { }
+            public static CompressFormat Png { get; } = new CompressFormat();
+            public static CompressFormat Jpeg { get; } = new CompressFormat();
+            public static CompressFormat Webp { get; } = new CompressFormat();
+        }
+    }
+
+    public static class BitmapFactory
+    {
+        public class Options : Java.Lang.Object
+        {
+            public bool InJustDecodeBounds { get; set; }
+            public int InSampleSize { get; set; }
+            public Bitmap.Config InPreferredConfig { get; set; }
+            public int OutWidth { get; set; }
+            public int OutHeight { get; set; }
+        }
+
+        public static Bitmap DecodeFile(string pathName) => DecodeFile(pathName, null);
+        public static Bitmap DecodeFile(string pathName, Options opts) => File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName), opts) : null;
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts) => Decode(data.Skip(offset).Take(length).ToArray(), opts);
+        public static Bitmap DecodeStream(Stream stream)
+        {
+            var m = new MemoryStream();
+            stream.CopyTo(m);
+            return Decode(m.ToArray(), null);
+        }
+        // There are no drawable files: a resource decodes to a white pixel.
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Bitmap.CreateBitmap(1, 1, Bitmap.Config.Argb8888);
+
+        static Bitmap Decode(byte[] data, Options opts)
+        {
+            if (!Size(data, out var width, out var height)) return null;
+            if (opts != null) { opts.OutWidth = width; opts.OutHeight = height; if (opts.InJustDecodeBounds) return null; }
+            return new Bitmap(data, width, height);
+        }
+
+        // PNG (IHDR), GIF (logical screen) or JPEG (the first SOFn marker).
+        static bool Size(byte[] d, out int width, out int height)
+        {
+            width = height = 0;
+            if (d.Length > 24 && d[0] == 137 && d[1] == 80 && d[2] == 78 && d[3] == 71)
+            {
+                width = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+                height = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+                return true;
+            }
+            if (d.Length > 10 && d[0] == 'G' && d[1] == 'I' && d[2] == 'F')
+            {
+                width = d[6] | (d[7] << 8);
+                height = d[8] | (d[9] << 8);
+                return true;
+            }
+            if (d.Length > 4 && d[0] == 0xFF && d[1] == 0xD8)
+            {
+                for (int i = 2; i + 9 < d.Length;)
+                {
+                    if (d[i] != 0xFF) { i++; continue; }
+                    int marker = d[i + 1];
+                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    {
+                        height = (d[i + 5] << 8) | d[i + 6];
+                        width = (d[i + 7] << 8) | d[i + 8];
+                        return true;
+                    }
+                    if (marker == 0xD8 || marker == 0x01 || (marker >= 0xD0 && marker <= 0xD7) || marker == 0xFF) { i += marker == 0xFF ? 1 : 2; continue; }
+                    i += 2 + ((d[i + 2] << 8) | d[i + 3]);
+                }
+            }
+            return false;
+        }
+    }
+
+    public class Matrix : Java.Lang.Object
+    {
+        public float Rotation { get; private set; }
+        public bool PostRotate(float degrees) { Rotation += degrees; return true; }
+        public bool PostScale(float sx, float sy) => true;
+    }
+
+    public class Rect : Java.Lang.Object
+    {
+        public int Left, Top, Right, Bottom;
+        public Rect() { }
+        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Width() => Right - Left;
+        public int Height() => Bottom - Top;
+    }
+
+    public sealed class Typeface : Java.Lang.Object
+    {
+        Typeface(TypefaceStyle style) { Style = style; }
+        public TypefaceStyle Style { get; }
+        public static Typeface Default { get; } = new Typeface(TypefaceStyle.Normal);
+        public static Typeface DefaultBold { get; } = new Typeface(TypefaceStyle.Bold);
+        public static Typeface Create(Typeface family, [GeneratedEnum] TypefaceStyle style) => new Typeface(style);
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    // Names the image it stands for: a resource id, a Uri or a bitmap.
+    public class Drawable : Java.Lang.Object
+    {
+        public int ResourceId { get; set; }
+        public Android.Net.Uri Uri { get; set; }
+        public virtual int IntrinsicWidth => -1;
+        public virtual int IntrinsicHeight => -1;
+        public virtual int Opacity => (int)Format.Opaque;
+        public virtual void SetAlpha(int alpha) { }
+    }
+
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
+        public BitmapDrawable(Android.Content.Res.Resources res, Bitmap bitmap) : this(bitmap) { }
+        public Bitmap Bitmap { get; }
+        public override int IntrinsicWidth => Bitmap.Width;
+        public override int IntrinsicHeight => Bitmap.Height;
+    }
+}

@@ -1,0 +1,248 @@
+// Stand-in for the Android framework (Mono.Android): Android.Hardware, Android.Media, Android.Webkit
+// and Android.Security, holding only what this app calls. The camera "takes" AndroidDevice.CameraPicture
+// (or a random picture); sound and video play nothing; a web view only records the page it loads.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using Android.Content;
+using Android.Graphics;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.Hardware
+{
+    public enum SensorType { Accelerometer = 1, Light = 5, Proximity = 8 }
+    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
+    public enum SensorStatus { NoContact = -1, Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+
+    public interface ISensorEventListener
+    {
+        void OnAccuracyChanged(Sensor sensor, [GeneratedEnum] SensorStatus accuracy);
+        void OnSensorChanged(SensorEvent e);
+    }
+
+    public class Sensor : Java.Lang.Object
+    {
+        internal Sensor(SensorType type) { Type = type; }
+        public SensorType Type { get; }
+        public float MaximumRange => 5f;
+    }
+
+    public class SensorEvent : Java.Lang.Object
+    {
+        internal SensorEvent(Sensor sensor, IList<float> values) { Sensor = sensor; Values = values; }
+        public Sensor Sensor { get; }
+        public IList<float> Values { get; }
+    }
+
+    // Has the sensors; none of them reports a change.
+    public class SensorManager : Java.Lang.Object
+    {
+        internal SensorManager() { }
+        public Sensor GetDefaultSensor([GeneratedEnum] SensorType type) => new Sensor(type);
+        public bool RegisterListener(ISensorEventListener listener, Sensor sensor, [GeneratedEnum] SensorDelay rateUs) => true;
+        public void UnregisterListener(ISensorEventListener listener) { }
+    }
+
+    public class Camera : Java.Lang.Object
+    {
+        public interface IPictureCallback { void OnPictureTaken(byte[] data, Camera camera); }
+        public interface IPreviewCallback { void OnPreviewFrame(byte[] data, Camera camera); }
+        public interface IShutterCallback { void OnShutter(); }
+
+        public class Parameters : Java.Lang.Object
+        {
+            readonly Dictionary<string, string> values = new Dictionary<string, string>();
+            internal Parameters() { }
+            public void Set(string key, string value) => values[key] = value;
+            public string Get(string key) => values.TryGetValue(key, out var v) ? v : null;
+            public void SetRotation(int rotation) => values["rotation"] = rotation.ToString();
+            public string FocusMode { get; set; }
+        }
+
+        readonly Parameters parameters = new Parameters();
+        Camera() { }
+        public static int NumberOfCameras => 2;
+        public static Camera Open() => new Camera();
+        public static Camera Open(int cameraId) => new Camera();
+        public Parameters GetParameters() => parameters;
+        public void SetParameters(Parameters @params) { }
+        public void SetDisplayOrientation(int degrees) { }
+        public void SetPreviewDisplay(ISurfaceHolder holder) { }
+        public void SetPreviewCallback(IPreviewCallback cb) { }
+        public void StartPreview() { }
+        public void StopPreview() { }
+        public void Release() { }
+
+        public void TakePicture(IShutterCallback shutter, IPictureCallback raw, IPictureCallback jpeg) => Runtime.AndroidDevice.Run(() =>
+        {
+            shutter?.OnShutter();
+            raw?.OnPictureTaken(null, this);
+            jpeg?.OnPictureTaken(Runtime.AndroidDevice.CameraPicture ?? RandomPicture(), this);
+        });
+
+        static byte[] RandomPicture()
+        {
+            var rgb = new byte[640 * 480 * 3];
+            RandomNumberGenerator.Fill(rgb);
+            return Bitmap.Png(640, 480, rgb);
+        }
+    }
+}
+
+namespace Android.Media
+{
+    public enum Mode { Invalid = -2, Current = -1, Normal = 0, Ringtone = 1, InCall = 2, InCommunication = 3 }
+    public enum Orientation { Undefined = 0, Normal = 1, Rotate180 = 3, Rotate90 = 6, Rotate270 = 8 }
+
+    public class AudioManager : Java.Lang.Object
+    {
+        internal AudioManager() { }
+        public Mode Mode { get; set; } = Mode.Normal;
+        public bool SpeakerphoneOn { get; set; }
+        public bool MicrophoneMute { get; set; }
+        public void RegisterMediaButtonEventReceiver(ComponentName eventReceiver) { }
+        public void UnregisterMediaButtonEventReceiver(ComponentName eventReceiver) { }
+    }
+
+    // Plays nothing: a started sound completes at once.
+    public class MediaPlayer : Java.Lang.Object
+    {
+        public string DataSource { get; private set; }
+        public bool IsPlaying { get; private set; }
+        public bool Looping { get; set; }
+        public int Duration => 0;
+        public int CurrentPosition { get; private set; }
+        public event EventHandler Completion;
+        public event EventHandler Prepared;
+        public event EventHandler<ErrorEventArgs> Error;
+        public void SetDataSource(string path) => DataSource = path;
+        public void SetDataSource(Context context, Android.Net.Uri uri) => DataSource = uri.ToString();
+        public void Prepare() { }
+        public void PrepareAsync() => Runtime.AndroidDevice.Run(() => Prepared?.Invoke(this, EventArgs.Empty));
+        public void Start()
+        {
+            IsPlaying = true;
+            if (!Looping) Runtime.AndroidDevice.RunLater(() => { if (!IsPlaying) return; IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }, 0);
+        }
+        public void Pause() => IsPlaying = false;
+        public void Stop() => IsPlaying = false;
+        public void SeekTo(int msec) => CurrentPosition = msec;
+        public void Reset() { IsPlaying = false; DataSource = null; }
+        public void Release() => IsPlaying = false;
+
+        public class ErrorEventArgs : EventArgs
+        {
+            public ErrorEventArgs(bool handled) { Handled = handled; }
+            public bool Handled { get; set; }
+        }
+    }
+
+    public class ExifInterface : Java.Lang.Object
+    {
+        public const string TagOrientation = "Orientation";
+        public ExifInterface(string filename) { }
+        // The pictures carry no EXIF data here.
+        public int GetAttributeInt(string tag, int defaultValue) => defaultValue;
+        public string GetAttribute(string tag) => null;
+    }
+
+    public static class ThumbnailUtils
+    {
+        public static Bitmap CreateVideoThumbnail(string filePath, [GeneratedEnum] Android.Provider.ThumbnailKind kind) => null;
+    }
+}
+
+namespace Android.Webkit
+{
+    public class WebSettings : Java.Lang.Object
+    {
+        internal WebSettings() { }
+        public bool JavaScriptEnabled { get; set; }
+        public bool DomStorageEnabled { get; set; }
+        public bool LoadWithOverviewMode { get; set; }
+        public bool UseWideViewPort { get; set; }
+        public bool BuiltInZoomControls { get; set; }
+    }
+
+    public class WebViewClient : Java.Lang.Object
+    {
+        public virtual void OnPageStarted(WebView view, string url, Bitmap favicon) { }
+        public virtual void OnPageFinished(WebView view, string url) { }
+        public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
+    }
+
+    // Loads nothing: it records the address and reports the page as started and finished.
+    public class WebView : Android.Widget.AbsoluteLayout
+    {
+        WebViewClient client;
+        public WebView(Context context) : base(context) { }
+        public WebSettings Settings { get; } = new WebSettings();
+        public string Url { get; private set; }
+        public void SetWebViewClient(WebViewClient client) => this.client = client;
+        public void LoadUrl(string url)
+        {
+            Url = url;
+            Runtime.AndroidDevice.Run(() => { client?.OnPageStarted(this, url, null); client?.OnPageFinished(this, url); });
+        }
+        public bool CanGoBack() => false;
+        public void GoBack() { }
+    }
+}
+
+namespace Android.Security
+{
+    internal interface IKeystoreSpec { string Alias { get; } }
+
+    public sealed class KeyPairGeneratorSpec : Java.Lang.Object, Java.Security.Spec.IAlgorithmParameterSpec, IKeystoreSpec
+    {
+        KeyPairGeneratorSpec(string alias) { KeystoreAlias = alias; }
+        public string KeystoreAlias { get; }
+        string IKeystoreSpec.Alias => KeystoreAlias;
+
+        public sealed class Builder : Java.Lang.Object
+        {
+            string alias;
+            public Builder(Context context) { }
+            public Builder SetAlias(string alias) { this.alias = alias; return this; }
+            public Builder SetSubject(Javax.Security.Auth.X500.X500Principal subject) => this;
+            public Builder SetSerialNumber(Java.Math.BigInteger serialNumber) => this;
+            public Builder SetStartDate(Java.Util.Date startDate) => this;
+            public Builder SetEndDate(Java.Util.Date endDate) => this;
+            public KeyPairGeneratorSpec Build() => new KeyPairGeneratorSpec(alias);
+        }
+    }
+}
+
+namespace Android.Security.Keystore
+{
+    [Flags] public enum KeyStorePurpose { Encrypt = 1, Decrypt = 2, Sign = 4, Verify = 8 }
+
+    public static class KeyProperties
+    {
+        public const string DigestSha256 = "SHA-256", DigestSha512 = "SHA-512", EncryptionPaddingRsaPkcs1 = "PKCS1Padding", KeyAlgorithmRsa = "RSA";
+    }
+
+    public sealed class KeyGenParameterSpec : Java.Lang.Object, Java.Security.Spec.IAlgorithmParameterSpec, IKeystoreSpec
+    {
+        KeyGenParameterSpec(string alias) { KeystoreAlias = alias; }
+        public string KeystoreAlias { get; }
+        string IKeystoreSpec.Alias => KeystoreAlias;
+
+        public sealed class Builder : Java.Lang.Object
+        {
+            readonly string alias;
+            public Builder(string keystoreAlias, [GeneratedEnum] KeyStorePurpose purposes) { alias = keystoreAlias; }
+            public Builder SetKeyValidityStart(Java.Util.Date startDate) => this;
+            public Builder SetKeyValidityEnd(Java.Util.Date endDate) => this;
+            public Builder SetDigests(params string[] digests) => this;
+            public Builder SetEncryptionPaddings(params string[] paddings) => this;
+            public KeyGenParameterSpec Build() => new KeyGenParameterSpec(alias);
+        }
+    }
+}
+
+namespace Android.App.Job
+{
+    public abstract class JobService : Android.App.Service { }
+}
