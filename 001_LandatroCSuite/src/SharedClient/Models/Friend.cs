@@ -37,6 +37,8 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public string DialingNumber { get; set; }
 
+        public string MobileNumber => DialingNumber;
+
         /// <summary>
         /// FriendType stored as its int, so queries filter on it.
         /// </summary>
@@ -58,6 +60,10 @@ namespace Landatro.CSuite.SharedClient.Models
         public bool IsFavourite { get; set; }
 
         public bool NotificationsEnabled { get; set; }
+
+        public bool IsMute { get; set; }
+
+        public string UserStatusmessage { get; set; }
 
         public bool IsGroup { get; set; }
 
