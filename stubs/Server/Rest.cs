@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Landatro.CSuite.Core.Entities;
+using ESS.ServerClient.Core.Entities;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -98,11 +98,11 @@ namespace Landatro.CSuite.Server
         {
             var users = store.Users.Where(u => Store.Same(u.Email, email)).ToList();
             var user = users.FirstOrDefault(u => u.TenantId.ToString() == tenant || Store.Same(TenantName(store, u), tenant));
-            var state = users.Count == 0 ? "InvalidEmailId"
-                : user == null ? "TenentIDIsInvalid"
-                : user.Password != password ? "InvalidCredentails"
-                : "ValidUser";
-            return state == "ValidUser"
+            var state = users.Count == 0 ? AuthenticateState.InvalidEmailId
+                : user == null ? AuthenticateState.TenentIDIsInvalid
+                : user.Password != password ? AuthenticateState.InvalidCredentails
+                : AuthenticateState.ValidUser;
+            return state == AuthenticateState.ValidUser
                 ? new { user.UserId, UserName = user.DisplayName, AuthenticateState = state, ServerUrl = store.ChatUrl }
                 : new { UserId = (string)null, UserName = (string)null, AuthenticateState = state, ServerUrl = (string)null };
         }
