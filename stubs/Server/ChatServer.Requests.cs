@@ -242,7 +242,7 @@ namespace Landatro.CSuite.Server
                     break;
                 case ClientEventType.DeleteMessageTrackForAll:
                     var group = store.Groups.ContainsKey(request.ReceiverUserId ?? "");
-                    PushToUsers(Conversation(group ? request.ReceiverUserId : null, request.ReceiverUserId).Union(new[] { me.UserId }), me.DeviceId, MissedEventType.ServerEvent,
+                    PushToUsers(Conversation(request.ReceiverUserId, request.ReceiverUserId).Union(new[] { me.UserId }), me.DeviceId, MissedEventType.ServerEvent,
                         d => ServerEvent(ServerEventType.DeleteMessageForAll, new DeleteMessageForEveryOne
                         {
                             Data = request.Data, ConverSationFriendId = group || d.UserId == me.UserId ? request.ReceiverUserId : me.UserId

@@ -17,7 +17,6 @@ using DotNetty.Transport.Channels.Sockets;
 using ESS.ServerClient.Core.Encryption;
 using ESS.ServerClient.Core.Events;
 using Hyperion;
-using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core.Requests;

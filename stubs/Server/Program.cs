@@ -2,7 +2,6 @@
 // REST routes and the chat server from users.json, and hands out SAS URIs for Azurite's blob store.
 using System;
 using System.IO;
-using System.Linq;
 using Microsoft.Extensions.Hosting;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Blob;

@@ -1,7 +1,6 @@
 // Stand-in for the back end of Landatro CSuite: the REST routes of the client's Refit interfaces
 // (the IServices.cs set, the one the client builds), answered from the store.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ESS.ServerClient.Core.Entities;
