@@ -424,10 +424,19 @@ namespace Android.App
         public string ContentText { get; internal set; }
         public int SmallIcon { get; internal set; }
         public int Number { get; set; }
-        public bool Ongoing { get; internal set; }
         public PendingIntent ContentIntent { get; set; }
-        public PendingIntent FullScreenIntent { get; internal set; }
-        public List<(int icon, string title, PendingIntent intent)> Actions { get; } = new List<(int, string, PendingIntent)>();
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly Notification n = new Notification();
+            public Builder(Context context) { }
+            public Builder SetContentTitle(string title) { n.ContentTitle = title; return this; }
+            public Builder SetContentText(string text) { n.ContentText = text; return this; }
+            public Builder SetSmallIcon(int icon) { n.SmallIcon = icon; return this; }
+            public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Notification Build() => n;
+        }
     }
 
     public class NotificationManager : Java.Lang.Object

@@ -53,35 +53,72 @@ namespace Android.Graphics
         public static Color Transparent => new Color(0x00FFFFFF);
     }
 
+    // ARGB pixels (decoded from PNG); a JPEG or GIF keeps its bytes and header size only.
     public sealed class Bitmap : Java.Lang.Object
     {
-        internal readonly byte[] Data;
-        internal Bitmap(byte[] data, int width, int height) { Data = data; Width = width; Height = height; }
+        readonly int[] pixels;
+        readonly byte[] data;
+        internal Bitmap(int[] pixels, int width, int height) { this.pixels = pixels; Width = width; Height = height; }
+        internal Bitmap(byte[] data, int width, int height) { this.data = data; Width = width; Height = height; }
         public int Width { get; }
         public int Height { get; }
         public int ByteCount => Width * Height * 4;
         public bool IsRecycled { get; private set; }
         public void Recycle() => IsRecycled = true;
+        int[] Pixels => pixels ?? throw new NotSupportedException("Only PNG pictures have pixels here.");
+        public int GetPixel(int x, int y) => Pixels[y * Width + x];
+        public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
+        {
+            for (int row = 0; row < height; row++) Array.Copy(Pixels, (y + row) * Width + x, pixels, offset + row * stride, width);
+        }
+        // Always written as PNG (a JPEG that was never decoded as it came).
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
-            stream.Write(Data, 0, Data.Length);
+            var bytes = pixels == null ? data : Png(Width, Height, pixels);
+            stream.Write(bytes, 0, bytes.Length);
             return true;
         }
-        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) => source;
-        public static Bitmap CreateBitmap(int width, int height, Config config)
-            => new Bitmap(Png(width, height, Enumerable.Repeat((byte)255, width * height * 3).ToArray()), width, height);
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => src;
+        // Crops and turns by the matrix's rotation (a multiple of 90 degrees).
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            if (source.pixels == null) return source;
+            var crop = new int[width * height];
+            source.GetPixels(crop, 0, width, x, y, width, height);
+            var turns = (((int)Math.Round((m?.Rotation ?? 0) / 90)) % 4 + 4) % 4;
+            for (int t = 0; t < turns; t++)
+            {
+                var turned = new int[crop.Length];
+                for (int r = 0; r < height; r++) for (int c = 0; c < width; c++) turned[c * height + (height - 1 - r)] = crop[r * width + c];
+                crop = turned;
+                (width, height) = (height, width);
+            }
+            return new Bitmap(crop, width, height);
+        }
+        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(new int[width * height], width, height);
+        public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config) => new Bitmap((int[])colors.Clone(), width, height);
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
+        {
+            if (src.pixels == null) return src;
+            var scaled = new int[dstWidth * dstHeight];
+            for (int y = 0; y < dstHeight; y++) for (int x = 0; x < dstWidth; x++) scaled[y * dstWidth + x] = src.pixels[y * src.Height / dstHeight * src.Width + x * src.Width / dstWidth];
+            return new Bitmap(scaled, dstWidth, dstHeight);
+        }
 
-        // An RGB picture as a PNG file (8 bits per channel, no filter).
-        internal static byte[] Png(int width, int height, byte[] rgb)
+        // RGBA, 8 bits per channel, no filter.
+        internal static byte[] Png(int width, int height, int[] argb)
         {
             var raw = new MemoryStream();
-            for (int y = 0; y < height; y++) { raw.WriteByte(0); raw.Write(rgb, y * width * 3, width * 3); }
+            for (int i = 0; i < argb.Length; i++)
+            {
+                if (i % width == 0) raw.WriteByte(0);
+                int c = argb[i];
+                raw.Write(new[] { (byte)(c >> 16), (byte)(c >> 8), (byte)c, (byte)(c >> 24) });
+            }
             var z = new MemoryStream();
             using (var zlib = new ZLibStream(z, CompressionLevel.Fastest, true)) raw.WriteTo(zlib);
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+            Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
             Chunk(png, "IDAT", z.ToArray());
             Chunk(png, "IEND", new byte[0]);
             return png.ToArray();
@@ -99,6 +136,58 @@ namespace Android.Graphics
             s.Write(BigEndian(data.Length));
             s.Write(body);
             s.Write(BigEndian((int)~crc));
+        }
+
+        // 8-bit gray, gray+alpha, RGB or RGBA, not interlaced; null for other PNGs.
+        internal static int[] DecodePng(byte[] d, out int width, out int height)
+        {
+            width = height = 0;
+            int depth = 0, colorType = 0, interlace = 0, pos = 8;
+            var idat = new MemoryStream();
+            while (pos + 8 <= d.Length)
+            {
+                int len = (d[pos] << 24) | (d[pos + 1] << 16) | (d[pos + 2] << 8) | d[pos + 3];
+                var type = System.Text.Encoding.ASCII.GetString(d, pos + 4, 4);
+                if (type == "IHDR")
+                {
+                    width = (d[pos + 8] << 24) | (d[pos + 9] << 16) | (d[pos + 10] << 8) | d[pos + 11];
+                    height = (d[pos + 12] << 24) | (d[pos + 13] << 16) | (d[pos + 14] << 8) | d[pos + 15];
+                    depth = d[pos + 16]; colorType = d[pos + 17]; interlace = d[pos + 20];
+                }
+                else if (type == "IDAT") idat.Write(d, pos + 8, len);
+                else if (type == "IEND") break;
+                pos += 12 + len;
+            }
+            int channels = colorType switch { 0 => 1, 2 => 3, 4 => 2, 6 => 4, _ => 0 };
+            if (depth != 8 || interlace != 0 || channels == 0) return null;
+            var raw = new MemoryStream();
+            idat.Position = 0;
+            using (var zlib = new ZLibStream(idat, CompressionMode.Decompress)) zlib.CopyTo(raw);
+            var r = raw.ToArray();
+            int stride = width * channels, p = 0;
+            var prev = new byte[stride];
+            var cur = new byte[stride];
+            var argb = new int[width * height];
+            for (int y = 0; y < height; y++)
+            {
+                int filter = r[p++];
+                for (int i = 0; i < stride; i++)
+                {
+                    int a = i >= channels ? cur[i - channels] : 0, b = prev[i], c = i >= channels ? prev[i - channels] : 0;
+                    int pa = Math.Abs(b - c), pb = Math.Abs(a - c), pc = Math.Abs(a + b - 2 * c);
+                    int predictor = filter switch { 1 => a, 2 => b, 3 => (a + b) / 2, 4 => pa <= pb && pa <= pc ? a : pb <= pc ? b : c, _ => 0 };
+                    cur[i] = (byte)(r[p++] + predictor);
+                }
+                for (int x = 0; x < width; x++)
+                {
+                    int o = x * channels;
+                    int red = cur[o], green = channels >= 3 ? cur[o + 1] : red, blue = channels >= 3 ? cur[o + 2] : red;
+                    int alpha = channels == 4 ? cur[o + 3] : channels == 2 ? cur[o + 1] : 255;
+                    argb[y * width + x] = (alpha << 24) | (red << 16) | (green << 8) | blue;
+                }
+                (prev, cur) = (cur, prev);
+            }
+            return argb;
         }
 
         public sealed class Config : Java.Lang.Object
@@ -139,13 +228,14 @@ namespace Android.Graphics
             return Decode(m.ToArray(), null);
         }
         // There are no drawable files: a resource decodes to a white pixel.
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Bitmap.CreateBitmap(1, 1, Bitmap.Config.Argb8888);
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Bitmap.CreateBitmap(new[] { -1 }, 1, 1, Bitmap.Config.Argb8888);
 
         static Bitmap Decode(byte[] data, Options opts)
         {
             if (!Size(data, out var width, out var height)) return null;
             if (opts != null) { opts.OutWidth = width; opts.OutHeight = height; if (opts.InJustDecodeBounds) return null; }
-            return new Bitmap(data, width, height);
+            var pixels = data[0] == 137 ? Bitmap.DecodePng(data, out width, out height) : null;
+            return pixels != null ? new Bitmap(pixels, width, height) : new Bitmap(data, width, height);
         }
 
         // PNG (IHDR), GIF (logical screen) or JPEG (the first SOFn marker).
@@ -182,6 +272,43 @@ namespace Android.Graphics
             }
             return false;
         }
+    }
+
+    public class ColorFilter : Java.Lang.Object { }
+
+    public class Shader : Java.Lang.Object
+    {
+        public sealed class TileMode : Java.Lang.Object
+        {
+            TileMode() { }
+            public static TileMode Clamp { get; } = new TileMode();
+            public static TileMode Repeat { get; } = new TileMode();
+        }
+    }
+
+    public class BitmapShader : Shader
+    {
+        public BitmapShader(Bitmap bitmap, TileMode tileX, TileMode tileY) { }
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        public bool AntiAlias { get; set; }
+        public Color Color { get; set; }
+        public float StrokeWidth { get; set; }
+        public int Alpha { get; set; } = 255;
+        public Shader SetShader(Shader shader) => shader;
+        public ColorFilter SetColorFilter(ColorFilter filter) => filter;
+    }
+
+    // Draws nothing: the app's own drawing code (SignaturePadView, CircleDrawable) keeps what it needs.
+    public class Canvas : Java.Lang.Object
+    {
+        public Canvas(Bitmap bitmap) { Width = bitmap.Width; Height = bitmap.Height; }
+        public int Width { get; }
+        public int Height { get; }
+        public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
+        public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
     }
 
     public class Matrix : Java.Lang.Object
@@ -221,6 +348,9 @@ namespace Android.Graphics.Drawables
         public virtual int IntrinsicHeight => -1;
         public virtual int Opacity => (int)Format.Opaque;
         public virtual void SetAlpha(int alpha) { }
+        public virtual void SetColorFilter(ColorFilter colorFilter) { }
+        public virtual void Draw(Canvas canvas) { }
+        public void SetBounds(int left, int top, int right, int bottom) { }
     }
 
     public class BitmapDrawable : Drawable

@@ -3,6 +3,7 @@
 // (or a random picture); sound and video play nothing; a web view only records the page it loads.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using Android.Content;
 using Android.Graphics;
@@ -85,7 +86,7 @@ namespace Android.Hardware
         {
             var rgb = new byte[640 * 480 * 3];
             RandomNumberGenerator.Fill(rgb);
-            return Bitmap.Png(640, 480, rgb);
+            return Bitmap.Png(640, 480, Enumerable.Range(0, 640 * 480).Select(i => unchecked((int)0xFF000000) | (rgb[3 * i] << 16) | (rgb[3 * i + 1] << 8) | rgb[3 * i + 2]).ToArray());
         }
     }
 }
@@ -94,6 +95,32 @@ namespace Android.Media
 {
     public enum Mode { Invalid = -2, Current = -1, Normal = 0, Ringtone = 1, InCall = 2, InCommunication = 3 }
     public enum Orientation { Undefined = 0, Normal = 1, Rotate180 = 3, Rotate90 = 6, Rotate270 = 8 }
+
+    public enum AudioSource { Default = 0, Mic = 1, VoiceCommunication = 7 }
+    public enum ChannelIn { Default = 1, Mono = 16, Stereo = 12 }
+    public enum Encoding { Default = 1, Pcm16bit = 2, Pcm8bit = 3 }
+
+    // The microphone hears silence, delivered in real time.
+    public class AudioRecord : Java.Lang.Object
+    {
+        readonly int bytesPerSecond;
+        bool recording;
+        public AudioRecord([GeneratedEnum] AudioSource audioSource, int sampleRateInHz, [GeneratedEnum] ChannelIn channelConfig, [GeneratedEnum] Encoding audioFormat, int bufferSizeInBytes)
+        {
+            bytesPerSecond = sampleRateInHz * (channelConfig == ChannelIn.Stereo ? 2 : 1) * (audioFormat == Encoding.Pcm8bit ? 1 : 2);
+        }
+        public static int GetMinBufferSize(int sampleRateInHz, [GeneratedEnum] ChannelIn channelConfig, [GeneratedEnum] Encoding audioFormat) => sampleRateInHz / 25 * 2;
+        public void StartRecording() => recording = true;
+        public void Stop() => recording = false;
+        public void Release() => recording = false;
+        public int Read(byte[] audioData, int offsetInBytes, int sizeInBytes)
+        {
+            System.Threading.Thread.Sleep((int)(1000L * sizeInBytes / bytesPerSecond));
+            if (!recording) return 0;
+            Array.Clear(audioData, offsetInBytes, sizeInBytes);
+            return sizeInBytes;
+        }
+    }
 
     public class AudioManager : Java.Lang.Object
     {
@@ -108,6 +135,9 @@ namespace Android.Media
     // Plays nothing: a started sound completes at once.
     public class MediaPlayer : Java.Lang.Object
     {
+        public static MediaPlayer Create(Context context, int resid) => new MediaPlayer { DataSource = "res:" + resid };
+        public int VideoWidth => 0;
+        public int VideoHeight => 0;
         public string DataSource { get; private set; }
         public bool IsPlaying { get; private set; }
         public bool Looping { get; set; }

@@ -206,53 +206,6 @@ namespace Android.Support.V4.App
             => AndroidDevice.Run(() => activity.DeliverPermissions(requestCode, permissions));
         public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => false;
     }
-
-    public class NotificationManagerCompat : Java.Lang.Object
-    {
-        NotificationManagerCompat() { }
-        public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
-        public void Notify(int id, Notification notification) => AndroidDevice.Notify(id, notification);
-        public void Cancel(int id) => AndroidDevice.CancelNotification(id);
-        public void CancelAll() => AndroidDevice.CancelNotification(null);
-    }
-
-    public class NotificationCompat : Java.Lang.Object
-    {
-        public const int PriorityHigh = 1, PriorityMax = 2, PriorityDefault = 0, PriorityLow = -1;
-        public const string CategoryCall = "call", CategoryMessage = "msg";
-
-        public class Builder : Java.Lang.Object
-        {
-            readonly Notification n = new Notification();
-            public Builder(Context context) { }
-            public Builder(Context context, string channelId) { }
-            public Builder SetContentTitle(string title) { n.ContentTitle = title; return this; }
-            public Builder SetContentText(string text) { n.ContentText = text; return this; }
-            public Builder SetSmallIcon(int icon) { n.SmallIcon = icon; return this; }
-            public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
-            public Builder SetFullScreenIntent(PendingIntent intent, bool highPriority) { n.FullScreenIntent = intent; return this; }
-            public Builder SetOngoing(bool ongoing) { n.Ongoing = ongoing; return this; }
-            public Builder SetNumber(int number) { n.Number = number; return this; }
-            public Builder AddAction(int icon, string title, PendingIntent intent) { n.Actions.Add((icon, title, intent)); return this; }
-            public Builder SetAutoCancel(bool autoCancel) => this;
-            public Builder SetPriority(int pri) => this;
-            public Builder SetCategory(string category) => this;
-            public Builder SetDefaults(int defaults) => this;
-            public Builder SetVisibility(int visibility) => this;
-            public Builder SetWhen(long when) => this;
-            public Builder SetSound(Android.Net.Uri sound) => this;
-            public Builder SetVibrate(long[] pattern) => this;
-            public Builder SetLargeIcon(Android.Graphics.Bitmap icon) => this;
-            public Builder SetStyle(Style style) => this;
-            public Notification Build() => n;
-        }
-
-        public abstract class Style : Java.Lang.Object { }
-        public class BigTextStyle : Style
-        {
-            public BigTextStyle BigText(string text) => this;
-        }
-    }
 }
 
 namespace Android.Support.V4.Content
@@ -620,7 +573,7 @@ namespace Android.Support.Design.Widget
         public bool IsShown { get; private set; }
         public Snackbar SetAction(string text, Action<View> listener) { ActionText = text; action = listener; return this; }
         public Snackbar SetAction(int resId, Action<View> listener) => SetAction(View.Context.GetString(resId), listener);
-        public Snackbar SetActionTextColor(Android.Graphics.Color color) => this;
+        public Snackbar SetActionTextColor(int color) => this;
         public void Show()
         {
             IsShown = true;

@@ -45,6 +45,7 @@ namespace Android.Views
         public View(Context context) { Context = context; }
         public View(Context context, Android.Util.IAttributeSet attrs) : this(context) { }
         public View(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : this(context) { }
+        protected View(IntPtr javaReference, JniHandleOwnership transfer) { }
 
         public Context Context { get; }
         public virtual int Id { get; set; } = NoId;
@@ -59,6 +60,8 @@ namespace Android.Views
         public bool HasFocus { get; private set; }
         public bool IsFocused => HasFocus;
         public float Alpha { get; set; } = 1;
+        public float ScaleX { get; set; } = 1;
+        public float ScaleY { get; set; } = 1;
         public Java.Lang.Object Tag { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public bool DrawingCacheEnabled { get; set; }
@@ -94,14 +97,17 @@ namespace Android.Views
             LongClick?.Invoke(this, e);
             return LongClick != null && e.Handled;
         }
-        internal bool DispatchTouch(MotionEventActions action)
+        internal bool DispatchTouch(MotionEventActions action, float x = 0, float y = 0)
         {
-            var e = new MotionEvent(action);
-            if (touchListener != null) return touchListener.OnTouch(this, e);
-            if (Touch == null) return false;
-            var args = new TouchEventArgs(true, e);
-            Touch(this, args);
-            return args.Handled;
+            var e = new MotionEvent(action, x, y);
+            if (touchListener != null && touchListener.OnTouch(this, e)) return true;
+            if (Touch != null)
+            {
+                var args = new TouchEventArgs(true, e);
+                Touch(this, args);
+                if (args.Handled) return true;
+            }
+            return OnTouchEvent(e);
         }
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
         public void SetOnClickListener(IOnClickListener l) { if (l != null) Click += (s, e) => l.OnClick(this); }
@@ -139,6 +145,10 @@ namespace Android.Views
         public void Invalidate() { }
         public void RequestLayout() { }
         public void GetWindowVisibleDisplayFrame(Rect outRect) { outRect.Top = 0; outRect.Bottom = 0; }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
+        protected virtual void OnDraw(Canvas canvas) { }
+        public void SetWillNotDraw(bool willNotDraw) { }
+        public void RefreshDrawableState() { }
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) => SetMeasuredDimension(0, 0);
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
 
@@ -293,6 +303,7 @@ namespace Android.Views
         bool IsChecked { get; }
         IMenuItem SetIcon(int iconRes);
         IMenuItem SetTitle(string title);
+        IMenuItem SetTitle(Java.Lang.ICharSequence title);
         IMenuItem SetTitle(int title);
         IMenuItem SetVisible(bool visible);
         IMenuItem SetEnabled(bool enabled);
@@ -331,6 +342,7 @@ namespace Android.Views
             public View ActionView { get; private set; }
             public IMenuItem SetIcon(int iconRes) { Icon = iconRes; return this; }
             public IMenuItem SetTitle(string title) { Title = title; return this; }
+            public IMenuItem SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
             public IMenuItem SetTitle(int title) { Title = context.GetString(title); return this; }
             public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
             public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
@@ -376,12 +388,13 @@ namespace Android.Views
 
     public class MotionEvent : Java.Lang.Object
     {
-        internal MotionEvent(MotionEventActions action) { Action = action; }
+        readonly float x, y;
+        internal MotionEvent(MotionEventActions action, float x, float y) { Action = action; this.x = x; this.y = y; }
         public MotionEventActions Action { get; }
-        public float RawX => 0;
-        public float RawY => 0;
-        public float GetX() => 0;
-        public float GetY() => 0;
+        public float RawX => x;
+        public float RawY => y;
+        public float GetX() => x;
+        public float GetY() => y;
     }
 
     public interface ISurfaceHolderCallback

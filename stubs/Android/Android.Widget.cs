@@ -156,6 +156,7 @@ namespace Android.Widget
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
         public ImageView(Context context, Android.Util.IAttributeSet attrs, int defStyle) : base(context) { }
+        protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         // The image shown: a Drawable naming a resource id, a bitmap or a Uri.
         public Drawable Drawable { get; private set; }
         public virtual void SetImageResource(int resId) => Drawable = new Drawable { ResourceId = resId };

@@ -34,7 +34,12 @@ namespace Android
     {
         public sealed class Id
         {
-            public const int Content = 16908290, Home = 16908332;
+            public const int Content = 16908290, Home = 16908332, Text1 = 16908308, Text2 = 16908309;
+        }
+
+        public sealed class Layout
+        {
+            public const int SimpleListItem1 = 17367043, SimpleListItem2 = 17367044;
         }
     }
 }

@@ -112,6 +112,13 @@ namespace Android.Runtime
             if (!down && !up) view.PerformClick();
         });
 
+        // A finger drawn over the view through the points x0, y0, x1, y1, ... (a signature, for example).
+        public static void Drag(View view, params float[] xy) => Run(() =>
+        {
+            for (int i = 0; i + 1 < xy.Length; i += 2)
+                view.DispatchTouch(i == 0 ? MotionEventActions.Down : i + 2 >= xy.Length ? MotionEventActions.Up : MotionEventActions.Move, xy[i], xy[i + 1]);
+        });
+
         public static void LongPress(View view) => Run(() => { if (view.Enabled) view.PerformLongClick(); });
 
         // Types into an edit text, a search view or a rating bar (the text is the rating).
@@ -375,7 +382,7 @@ namespace Android.Runtime
             lock (gate) matching = receivers.Where(r => r.filter.Actions.Contains(intent.Action)).ToList();
             foreach (var r in matching) r.receiver.OnReceive(r.context, intent);
             if (Application == null) return;
-            foreach (var type in Application.GetType().Assembly.GetTypes().Concat(Application.GetType().Assembly.GetTypes().SelectMany(t => t.GetNestedTypes())).Distinct())
+            foreach (var type in Application.GetType().Assembly.GetTypes())
             {
                 if (!typeof(BroadcastReceiver).IsAssignableFrom(type) || type.GetCustomAttribute<BroadcastReceiverAttribute>() == null) continue;
                 if (type.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)))
