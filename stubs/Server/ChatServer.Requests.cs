@@ -108,13 +108,13 @@ namespace Landatro.CSuite.Server
                     RemoveDevice(me.UserId, removed);
                     break;
                 case CreateGroupChatRequestV1 r:
-                    var created = new Group { Id = Guid.NewGuid().ToString(), Name = r.GroupName, Members = new[] { me.UserId }.Union(r.Participants).ToList(), Admins = { me.UserId } };
+                    var created = new Group { Id = NewId(), Name = r.GroupName, Members = new[] { me.UserId }.Union(r.Participants).ToList(), Admins = { me.UserId } };
                     store.Groups[created.Id] = created;
                     Answer(channel, new CreateGroupChatResponse { Error = Errors.OK, GroupId = created.Id, GroupName = created.Name, CreatedAt = r.CreatedTime });
                     GroupChanged(created, ChangesType.Joined, me, created.Members);
                     break;
                 case AddParticipantsRequestV1 r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         group.Members = group.Members.Union(r.ParticipantIds).ToList();
                         Answer(channel, new AddParticipantsResponse { Error = Errors.OK, GroupId = group.Id, ReceiverDeviceId = me.DeviceId });
@@ -122,7 +122,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case KickParticipantsRequestV1 r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         Answer(channel, new KickParticipantsResponse { Error = Errors.OK, GroupId = group.Id, ReceiverDeviceId = me.DeviceId, RemovedParticipants = r.ParticipantIds.ToList() });
                         GroupChanged(group, ChangesType.Removed, me, r.ParticipantIds);
@@ -131,7 +131,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case MakeAsAdminRequest r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         group.Admins.Remove(r.Participant.UserId);
                         if (r.Participant.IsAdmin)
@@ -143,7 +143,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case LeaveGroupRequest r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         Answer(channel, new LeaveGroupResponse { Error = Errors.OK, GroupId = group.Id, ReceiverDeviceId = me.DeviceId, LeftByUserId = me.UserId });
                         GroupChanged(group, ChangesType.Exited, me, new[] { me.UserId });
@@ -157,7 +157,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case RemoveGroupRequest r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         Answer(channel, new RemoveGroupResponse { Error = Errors.OK, GroupId = group.Id, ReceiverDeviceId = me.DeviceId });
                         GroupChanged(group, ChangesType.GroupRemoved, me, group.Members);
@@ -165,7 +165,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case EditGroupNameRequest r:
-                    Group(channel, me, r.GroupId, group =>
+                    Group(me, r.GroupId, group =>
                     {
                         group.Name = r.GroupName;
                         Answer(channel, new EditGroupNameResponse { Error = Errors.OK, GroupId = group.Id, GroupName = group.Name, ReceiverDeviceId = me.DeviceId });
@@ -260,15 +260,14 @@ namespace Landatro.CSuite.Server
             return store.Groups.TryGetValue(groupId ?? "", out var group) ? group.Members.ToList() : new List<string> { userId };
         }
 
-        void Group(IChannel channel, DeviceInfo me, string groupId, Action<Group> change)
+        /// <summary>
+        /// Makes the change when the group exists and the user is one of its members.
+        /// </summary>
+        void Group(DeviceInfo me, string groupId, Action<Group> change)
         {
             if (store.Groups.TryGetValue(groupId ?? "", out var group) && group.Members.Contains(me.UserId))
             {
                 change(group);
-            }
-            else
-            {
-                Answer(channel, new RemoveGroupResponse { Error = Errors.YouAreNotParticipantOfThatGroup, GroupId = groupId, ReceiverDeviceId = me.DeviceId });
             }
         }
 
