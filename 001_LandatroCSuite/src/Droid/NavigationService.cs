@@ -62,6 +62,14 @@ namespace Landatro.CSuite.Droid
             pagesByKey[AppViews.ForgotPasswordPageKey] = typeof(ForgotPasswordActivity);
             pagesByKey[AppViews.InCallPageKey] = typeof(global::Landatro.CallInProgressActivity);
             pagesByKey[AppViews.IncomingPageKey] = typeof(global::Landatro.IncomingCallActivity);
+            pagesByKey[AppViews.DataServerSelectionPageKey] = typeof(DataServerSelectionActivity);
+            pagesByKey[AppViews.EmailPageKey] = typeof(EmailFragment);
+            pagesByKey[AppViews.TeamSelectionPageKey] = typeof(TeamSelectionActivity);
+            pagesByKey[AppViews.SignInPageKey] = typeof(SignInActivity);
+            pagesByKey[AppViews.ValidatePinPageKey] = typeof(ValidatePinActivity);
+            pagesByKey[AppViews.SetPasscodePageKey] = typeof(SetPasscodeActivity);
+            pagesByKey[AppViews.PasscodeOrFingerPrintPageKey] = typeof(PasscodeOrFingerPrintActivity);
+            pagesByKey[AppViews.ChangePasswordPageKey] = typeof(ChangePasswordActivity);
         }
 
         public void NavigateTo(string pageKey)
@@ -80,7 +88,10 @@ namespace Landatro.CSuite.Droid
                 throw new ArgumentException($"No screen is registered for the page key {pageKey}.", nameof(pageKey));
             }
             var activity = AppStateDetector.CurrentActivity;
-            var intent = new Intent(activity ?? Util.Context, pagesByKey[pageKey]);
+            // A fragment page is shown over the screen on top and reads its arguments from that
+            // screen's Intent.
+            var isFragment = typeof(Android.Support.V4.App.Fragment).IsAssignableFrom(pagesByKey[pageKey]);
+            var intent = isFragment ? activity.Intent : new Intent(activity ?? Util.Context, pagesByKey[pageKey]);
             if (parameter != null)
             {
                 var key = Guid.NewGuid().ToString();
@@ -89,6 +100,13 @@ namespace Landatro.CSuite.Droid
                     parametersByKey[key] = parameter;
                 }
                 intent.PutExtra(ParameterKey, key);
+            }
+            if (isFragment)
+            {
+                var fragment = (Android.Support.V4.App.Fragment)Activator.CreateInstance(pagesByKey[pageKey]);
+                activity.RunOnUiThread(() => ((Android.Support.V4.App.FragmentActivity)activity).SupportFragmentManager.BeginTransaction()
+                    .Replace(global::Android.Resource.Id.Content, fragment).AddToBackStack(null).CommitAllowingStateLoss());
+                return;
             }
             if (type == NavigationType.ClearStack)
             {
