@@ -20,7 +20,6 @@ using Landatro.CSuite.Core;
 using Landatro.CSuite.Droid.Adapters;
 using Landatro.CSuite.SharedClient;
 using Landatro.CSuite.SharedClient.Helpers;
-using Landatro.CSuite.SharedClient.Interfaces;
 using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;

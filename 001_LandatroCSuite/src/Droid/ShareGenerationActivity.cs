@@ -9,18 +9,12 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using Landatro.CSuite.Droid.Services;
-using ScreenExtensions;
-using Xamarin;
 using Landatro.CSuite.SharedClient.ViewModels;
-using Landatro.CSuite.SharedClient.Converter;
 using System.Text;
 using System.Security.Cryptography;
 using Landatro.CSuite.SharedClient.Helpers;
-using Landatro.CSuite.SharedClient.Interface;
 using Landatro.CSuite.SharedClient.Models;
 using Javax.Crypto;
-using PCLStorage;
-using PCLCrypto;
 using System.Threading;
 
 namespace Landatro.CSuite.Droid
