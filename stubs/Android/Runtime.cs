@@ -105,6 +105,10 @@ namespace Android.Runtime
 
         #region The host's hands
 
+        // The fragments the activity shows (with their views), for the host.
+        public static List<Android.Support.V4.App.Fragment> Fragments(Activity activity) =>
+            (activity as Android.Support.V4.App.FragmentActivity)?.SupportFragmentManager.fragments.Where(f => f.View != null).ToList() ?? new List<Android.Support.V4.App.Fragment>();
+
         public static void Tap(View view) => Run(() =>
         {
             if (!view.Enabled) return;
