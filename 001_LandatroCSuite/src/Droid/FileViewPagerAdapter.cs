@@ -182,7 +182,7 @@ namespace Landatro.CSuite.Droid
                             // ChatFilesBasePath/bob/<CloudFileName>.jpg.
                             if (_viewModel.FilesList[position].Sender != ActorSystemRefs.ActiveAccount)
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, (imgMsg.GroupId));
                                     fPath = Path.Combine(folderPath, imgMsg.CloudFileName + imgMsg.Extension);
@@ -195,7 +195,7 @@ namespace Landatro.CSuite.Droid
                             }
                             else
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, imgMsg.GroupId);
                                     fPath = Path.Combine(folderPath, imgMsg.CloudFileName + imgMsg.Extension);
@@ -226,7 +226,7 @@ namespace Landatro.CSuite.Droid
                         {
                             if (_viewModel.FilesList[position].Sender != ActorSystemRefs.ActiveAccount)
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, (docMsg.GroupId));
                                     fPath = Path.Combine(folderPath, docMsg.CloudFileName + docMsg.Extension);
@@ -239,7 +239,7 @@ namespace Landatro.CSuite.Droid
                             }
                             else
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, docMsg.GroupId);
                                     fPath = Path.Combine(folderPath, docMsg.CloudFileName + docMsg.Extension);
@@ -277,7 +277,7 @@ namespace Landatro.CSuite.Droid
                         {
                             if (_viewModel.FilesList[position].Sender != ActorSystemRefs.ActiveAccount)
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, (videoMsg.GroupId));
                                     fPath = Path.Combine(folderPath, videoMsg.CloudFileName + videoMsg.Extension);
@@ -299,7 +299,7 @@ namespace Landatro.CSuite.Droid
                             }
                             else
                             {
-                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.GroupMessage))
+                                if (_viewModel.FilesList[position].Type.HasFlag(MessageType.Group))
                                 {
                                     string folderPath = Path.Combine(appSettings.ChatFilesBasePath, videoMsg.GroupId);
                                     fPath = Path.Combine(folderPath, videoMsg.CloudFileName + videoMsg.Extension);

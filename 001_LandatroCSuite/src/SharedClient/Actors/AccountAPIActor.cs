@@ -188,6 +188,35 @@ namespace Landatro.CSuite.SharedClient.Actors
                     Sender.Tell( null );
                 }
             } );
+
+            // Both go to the service of the last ValidateAccount; a failure (no service yet
+            // included) reaches the asker as the exception.
+            ReceiveAsync<CreateAccount>(async message =>
+            {
+                var sender = Context.Sender;
+                try
+                {
+                    var response = await registrationService.CreateAccount(message.FirstName, message.LastName, message.Password);
+                    sender.Tell(new ValidateCreateAccountResult(response.AspNetUserID, null, response.AccountStatus));
+                }
+                catch (Exception e)
+                {
+                    sender.Tell(new Status.Failure(e));
+                }
+            });
+
+            ReceiveAsync<SetPassword>(async message =>
+            {
+                var sender = Context.Sender;
+                try
+                {
+                    sender.Tell(await registrationService.SetPassword(message.Password));
+                }
+                catch (Exception e)
+                {
+                    sender.Tell(new Status.Failure(e));
+                }
+            });
         }
     }
 

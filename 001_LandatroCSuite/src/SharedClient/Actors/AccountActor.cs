@@ -56,7 +56,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
         /// <summary>
         /// Creates the child actors under fixed names. Akka rejects a second child with the same
-        /// name in one parent, so this relies on running once per actor instance.
+        /// name in one parent, so this runs once per actor instance.
         /// </summary>
         private void InitializeActors()
         {
@@ -126,7 +126,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                 {
 
                     // An upload or download finished. The stored message is rebuilt for its media
-                    // kind and sent to recipients; a type not listed leaves message null.
+                    // kind, read from its media flag alone (so group, broadcast and vapor kinds
+                    // too), and sent to recipients; a type not listed leaves message null.
                     case nameof(FileTransferCompleted):
                         FileTransferCompleted fileTransferCompleted = obj as FileTransferCompleted;
 
@@ -135,7 +136,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         if (file != null)
                         {
                             var msg = RealmDatabase.GetMessage(UserID, file.MessageToken);
-                            switch (msg.Type)
+                            switch (msg.Type & (MessageType.Image | MessageType.Video | MessageType.Voice | MessageType.Audio | MessageType.File))
                             {
                                 case MessageType.Image:
                                 case MessageType.DeletedImage:
@@ -156,6 +157,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                                     break;
 
                                 case MessageType.Voice:
+                                case MessageType.Audio:
                                 case MessageType.DeletedVoice:
                                 case MessageType.VoiceReply:
                                 case MessageType.DeletedVoiceReply:
@@ -273,10 +275,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         localStorageActor.Forward(new SaveMessage(sendMessage.Message));
                         localStorageActor.Tell(new SaveRecents(sendMessage.Message.ReceiverId, "", sendMessage.Message.Text, RecentActivityType.sendMessage, sendMessage.Message.CreatedAt, false, sendMessage.Message.Type));
 
-                        // Types carrying any of these flags are sent to devices at once. All other
-                        // types go to the upload branch, and the send happens later on
-                        // FileTransferCompleted.
-                        if (sendMessage.Message.Type.HasFlag(MessageType.FileMessage) || sendMessage.Message.Type.HasFlag(MessageType.ImageMessage) || sendMessage.Message.Type.HasFlag(MessageType.VideoMessage))
+                        // Types that carry a file (image, video, audio, file) go to the upload
+                        // branch, and the send happens later on FileTransferCompleted. All other
+                        // types are sent to devices at once.
+                        if (!(sendMessage.Message.Type.HasFlag(MessageType.FileMessage) || sendMessage.Message.Type.HasFlag(MessageType.ImageMessage) || sendMessage.Message.Type.HasFlag(MessageType.VideoMessage) || sendMessage.Message.Type.HasFlag(MessageType.Audio)))
                         {
                             if (!string.IsNullOrEmpty(sendMessage.Message.GroupId))
                             {
@@ -437,8 +439,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         evaporateActor.Forward(obj);
                         break;
 
+                    // A re-seed of an account that already runs keeps its children.
                     case nameof(SharesGenerated):
-                        InitializeActors();
+                        if (localStorageActor == null)
+                            InitializeActors();
                         break;
 
                     case nameof(NetworkConnected):

@@ -144,8 +144,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                     break;
 
-                // The built list is not sent anywhere, so a GetAccounts request gets no reply from
-                // this actor.
+                // Answers with the known accounts, id to name, as AppStorageActor does.
                 case nameof(GetAccounts):
                     Dictionary<string, string> accountsList = new Dictionary<string, string>();
 
@@ -154,6 +153,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         accountsList[account.Key] = account.Value.Name;
                     }
 
+                    Context.Sender.Tell(new Accounts(accountsList));
                     break;
 
                 case nameof( AddAccount ):

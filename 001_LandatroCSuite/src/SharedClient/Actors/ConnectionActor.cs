@@ -506,7 +506,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                                     signalRClient.Stop();
                                     signalRClient.Dispose();
                                 }
-                                ActorSystemRefs.AccountManager.Tell(new KillAccountActor(ActorSystemRefs.ActiveAccount));
+                                ActorSystemRefs.AccountManager.Tell(new KillAccountActor(userID));
                                 if (userID == ActorSystemRefs.ActiveAccount )
                                 {
                                     ActorSystemRefs.Navigation.NavigateTo("LicenseExpiredPage", new object[] { userID}, NavigationType.ClearStack);
@@ -994,6 +994,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             case ChangesType.Removed:
                             case ChangesType.Make_As_Admin:
                             case ChangesType.New_Admin:
+                            case ChangesType.GroupRemoved:
                                 Context.ActorSelection("../localstorage").Tell(new GroupChangeNotificationsResponse(grpEvent));
                                 break;
                             case ChangesType.NameUpdated:
@@ -1122,6 +1123,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                                         case ChangesType.Removed:
                                         case ChangesType.Make_As_Admin:
                                         case ChangesType.New_Admin:
+                                        case ChangesType.GroupRemoved:
                                             Context.ActorSelection("../localstorage")
                                                 .Tell(new GroupChangeNotificationsResponse(evt1));
                                             break;

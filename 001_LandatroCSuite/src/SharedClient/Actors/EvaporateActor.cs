@@ -59,6 +59,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         var shreddedMessages = obj as ScheduleForNextShredMessages;
                         ScheduleShredMessageForDeletion(shreddedMessages.ShredInterval);
                         break;
+
+                    case nameof(DeleteShreddedMessages):
+                        Context.ActorSelection("../localstorage").Tell(obj);
+                        break;
                 }
             });
         }
@@ -85,8 +89,8 @@ namespace Landatro.CSuite.SharedClient.Actors
             var time = TimeSpan.FromDays(days);
             if (time.Ticks > 0)
             {
-                // Nothing in this actor handles DeleteShreddedMessages, so when it arrives it
-                // reaches the catch-all handler and matches no case.
+                // When it arrives, DeleteShreddedMessages goes on to local storage, which hands it
+                // to the shred screen's actor.
                 ActorSystemRefs.System.Scheduler.ScheduleTellOnce(time, Context.Self, new DeleteShreddedMessages(DateTimeOffset.UtcNow.AddDays(accountSettings.MessagesShredDays)), Context.Self);
             }
         }

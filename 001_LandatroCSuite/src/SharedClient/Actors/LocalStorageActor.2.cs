@@ -309,6 +309,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
         private void HandleFetchMyDevicesInfo(FetchMyDevicesInfo message)
         {
+            Sender.Tell(RealmDatabase.GetDevicesInfoList(_accountId).ToList());
         }
 
 
@@ -481,6 +482,15 @@ namespace Landatro.CSuite.SharedClient.Actors
             if (msg != null && message.Status > msg.Status)
             {
                 realm.Write(() => { msg.Status = message.Status; });
+
+                // A vapor message's countdown starts when it is sent (own) or seen (received):
+                // EvaporateTime becomes the second it is due, and the evaporate actor is told.
+                if (msg.Type.HasFlag(MessageType.Vaporize) && message.Status == (msg.Sender == _accountId ? MessageStatus.Sent : MessageStatus.Seen))
+                {
+                    realm.Write(() => { msg.EvaporateTime = DateTimeOffset.UtcNow.Ticks / TimeSpan.TicksPerSecond + msg.EvaporateTime; });
+                    foreach (var sub in EvaporateSubscribers)
+                        sub.Tell(new NewVaporMessageAdded(msg.EvaporateTime));
+                }
 
                 // Subscribers are looked up by Recipient, which holds the group id for group
                 // messages.

@@ -96,7 +96,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                             }
                             break;
 
-                        case ChangesType.Remove:
+                        // A participant's admin flag changed.
+                        case ChangesType.Make_As_Admin:
+                        case ChangesType.New_Admin:
                             foreach (var participant in response.GroupChangedNotification.Participants)
                             {
                                 var groupparticipent = realm.All<GroupParticipants>().Where(f =>

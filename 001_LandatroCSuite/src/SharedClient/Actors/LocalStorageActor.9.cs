@@ -29,12 +29,12 @@ namespace Landatro.CSuite.SharedClient.Actors
                 // comparison fails.
                 var currentTimeSeconds = DateTimeOffset.UtcNow.Ticks / TimeSpan.TicksPerSecond;
                 List<string> usersWithVaporMsgs = new List<string>();
-                // Only opened messages whose timer is set (greater than zero) and already due are
-                // selected. Unopened messages never expire here.
+                // Only messages whose countdown has started (sent, delivered or seen) and whose
+                // timer is set (greater than zero) and already due are selected.
                 IQueryable<Message> vaporMessages = realm.All<Message>()
                     .Where(f => f.EvaporateTime > 0 && f.EvaporateTime <= currentTimeSeconds &&
-                    (f._status == (int)MessageStatus.Opened || f._status == (int)MessageStatus.OpenedWaitingResponse ||
-                    f._status == (int)MessageStatus.OpenedAndRequestPending));
+                    (f._status == (int)MessageStatus.Sent || f._status == (int)MessageStatus.Delivered ||
+                    f._status == (int)MessageStatus.Seen));
 
                 await realm.WriteAsync(temprealm =>
                 {
@@ -90,12 +90,12 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                 //get remaining vapored messages
                 var evaporateMessages = realm.All<Message>()
-                    .Where(f => f.EvaporateTime > 0 && (f._status == (int)MessageStatus.Opened ||
-                    f._status == (int)MessageStatus.OpenedWaitingResponse || f._status == (int)MessageStatus.OpenedAndRequestPending))
-                    .OrderByDescending(f => f.EvaporateTime).FirstOrDefault();
+                    .Where(f => f.EvaporateTime > 0 && (f._status == (int)MessageStatus.Sent ||
+                    f._status == (int)MessageStatus.Delivered || f._status == (int)MessageStatus.Seen))
+                    .OrderBy(f => f.EvaporateTime).FirstOrDefault();
 
-                // This picks the largest EvaporateTime among the opened, timed messages still
-                // stored, not the earliest.
+                // The earliest EvaporateTime among the started, timed messages still stored is
+                // when the next sweep is due.
                 if (evaporateMessages != null)
                 {
                     Sender.Tell(new RemainingVaporMessagesAvailable(evaporateMessages.EvaporateTime));

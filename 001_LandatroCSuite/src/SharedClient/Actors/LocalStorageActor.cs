@@ -426,9 +426,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                         // Only the user id is passed to the handler.
                         HandleUpdateFavouriteUserStatusObj(ufus.userId);
                         break;
+                    // The evaporate actor asks for a sweep; the answer tells it when the next one is due.
                     case nameof(DeleteEvaporateMessages):
-                        DeleteEvaporateMessages dem = obj as DeleteEvaporateMessages;
-                        HandleDeleteEvaporateMessages(dem);
+                        EvaporateMessages();
                         break;
                     case nameof(SubscribeToVaporMessages):
                         SubscribeToVaporMessages dtvm = obj as SubscribeToVaporMessages;
@@ -481,6 +481,21 @@ namespace Landatro.CSuite.SharedClient.Actors
                     case nameof(UnsubscribeToShredMessage):
                         UnsubscribeToShredMessage utsmg = obj as UnsubscribeToShredMessage;
                         ShredMesssageSubscribers.Remove(utsmg.Subscriber);
+                        break;
+                    // The shred screen's actor does the deleting, on the settings screen's request
+                    // or on the evaporate actor's schedule.
+                    case nameof(DeleteShreddedMessages):
+                        foreach (var shredSubscriber in ShredMesssageSubscribers)
+                            shredSubscriber.Tell(obj);
+                        break;
+                    case nameof(SubscribeToNotes):
+                        NotesSubscribers.Add((obj as SubscribeToNotes).Subscriber);
+                        break;
+                    case nameof(UnsubscribeFromNotes):
+                        NotesSubscribers.Remove((obj as UnsubscribeFromNotes).Subscriber);
+                        break;
+                    case nameof(FetchMyDevicesInfo):
+                        HandleFetchMyDevicesInfo(obj as FetchMyDevicesInfo);
                         break;
                     case nameof(Messages.EditGroupName):
                         // The case label names Messages.EditGroupName while the cast uses the

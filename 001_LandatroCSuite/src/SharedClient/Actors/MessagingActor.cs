@@ -135,12 +135,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                     }
                 }
 
-                // Anything that is not a plain chat message, a group-created notice or a
-                // transfer-complete notice is treated as an attachment. Its Text is then parsed as
-                // JSON file info.
-                if (!message.MessageType.HasFlag(MessageType.ChatMessage) &&
-                    !message.MessageType.HasFlag(MessageType.GroupCreated) &&
-                    !message.MessageType.HasFlag(MessageType.TransferComplete))
+                // A message that carries a file (image, video, audio, file) is treated as an
+                // attachment. Its Text is then parsed as JSON file info.
+                if (message.MessageType.HasFlag(MessageType.Image) || message.MessageType.HasFlag(MessageType.Video) ||
+                    message.MessageType.HasFlag(MessageType.Audio) || message.MessageType.HasFlag(MessageType.File))
                 {
                     // Every failure is swallowed: bad JSON, an invalid file name, or a null info
                     // object. The attachment steps are then skipped, but the message and recents
@@ -152,9 +150,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                         string fileName = null;
                         byte[] thumbnail = null;
                         int size = 0;
-                        // Any type not listed leaves cloudName and extension null. The path is
-                        // then built from the empty concatenation (null + null is "").
-                        switch (message.MessageType)
+                        // The kind is read from its media flag alone, so group, broadcast and vapor
+                        // kinds take the same branch.
+                        switch (message.MessageType & (MessageType.Image | MessageType.Video | MessageType.Audio | MessageType.File))
                         {
                             case MessageType.Image:
                             case MessageType.SecretImage:

@@ -575,7 +575,7 @@ namespace Landatro.CSuite.SharedClient.Helpers
             var accountSettings = new AccountSettings(myAccountId);
             if (message.Sender == myAccountId)
             {
-                if (message.Type.HasFlag(MessageType.GroupText))
+                if (message.Type.HasFlag(MessageType.Group))
                 {
                     strPath = System.IO.Path.Combine(accountSettings.ChatFilesBasePath,
                         message.GroupId + "/" + message.CloudFileName + message.Extension);
@@ -587,7 +587,7 @@ namespace Landatro.CSuite.SharedClient.Helpers
             }
             else
             {
-                if (message.Type.HasFlag(MessageType.GroupText))
+                if (message.Type.HasFlag(MessageType.Group))
                 {
                     strPath = System.IO.Path.Combine(accountSettings.ChatFilesBasePath,
                         message.GroupId + "/" + message.CloudFileName + message.Extension);

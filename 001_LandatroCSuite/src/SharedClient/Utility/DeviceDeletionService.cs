@@ -20,7 +20,7 @@ namespace Landatro.CSuite.SharedClient.Utility
             {
                 BaseAddress = new Uri(url),
                 Timeout = new TimeSpan(0, 0, 30)
-            }); ;
+            }, new RefitSettings(new NewtonsoftJsonContentSerializer())); ;
         }
 
         public async Task<List<UserDevicesList>> GetUserDevicesList(string userId, int tenantId)
