@@ -62,6 +62,8 @@ namespace Landatro.CSuite.Droid
             pagesByKey[AppViews.ForgotPasswordPageKey] = typeof(ForgotPasswordActivity);
             pagesByKey[AppViews.InCallPageKey] = typeof(global::Landatro.CallInProgressActivity);
             pagesByKey[AppViews.IncomingPageKey] = typeof(global::Landatro.IncomingCallActivity);
+            pagesByKey[AppViews.SettingsPageKey] = typeof(SettingsActivity);
+            pagesByKey[AppViews.DialingPageKey] = typeof(DialingActivity);
             pagesByKey[AppViews.DataServerSelectionPageKey] = typeof(DataServerSelectionActivity);
             pagesByKey[AppViews.EmailPageKey] = typeof(EmailFragment);
             pagesByKey[AppViews.TeamSelectionPageKey] = typeof(TeamSelectionActivity);

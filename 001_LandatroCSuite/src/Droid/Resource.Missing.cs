@@ -255,6 +255,7 @@ namespace Landatro.CSuite.Droid {
 		}
 
 		public partial class Layout {
+			public const int fragment_calls_log = 2132869120;
 			public const int activity_dashboard = 2130968761;
 			public const int activity_forgot_password = 2130968762;
 			public const int activityShreddedMode = 2130968763;
