@@ -18,9 +18,6 @@ namespace Android.App
     public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
     public enum AlarmType { RtcWakeup = 0, Rtc = 1, ElapsedRealtimeWakeup = 2, ElapsedRealtime = 3 }
     [Flags] public enum PendingIntentFlags { OneShot = 1073741824, NoCreate = 536870912, CancelCurrent = 268435456, UpdateCurrent = 134217728, Immutable = 67108864 }
-    public enum NotificationPriority { Min = -2, Low = -1, Default = 0, High = 1, Max = 2 }
-    [Flags] public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
-    public enum NotificationVisibility { Secret = -1, Private = 0, Public = 1 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
@@ -28,31 +25,20 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public string Name { get; set; }
         public bool MainLauncher { get; set; }
-        public bool NoHistory { get; set; }
         public bool ExcludeFromRecents { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public LaunchMode LaunchMode { get; set; }
-        public SoftInput WindowSoftInputMode { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ApplicationAttribute : Attribute
-    {
-        public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
-        public bool AllowBackup { get; set; }
-    }
+    public sealed class ApplicationAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
-        public bool Enabled { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -62,26 +48,15 @@ namespace Android.App
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public string[] DataMimeTypes { get; set; }
-        public string DataMimeType { get; set; }
-        public string DataScheme { get; set; }
         public int Priority { get; set; }
-        public string Label { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class, AllowMultiple = true)]
     public sealed class UsesFeatureAttribute : Attribute
     {
-        public UsesFeatureAttribute() { }
         public UsesFeatureAttribute(string name) { Name = name; }
         public string Name { get; }
         public bool Required { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class UsesPermissionAttribute : Attribute
-    {
-        public UsesPermissionAttribute(string name) { Name = name; }
-        public string Name { get; }
     }
 
     public class Application : ContextWrapper
@@ -106,9 +81,7 @@ namespace Android.App
         public static Context Context => current;
         public override Context ApplicationContext => this;
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => lifecycleCallbacks.Add(callback);
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => lifecycleCallbacks.Remove(callback);
     }
 
     public class Activity : ContextThemeWrapper
@@ -117,8 +90,6 @@ namespace Android.App
         internal int state = Initialized;
         internal Activity Caller;
         internal int RequestCode = -1;
-        internal Result ResultCode = Result.Canceled;
-        internal Intent ResultData;
         internal readonly Android.Widget.FrameLayout content;
         IMenu optionsMenu;
         Window window;
@@ -137,12 +108,11 @@ namespace Android.App
         }
 
         public Intent Intent { get; set; }
-        public Window Window => window ??= new Window(this);
+        public Window Window => window ??= new Window();
         public virtual LayoutInflater LayoutInflater => new LayoutInflater(this);
         public virtual MenuInflater MenuInflater => new MenuInflater();
         public string LocalClassName => GetType().FullName;
         public bool IsFinishing { get; private set; }
-        public bool IsDestroyed => state == Destroyed;
         public ActionMode CurrentActionMode { get; internal set; }
         // The screen's view tree, with the content view and fragments in it (for the host).
         public Android.Widget.FrameLayout ContentView => content;
@@ -162,12 +132,10 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
         public virtual void OnConfigurationChanged(Configuration newConfig) { }
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
-        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
         public virtual bool OnKeyUp([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
 
         public virtual void SetContentView(int layoutResID)
         {
@@ -184,8 +152,10 @@ namespace Android.App
             view.LayoutParameters = @params;
             content.AddView(view);
         }
-        public virtual View FindViewById(int id) => content.FindViewById(id);
-        public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);
+        public virtual View FindViewById(int id) => FindViewById<View>(id);
+        // A view not there yet is made in the content view's layout.
+        public T FindViewById<T>(int id) where T : View
+            => content.Find(id) == null && content.GetChildAt(0) is ViewGroup layout ? layout.FindViewById<T>(id) : content.FindViewById<T>(id);
         public bool RequestWindowFeature([GeneratedEnum] WindowFeatures featureId) => true;
 
         public virtual void Finish()
@@ -194,12 +164,9 @@ namespace Android.App
             IsFinishing = true;
             AndroidDevice.Finish(this);
         }
-        public void SetResult([GeneratedEnum] Result resultCode) => SetResult(resultCode, null);
-        public void SetResult([GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
         public virtual void StartActivityForResult(Intent intent, int requestCode) => AndroidDevice.StartActivity(this, intent, requestCode);
         public override void StartActivity(Intent intent) => AndroidDevice.StartActivity(this, intent, -1);
         public void RunOnUiThread(Action action) => AndroidDevice.RunOnUiThread(action);
-        public void InvalidateOptionsMenu() => AndroidDevice.Run(() => { if (state >= Created) CreateOptionsMenu(); });
         public ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
             => ContentResolver.Query(uri, projection, selection, selectionArgs, sortOrder);
 
@@ -214,9 +181,8 @@ namespace Android.App
 
         void CreateOptionsMenu()
         {
-            var menu = new MenuImpl(this);
-            if (OnCreateOptionsMenu(menu)) OnPrepareOptionsMenu(menu);
-            optionsMenu = menu;
+            optionsMenu = new MenuImpl(this);
+            OnCreateOptionsMenu(optionsMenu);
         }
 
         internal void SelectMenuItem(int itemId)
@@ -226,7 +192,7 @@ namespace Android.App
             if (!OnOptionsItemSelected(item) && itemId == Android.Resource.Id.Home) OnBackPressed();
         }
 
-        internal void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+        internal virtual void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
         internal void DeliverPermissions(int requestCode, string[] permissions) =>
             OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray());
 
@@ -263,9 +229,6 @@ namespace Android.App
         public virtual IBinder OnBind(Intent intent) => null;
         public virtual void OnDestroy() { }
         public virtual void OnTaskRemoved(Intent rootIntent) { }
-        public void StopSelf() => AndroidDevice.StopService(GetType());
-        public void StartForeground(int id, Notification notification) => AndroidDevice.Notify(id, notification);
-        public void StopForeground(bool removeNotification) { }
     }
 
     public interface IDialogInterface
@@ -293,38 +256,28 @@ namespace Android.App
         public string Title { get; protected set; }
         public virtual string Message { get; protected set; }
         public View ContentView => view;
-        public Window Window => window ??= new Window(Context);
-        public event EventHandler DismissEvent;
-        public event EventHandler CancelEvent;
-        public event EventHandler ShowEvent;
+        public Window Window => window ??= new Window();
 
         public virtual void Show()
         {
             if (IsShowing) return;
             IsShowing = true;
             lock (AndroidDevice.Dialogs) AndroidDevice.Dialogs.Add(this);
-            ShowEvent?.Invoke(this, EventArgs.Empty);
         }
         public virtual void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;
             lock (AndroidDevice.Dialogs) AndroidDevice.Dialogs.Remove(this);
-            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
-        public void Hide() => Dismiss();
         public virtual void Cancel()
         {
-            CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
         public void SetCancelable(bool flag) => Cancelable = flag;
-        public void SetCanceledOnTouchOutside(bool cancel) { }
         public virtual void SetTitle(string title) => Title = title;
         public virtual void SetTitle(int titleId) => Title = Context.GetString(titleId);
-        public virtual void SetContentView(int layoutResID) => view = new LayoutInflater(Context).Inflate(layoutResID, null);
         public virtual void SetContentView(View view) => this.view = view;
-        public T FindViewById<T>(int id) where T : View => (view ??= new Android.Widget.FrameLayout(Context)).FindViewById<T>(id);
     }
 
     public class AlertDialog : Dialog
@@ -344,7 +297,6 @@ namespace Android.App
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Positive, text, handler);
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Negative, text, handler);
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Neutral, text, handler);
         public void SetView(View view) => SetContentView(view);
 
         internal void Click(int which)
@@ -359,24 +311,16 @@ namespace Android.App
             readonly AlertDialog dialog;
             public Builder(Context context) { dialog = new AlertDialog(context); }
             public Builder(Context context, int themeResId) : this(context) { }
-            public Context Context => dialog.Context;
             public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
             public Builder SetTitle(int titleId) { dialog.SetTitle(titleId); return this; }
             public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
-            public Builder SetMessage(int messageId) { dialog.SetMessage(Context.GetString(messageId)); return this; }
-            public Builder SetIcon(int iconId) { dialog.SetIcon(iconId); return this; }
             public Builder SetView(View view) { dialog.SetView(view); return this; }
-            public Builder SetView(int layoutResId) { dialog.SetContentView(layoutResId); return this; }
             public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-1, text, handler); return this; }
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(Context.GetString(textId), handler);
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-2, text, handler); return this; }
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Context.GetString(textId), handler);
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { dialog.SetButton(-3, text, handler); return this; }
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Context.GetString(textId), handler);
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { dialog.items = items; dialog.itemsHandler = handler; return this; }
             public AlertDialog Create() => dialog;
-            public AlertDialog Show() { dialog.Show(); return dialog; }
         }
     }
 
@@ -386,7 +330,6 @@ namespace Android.App
         readonly bool broadcast;
         Intent intent;
         PendingIntent(bool broadcast, Intent intent) { this.broadcast = broadcast; this.intent = intent; }
-        public Intent Intent => intent;
 
         static PendingIntent Get(bool broadcast, int requestCode, Intent intent)
         {
@@ -406,7 +349,6 @@ namespace Android.App
             if (broadcast) context.SendBroadcast(intent);
             else context.StartActivity(intent);
         }
-        public void Cancel() { }
     }
 
     public class AlarmManager : Java.Lang.Object
@@ -414,7 +356,6 @@ namespace Android.App
         internal AlarmManager() { }
         public void Set([GeneratedEnum] AlarmType type, long triggerAtMillis, PendingIntent operation) => AndroidDevice.SetAlarm(operation, triggerAtMillis);
         public void SetAndAllowWhileIdle([GeneratedEnum] AlarmType type, long triggerAtMillis, PendingIntent operation) => AndroidDevice.SetAlarm(operation, triggerAtMillis);
-        public void SetExactAndAllowWhileIdle([GeneratedEnum] AlarmType type, long triggerAtMillis, PendingIntent operation) => AndroidDevice.SetAlarm(operation, triggerAtMillis);
     }
 
     // What a notification shows; the host reads them in AndroidDevice.Notifications and may tap one.
@@ -423,7 +364,6 @@ namespace Android.App
         public string ContentTitle { get; internal set; }
         public string ContentText { get; internal set; }
         public int SmallIcon { get; internal set; }
-        public int Number { get; set; }
         public PendingIntent ContentIntent { get; set; }
 
         public class Builder : Java.Lang.Object

@@ -34,17 +34,13 @@ namespace Android.Content
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : Attribute
     {
-        public string Name { get; set; }
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
     }
 
     public abstract class Context : Java.Lang.Object
     {
         public const string AlarmService = "alarm", AudioService = "audio", ConnectivityService = "connectivity",
             InputMethodService = "input_method", LayoutInflaterService = "layout_inflater", PowerService = "power",
-            SensorService = "sensor", NotificationService = "notification", ClipboardService = "clipboard",
-            ActivityService = "activity", TelephonyService = "phone", VibratorService = "vibrator", WindowService = "window";
+            SensorService = "sensor", NotificationService = "notification";
 
         static readonly Resources resources = new Resources();
         static readonly ContentResolver contentResolver = new ContentResolver();
@@ -56,9 +52,6 @@ namespace Android.Content
         public PackageManager PackageManager => packageManager;
         public string PackageName => AndroidDevice.PackageName;
         public AssetManager Assets => new AssetManager();
-        public Java.IO.File FilesDir => Dir("files");
-        public Java.IO.File CacheDir => Dir("cache");
-        static Java.IO.File Dir(string name) => new Java.IO.File(Directory.CreateDirectory(Path.Combine(AndroidDevice.DataFolder, name)).FullName);
 
         public string GetString(int resId) => Resources.GetString(resId);
         public Java.Lang.Object GetSystemService(string name) => AndroidDevice.SystemService(name, this);
@@ -66,7 +59,6 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent) => AndroidDevice.StartActivity(this, intent, -1);
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public ComponentName StartService(Intent service) => AndroidDevice.StartService(service);
-        public bool StopService(Intent service) => AndroidDevice.StopService(service.Component.Type);
         public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => AndroidDevice.RegisterReceiver(this, receiver, filter);
         public void UnregisterReceiver(BroadcastReceiver receiver) => AndroidDevice.UnregisterReceiver(receiver);
         public void SendBroadcast(Intent intent) => AndroidDevice.SendBroadcast(this, intent);
@@ -84,10 +76,8 @@ namespace Android.Content
     public class ComponentName : Java.Lang.Object
     {
         internal readonly Type Type;
-        public ComponentName(Context pkg, Type cls) { PackageName = pkg.PackageName; ClassName = cls.FullName; Type = cls; }
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public string PackageName { get; }
-        public string ClassName { get; }
+        public ComponentName(Context pkg, Type cls) { Type = cls; }
+        public ComponentName(string pkg, string cls) { }
     }
 
     public class Intent : Java.Lang.Object, IParcelable
@@ -95,13 +85,9 @@ namespace Android.Content
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED", ActionGetContent = "android.intent.action.GET_CONTENT",
             ActionMain = "android.intent.action.MAIN", ActionMediaButton = "android.intent.action.MEDIA_BUTTON", ActionPick = "android.intent.action.PICK",
             ActionScreenOff = "android.intent.action.SCREEN_OFF", ActionScreenOn = "android.intent.action.SCREEN_ON", ActionSend = "android.intent.action.SEND",
-            ActionView = "android.intent.action.VIEW", ActionChooser = "android.intent.action.CHOOSER", ActionCall = "android.intent.action.CALL",
-            ActionDial = "android.intent.action.DIAL", ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT",
-            ExtraKeyEvent = "android.intent.extra.KEY_EVENT", ExtraStream = "android.intent.extra.STREAM", ExtraText = "android.intent.extra.TEXT",
-            ExtraMimeTypes = "android.intent.extra.MIME_TYPES", ExtraIntent = "android.intent.extra.INTENT", ExtraTitle = "android.intent.extra.TITLE",
-            ExtraSubject = "android.intent.extra.SUBJECT", ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE",
-            CategoryDefault = "android.intent.category.DEFAULT", CategoryOpenable = "android.intent.category.OPENABLE",
-            CategoryLauncher = "android.intent.category.LAUNCHER", CategoryHome = "android.intent.category.HOME";
+            ActionView = "android.intent.action.VIEW", ActionChooser = "android.intent.action.CHOOSER", ExtraKeyEvent = "android.intent.extra.KEY_EVENT",
+            ExtraStream = "android.intent.extra.STREAM", ExtraText = "android.intent.extra.TEXT", ExtraMimeTypes = "android.intent.extra.MIME_TYPES",
+            ExtraIntent = "android.intent.extra.INTENT", ExtraTitle = "android.intent.extra.TITLE";
 
         Bundle extras;
         public Intent() { }
@@ -126,31 +112,17 @@ namespace Android.Content
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetFlags([GeneratedEnum] ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags([GeneratedEnum] ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent AddCategory(string category) => this;
         public Intent SetClass(Context packageContext, Type cls) { Component = new ComponentName(packageContext, cls); return this; }
-        public Intent SetComponent(ComponentName component) { Component = component; return this; }
 
         public Intent PutExtra(string name, string value) { E.PutString(name, value); return this; }
-        public Intent PutExtra(string name, int value) { E.PutInt(name, value); return this; }
-        public Intent PutExtra(string name, bool value) { E.PutBoolean(name, value); return this; }
-        public Intent PutExtra(string name, long value) { E.PutLong(name, value); return this; }
+        public Intent PutExtra(string name, bool value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, string[] value) { E.Put(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { E.PutParcelable(name, value); return this; }
-        public Intent PutExtra(string name, Bundle value) { E.Put(name, value); return this; }
-        public Intent PutExtras(Bundle extras) { foreach (var key in extras.KeySet()) E.Put(key, extras.Get(key)); return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { E.PutStringArrayList(name, value); return this; }
-        public bool HasExtra(string name) => extras != null && extras.ContainsKey(name);
         public string GetStringExtra(string name) => extras?.GetString(name);
-        public int GetIntExtra(string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt(name, defaultValue);
-        public bool GetBooleanExtra(string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean(name, defaultValue);
-        public long GetLongExtra(string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong(name, defaultValue);
-        public string[] GetStringArrayExtra(string name) => extras?.Get(name) as string[];
-        public IList<string> GetStringArrayListExtra(string name) => extras?.GetStringArrayList(name);
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.GetParcelable(name);
-        public Bundle GetBundleExtra(string name) => extras?.Get(name) as Bundle;
     }
 
     public class IntentFilter : Java.Lang.Object
@@ -167,19 +139,27 @@ namespace Android.Content
         public abstract void OnReceive(Context context, Intent intent);
     }
 
-    // The phone's providers: contacts (AndroidDevice.Contacts, a row picked by the Uri's last number).
+    // The phone's providers: contacts (AndroidDevice.Contacts, a row picked by the Uri's last number)
+    // and files (any other Uri is the file at its path: column "_data", type by extension).
     public class ContentResolver : Java.Lang.Object
     {
+        static readonly Dictionary<string, string> types = new Dictionary<string, string>
+        {
+            [".jpg"] = "image/jpeg", [".jpeg"] = "image/jpeg", [".png"] = "image/png", [".gif"] = "image/gif", [".mp4"] = "video/mp4",
+            [".3gp"] = "video/3gpp", [".mp3"] = "audio/mpeg", [".wav"] = "audio/x-wav", [".m4a"] = "audio/mp4", [".pdf"] = "application/pdf",
+            [".txt"] = "text/plain", [".doc"] = "application/msword", [".docx"] = "application/vnd.openxmlformats-officedocument.wordprocessingml.document",
+            [".xls"] = "application/vnd.ms-excel", [".xlsx"] = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet",
+        };
         internal ContentResolver() { }
         public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
         {
+            if (!uri.ToString().StartsWith("content://com.android.contacts/"))
+                return new Cursor(projection, new List<Dictionary<string, string>> { new Dictionary<string, string> { ["_data"] = uri.Path } });
             var rows = AndroidDevice.Contacts.AsEnumerable();
             if (int.TryParse(uri.LastPathSegment, out var index)) rows = rows.Skip(index).Take(1);
             return new Cursor(projection, rows.ToList());
         }
-        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(uri.Path);
-        public Stream OpenOutputStream(Android.Net.Uri uri) => File.Create(uri.Path);
-        public string GetType(Android.Net.Uri url) => null;
+        public string GetType(Android.Net.Uri url) => types.TryGetValue(Path.GetExtension(url.Path).ToLowerInvariant(), out var type) ? type : null;
 
         sealed class Cursor : Java.Lang.Object, ICursor
         {
@@ -189,7 +169,6 @@ namespace Android.Content
             public Cursor(string[] columns, List<Dictionary<string, string>> rows) { this.columns = columns; this.rows = rows; }
             public int Count => rows.Count;
             public bool MoveToFirst() { position = 0; return rows.Count > 0; }
-            public bool MoveToNext() => ++position < rows.Count;
             public int GetColumnIndex(string columnName) => Array.IndexOf(columns, columnName);
             public string GetString(int columnIndex) => rows[position].TryGetValue(columns[columnIndex], out var v) ? v : null;
             public void Close() { }
@@ -202,8 +181,6 @@ namespace Android.Content
         string GetString(string key, string defValue);
         bool GetBoolean(string key, bool defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
-        float GetFloat(string key, float defValue);
         ISharedPreferencesEditor Edit();
     }
 
@@ -211,13 +188,9 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor Remove(string key);
         ISharedPreferencesEditor Clear();
         bool Commit();
-        void Apply();
     }
 
     // One JSON file per name: key -> value text (null for a null string).
@@ -251,19 +224,13 @@ namespace Android.Content
         public string GetString(string key, string defValue) => Contains(key) ? Value(key) : defValue;
         public bool GetBoolean(string key, bool defValue) => Contains(key) ? bool.Parse(Value(key)) : defValue;
         public int GetInt(string key, int defValue) => Contains(key) ? int.Parse(Value(key)) : defValue;
-        public long GetLong(string key, long defValue) => Contains(key) ? long.Parse(Value(key)) : defValue;
-        public float GetFloat(string key, float defValue) => Contains(key) ? float.Parse(Value(key), System.Globalization.CultureInfo.InvariantCulture) : defValue;
         public ISharedPreferencesEditor Edit() => this;
 
         ISharedPreferencesEditor Put(string key, string value) { lock (all) { pending[key] = value; removed.Remove(key); } return this; }
         public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
         public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value.ToString());
-        public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value.ToString());
-        public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value.ToString());
-        public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         public ISharedPreferencesEditor Remove(string key) { lock (all) { removed.Add(key); pending.Remove(key); } return this; }
         public ISharedPreferencesEditor Clear() { lock (all) clear = true; return this; }
-        public void Apply() => Commit();
         public bool Commit()
         {
             lock (all)
@@ -286,20 +253,18 @@ namespace Android.Content.PM
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5 }
     public enum Permission { Denied = -1, Granted = 0 }
-    [Flags] public enum PackageInfoFlags { Activities = 1, MetaData = 128 }
+    [Flags] public enum PackageInfoFlags { Activities = 1 }
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
-        public int VersionCode { get; internal set; } = 1;
     }
 
     public class PackageManager : Java.Lang.Object
     {
         internal PackageManager() { }
         public PackageInfo GetPackageInfo(string packageName, [GeneratedEnum] PackageInfoFlags flags)
-            => new PackageInfo { PackageName = packageName, VersionName = AndroidDevice.VersionName };
+            => new PackageInfo { VersionName = AndroidDevice.VersionName };
     }
 }
 

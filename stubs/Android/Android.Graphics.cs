@@ -18,13 +18,6 @@ namespace Android.Graphics
         public Color(int argb) { this.argb = argb; }
         public Color(int r, int g, int b) : this(r, g, b, 255) { }
         public Color(int r, int g, int b, int a) { argb = (a << 24) | (r << 16) | (g << 8) | b; }
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
-        public int ToArgb() => argb;
-        public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
-        public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
         public static Color ParseColor(string colorString)
         {
             if (!colorString.StartsWith("#")) throw new ArgumentException("Unknown color");
@@ -44,11 +37,9 @@ namespace Android.Graphics
         public static Color Black => new Color(unchecked((int)0xFF000000));
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Gray => new Color(unchecked((int)0xFF808080));
-        public static Color DarkGray => new Color(unchecked((int)0xFFA9A9A9));
         public static Color LightGray => new Color(unchecked((int)0xFFD3D3D3));
         public static Color Red => new Color(unchecked((int)0xFFFF0000));
         public static Color Green => new Color(unchecked((int)0xFF008000));
-        public static Color Blue => new Color(unchecked((int)0xFF0000FF));
         public static Color Orange => new Color(unchecked((int)0xFFFFA500));
         public static Color Transparent => new Color(0x00FFFFFF);
     }
@@ -62,11 +53,8 @@ namespace Android.Graphics
         internal Bitmap(byte[] data, int width, int height) { this.data = data; Width = width; Height = height; }
         public int Width { get; }
         public int Height { get; }
-        public int ByteCount => Width * Height * 4;
-        public bool IsRecycled { get; private set; }
-        public void Recycle() => IsRecycled = true;
+        public void Recycle() { }
         int[] Pixels => pixels ?? throw new NotSupportedException("Only PNG pictures have pixels here.");
-        public int GetPixel(int x, int y) => Pixels[y * Width + x];
         public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
         {
             for (int row = 0; row < height; row++) Array.Copy(Pixels, (y + row) * Width + x, pixels, offset + row * stride, width);
@@ -194,7 +182,6 @@ namespace Android.Graphics
         {
             Config() { }
             public static Config Argb8888 { get; } = new Config();
-            public static Config Rgb565 { get; } = new Config();
         }
 
         public sealed class CompressFormat : Java.Lang.Object
@@ -202,38 +189,19 @@ namespace Android.Graphics
             CompressFormat() { }
             public static CompressFormat Png { get; } = new CompressFormat();
             public static CompressFormat Jpeg { get; } = new CompressFormat();
-            public static CompressFormat Webp { get; } = new CompressFormat();
         }
     }
 
     public static class BitmapFactory
     {
-        public class Options : Java.Lang.Object
-        {
-            public bool InJustDecodeBounds { get; set; }
-            public int InSampleSize { get; set; }
-            public Bitmap.Config InPreferredConfig { get; set; }
-            public int OutWidth { get; set; }
-            public int OutHeight { get; set; }
-        }
-
-        public static Bitmap DecodeFile(string pathName) => DecodeFile(pathName, null);
-        public static Bitmap DecodeFile(string pathName, Options opts) => File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName), opts) : null;
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts) => Decode(data.Skip(offset).Take(length).ToArray(), opts);
-        public static Bitmap DecodeStream(Stream stream)
-        {
-            var m = new MemoryStream();
-            stream.CopyTo(m);
-            return Decode(m.ToArray(), null);
-        }
+        public static Bitmap DecodeFile(string pathName) => File.Exists(pathName) ? Decode(File.ReadAllBytes(pathName)) : null;
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => Decode(data.Skip(offset).Take(length).ToArray());
         // There are no drawable files: a resource decodes to a white pixel.
         public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Bitmap.CreateBitmap(new[] { -1 }, 1, 1, Bitmap.Config.Argb8888);
 
-        static Bitmap Decode(byte[] data, Options opts)
+        static Bitmap Decode(byte[] data)
         {
             if (!Size(data, out var width, out var height)) return null;
-            if (opts != null) { opts.OutWidth = width; opts.OutHeight = height; if (opts.InJustDecodeBounds) return null; }
             var pixels = data[0] == 137 ? Bitmap.DecodePng(data, out width, out height) : null;
             return pixels != null ? new Bitmap(pixels, width, height) : new Bitmap(data, width, height);
         }
@@ -315,25 +283,17 @@ namespace Android.Graphics
     {
         public float Rotation { get; private set; }
         public bool PostRotate(float degrees) { Rotation += degrees; return true; }
-        public bool PostScale(float sx, float sy) => true;
     }
 
     public class Rect : Java.Lang.Object
     {
-        public int Left, Top, Right, Bottom;
-        public Rect() { }
-        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
-        public int Width() => Right - Left;
-        public int Height() => Bottom - Top;
+        public int Top, Bottom;
     }
 
     public sealed class Typeface : Java.Lang.Object
     {
-        Typeface(TypefaceStyle style) { Style = style; }
-        public TypefaceStyle Style { get; }
-        public static Typeface Default { get; } = new Typeface(TypefaceStyle.Normal);
-        public static Typeface DefaultBold { get; } = new Typeface(TypefaceStyle.Bold);
-        public static Typeface Create(Typeface family, [GeneratedEnum] TypefaceStyle style) => new Typeface(style);
+        Typeface() { }
+        public static Typeface DefaultBold { get; } = new Typeface();
     }
 }
 

@@ -56,9 +56,7 @@ namespace Android.Hardware
             readonly Dictionary<string, string> values = new Dictionary<string, string>();
             internal Parameters() { }
             public void Set(string key, string value) => values[key] = value;
-            public string Get(string key) => values.TryGetValue(key, out var v) ? v : null;
             public void SetRotation(int rotation) => values["rotation"] = rotation.ToString();
-            public string FocusMode { get; set; }
         }
 
         readonly Parameters parameters = new Parameters();
@@ -127,9 +125,7 @@ namespace Android.Media
         internal AudioManager() { }
         public Mode Mode { get; set; } = Mode.Normal;
         public bool SpeakerphoneOn { get; set; }
-        public bool MicrophoneMute { get; set; }
         public void RegisterMediaButtonEventReceiver(ComponentName eventReceiver) { }
-        public void UnregisterMediaButtonEventReceiver(ComponentName eventReceiver) { }
     }
 
     // Plays nothing: a started sound completes at once.
@@ -142,14 +138,9 @@ namespace Android.Media
         public bool IsPlaying { get; private set; }
         public bool Looping { get; set; }
         public int Duration => 0;
-        public int CurrentPosition { get; private set; }
         public event EventHandler Completion;
-        public event EventHandler Prepared;
-        public event EventHandler<ErrorEventArgs> Error;
         public void SetDataSource(string path) => DataSource = path;
-        public void SetDataSource(Context context, Android.Net.Uri uri) => DataSource = uri.ToString();
         public void Prepare() { }
-        public void PrepareAsync() => Runtime.AndroidDevice.Run(() => Prepared?.Invoke(this, EventArgs.Empty));
         public void Start()
         {
             IsPlaying = true;
@@ -157,15 +148,9 @@ namespace Android.Media
         }
         public void Pause() => IsPlaying = false;
         public void Stop() => IsPlaying = false;
-        public void SeekTo(int msec) => CurrentPosition = msec;
         public void Reset() { IsPlaying = false; DataSource = null; }
         public void Release() => IsPlaying = false;
 
-        public class ErrorEventArgs : EventArgs
-        {
-            public ErrorEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
     }
 
     public class ExifInterface : Java.Lang.Object
@@ -174,7 +159,6 @@ namespace Android.Media
         public ExifInterface(string filename) { }
         // The pictures carry no EXIF data here.
         public int GetAttributeInt(string tag, int defaultValue) => defaultValue;
-        public string GetAttribute(string tag) => null;
     }
 
     public static class ThumbnailUtils
@@ -189,10 +173,6 @@ namespace Android.Webkit
     {
         internal WebSettings() { }
         public bool JavaScriptEnabled { get; set; }
-        public bool DomStorageEnabled { get; set; }
-        public bool LoadWithOverviewMode { get; set; }
-        public bool UseWideViewPort { get; set; }
-        public bool BuiltInZoomControls { get; set; }
     }
 
     public class WebViewClient : Java.Lang.Object
@@ -215,8 +195,6 @@ namespace Android.Webkit
             Url = url;
             Runtime.AndroidDevice.Run(() => { client?.OnPageStarted(this, url, null); client?.OnPageFinished(this, url); });
         }
-        public bool CanGoBack() => false;
-        public void GoBack() { }
     }
 }
 

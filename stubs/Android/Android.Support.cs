@@ -26,15 +26,15 @@ namespace Android.Support.V4.App
         public Bundle Arguments { get; set; }
         public string Tag { get; internal set; }
         public View View { get; internal set; }
-        public bool IsAdded => Activity != null;
-        public bool IsVisible => IsAdded && View != null;
-        public bool UserVisibleHint { get; set; } = true;
         public FragmentManager FragmentManager => manager;
         public Android.Content.Res.Resources Resources => Activity.Resources;
         public string GetString(int resId) => Activity.GetString(resId);
-        public void SetHasOptionsMenu(bool hasMenu) { }
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
-        public void StartActivityForResult(Intent intent, int requestCode) => Activity.StartActivityForResult(intent, requestCode);
+        public void StartActivityForResult(Intent intent, int requestCode)
+        {
+            Activity.fragmentRequests[requestCode] = this;
+            Activity.StartActivityForResult(intent, requestCode);
+        }
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -49,8 +49,6 @@ namespace Android.Support.V4.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
-        public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
-        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
         // 0 none, 1 created (with its view), 2 started, 3 resumed.
         internal void MoveTo(int target)
@@ -93,12 +91,7 @@ namespace Android.Support.V4.App
         internal readonly List<Fragment> fragments = new List<Fragment>();
         readonly Stack<(List<Fragment> added, List<Fragment> removed)> backStack = new Stack<(List<Fragment>, List<Fragment>)>();
         internal FragmentManager(FragmentActivity activity) { this.activity = activity; }
-        public IList<Fragment> Fragments => fragments.ToList();
-        public int BackStackEntryCount => backStack.Count;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public Fragment FindFragmentById(int id) => fragments.LastOrDefault(f => f.container?.Id == id);
-        public Fragment FindFragmentByTag(string tag) => fragments.LastOrDefault(f => f.Tag == tag);
-        public bool ExecutePendingTransactions() => true;
         public void PopBackStack() => AndroidDevice.Run(() => PopBackStackImmediate());
         public bool PopBackStackImmediate()
         {
@@ -161,13 +154,19 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public int Commit() { AndroidDevice.Run(() => manager.Commit(ops, addToBackStack)); return 0; }
         public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() => manager.Commit(ops, addToBackStack);
     }
 
     public class FragmentActivity : Android.App.Activity
     {
         FragmentManager fragmentManager;
+        internal readonly Dictionary<int, Fragment> fragmentRequests = new Dictionary<int, Fragment>();
         public FragmentManager SupportFragmentManager => fragmentManager ??= new FragmentManager(this);
+        // The answer to a fragment's request goes to that fragment.
+        internal override void DeliverResult(int requestCode, Result resultCode, Intent data)
+        {
+            if (fragmentRequests.Remove(requestCode, out var fragment)) fragment.OnActivityResult(requestCode, (int)resultCode, data);
+            else base.DeliverResult(requestCode, resultCode, data);
+        }
         public override void OnBackPressed()
         {
             if (!SupportFragmentManager.OnBackPressed()) base.OnBackPressed();
@@ -215,7 +214,6 @@ namespace Android.Support.V4.Content
         // The user has granted every permission this app asks for.
         public static Permission CheckSelfPermission(Context context, string permission) => Permission.Granted;
         public static int GetColor(Context context, int id) => (int)context.Resources.GetColor(id);
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
     }
 
     public class FileProvider : Java.Lang.Object
@@ -226,8 +224,6 @@ namespace Android.Support.V4.Content
 
     public abstract class WakefulBroadcastReceiver : BroadcastReceiver
     {
-        public static ComponentName StartWakefulService(Context context, Intent intent) => context.StartService(intent);
-        public static bool CompleteWakefulIntent(Intent intent) => true;
     }
 }
 
@@ -240,7 +236,6 @@ namespace Android.Support.V4.View
         public static View GetActionView(IMenuItem item) => item.ActionView;
         public static bool ExpandActionView(IMenuItem item) => true;
         public static bool CollapseActionView(IMenuItem item) => true;
-        public static IMenuItem SetActionView(IMenuItem item, View view) => item.SetActionView(view);
     }
 
     public abstract class PagerAdapter : Java.Lang.Object
@@ -270,7 +265,6 @@ namespace Android.Support.V4.View
         public int OffscreenPageLimit { get; set; } = 1;
         public event EventHandler<PageSelectedEventArgs> PageSelected;
         public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
         public PagerAdapter Adapter
         {
             get => adapter;
@@ -317,22 +311,12 @@ namespace Android.Support.V4.View
             public PageScrollStateChangedEventArgs(int state) { State = state; }
             public int State { get; }
         }
-        public class PageScrolledEventArgs : EventArgs
-        {
-            public int Position { get; }
-            public float PositionOffset { get; }
-            public int PositionOffsetPixels { get; }
-        }
     }
 }
 
 namespace Android.Support.V4.Graphics.Drawable
 {
-    public static class DrawableCompat
-    {
-        public static Android.Graphics.Drawables.Drawable Wrap(Android.Graphics.Drawables.Drawable drawable) => drawable;
-        public static void SetTint(Android.Graphics.Drawables.Drawable drawable, int tint) { }
-    }
+    public static class DrawableCompat { }
 }
 
 namespace Android.Support.V7.App
@@ -341,20 +325,12 @@ namespace Android.Support.V7.App
     {
         internal ActionBar() { }
         public string Title { get; set; }
-        public string Subtitle { get; set; }
         public View CustomView { get; set; }
-        public bool IsShowing { get; private set; } = true;
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
         public void SetDisplayShowCustomEnabled(bool showCustom) { }
         public void SetDisplayShowHomeEnabled(bool showHome) { }
         public void SetDisplayShowTitleEnabled(bool showTitle) { }
         public void SetHomeButtonEnabled(bool enabled) { }
-        public void SetHomeAsUpIndicator(int resId) { }
-        public void SetCustomView(View view) => CustomView = view;
-        public void SetCustomView(int resId) => CustomView = new LayoutInflater(AndroidDevice.Current).Inflate(resId, null);
-        public void SetTitle(int resId) => Title = AndroidDevice.Current?.GetString(resId);
-        public void Show() => IsShowing = true;
-        public void Hide() => IsShowing = false;
     }
 
     public class AppCompatActivity : Android.Support.V4.App.FragmentActivity
@@ -362,7 +338,6 @@ namespace Android.Support.V7.App
         public ActionBar SupportActionBar { get; private set; }
         public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) { SupportActionBar = new ActionBar(); toolbar.ActionBar = SupportActionBar; }
         public void SupportFinishAfterTransition() => Finish();
-        public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
     }
 }
 
@@ -373,9 +348,6 @@ namespace Android.Support.V7.Widget
         public Toolbar(Context context) : base(context) { }
         public Toolbar(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
         internal Android.Support.V7.App.ActionBar ActionBar;
-        public string Title { get => ActionBar?.Title; set { if (ActionBar != null) ActionBar.Title = value; } }
-        public event EventHandler<NavigationClickEventArgs> NavigationClick;
-        public class NavigationClickEventArgs : EventArgs { }
     }
 
     public class SwitchCompat : CompoundButton
@@ -383,21 +355,12 @@ namespace Android.Support.V7.Widget
         public SwitchCompat(Context context) : base(context) { }
     }
 
-    public class CardView : FrameLayout
-    {
-        public CardView(Context context) : base(context) { }
-    }
-
     public class SearchView : LinearLayout
     {
         public SearchView(Context context) : base(context) { }
         public string Query { get; private set; } = "";
-        public string QueryHint { get; set; }
-        public bool Iconified { get; set; } = true;
         public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
-        public event EventHandler<CloseEventArgs> Close;
-        public void SetIconifiedByDefault(bool iconified) => Iconified = iconified;
         public void SetQuery(string query, bool submit)
         {
             Query = query ?? "";
@@ -418,23 +381,13 @@ namespace Android.Support.V7.Widget
             public bool Handled { get; set; }
             public string Query { get; }
         }
-        public class CloseEventArgs : EventArgs
-        {
-            public bool Handled { get; set; }
-        }
     }
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0, Vertical = 1;
         public LinearLayoutManager(Context context) { }
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
         public bool StackFromEnd { get; set; }
-        public bool ReverseLayout { get; set; }
         public int FindFirstVisibleItemPosition() => RecyclerView?.ItemViews.Count > 0 ? 0 : -1;
-        public int FindLastVisibleItemPosition() => (RecyclerView?.ItemViews.Count ?? 0) - 1;
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-        public int FindLastCompletelyVisibleItemPosition() => FindLastVisibleItemPosition();
     }
 
     // All items are laid out (there is no screen to fill), on the UI looper after the adapter is set or changes.
@@ -460,14 +413,11 @@ namespace Android.Support.V7.Widget
             if (adapter != null) adapter.attached = this;
             Invalidate();
         }
-        public Adapter GetAdapter() => adapter;
         public void SetLayoutManager(LayoutManager layout) { layoutManager = layout; if (layout != null) layout.RecyclerView = this; Invalidate(); }
         public LayoutManager GetLayoutManager() => layoutManager;
         public void SetItemViewCacheSize(int size) { }
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
-        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
         public void ScrollToPosition(int position) => layoutManager?.ScrollToPosition(position);
-        public void SmoothScrollToPosition(int position) => layoutManager?.ScrollToPosition(position);
 
         internal void Invalidate()
         {
@@ -510,14 +460,12 @@ namespace Android.Support.V7.Widget
             public abstract int ItemCount { get; }
             public virtual long GetItemId(int position) => -1;
             public virtual int GetItemViewType(int position) => 0;
-            public bool HasStableIds { get; set; }
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public void NotifyDataSetChanged() => attached?.Invalidate();
             public void NotifyItemChanged(int position) => attached?.Invalidate();
             public void NotifyItemInserted(int position) => attached?.Invalidate();
             public void NotifyItemRemoved(int position) => attached?.Invalidate();
-            public void NotifyItemRangeChanged(int positionStart, int itemCount) => attached?.Invalidate();
             public void NotifyItemRangeInserted(int positionStart, int itemCount) => attached?.Invalidate();
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => attached?.Invalidate();
         }
@@ -527,7 +475,6 @@ namespace Android.Support.V7.Widget
             protected ViewHolder(View itemView) { ItemView = itemView; }
             public View ItemView { get; }
             public int LayoutPosition { get; internal set; } = -1;
-            public int AdapterPosition => LayoutPosition;
             public int ItemViewType { get; internal set; }
         }
 
@@ -538,14 +485,11 @@ namespace Android.Support.V7.Widget
             public virtual void ScrollToPosition(int position) => ScrolledTo = position;
             public virtual Android.OS.IParcelable OnSaveInstanceState() => null;
             public virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
-            public int ItemCount => RecyclerView?.adapter?.ItemCount ?? 0;
-            public int ChildCount => RecyclerView?.ChildCount ?? 0;
         }
 
         public abstract class OnScrollListener : Java.Lang.Object
         {
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
     }
 }
@@ -596,9 +540,7 @@ namespace Android.Support.Design.Widget
         readonly List<Tab> tabs = new List<Tab>();
         Android.Support.V4.View.ViewPager pager;
         public TabLayout(Context context) : base(context) { }
-        public int TabCount => tabs.Count;
         public int SelectedTabPosition { get; private set; }
-        public event EventHandler<TabSelectedEventArgs> TabSelected;
         public Tab GetTabAt(int index) => index >= 0 && index < tabs.Count ? tabs[index] : null;
         public Tab NewTab() => new Tab(this);
         public void AddTab(Tab tab) { tab.Position = tabs.Count; tabs.Add(tab); }
@@ -610,13 +552,10 @@ namespace Android.Support.Design.Widget
             for (int i = 0; i < (adapter?.Count ?? 0); i++) AddTab(NewTab().SetText(adapter.GetPageTitleFormatted(i)?.ToString()));
             viewPager.PageSelected += (s, e) => SelectedTabPosition = e.Position;
         }
-        public void SetSelectedTabIndicatorColor(int color) { }
-        public void SetTabTextColors(int normalColor, int selectedColor) { }
 
         internal void Select(Tab tab)
         {
             SelectedTabPosition = tab.Position;
-            TabSelected?.Invoke(this, new TabSelectedEventArgs(tab));
             if (pager != null) pager.CurrentItem = tab.Position;
         }
 
@@ -626,17 +565,8 @@ namespace Android.Support.Design.Widget
             internal Tab(TabLayout parent) { this.parent = parent; }
             public string Text { get; private set; }
             public int Position { get; internal set; }
-            public View CustomView { get; private set; }
             public Tab SetText(string text) { Text = text; return this; }
-            public Tab SetCustomView(View view) { CustomView = view; return this; }
-            public Tab SetIcon(int resId) => this;
             public void Select() => parent.Select(this);
-        }
-
-        public class TabSelectedEventArgs : EventArgs
-        {
-            public TabSelectedEventArgs(Tab tab) { Tab = tab; }
-            public Tab Tab { get; }
         }
     }
 
@@ -647,10 +577,5 @@ namespace Android.Support.Design.Widget
         public void SetTitle(string title) => Title = title;
         public void SetCollapsedTitleTextColor(int color) { }
         public void SetExpandedTitleColor(int color) { }
-    }
-
-    public class FloatingActionButton : ImageButton
-    {
-        public FloatingActionButton(Context context) : base(context) { }
     }
 }

@@ -26,8 +26,6 @@ namespace Android.Views
     public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4 }
     public enum SurfaceType { Normal = 0, Hardware = 1, Gpu = 2, PushBuffers = 3 }
-    [Flags] public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
-    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
 
     public class ContextThemeWrapper : ContextWrapper
     {
@@ -52,14 +50,7 @@ namespace Android.Views
         public ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
-        public bool Focusable { get; set; }
-        public bool FocusableInTouchMode { get; set; }
-        public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public bool HasFocus { get; private set; }
-        public bool IsFocused => HasFocus;
-        public float Alpha { get; set; } = 1;
         public float ScaleX { get; set; } = 1;
         public float ScaleY { get; set; } = 1;
         public Java.Lang.Object Tag { get; set; }
@@ -69,7 +60,6 @@ namespace Android.Views
         public int Width => 0;
         public int Height => 0;
         public int MeasuredWidth { get; private set; }
-        public int MeasuredHeight { get; private set; }
         public Resources Resources => Context.Resources;
         public IBinder WindowToken => null;
         public View RootView { get { var v = this; while (v.parent != null) v = v.parent; return v; } }
@@ -81,8 +71,6 @@ namespace Android.Views
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
-        public event EventHandler<TouchEventArgs> Touch;
-        public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
 
         public virtual bool PerformClick()
@@ -101,16 +89,9 @@ namespace Android.Views
         {
             var e = new MotionEvent(action, x, y);
             if (touchListener != null && touchListener.OnTouch(this, e)) return true;
-            if (Touch != null)
-            {
-                var args = new TouchEventArgs(true, e);
-                Touch(this, args);
-                if (args.Handled) return true;
-            }
             return OnTouchEvent(e);
         }
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-        public void SetOnClickListener(IOnClickListener l) { if (l != null) Click += (s, e) => l.OnClick(this); }
 
         public T FindViewById<T>(int id) where T : View
         {
@@ -133,48 +114,30 @@ namespace Android.Views
             return null;
         }
 
-        public bool RequestFocus() { HasFocus = true; FocusChange?.Invoke(this, new FocusChangeEventArgs(true)); return true; }
-        public void ClearFocus() { if (!HasFocus) return; HasFocus = false; FocusChange?.Invoke(this, new FocusChangeEventArgs(false)); }
+        public bool RequestFocus() => HasFocus = true;
         public void SetBackgroundColor(Color color) => Background = color;
         public void SetBackgroundResource(int resid) => Background = resid;
-        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) => Background = background;
-        public bool Post(Action action) { Runtime.AndroidDevice.RunLater(action, 0); return true; }
         public bool PostDelayed(Action action, long delayMillis) { Runtime.AndroidDevice.RunLater(action, delayMillis); return true; }
-        public void StartAnimation(Android.Views.Animations.Animation animation) { }
-        public void ClearAnimation() { }
         public void Invalidate() { }
-        public void RequestLayout() { }
         public void GetWindowVisibleDisplayFrame(Rect outRect) { outRect.Top = 0; outRect.Bottom = 0; }
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         protected virtual void OnDraw(Canvas canvas) { }
         public void SetWillNotDraw(bool willNotDraw) { }
         public void RefreshDrawableState() { }
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) => SetMeasuredDimension(0, 0);
-        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) => MeasuredWidth = measuredWidth;
 
         public interface IOnTouchListener { bool OnTouch(View v, MotionEvent e); }
-        public interface IOnClickListener { void OnClick(View v); }
 
         public class LongClickEventArgs : EventArgs
         {
             public LongClickEventArgs(bool handled) { Handled = handled; }
             public bool Handled { get; set; }
         }
-        public class TouchEventArgs : EventArgs
-        {
-            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
-            public bool Handled { get; set; }
-            public MotionEvent Event { get; }
-        }
-        public class FocusChangeEventArgs : EventArgs
-        {
-            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
-            public bool HasFocus { get; }
-        }
         public class LayoutChangeEventArgs : EventArgs
         {
-            public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
-            public int OldLeft { get; } public int OldTop { get; } public int OldRight { get; } public int OldBottom { get; }
+            public int Bottom { get; }
+            public int OldBottom { get; }
         }
     }
 
@@ -186,15 +149,13 @@ namespace Android.Views
 
         public int ChildCount => children?.Count ?? 0;
         public View GetChildAt(int index) => children != null && index >= 0 && index < children.Count ? children[index] : null;
-        public virtual void AddView(View child) => AddView(child, -1);
-        public virtual void AddView(View child, int index)
+        public virtual void AddView(View child)
         {
             children ??= new List<View>();
             child.parent?.children?.Remove(child);
-            if (index < 0 || index > children.Count) children.Add(child); else children.Insert(index, child);
+            children.Add(child);
             child.parent = this;
         }
-        public virtual void AddView(View child, LayoutParams @params) { child.LayoutParameters = @params; AddView(child); }
         public virtual void RemoveView(View view)
         {
             if (children != null && children.Remove(view)) view.parent = null;
@@ -210,7 +171,6 @@ namespace Android.Views
         {
             public const int MatchParent = -1, FillParent = -1, WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public LayoutParams(LayoutParams source) : this(source.Width, source.Height) { }
             public int Width { get; set; }
             public int Height { get; set; }
         }
@@ -218,12 +178,7 @@ namespace Android.Views
         public class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public MarginLayoutParams(LayoutParams source) : base(source) { }
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
+            public void SetMargins(int left, int top, int right, int bottom) { }
         }
     }
 
@@ -232,34 +187,23 @@ namespace Android.Views
         public interface IOnGlobalLayoutListener { void OnGlobalLayout(); }
         readonly List<IOnGlobalLayoutListener> listeners = new List<IOnGlobalLayoutListener>();
         internal ViewTreeObserver() { }
-        public event EventHandler GlobalLayout;
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => listeners.Add(listener);
-        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener victim) => listeners.Remove(victim);
-        public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener victim) => listeners.Remove(victim);
     }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
         public WindowManagerFlags Flags { get; set; }
-        public SoftInput SoftInputMode { get; set; }
-        public float ScreenBrightness { get; set; } = -1;
-        public GravityFlags Gravity { get; set; }
     }
 
     public class Window : Java.Lang.Object
     {
-        internal Window(Context context) { Context = context; }
-        public Context Context { get; }
+        internal Window() { }
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
         public void SetFlags([GeneratedEnum] WindowManagerFlags flags, [GeneratedEnum] WindowManagerFlags mask) => Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask);
         public void AddFlags([GeneratedEnum] WindowManagerFlags flags) => Attributes.Flags |= flags;
-        public void ClearFlags([GeneratedEnum] WindowManagerFlags flags) => Attributes.Flags &= ~flags;
-        public void SetSoftInputMode([GeneratedEnum] SoftInput mode) => Attributes.SoftInputMode = mode;
+        public void SetSoftInputMode([GeneratedEnum] SoftInput mode) { }
         public void SetLayout(int width, int height) { Attributes.Width = width; Attributes.Height = height; }
-        public void SetStatusBarColor(Color color) { }
-        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
-        public View DecorView => (Context as Android.App.Activity)?.ContentView;
     }
 
     public class LayoutInflater : Java.Lang.Object
@@ -281,7 +225,7 @@ namespace Android.Views
     public class MenuInflater : Java.Lang.Object
     {
         internal MenuInflater() { }
-        public void Inflate(int menuRes, IMenu menu) => ((MenuImpl)menu).MenuResource = menuRes;
+        public void Inflate(int menuRes, IMenu menu) { }
     }
 
     public interface IMenu
@@ -300,16 +244,11 @@ namespace Android.Views
         int ItemId { get; }
         string TitleFormatted { get; }
         bool IsVisible { get; }
-        bool IsChecked { get; }
         IMenuItem SetIcon(int iconRes);
         IMenuItem SetTitle(string title);
         IMenuItem SetTitle(Java.Lang.ICharSequence title);
         IMenuItem SetTitle(int title);
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetEnabled(bool enabled);
-        IMenuItem SetChecked(bool check);
-        IMenuItem SetShowAsAction(ShowAsAction actionEnum);
-        IMenuItem SetActionView(View view);
         View ActionView { get; }
     }
 
@@ -319,7 +258,6 @@ namespace Android.Views
         readonly Context context;
         readonly List<Item> items = new List<Item>();
         internal MenuImpl(Context context) { this.context = context; }
-        public int MenuResource { get; internal set; }
         public IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title) => Add(groupId, itemId, order, title?.ToString());
         public IMenuItem Add(int groupId, int itemId, int order, string title) { var i = new Item(context, itemId) { Title = title }; items.Add(i); return i; }
         public IMenuItem Add(string title) => Add(0, 0, 0, title);
@@ -337,18 +275,14 @@ namespace Android.Views
             public string TitleFormatted => Title;
             public int Icon { get; private set; }
             public bool IsVisible { get; private set; } = true;
-            public bool IsEnabled { get; private set; } = true;
-            public bool IsChecked { get; private set; }
-            public View ActionView { get; private set; }
+            // The menu files are missing: an item asked for its action view has a search view (the only kind the app uses).
+            public View ActionView => actionView ??= new Android.Support.V7.Widget.SearchView(context);
+            View actionView;
             public IMenuItem SetIcon(int iconRes) { Icon = iconRes; return this; }
             public IMenuItem SetTitle(string title) { Title = title; return this; }
             public IMenuItem SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
             public IMenuItem SetTitle(int title) { Title = context.GetString(title); return this; }
             public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-            public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
-            public IMenuItem SetChecked(bool check) { IsChecked = check; return this; }
-            public IMenuItem SetShowAsAction(ShowAsAction actionEnum) => this;
-            public IMenuItem SetActionView(View view) { ActionView = view; return this; }
             public override string ToString() => Title;
         }
     }
@@ -391,8 +325,6 @@ namespace Android.Views
         readonly float x, y;
         internal MotionEvent(MotionEventActions action, float x, float y) { Action = action; this.x = x; this.y = y; }
         public MotionEventActions Action { get; }
-        public float RawX => x;
-        public float RawY => y;
         public float GetX() => x;
         public float GetY() => y;
     }
@@ -441,24 +373,19 @@ namespace Android.Views
 namespace Android.Views.InputMethods
 {
     public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
-    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
-    [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
+    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1 }
+    [Flags] public enum ShowFlags { Implicit = 1 }
 
+    // The soft keyboard is not shown: typing is AndroidDevice.Type.
     public class InputMethodManager : Java.Lang.Object
     {
         internal InputMethodManager() { }
         public bool ShowSoftInput(View view, [GeneratedEnum] ShowFlags flags) => true;
         public bool HideSoftInputFromWindow(IBinder windowToken, [GeneratedEnum] HideSoftInputFlags flags) => true;
-        public void ToggleSoftInput([GeneratedEnum] ShowFlags showFlags, [GeneratedEnum] HideSoftInputFlags hideFlags) { }
     }
 }
 
 namespace Android.Views.Animations
 {
     public class Animation : Java.Lang.Object { }
-
-    public static class AnimationUtils
-    {
-        public static Animation LoadAnimation(Context context, int id) => new Animation();
-    }
 }

@@ -27,7 +27,6 @@ namespace Java.Lang
     public interface ICharSequence
     {
         int Length();
-        char CharAt(int index);
     }
 
     public sealed class String : Object, ICharSequence
@@ -35,7 +34,6 @@ namespace Java.Lang
         readonly string value;
         public String(string value) { this.value = value; }
         public int Length() => value.Length;
-        public char CharAt(int index) => value[index];
         public override string ToString() => value;
     }
 
@@ -45,8 +43,6 @@ namespace Java.Lang
         public Integer(int value) { this.value = value; }
         public int IntValue() => value;
         public override string ToString() => value.ToString();
-        public override bool Equals(object obj) => obj is Integer i && i.value == value;
-        public override int GetHashCode() => value;
     }
 
     public class Class : Object
@@ -64,14 +60,7 @@ namespace Java.Lang
         }
     }
 
-    public interface IRunnable { void Run(); }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action action;
-        public Runnable(Action handler) { action = handler; }
-        public void Run() => action();
-    }
+    public class Runnable : Object { }
 
     public static class JavaSystem
     {
@@ -128,30 +117,11 @@ namespace Java.IO
 
     public class File : Java.Lang.Object
     {
-        public File(string pathname) { Path = pathname; }
-        public File(string parent, string child) { Path = System.IO.Path.Combine(parent, child); }
-        public File(File parent, string child) : this(parent.Path, child) { }
-        public string Path { get; }
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public string Name => System.IO.Path.GetFileName(Path);
-        public File ParentFile => new File(System.IO.Path.GetDirectoryName(AbsolutePath));
-        public bool IsDirectory => Directory.Exists(Path);
-        public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
-        public long Length() => System.IO.File.Exists(Path) ? new FileInfo(Path).Length : 0;
-        public bool Mkdirs()
-        {
-            if (Directory.Exists(Path)) return false;
-            Directory.CreateDirectory(Path);
-            return true;
-        }
-        public bool Delete()
-        {
-            if (System.IO.File.Exists(Path)) System.IO.File.Delete(Path);
-            else if (Directory.Exists(Path)) Directory.Delete(Path);
-            else return false;
-            return true;
-        }
-        public override string ToString() => Path;
+        readonly string path;
+        public File(string pathname) { path = pathname; }
+        public string AbsolutePath => System.IO.Path.GetFullPath(path);
+        public bool Exists() => System.IO.File.Exists(path) || Directory.Exists(path);
+        public override string ToString() => path;
     }
 
     public class FileOutputStream : Java.Lang.Object

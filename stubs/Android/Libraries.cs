@@ -25,8 +25,7 @@ namespace Android
             public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION", AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION",
                 CallPhone = "android.permission.CALL_PHONE", Camera = "android.permission.CAMERA", ReadContacts = "android.permission.READ_CONTACTS",
                 ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE", RecordAudio = "android.permission.RECORD_AUDIO",
-                WriteContacts = "android.permission.WRITE_CONTACTS", WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE",
-                ReadPhoneState = "android.permission.READ_PHONE_STATE";
+                WriteContacts = "android.permission.WRITE_CONTACTS", WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
         }
     }
 
@@ -305,7 +304,6 @@ namespace com.vasundharareddy.emojicon
         }
         // The emoji keyboard's keys (for the host).
         public static void Click(Emojicon emojicon) => EmojiClicked?.Invoke(emojicon);
-        public static void ClickBackspace(View view) => EmojiconBackspaceClicked?.Invoke(view);
     }
 }
 
@@ -328,7 +326,6 @@ namespace ME.Leolin.Shortcutbadger
     public class ShortcutBadger : Java.Lang.Object
     {
         public static bool RemoveCount(Context context) => true;
-        public static bool ApplyCount(Context context, int badgeCount) => true;
     }
 }
 
@@ -368,8 +365,6 @@ namespace DE.Hdodenhof.CircleImageView
     {
         public CircleImageView(Context context) : base(context) { }
         public CircleImageView(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
-        public int BorderWidth { get; set; }
-        public Color BorderColor { get; set; }
     }
 }
 
@@ -379,7 +374,5 @@ namespace Refractored.Controls
     {
         public CircleImageView(Context context) : base(context) { }
         public CircleImageView(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
-        public int BorderWidth { get; set; }
-        public Color BorderColor { get; set; }
     }
 }

@@ -125,11 +125,18 @@ namespace Android.Runtime
 
         public static void LongPress(View view) => Run(() => { if (view.Enabled) view.PerformLongClick(); });
 
+        // A long press on a row of a RecyclerView or ListView.
+        public static void LongPressItem(View list, int position) => Run(() =>
+        {
+            if (list is Android.Support.V7.Widget.RecyclerView recycler) LongPress(recycler.ItemViews[position]);
+            else ((AdapterView)list).LongPressItem(position);
+        });
+
         // Types into an edit text, a search view or a rating bar (the text is the rating).
         public static void Type(View view, string text) => Run(() =>
         {
             if (view is Android.Support.V7.Widget.SearchView search) search.SetQuery(text, false);
-            else if (view is RatingBar rating) rating.SetRatingFromUser(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture));
+            else if (view is RatingBar rating) rating.Rating = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
             else if (view is EditText edit) { edit.Text = text; edit.SetSelection(text.Length); }
             else ((TextView)view).Text = text;
         });
@@ -298,7 +305,7 @@ namespace Android.Runtime
             bool wasTop = Current == activity;
             if (activity.state == Activity.Resumed) activity.PerformPause();
             lock (gate) Activities.Remove(activity);
-            if (activity.Caller != null && activity.RequestCode >= 0) activity.Caller.DeliverResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
+            if (activity.Caller != null && activity.RequestCode >= 0) activity.Caller.DeliverResult(activity.RequestCode, Result.Canceled, null);
             var top = Current;
             if (wasTop && top != null)
             {
