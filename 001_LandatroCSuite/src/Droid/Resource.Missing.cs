@@ -98,6 +98,11 @@ namespace Landatro.CSuite.Droid {
 		}
 
 		public partial class Id {
+			public const int conversation_item_sender = 2132934657;
+			public const int conversation_item_reply = 2132934658;
+			public const int conversation_item_thumbnail = 2132934659;
+			public const int conversation_item_message = 2132934660;
+			public const int conversation_item_time = 2132934661;
 			public const int accept_call = 2131624797;
 			public const int accountNameTitle = 2131624798;
 			public const int action_bar_info_layout = 2131624799;
@@ -255,6 +260,7 @@ namespace Landatro.CSuite.Droid {
 		}
 
 		public partial class Layout {
+			public const int conversation_item = 2132934656;
 			public const int fragment_calls_log = 2132869120;
 			public const int activity_dashboard = 2130968761;
 			public const int activity_forgot_password = 2130968762;
@@ -298,6 +304,7 @@ namespace Landatro.CSuite.Droid {
 		}
 
 		public partial class String {
+			public const int no = 2132934662;
 			public const int accepted = 2131362275;
 			public const int account_setting = 2131362276;
 			public const int add_account = 2131362277;
