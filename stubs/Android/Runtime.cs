@@ -163,7 +163,7 @@ namespace Android.Runtime
         public static void Back() => Run(() =>
         {
             Dialog dialog;
-            lock (gate) dialog = Dialogs.LastOrDefault();
+            lock (Dialogs) dialog = Dialogs.LastOrDefault();
             if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); return; }
             var activity = Current;
             if (activity?.CurrentActionMode != null) activity.CurrentActionMode.Finish();
@@ -181,7 +181,7 @@ namespace Android.Runtime
         // The other app's answer to a request: RESULT_OK with the picked data, or RESULT_CANCELED.
         public static void Answer(OtherAppRequest request, Result result, Intent data) => Run(() =>
         {
-            lock (gate) OtherApps.Remove(request);
+            lock (OtherApps) OtherApps.Remove(request);
             if (request.Caller != null && request.RequestCode >= 0) request.Caller.DeliverResult(request.RequestCode, result, data);
         });
 
@@ -196,7 +196,7 @@ namespace Android.Runtime
         public static void TapNotification(int id)
         {
             Notification notification;
-            lock (gate) Notifications.TryGetValue(id, out notification);
+            lock (Notifications) Notifications.TryGetValue(id, out notification);
             notification?.ContentIntent?.Send();
         }
 
@@ -254,7 +254,7 @@ namespace Android.Runtime
             var type = intent.Component?.Type;
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
-                lock (gate) OtherApps.Add(new OtherAppRequest(intent, caller, requestCode));
+                lock (OtherApps) OtherApps.Add(new OtherAppRequest(intent, caller, requestCode));
                 return;
             }
             var mode = type.GetCustomAttribute<ActivityAttribute>()?.LaunchMode ?? Android.Content.PM.LaunchMode.Multiple;
@@ -435,8 +435,8 @@ namespace Android.Runtime
             }
         }
 
-        internal static void Notify(int id, Notification notification) { lock (gate) Notifications[id] = notification; }
-        internal static void CancelNotification(int? id) { lock (gate) { if (id == null) Notifications.Clear(); else Notifications.Remove(id.Value); } }
+        internal static void Notify(int id, Notification notification) { lock (Notifications) Notifications[id] = notification; }
+        internal static void CancelNotification(int? id) { lock (Notifications) { if (id == null) Notifications.Clear(); else Notifications.Remove(id.Value); } }
 
         #endregion
 
