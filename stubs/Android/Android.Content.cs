@@ -41,6 +41,7 @@ namespace Android.Content
         public const string AlarmService = "alarm", AudioService = "audio", ConnectivityService = "connectivity",
             InputMethodService = "input_method", LayoutInflaterService = "layout_inflater", PowerService = "power",
             SensorService = "sensor", NotificationService = "notification";
+        public const string LocationService = "location";
 
         static readonly Resources resources = new Resources();
         static readonly ContentResolver contentResolver = new ContentResolver();

@@ -254,3 +254,19 @@ namespace Android.App.Job
 {
     public abstract class JobService : Android.App.Service { }
 }
+
+// The phone's position: the last fix is AndroidDevice.Latitude/Longitude.
+namespace Android.Locations
+{
+    public class Location : Java.Lang.Object
+    {
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+    }
+
+    public class LocationManager : Java.Lang.Object
+    {
+        public const string GpsProvider = "gps";
+        public Location GetLastKnownLocation(string provider) => new Location { Latitude = Runtime.AndroidDevice.Latitude, Longitude = Runtime.AndroidDevice.Longitude };
+    }
+}

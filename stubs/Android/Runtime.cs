@@ -73,6 +73,9 @@ namespace Android.Runtime
         public static byte[] CameraPicture { get; set; }
         // The phone's contacts as rows of column -> value ("display_name", "data1" number, "data2" type, "data3" label).
         public static List<Dictionary<string, string>> Contacts { get; } = new List<Dictionary<string, string>>();
+        // The phone's position, in degrees, as its GPS last found it.
+        public static double Latitude { get; set; }
+        public static double Longitude { get; set; }
 
         public static Application Application { get; private set; }
         public static List<Activity> Activities { get; } = new List<Activity>();
@@ -427,6 +430,7 @@ namespace Android.Runtime
                         Context.PowerService => new Android.OS.PowerManager(),
                         Context.SensorService => new Android.Hardware.SensorManager(),
                         Context.NotificationService => new NotificationManager(),
+                        Context.LocationService => new Android.Locations.LocationManager(),
                         _ => null,
                     };
                     systemServices[name] = service;

@@ -64,6 +64,15 @@ namespace Landatro.CSuite.Droid
             pagesByKey[AppViews.IncomingPageKey] = typeof(global::Landatro.IncomingCallActivity);
             pagesByKey[AppViews.SettingsPageKey] = typeof(SettingsActivity);
             pagesByKey[AppViews.DialingPageKey] = typeof(DialingActivity);
+            pagesByKey[AppViews.ProfileFullPageKey] = typeof(ProfileFullActivity);
+            pagesByKey[AppViews.GroupInfoPageKey] = typeof(GroupInfoActivity);
+            pagesByKey[AppViews.GroupMesageStatusPageKey] = typeof(GroupMessageStatusActivity);
+            pagesByKey[AppViews.FileFullViewPageKey] = typeof(FileFullViewActivity);
+            pagesByKey[AppViews.FileTrackPageKey] = typeof(FileTrackActivity);
+            pagesByKey[AppViews.LocationPageKey] = typeof(LocationActivity);
+            pagesByKey[AppViews.ContactSharePageKey] = typeof(ContactShareActivity);
+            pagesByKey[AppViews.CallInfoPageKey] = typeof(CallInfoActivity);
+            pagesByKey[AppViews.CropImagePageKey] = typeof(CropImageActivity);
             pagesByKey[AppViews.DataServerSelectionPageKey] = typeof(DataServerSelectionActivity);
             pagesByKey[AppViews.EmailPageKey] = typeof(EmailFragment);
             pagesByKey[AppViews.TeamSelectionPageKey] = typeof(TeamSelectionActivity);

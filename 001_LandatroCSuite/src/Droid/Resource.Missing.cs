@@ -98,6 +98,8 @@ namespace Landatro.CSuite.Droid {
 		}
 
 		public partial class Id {
+			public const int tv_delete_group = 2132869121;
+			public const int tv_leave_group = 2132869122;
 			public const int conversation_item_sender = 2132934657;
 			public const int conversation_item_reply = 2132934658;
 			public const int conversation_item_thumbnail = 2132934659;
