@@ -26,6 +26,7 @@ namespace Landatro.CSuite.AndroidHost
   button positive|negative|neutral|N   a button of the top dialog, or its item N
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
   snackbar                      the action of the last snackbar
+  answer cancel|ok|FILE         answer what the app asked of another app (a picker, settings): cancel, OK, or OK with a file
   back                          the Back key
   wait SECONDS | wait NAME      let the app work for SECONDS, or until the screen's name contains NAME (60 s at most)
   quit";
@@ -94,6 +95,13 @@ namespace Landatro.CSuite.AndroidHost
                         lock (AndroidDevice.Snackbars) bar = AndroidDevice.Snackbars.LastOrDefault();
                         AndroidDevice.TapSnackbarAction(bar ?? throw new ArgumentException("no snackbar is shown"));
                         break;
+                    case "answer":
+                        OtherAppRequest request;
+                        lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.FirstOrDefault() ?? throw new ArgumentException("no other app is asked");
+                        var file = Rest(line, 1);
+                        if (file == "cancel") AndroidDevice.Answer(request, Result.Canceled, null);
+                        else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
+                        break;
                     case "back": AndroidDevice.Back(); break;
                     case "wait":
                         var arg = Arg(words, 1);
@@ -145,7 +153,7 @@ namespace Landatro.CSuite.AndroidHost
         int Id(string name)
         {
             LoadIds();
-            if (ids.TryGetValue(name, out var id)) return id;
+            if (ids.TryGetValue(name, out var id) || int.TryParse(name.TrimStart('#'), NumberStyles.Integer, CultureInfo.InvariantCulture, out id)) return id;
             var other = ids.Keys.Where(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)).ToList();
             if (other.Count == 1) return ids[other[0]];
             throw new ArgumentException("no id named " + name);

@@ -9,8 +9,9 @@ set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 data=${1:-landatro-phone}
 [ $# -gt 0 ] && shift
-dotnet build "$here/AndroidHost.csproj" --nologo -v q -clp:ErrorsOnly
-dotnet build "$here/../Server/Server.csproj" --nologo -v q -clp:ErrorsOnly
+for project in "$here/AndroidHost.csproj" "$here/../Server/Server.csproj"; do
+    out=$(dotnet build "$project" --nologo -v q) || { echo "$out" >&2; exit 1; }
+done
 log=$(mktemp "${TMPDIR:-/tmp}/landatro-server.XXXXXX.log")
 setsid "$here/../Server/start.sh" >"$log" 2>&1 &
 server=$!
