@@ -30,15 +30,9 @@ namespace Landatro.CSuite.Droid
             viewModel.PropertyChanged += ViewModelPropertyChanged;
 
             var parameters = LandatroApplication.NavigationService.GetAndRemoveParameter<object[]>(Activity.Intent);
-            if (parameters != null)
-            {
-                viewModel.IsEnterpriseServer = (bool)parameters[0];
-            }
-            else if ("Logout".Equals(Arguments?.GetString("ViewFrom")))
-            {
-                // A re-login comes without a server choice, so the server URL is asked for.
-                viewModel.IsEnterpriseServer = true;
-            }
+            // WelcomeActivity shows this page for a re-login without a server choice, so the server
+            // URL is asked for then.
+            viewModel.IsEnterpriseServer = parameters == null || (bool)parameters[0];
             edurl.Visibility = viewModel.IsEnterpriseServer ? ViewStates.Visible : ViewStates.Gone;
             btnContinue.Enabled = viewModel.ContinueEnabled;
 
