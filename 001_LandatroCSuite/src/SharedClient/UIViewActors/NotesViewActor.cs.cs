@@ -28,6 +28,8 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 
         private void Ready()
         {
+            // A note saved by any screen reloads the list.
+            Receive<NotesUpdated>(message => Self.Tell(NotesViewActorCommands.LoadStateData));
             Receive<NotesViewActorCommands>((command) =>
             {
                 switch (command)
