@@ -49,6 +49,20 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
+        public void RecentsKeepOneEntryPerChatWithItsLastMessageUntilTheChatIsOpened()
+        {
+            Send(app.Bob, app.Alice, "first", MessageType.Text);
+            Send(app.Bob, app.Alice, "second", MessageType.Text);
+            RecentActivity Recent() => RealmDatabase.GetRecenActivityItems(app.Alice).SingleOrDefault(r => r.UserName == app.Bob);
+
+            Eventually(() => Recent()?.Message == "second");
+            Assert.True(Recent().IsDirty);
+            app.Switch(app.Alice);
+            ActorSystemRefs.AccountManager.Tell(new RemoveDirtyRecents(app.Bob, Core.RecentActivityType.DirtyMessage));
+            Eventually(() => !Recent().IsDirty);
+        }
+
+        [Fact]
         public void CreateAccountRegistersTheUserAndGoesOnToThePhoto()
         {
             var seen = app.Navigation.Log.Count;

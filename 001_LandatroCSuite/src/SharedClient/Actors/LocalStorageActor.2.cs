@@ -316,16 +316,16 @@ namespace Landatro.CSuite.SharedClient.Actors
         private void HandleRemoveDirtyRecents(RemoveDirtyRecents message)
         {
             var realm = RealmDatabase.GetInstance(_accountId);
-            // Matches both the user and the recent type, so other recent types for the same user
-            // are kept.
+            // Opening a chat clears its unread state; the entry itself stays.
             var recentItem = realm.All<RecentActivity>()
-                .Where(x => x.UserName == message.UserID && x._recentItemType == (int)message.RecentAction)
-                .SingleOrDefault();
+                .Where(x => x.UserName == message.UserID)
+                .FirstOrDefault();
 
             if (recentItem != null)
                 realm.Write(() =>
                 {
-                    realm.Remove(recentItem);
+                    recentItem.IsDirty = false;
+                    recentItem.Count = 0;
                 });
 
             #region Notify EOSList
@@ -350,16 +350,17 @@ namespace Landatro.CSuite.SharedClient.Actors
 
             realm.Write(() =>
             {
-                var recent = new RecentActivity
-                {
-                    UserName = friend.UserId,
-                    RecentItemType = message.RecentItemType,
-                    UpdatedAt = DateTimeOffset.UtcNow
-                };
-
-                // Upserts, so an existing recent with the same key is replaced and gets a new
-                // UpdatedAt.
-                realm.Add(recent, true);
+                // One entry per conversation, holding its last message; an incoming message raises
+                // the unread count and an outgoing one clears it.
+                var recent = realm.All<RecentActivity>().FirstOrDefault(x => x.UserName == friend.UserId) ?? realm.Add(new RecentActivity { UserName = friend.UserId });
+                recent.RecentItemType = message.RecentItemType;
+                recent.DisplayName = friend.DisplayName;
+                recent.Message = message.Message;
+                recent.MessageType = message.MessageType;
+                recent.ItemLastmodifiedTime = message.ItemLastmodifiedTime;
+                recent.IsDirty = message.IsIncomingMessage;
+                recent.Count = message.IsIncomingMessage ? recent.Count + 1 : 0;
+                recent.UpdatedAt = DateTimeOffset.UtcNow;
             });
 
             #region Notify EOSList
