@@ -29,8 +29,10 @@ namespace Landatro.CSuite.AndroidHost
   answer cancel|ok|FILE         answer what the app asked of another app (a picker, settings): cancel, OK, or OK with a file
   back                          the Back key
   wait SECONDS | wait NAME      let the app work for SECONDS, or until the screen's name contains NAME (60 s at most)
-  quit";
+  quit
+(the rest of a line from "" # "" on is a comment)";
 
+        static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
         readonly Looper looper;
         Dictionary<int, string> idNames;
         Dictionary<string, int> ids;
@@ -74,6 +76,8 @@ namespace Landatro.CSuite.AndroidHost
         // Does what the command says; false for quit.
         public bool Execute(string line)
         {
+            var comment = line.IndexOf(" # ", StringComparison.Ordinal);
+            if (comment >= 0 || line.TrimStart().StartsWith("# ")) line = line.Substring(0, Math.Max(0, comment));
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
             try
@@ -178,7 +182,14 @@ namespace Landatro.CSuite.AndroidHost
                 foreach (var v in Tree(child)) yield return v;
         }
 
-        View Find(string name) => Find(Roots(), name);
+        // A view the app has not shown yet is waited for (30 s at most), as a user waits for the screen.
+        View Find(string name)
+        {
+            var id = Id(name);
+            View view = null;
+            looper.RunUntil(() => (view = Roots().SelectMany(Tree).FirstOrDefault(v => v.Id == id)) != null, Patience, Report);
+            return view ?? throw new ArgumentException(name + " is not on the screen (or not visible)");
+        }
 
         View Find(IEnumerable<View> roots, string name)
         {
@@ -197,9 +208,11 @@ namespace Landatro.CSuite.AndroidHost
             return words.Length > 3 ? Find(new[] { rows[position] }, words[3]) : rows[position];
         }
 
-        static Dialog TopDialog()
+        Dialog TopDialog()
         {
-            lock (AndroidDevice.Dialogs) return AndroidDevice.Dialogs.LastOrDefault() ?? throw new ArgumentException("no dialog is shown");
+            Dialog dialog = null;
+            looper.RunUntil(() => { lock (AndroidDevice.Dialogs) return (dialog = AndroidDevice.Dialogs.LastOrDefault()) != null; }, Patience, Report);
+            return dialog ?? throw new ArgumentException("no dialog is shown");
         }
 
         static int ButtonNumber(string which) => which.ToLowerInvariant() switch
