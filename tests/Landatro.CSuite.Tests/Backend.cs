@@ -107,6 +107,9 @@ namespace Landatro.CSuite.Tests
         {
             ActorSystemRefs.ActiveAccount = account;
             ActorSystemRefs.System.ActorSelection("/user/*").Tell(SwitchAccount.Instance);
+            // Once more straight to the account manager, so it switches before what the test
+            // tells it next.
+            ActorSystemRefs.AccountManager.Tell(SwitchAccount.Instance);
         }
 
         /// <summary>The actor at the path, or null when none runs there.</summary>
