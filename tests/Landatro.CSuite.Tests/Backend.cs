@@ -10,6 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Akka.Actor;
+using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.Server;
 using Landatro.CSuite.SharedClient;
 using Landatro.CSuite.SharedClient.Helpers;
@@ -18,6 +19,7 @@ using Landatro.CSuite.SharedClient.Services.VOIP;
 using Microsoft.Extensions.Hosting;
 using Landatro.CSuite.SharedClient.ViewModels;
 using Xunit;
+using Message = Landatro.CSuite.SharedClient.Messages.Message;
 
 // The app's statics (ActorSystemRefs, the stores under HOME) are one per process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -91,7 +93,7 @@ namespace Landatro.CSuite.Tests
             var seen = Navigation.Log.Count;
             Ui.Run(() => new SignInViewModel { Email = email, Password = password, TenantId = tenantId, TenantName = "Acme", RegistrationUrl = RestUrl }
                 .SignInCommand.Execute(null));
-            Eventually(() => Navigation.Log.Skip(seen).Any(c => c.Method == "NavigateTo" && Equals(c.Args[0], "TakePhotoPage")));
+            Eventually(() => NavigatedTo("TakePhotoPage", seen));
             var account = ActorSystemRefs.ActiveAccount;
             Ui.Run(() =>
             {
@@ -101,6 +103,21 @@ namespace Landatro.CSuite.Tests
             Eventually(() => !string.IsNullOrEmpty(new AccountSettings(account).VoiceIP));
             return account;
         }
+
+        /// <summary>
+        /// Sends a message as the conversation screen does (through the account manager, from the
+        /// active account), after making the sender active.
+        /// </summary>
+        public Message Send(string from, string to, string text, MessageType type, int evaporate = 0)
+        {
+            var message = new Message(Guid.NewGuid().ToString(), from, to, text, type, DateTimeOffset.UtcNow, Guid.NewGuid().ToString(), evaporate, false, null, null, MessageStatus.Unsent);
+            Switch(from);
+            ActorSystemRefs.AccountManager.Tell(new SendMessage(message));
+            return message;
+        }
+
+        /// <summary>Whether the app navigated to the page after the first <paramref name="after"/> recorded calls.</summary>
+        public bool NavigatedTo(string page, int after = 0) => Navigation.Log.Skip(after).Any(c => c.Method == "NavigateTo" && Equals(c.Args[0], page));
 
         /// <summary>Makes the account active, as the dashboard's account switch does.</summary>
         public void Switch(string account)

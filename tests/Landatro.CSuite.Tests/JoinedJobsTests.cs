@@ -11,7 +11,6 @@ using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
 using Xunit;
 using static Landatro.CSuite.Tests.Backend;
-using Message = Landatro.CSuite.SharedClient.Messages.Message;
 
 namespace Landatro.CSuite.Tests
 {
@@ -26,22 +25,11 @@ namespace Landatro.CSuite.Tests
 
         public JoinedJobsTests(Backend app) => this.app = app;
 
-        /// <summary>What the conversation screen sends for a message typed to a contact.</summary>
-        Message Send(string from, string to, string text, MessageType type, int evaporate = 0)
-        {
-            var message = new Message(Guid.NewGuid().ToString(), from, to, text, type, DateTimeOffset.UtcNow, Guid.NewGuid().ToString(), evaporate, false, null, null, MessageStatus.Unsent);
-            app.Switch(from);
-            ActorSystemRefs.AccountManager.Tell(new SendMessage(message));
-            return message;
-        }
-
-        bool NavigatedTo(string page, int after) => app.Navigation.Log.Skip(after).Any(c => c.Method == "NavigateTo" && Equals(c.Args[0], page));
-
         [Fact]
         public void TextAndLocationAreSentAtOnceAndArriveWithoutAttachments()
         {
-            var text = Send(app.Alice, app.Bob, "hello Bob", MessageType.Text);
-            var location = Send(app.Alice, app.Bob, "52.52,13.40", MessageType.Location);
+            var text = app.Send(app.Alice, app.Bob, "hello Bob", MessageType.Text);
+            var location = app.Send(app.Alice, app.Bob, "52.52,13.40", MessageType.Location);
 
             Eventually(() => RealmDatabase.GetMessage(app.Bob, location.MessageToken) != null);
             Assert.Equal("hello Bob", RealmDatabase.GetMessage(app.Bob, text.MessageToken).Text);
@@ -51,8 +39,8 @@ namespace Landatro.CSuite.Tests
         [Fact]
         public void RecentsKeepOneEntryPerChatWithItsLastMessageUntilTheChatIsOpened()
         {
-            Send(app.Bob, app.Alice, "first", MessageType.Text);
-            Send(app.Bob, app.Alice, "second", MessageType.Text);
+            app.Send(app.Bob, app.Alice, "first", MessageType.Text);
+            app.Send(app.Bob, app.Alice, "second", MessageType.Text);
             RecentActivity Recent() => RealmDatabase.GetRecenActivityItems(app.Alice).SingleOrDefault(r => r.UserName == app.Bob);
 
             Eventually(() => Recent()?.Message == "second");
@@ -69,7 +57,7 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new CreateAccountViewModel { FirstName = "Erin", LastName = "Evans", Password = "erin-pass", Team = "Acme", TeamOrganization = "1" }
                 .SubmitCommand.Execute(null));
 
-            Eventually(() => NavigatedTo("TakePhotoPage", seen));
+            Eventually(() => app.NavigatedTo("TakePhotoPage", seen));
             lock (app.Store)
                 Assert.Equal("Erin Evans", app.Store.FindUser(ActorSystemRefs.ActiveAccount).DisplayName);
         }
@@ -82,7 +70,7 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new ResetPasswordViewModel { UserId = "carol", Password = "carol-new", Team = "Acme", TeamOrganization = "1" }
                 .SubmitCommand.Execute(null));
 
-            Eventually(() => NavigatedTo("TakePhotoPage", seen));
+            Eventually(() => app.NavigatedTo("TakePhotoPage", seen));
             lock (app.Store)
                 Assert.Equal("carol-new", app.Store.FindUser("carol").Password);
         }
@@ -118,7 +106,7 @@ namespace Landatro.CSuite.Tests
         [Fact]
         public void AVaporMessageGoesWhenItsTimeIsUpAfterSending()
         {
-            var vapor = Send(app.Alice, app.Bob, "gone soon", MessageType.PrivateMessage, evaporate: 2);
+            var vapor = app.Send(app.Alice, app.Bob, "gone soon", MessageType.PrivateMessage, evaporate: 2);
 
             Eventually(() => RealmDatabase.GetMessage(app.Bob, vapor.MessageToken) != null);
             Eventually(() => RealmDatabase.GetMessage(app.Alice, vapor.MessageToken) == null);
