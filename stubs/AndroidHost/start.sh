@@ -2,12 +2,12 @@
 # Starts the app on this machine: the back end stand-ins (Azurite and stubs/Server, by
 # stubs/Server/start.sh; their output goes to a log file) and then the phone stand-in
 # (stubs/AndroidHost), whose commands are read from standard input. The first argument is the
-# phone's data folder (default: ./landatro-phone); a second start on it finds the first one's
+# phone's data folder (default: ~/.landatro-phone); a second start on it finds the first one's
 # database, preferences and keys. Further arguments go to the host (--share-text TEXT,
 # --share-file PATH --type MIME). Ports as stubs/Server/start.sh takes them (LANDATRO_REST_PORT...).
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
-data=${1:-landatro-phone}
+data=${1:-$HOME/.landatro-phone}
 [ $# -gt 0 ] && shift
 for project in "$here/AndroidHost.csproj" "$here/../Server/Server.csproj"; do
     out=$(dotnet build "$project" --nologo -v q) || { echo "$out" >&2; exit 1; }
