@@ -9,6 +9,7 @@ using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Events;
 using Landatro.CSuite.Core.Requests;
+using Newtonsoft.Json;
 using ClientEventType = Landatro.CSuite.Core.Requests.ClientEventType;
 
 namespace Landatro.CSuite.Server
@@ -18,6 +19,8 @@ namespace Landatro.CSuite.Server
         // Message token -> the device that sent it, for delivery and seen notifications.
         readonly Dictionary<string, string> senders = new Dictionary<string, string>();
         readonly Dictionary<string, long> lastSeen = new Dictionary<string, long>();
+        // Track id -> the user who sent the tracked message, to whom its track events go.
+        readonly Dictionary<string, string> trackers = new Dictionary<string, string>();
 
         void Handle(IChannel channel, BaseRequest request)
         {
@@ -51,6 +54,7 @@ namespace Landatro.CSuite.Server
                         ? store.Devices.Where(d => toGroup.Members.Contains(d.UserId) && d.DeviceId != me.DeviceId).ToList()
                         : store.Devices.Where(d => d.DeviceId == r.ReceiverDeviceId).ToList();
                     senders[r.MessageToken] = me.DeviceId;
+                    trackers[r.TrackId ?? ""] = me.UserId;
                     foreach (var device in targets)
                     {
                         Push(device.DeviceId, new IncomingMessageV1
@@ -98,6 +102,13 @@ namespace Landatro.CSuite.Server
                             ReasonForCallDisconnection = r.ReasonForCallDisconnection, CallCreatedTime = r.CallCreatedTime, ConferenceCallId = r.ConferenceCallId
                         }, MissedEventType.ServerEvent, false);
                     }
+                    break;
+                case SendMessageTrackEventRequest r:
+                    if (trackers.TryGetValue(JsonConvert.DeserializeObject<FileTrackInfo>(r.Data).TrackId ?? "", out var tracker))
+                    {
+                        PushToUsers(new[] { tracker }, me.DeviceId, MissedEventType.MessageTrackEvent, d => new MessageTrackEvent { EventId = NewId(), EventType = r.EventType, Data = r.Data });
+                    }
+                    Answer(channel, new SendMessageTrackEventResponse { Error = Errors.OK });
                     break;
                 case RemoveUserDeviceRequest r:
                     var removed = r.ClientEventRequest.ReceiverDeviceId;

@@ -2006,6 +2006,27 @@ namespace Landatro.CSuite.SharedClient.Actors
         }
         private void HandleFileTrackRequest(SendFileTrack sendTrackItem)
         {
+            var trackReq = new SendMessageTrackEventRequest
+            {
+                SenderUserId = userID,
+                SenderDeviceId = deviceId,
+                EventType = TrackEventType.FileTrack,
+                Data = JsonConvert.SerializeObject(new FileTrackInfo
+                {
+                    TrackId = sendTrackItem.FileTrackId,
+                    SenderUserId = sendTrackItem.SenderId,
+                    Duration = TimeSpan.TryParse(sendTrackItem.Duration, out var duration) ? duration.TotalSeconds : 0,
+                    Type = sendTrackItem.Type
+                })
+            };
+            if (client != null)
+            {
+                client.SendRequest(trackReq);
+            }
+            if (signalRClient != null)
+            {
+                signalRClient.SendRequest(trackReq);
+            }
         }
 
         protected override void PostRestart(Exception reason)
