@@ -76,8 +76,8 @@ namespace Landatro.CSuite.AndroidHost
         // Does what the command says; false for quit.
         public bool Execute(string line)
         {
-            var comment = line.IndexOf(" # ", StringComparison.Ordinal);
-            if (comment >= 0 || line.TrimStart().StartsWith("# ")) line = line.Substring(0, Math.Max(0, comment));
+            var comment = line.TrimStart().StartsWith("#") ? 0 : line.IndexOf(" # ", StringComparison.Ordinal);
+            if (comment >= 0) line = line.Substring(0, comment).TrimEnd();
             var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return true;
             try
@@ -85,23 +85,23 @@ namespace Landatro.CSuite.AndroidHost
                 switch (words[0].ToLowerInvariant())
                 {
                     case "show": Show(); break;
-                    case "tap" when words.Length == 3: AndroidDevice.TapItem(Find(words[1]), int.Parse(words[2], CultureInfo.InvariantCulture)); break;
+                    case "tap" when words.Length == 3: AndroidDevice.TapItem(Find(words[1]), Number(words[2])); break;
                     case "tap": AndroidDevice.Tap(Target(words)); break;
-                    case "long" when words.Length == 3: AndroidDevice.LongPressItem(Find(words[1]), int.Parse(words[2], CultureInfo.InvariantCulture)); break;
+                    case "long" when words.Length == 3: AndroidDevice.LongPressItem(Find(words[1]), Number(words[2])); break;
                     case "long": AndroidDevice.LongPress(Target(words)); break;
                     case "type": AndroidDevice.Type(Find(Arg(words, 1)), Rest(line, 2)); break;
                     case "enter": AndroidDevice.PressEnter(Find(Arg(words, 1))); break;
-                    case "drag": AndroidDevice.Drag(Find(Arg(words, 1)), words.Skip(2).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray()); break;
+                    case "drag": AndroidDevice.Drag(Find(Arg(words, 1)), words.Skip(2).Select(w => (float)Number(w)).ToArray()); break;
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
                     case "menu": AndroidDevice.SelectMenuItem(Id(Arg(words, 1))); break;
                     case "snackbar":
                         Android.Support.Design.Widget.Snackbar bar;
                         lock (AndroidDevice.Snackbars) bar = AndroidDevice.Snackbars.LastOrDefault();
-                        AndroidDevice.TapSnackbarAction(bar ?? throw new ArgumentException("no snackbar is shown"));
+                        AndroidDevice.TapSnackbarAction(bar ?? throw new UserError("no snackbar is shown"));
                         break;
                     case "answer":
                         OtherAppRequest request;
-                        lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.FirstOrDefault() ?? throw new ArgumentException("no other app is asked");
+                        lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.FirstOrDefault() ?? throw new UserError("no other app is asked");
                         var file = Rest(line, 1);
                         if (file == "cancel") AndroidDevice.Answer(request, Result.Canceled, null);
                         else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
@@ -117,7 +117,7 @@ namespace Landatro.CSuite.AndroidHost
                     default: Console.WriteLine(Help); break;
                 }
             }
-            catch (ArgumentException e) { Console.WriteLine("?? " + e.Message); }
+            catch (UserError e) { Console.WriteLine("?? " + e.Message); }
             catch (Exception e) { Console.WriteLine("!! the app crashed (on a phone it would close): " + e); }
             return true;
         }
@@ -130,7 +130,12 @@ namespace Landatro.CSuite.AndroidHost
             return rest;
         }
 
-        static string Arg(string[] words, int index) => index < words.Length ? words[index] : throw new ArgumentException("missing argument; type help");
+        static int Number(string word) => int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : throw new UserError(word + " is not a number");
+
+        // A command the screen can't do (no such view, no dialog): told to the user, not the app's fault.
+        sealed class UserError : Exception { public UserError(string message) : base(message) { } }
+
+        static string Arg(string[] words, int index) => index < words.Length ? words[index] : throw new UserError("missing argument; type help");
 
         #region Finding views
 
@@ -160,7 +165,7 @@ namespace Landatro.CSuite.AndroidHost
             if (ids.TryGetValue(name, out var id) || int.TryParse(name.TrimStart('#'), NumberStyles.Integer, CultureInfo.InvariantCulture, out id)) return id;
             var other = ids.Keys.Where(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)).ToList();
             if (other.Count == 1) return ids[other[0]];
-            throw new ArgumentException("no id named " + name);
+            throw new UserError("no id named " + name);
         }
 
         // The roots the finger can reach: the dialogs' views (top first), then the activity's.
@@ -188,13 +193,13 @@ namespace Landatro.CSuite.AndroidHost
             var id = Id(name);
             View view = null;
             looper.RunUntil(() => (view = Roots().SelectMany(Tree).FirstOrDefault(v => v.Id == id)) != null, Patience, Report);
-            return view ?? throw new ArgumentException(name + " is not on the screen (or not visible)");
+            return view ?? throw new UserError(name + " is not on the screen (or not visible)");
         }
 
         View Find(IEnumerable<View> roots, string name)
         {
             var id = Id(name);
-            return roots.SelectMany(Tree).FirstOrDefault(v => v.Id == id) ?? throw new ArgumentException(name + " is not on the screen (or not visible)");
+            return roots.SelectMany(Tree).FirstOrDefault(v => v.Id == id) ?? throw new UserError(name + " is not on the screen (or not visible)");
         }
 
         // tap ID, tap LIST POSITION, tap LIST POSITION ID (a view in that row).
@@ -202,9 +207,9 @@ namespace Landatro.CSuite.AndroidHost
         {
             var view = Find(Arg(words, 1));
             if (words.Length < 3) return view;
-            var position = int.Parse(words[2], CultureInfo.InvariantCulture);
+            var position = Number(words[2]);
             var rows = view is Android.Support.V7.Widget.RecyclerView recycler ? recycler.ItemViews : view.Children;
-            if (position < 0 || position >= rows.Count) throw new ArgumentException(words[1] + " has no row " + position);
+            if (position < 0 || position >= rows.Count) throw new UserError(words[1] + " has no row " + position);
             return words.Length > 3 ? Find(new[] { rows[position] }, words[3]) : rows[position];
         }
 
@@ -212,7 +217,7 @@ namespace Landatro.CSuite.AndroidHost
         {
             Dialog dialog = null;
             looper.RunUntil(() => { lock (AndroidDevice.Dialogs) return (dialog = AndroidDevice.Dialogs.LastOrDefault()) != null; }, Patience, Report);
-            return dialog ?? throw new ArgumentException("no dialog is shown");
+            return dialog ?? throw new UserError("no dialog is shown");
         }
 
         static int ButtonNumber(string which) => which.ToLowerInvariant() switch
@@ -220,7 +225,7 @@ namespace Landatro.CSuite.AndroidHost
             "positive" => -1,
             "negative" => -2,
             "neutral" => -3,
-            _ => int.Parse(which, CultureInfo.InvariantCulture),
+            _ => Number(which),
         };
 
         #endregion
