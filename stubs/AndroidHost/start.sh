@@ -15,7 +15,8 @@ done
 log=$(mktemp "${TMPDIR:-/tmp}/landatro-server.XXXXXX.log")
 setsid "$here/../Server/start.sh" >"$log" 2>&1 &
 server=$!
-trap 'kill -- -$server 2>/dev/null' EXIT
+# Azurite outlives a SIGTERM (it closes but its process stays), so what is left after a second is killed.
+trap 'kill -- -$server 2>/dev/null; sleep 1; kill -KILL -- -$server 2>/dev/null' EXIT
 port=${LANDATRO_REST_PORT:-5080}
 for _ in $(seq 120); do
     (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && break
