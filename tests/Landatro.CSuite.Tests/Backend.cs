@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -127,6 +128,8 @@ namespace Landatro.CSuite.Tests
             // Once more straight to the account manager, so it switches before what the test
             // tells it next.
             ActorSystemRefs.AccountManager.Tell(SwitchAccount.Instance);
+            // It answers for the account once it has switched (it reads the account when it does).
+            ActorSystemRefs.AccountManager.Ask<List<string>>(new FetchDevices(account), TimeSpan.FromSeconds(10)).Wait();
         }
 
         /// <summary>The actor at the path, or null when none runs there.</summary>

@@ -194,17 +194,17 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                         if (_viewModel.Friend == null)
                             return;
 
-                        // For individual and device chats the friend id goes in the third
-                        // argument. For any other type, such as a group, it goes in the second.
+                        // For individual and device chats the friend id goes in the second
+                        // argument. For any other type, such as a group, it goes in the third.
                         // The unused slot is always an empty string.
                         switch (_viewModel.Friend.FriendType)
                         {
                             case FriendType.Individual:
                             case FriendType.Device:
-                                ActorSystemRefs.AccountManager.Tell(new SendIsTypingMessage(ActorSystemRefs.ActiveAccount, string.Empty, _viewModel.FriendId, _viewModel.IsTyping));
+                                ActorSystemRefs.AccountManager.Tell(new SendIsTypingMessage(ActorSystemRefs.ActiveAccount, _viewModel.FriendId, string.Empty, _viewModel.IsTyping));
                                 break;
                             default:
-                                ActorSystemRefs.AccountManager.Tell(new SendIsTypingMessage(ActorSystemRefs.ActiveAccount, _viewModel.FriendId, string.Empty, _viewModel.IsTyping));
+                                ActorSystemRefs.AccountManager.Tell(new SendIsTypingMessage(ActorSystemRefs.ActiveAccount, string.Empty, _viewModel.FriendId, _viewModel.IsTyping));
                                 break;
                         }
                         break;
