@@ -217,6 +217,7 @@ namespace Android.App
             OnDestroy();
             state = Destroyed;
             lock (AndroidDevice.Dialogs) foreach (var d in AndroidDevice.Dialogs.Where(d => d.Context == this).ToList()) d.Dismiss();
+            lock (AndroidDevice.Snackbars) foreach (var s in AndroidDevice.Snackbars.Where(s => s.Anchor.Context == this).ToList()) s.Dismiss();
         }
     }
 

@@ -506,11 +506,12 @@ namespace Android.Support.Design.Widget
     {
         public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
         Action<View> action;
-        Snackbar(View view, string text, int duration) { View = new FrameLayout(view.Context); Text = text; Duration = duration; }
+        Snackbar(View view, string text, int duration) { View = new FrameLayout(view.Context); Anchor = view; Text = text; Duration = duration; }
         public static Snackbar Make(View view, string text, int duration) => new Snackbar(view, text, duration);
         public static Snackbar Make(View view, Java.Lang.ICharSequence text, int duration) => new Snackbar(view, text?.ToString(), duration);
         public static Snackbar Make(View view, int resId, int duration) => new Snackbar(view, view.Context.GetString(resId), duration);
         public View View { get; }
+        internal View Anchor { get; }
         public string Text { get; }
         public int Duration { get; }
         public string ActionText { get; private set; }
@@ -522,6 +523,8 @@ namespace Android.Support.Design.Widget
         {
             IsShown = true;
             lock (AndroidDevice.Snackbars) AndroidDevice.Snackbars.Add(this);
+            // It goes after its time (short 1.5 s, long 2.75 s, or the milliseconds given), or with its screen.
+            if (Duration != LengthIndefinite) AndroidDevice.RunLater(Dismiss, Duration == LengthShort ? 1500 : Duration == LengthLong ? 2750 : Duration);
         }
         public void Dismiss()
         {

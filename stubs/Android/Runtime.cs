@@ -241,6 +241,12 @@ namespace Android.Runtime
             else action();
         }
 
+        static void Later(Action action)
+        {
+            if (UiContext != null) UiContext.Post(_ => Run(action), null);
+            else Run(action);
+        }
+
         internal static void RunLater(Action action, long delayMillis)
         {
             Timer timer = null;
@@ -302,7 +308,8 @@ namespace Android.Runtime
             if (top != null && !removed.Contains(top) && top.state > Activity.Stopped) top.PerformStop();
         });
 
-        internal static void Finish(Activity activity) => Run(() =>
+        // Android finishes an activity after the message that asked for it, not within it.
+        internal static void Finish(Activity activity) => Later(() =>
         {
             if (activity.state == Activity.Destroyed) return;
             bool wasTop = Current == activity;

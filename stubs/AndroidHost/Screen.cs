@@ -25,6 +25,7 @@ namespace Landatro.CSuite.AndroidHost
   drag ID X Y X Y ...           draw a finger over a view (a signature)
   button positive|negative|neutral|N   a button of the top dialog, or its item N
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
+  radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
   snackbar                      the action of the last snackbar
   answer cancel|ok|FILE         answer what the app asked of another app (a picker, settings): cancel, OK, or OK with a file
   back                          the Back key
@@ -94,6 +95,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "drag": AndroidDevice.Drag(Find(Arg(words, 1)), words.Skip(2).Select(w => (float)Number(w)).ToArray()); break;
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
                     case "menu": AndroidDevice.SelectMenuItem(Id(Arg(words, 1))); break;
+                    case "radial": TapRadialItem(Rest(line, 1)); break;
                     case "snackbar":
                         Android.Support.Design.Widget.Snackbar bar;
                         lock (AndroidDevice.Snackbars) bar = AndroidDevice.Snackbars.LastOrDefault();
@@ -213,6 +215,18 @@ namespace Landatro.CSuite.AndroidHost
             return words.Length > 3 ? Find(new[] { rows[position] }, words[3]) : rows[position];
         }
 
+        // A radial menu's items have no ids: the item is found by its text in the menu that holds it.
+        void TapRadialItem(string text)
+        {
+            Syncfusion.SfRadialMenu.Android.SfRadialMenu menu = null;
+            View item = null;
+            looper.RunUntil(() => (menu = Roots().SelectMany(Tree).OfType<Syncfusion.SfRadialMenu.Android.SfRadialMenu>()
+                .FirstOrDefault(m => (item = Tree(m).OfType<Syncfusion.SfRadialMenu.Android.SfRadialMenuItem>().FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))) != null)) != null, Patience, Report);
+            if (menu == null) throw new UserError("no radial menu item " + Quote(text) + " is on the screen");
+            AndroidDevice.Run(menu.Show);
+            AndroidDevice.Tap(item);
+        }
+
         Dialog TopDialog()
         {
             Dialog dialog = null;
@@ -299,6 +313,7 @@ namespace Landatro.CSuite.AndroidHost
         {
             Android.Support.V7.Widget.SearchView search => search.Query,
             EditText edit => edit.Text.Length == 0 && edit.Hint != null ? "" : edit.Text,
+            Syncfusion.SfRadialMenu.Android.SfRadialMenuItem item => item.Text,
             TextView textView => textView.Text.Length == 0 ? null : textView.Text,
             _ => null,
         };
