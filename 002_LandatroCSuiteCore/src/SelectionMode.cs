@@ -51,14 +51,6 @@ namespace Landatro.CSuite.Core
 
         ShareContentContact,
 
-        SingleOrMultipleConfirm,
-
-        MultipleConfirm,
-
-        MultipleWithConference,
-
-        ConferenceConfirm,
-
         ExistingFriends,
 
         PrivateGroup,
@@ -66,6 +58,14 @@ namespace Landatro.CSuite.Core
         PublicGroup,
 
         BroadCast = Broadcast,
+
+        SingleOrMultipleConfirm = StartSecureChat,
+
+        MultipleConfirm = CreateGroup,
+
+        MultipleWithConference = StartVoipCall,
+
+        ConferenceConfirm = GroupCall,
 
         ForwardMessage = Forward,
 

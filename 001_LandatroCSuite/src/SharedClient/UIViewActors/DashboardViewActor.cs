@@ -127,6 +127,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                 {
                     switch (message.Mode)
                     {
+                        case SelectionMode.None:
                         case SelectionMode.Chat:
                             if (message.Items != null)
                             {

@@ -146,6 +146,10 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 						case SelectionMode.Group:
 						case SelectionMode.GroupMembers:
 						case SelectionMode.GroupSwitch:
+						case SelectionMode.StartSecureChat:
+						case SelectionMode.StartVoipCall:
+						case SelectionMode.GroupCall:
+						case SelectionMode.Broadcast:
 							friends = RealmDatabase.GetFriends(ActorSystemRefs.ActiveAccount)
 								.Where(i => i.UserId != ActorSystemRefs.ActiveAccount && i._friendType == 0 && i.IsGroupDeleted == false)
 								.OrderBy(x => x.DisplayName);
