@@ -126,7 +126,9 @@ namespace Landatro.CSuite.Tests
             app.Switch(app.Bob);
             var bobs = app.Ui.Run(() => { var vm = new ConversationViewModel(app.Alice); vm.OnAppearing(); return vm; });
             app.Switch(app.Alice);
-            app.Ui.Run(() => { var vm = new ConversationViewModel(app.Bob) { IsTyping = true }; vm.TypingEventCommand.Execute(null); });
+            var alices = app.Ui.Run(() => new ConversationViewModel(app.Bob) { IsTyping = true });
+            Eventually(() => app.Ui.Run(() => alices.Friend) != null);
+            app.Ui.Run(() => alices.TypingEventCommand.Execute(null));
             // Once the screen's actor has told the account manager, Bob's phone is the one in hand.
             app.Ui.Run(() => { });
             app.Switch(app.Bob);
@@ -153,7 +155,7 @@ namespace Landatro.CSuite.Tests
             var name = "Book club " + Guid.NewGuid();
             var group = CreateGroup(name);
 
-            Assert.Equal(new[] { app.Alice, app.Bob }, RealmDatabase.GetGroupParticipants(app.Bob, group).Select(p => p.FriendId).OrderBy(id => id));
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Bob, group).Select(p => p.FriendId).OrderBy(id => id).SequenceEqual(new[] { app.Alice, app.Bob }));
             Assert.True(RealmDatabase.IsGroupAdmin(app.Bob, group, app.Alice));
             app.Ui.Run(() => new GroupInfoViewModel { GroupId = group }.EditGroupNameCommand.Execute("Film club"));
             Eventually(() => RealmDatabase.GetFriend(group, app.Bob).DisplayName == "Film club");
