@@ -11,6 +11,8 @@ using Landatro.CSuite.SharedClient.Messages;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
 using Xunit;
+using Message = Landatro.CSuite.SharedClient.Models.Message;
+using UserStatus = Landatro.CSuite.SharedClient.Models.UserStatus;
 using static Landatro.CSuite.Tests.Backend;
 
 namespace Landatro.CSuite.Tests
@@ -75,7 +77,7 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
-        public void SignInWritesTheAccountSettingsAndASeededAccountGoesToTheDashboard()
+        public void SignInWritesTheAccountSettings()
         {
             var seen = app.Navigation.Log.Count;
             SignInViewModel SignIn(string email, string password, string tenant) => app.Ui.Run(() =>
@@ -93,10 +95,6 @@ namespace Landatro.CSuite.Tests
             Assert.Equal(("alice-pass", "12345", "2", app.Store.ChatUrl, app.RestUrl), (settings.AccessToken, settings.RefreshToken, settings.TenantID, settings.URL, settings.TenantURL));
             Assert.True(Guid.TryParse(settings.DeviceId, out _));
             Eventually(() => AppSettings.Instance.GetAccounts().Contains("alice.globex"));
-
-            seen = app.Navigation.Log.Count;
-            SignIn("bob@acme.example", "bob-pass", "1");
-            Eventually(() => app.NavigatedTo("DashboardPage", seen));
         }
 
         [Fact]
@@ -159,6 +157,186 @@ namespace Landatro.CSuite.Tests
             Assert.True(RealmDatabase.IsGroupAdmin(app.Bob, group, app.Alice));
             app.Ui.Run(() => new GroupInfoViewModel { GroupId = group }.EditGroupNameCommand.Execute("Film club"));
             Eventually(() => RealmDatabase.GetFriend(group, app.Bob).DisplayName == "Film club");
+        }
+        [Fact]
+        public void AMemberAddedGetsTheGroupAndCanLeaveIt()
+        {
+            var name = "Choir " + Guid.NewGuid();
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new DashboardViewModel().CreateTitleCommand.Execute(new SelectedFriends(new List<SelectedFriendInfo>(), SelectionMode.Group, name)));
+            Eventually(() => Group(app.Alice, name) != null);
+            var group = Group(app.Alice, name).UserId;
+            var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = group, Mode = SelectionMode.AddGroupContacts });
+            // The contacts picked on the friends page come back to the group info screen.
+            info.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.AddGroupContacts));
+
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Bob, group)?.Count == 2);
+            Assert.Equal(name, Group(app.Bob, name).DisplayName);
+            app.Switch(app.Bob);
+            app.Ui.Run(() => new GroupInfoViewModel { GroupId = group }.LeaveFromGroupCommand.Execute(null));
+            Eventually(() => RealmDatabase.GetFriend(group, app.Bob).IsGroupDeleted);
+            Assert.DoesNotContain(RealmDatabase.GetGroupParticipants(app.Bob, group), p => p.FriendId == app.Bob);
+            lock (app.Store)
+                Assert.Equal(new[] { app.Alice }, app.Store.Groups[group].Members);
+        }
+
+        [Fact]
+        public void AMemberMadeAdminHearsOfItAndCanBeKicked()
+        {
+            var group = CreateGroup("Quiz " + Guid.NewGuid());
+            var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = group, SelectedGroupParticipants = new List<Friend> { RealmDatabase.GetFriend(app.Bob, app.Alice) } });
+            app.Ui.Run(() => info.MakeorRemoveGroupAdminCommand.Execute(null));
+            Eventually(() => RealmDatabase.IsGroupAdmin(app.Bob, group, app.Bob));
+
+            app.Ui.Run(() => info.KickParticipantFromGroupCommand.Execute(null));
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Alice, group).All(p => p.FriendId != app.Bob));
+            lock (app.Store)
+                Assert.Equal(new[] { app.Alice }, app.Store.Groups[group].Members);
+        }
+
+        [Fact]
+        public void AMessageDeletedForEveryoneIsReplacedOnBothSides()
+        {
+            var sent = app.Send(app.Alice, app.Bob, "oops, wrong chat", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
+
+            app.Ui.Run(() => new ConversationViewModel(app.Bob) { SelectedContextAction = "DeleteMessagesForAll" }
+                .DeleteMsgsForAllCommand.Execute(new List<Message> { RealmDatabase.GetMessage(app.Alice, sent.MessageToken) }));
+
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken).IsMessageDeleted);
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, sent.MessageToken).Text == "🚫This message was deleted");
+        }
+
+        [Fact]
+        public void ACustomStatusReachesTheContacts()
+        {
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new SettingsViewModel().UpdateUserStatusCommand.Execute(new List<UserStatus> { new UserStatus { Type = "Custom", _UserStatusMessage = "At lunch" } }));
+
+            Eventually(() => RealmDatabase.GetInstance(app.Bob).Find<UserStatus>(app.Alice + "_userStatus")?._UserStatusMessage == "At lunch");
+        }
+
+        [Fact]
+        public void ARemovedDeviceLeavesTheList()
+        {
+            lock (app.Store)
+                app.Store.Devices.Add(new Core.Entities.DeviceInfo(app.Alice, "alice-tablet", "Tablet", Core.Enums.Platform.Android, "1.0", 1));
+            Actor($"/user/accountmanager/{app.Alice}/connection").Tell(new FetchAccountInfo(app.Alice));
+            Eventually(() => RealmDatabase.GetDeviceInfo("alice-tablet", app.Alice) != null);
+            app.Switch(app.Alice);
+            var devices = app.Ui.Run(() => { var vm = new DevicesInfoViewModel { IsAutherized = true }; vm.OnAppearing(); vm.LoadStateDataCommand.Execute(null); return vm; });
+            Eventually(() => app.Ui.Run(() => devices.DevicesList.Any(d => d.DeviceId == "alice-tablet")));
+
+            app.Ui.Run(() => { devices.SelectedDeviceInfoList = devices.DevicesList.Where(d => d.DeviceId == "alice-tablet").ToList(); devices.DeleteDeviceCommand.Execute(null); });
+
+            Eventually(() => app.Ui.Run(() => devices.DevicesList.All(d => d.DeviceId != "alice-tablet")));
+            Assert.Null(RealmDatabase.GetDeviceInfo("alice-tablet", app.Alice));
+            lock (app.Store)
+                Assert.DoesNotContain(app.Store.Devices, d => d.DeviceId == "alice-tablet");
+        }
+
+        [Fact]
+        public void ThePasswordIsChangedOnTheServerAndKept()
+        {
+            app.Switch(app.Bob);
+            ChangePasswordViewModel Change(string old) => app.Ui.Run(() =>
+            {
+                var vm = new ChangePasswordViewModel { OldPassword = old, NewPassword = "bob-pass-2", ReEnterPassword = "bob-pass-2" };
+                vm.ChangeUserPasswordCommand.Execute(null);
+                return vm;
+            });
+            try
+            {
+                var wrong = Change("not-bobs");
+                Eventually(() => app.Ui.Run(() => wrong.ChangePasswordErrorMsg) == "Invalid password!");
+                var right = Change("bob-pass");
+                Eventually(() => app.Ui.Run(() => right.ChangePasswordErrorMsg) == "Password changed successfully");
+                Assert.Equal("bob-pass-2", new AccountSettings(app.Bob).Password);
+                lock (app.Store)
+                    Assert.Equal("bob-pass-2", app.Store.FindUser(app.Bob).Password);
+            }
+            finally
+            {
+                lock (app.Store)
+                    app.Store.FindUser(app.Bob).Password = "bob-pass";
+                new AccountSettings(app.Bob).Password = "bob-pass";
+            }
+        }
+
+        [Fact]
+        public void APinSetLocksTheAppUntilItIsEntered()
+        {
+            app.Switch(app.Bob);
+            app.Ui.Run(() => new PinViewModel { Pin = "246810", ReEnterPin = "246810" }.SubmitCommand.Execute(null));
+            Eventually(() => new AccountSettings(app.Bob).IsTurnPasscodeEnable);
+            ValidatePinViewModel Enter(string pin, string from) => app.Ui.Run(() =>
+            {
+                var vm = new ValidatePinViewModel { ViewCalledFrom = from };
+                foreach (var digit in pin)
+                    vm.SelectedTextCommand.Execute(digit.ToString());
+                return vm;
+            });
+
+            var wrong = Enter("135791", "Splash");
+            Assert.Equal(("Invalid", ""), (wrong.ProgressTo, wrong.Passcode));
+            Assert.Equal("Dashboard", Enter("246810", "Splash").ProgressTo);
+            // Entered from the settings, the PIN is turned off.
+            Enter("246810", "Settings");
+            Assert.False(new AccountSettings(app.Bob).IsTurnPasscodeEnable);
+            Assert.Equal("", new AccountSettings(app.Bob).PassCode);
+        }
+
+        [Fact]
+        public void ANoteIsLockedWithItsPinAndUnlocked()
+        {
+            app.Switch(app.Alice);
+            var note = new NoteItem { NoteId = Guid.NewGuid().ToString(), Name = "Safe", ModifiedDate = DateTimeOffset.UtcNow };
+            ActorSystemRefs.AccountManager.Tell(new SaveNoteItem(note, NoteActionType.Add));
+            Eventually(() => RealmDatabase.GetNoteItem(note.NoteId, app.Alice) != null);
+            var notes = app.Ui.Run(() => new NotesViewModel { SelectedNoteItem = note });
+
+            app.Ui.Run(() => notes.LockNoteCommand.Execute("1357"));
+            Eventually(() => RealmDatabase.GetNoteItem(note.NoteId, app.Alice).Pin == "1357");
+            app.Ui.Run(() => notes.UnlockNoteCommand.Execute(note));
+            Eventually(() => RealmDatabase.GetNoteItem(note.NoteId, app.Alice).Pin == "");
+        }
+
+        [Fact]
+        public void LoggingOutLeadsToWelcomeAndSigningInAgainToTheDashboard()
+        {
+            var seen = app.Navigation.Log.Count;
+            app.Switch(app.Bob);
+            app.Ui.Run(() => new SettingsViewModel().LogoutCommand.Execute(null));
+            Assert.True(new AccountSettings(app.Bob).IsLogoutOrRelogin);
+            Assert.Equal(new object[] { "Logout" }, Args("WelcomePage", seen)[1]);
+
+            app.Ui.Run(() => new SignInViewModel { Email = "bob@acme.example", Password = "bob-pass", TenantId = "1", TenantName = "Acme", RegistrationUrl = app.RestUrl }.SignInCommand.Execute(null));
+            Eventually(() => app.NavigatedTo("DashboardPage", seen));
+            Assert.False(new AccountSettings(app.Bob).IsLogoutOrRelogin);
+        }
+
+        [Fact]
+        public void AnExpiredAccountRevalidatedRunsAgain()
+        {
+            lock (app.Store)
+                app.Store.Users.Add(new Server.User { UserId = "frank", Email = "frank@acme.example", Password = "frank-pass", DisplayName = "Frank Fox", TenantId = 1, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e1006", VoicePassword = "v-frank" });
+            var frank = app.SignIn("frank@acme.example", "frank-pass");
+            lock (app.Store)
+                app.Store.FindUser(frank).Licence = "expired";
+            ActorSystemRefs.AccountManager.Tell(NetworkDisconnected.Instance);
+            ActorSystemRefs.AccountManager.Tell(new NetworkConnected(NetworkType.WiFi));
+            Eventually(() => Actor("/user/accountmanager/" + frank) == null);
+            lock (app.Store)
+                app.Store.FindUser(frank).Licence = "valid";
+            var seen = app.Navigation.Log.Count;
+
+            app.Ui.Run(() => new LicenseValidateViewModel { ExpiredAccountId = frank, Email = "frank@acme.example", Password = "not-franks" }.LogInCommand.Execute(null));
+            Eventually(() => app.NavigatedTo("LicenseExpiredPage", seen));
+            app.Ui.Run(() => new LicenseValidateViewModel { ExpiredAccountId = frank, Email = "frank@acme.example", Password = "frank-pass" }.LogInCommand.Execute(null));
+
+            Eventually(() => app.NavigatedTo("DashboardPage", seen));
+            Assert.False(new AccountSettings(frank).IsAccountLicenseExpired);
+            Eventually(() => Actor($"/user/accountmanager/{frank}/connection") != null);
         }
     }
 }

@@ -663,7 +663,9 @@ namespace Landatro.CSuite.SharedClient.Actors
 
             // Turns every copy of each tracked message into a deleted placeholder text, instead of
             // removing the rows, so the chat keeps a marker where the message was.
-            Receive<DeleteMessageForAll>(message =>
+        }
+
+        private void MarkDeletedForAll(DeleteMessageForAll message)
             {
                 var realm = RealmDatabase.GetInstance(_accountId);
                 var recentUsers = new List<string>();
@@ -713,11 +715,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         }
                     }
                 });
-            });
+            }
 
             #endregion
 
-        }
         #endregion
     }
 

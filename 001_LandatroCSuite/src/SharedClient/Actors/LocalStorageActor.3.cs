@@ -83,6 +83,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 if (message.Messagetarackdata != null)
                 {
+                    MarkDeletedForAll(message);
                     var realm = RealmDatabase.GetInstance(_accountId);
                     var recentUsers = new List<string>();
                     var defaultMessage = string.Empty;

@@ -687,6 +687,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         UserStatus userStatus = new UserStatus
                         {
+                            Type = $"{opponentUserStatus.InboxId}_userStatus",
                             _ExpiresAfter = null
                         };
 
