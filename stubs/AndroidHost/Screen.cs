@@ -20,14 +20,14 @@ namespace Landatro.CSuite.AndroidHost
   show                          the screen: activity, fragments, views (id name, type, text, state), menu, dialogs
   tap ID [POSITION [ID]]        tap a view; a row of a list (or a page, a tab) by position; a view in that row
   long ID [POSITION [ID]]       long-press a view or a row
-  type ID TEXT                  type TEXT into a text field (replacing its text)
+  type ID TEXT                  type TEXT into a text field (replacing its text); ID ""dialog"": the top dialog's field
   enter ID                      the keyboard's action key (Done, Send, Search) in a text field
   drag ID X Y X Y ...           draw a finger over a view (a signature)
   button positive|negative|neutral|N   a button of the top dialog, or its item N
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
   radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
   snackbar                      the action of the last snackbar
-  answer cancel|ok|FILE         answer what the app asked of another app (a picker, settings): cancel, OK, or OK with a file
+  answer cancel|ok|FILE         answer the last request to another app (a picker, settings): cancel, OK, or OK with a file
   back                          the Back key
   wait SECONDS | wait NAME      let the app work for SECONDS, or until the screen's name contains NAME (60 s at most)
   quit
@@ -90,7 +90,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "tap": AndroidDevice.Tap(Target(words)); break;
                     case "long" when words.Length == 3: AndroidDevice.LongPressItem(Find(words[1]), Number(words[2])); break;
                     case "long": AndroidDevice.LongPress(Target(words)); break;
-                    case "type": AndroidDevice.Type(Find(Arg(words, 1)), Rest(line, 2)); break;
+                    case "type": AndroidDevice.Type(Arg(words, 1) == "dialog" ? DialogField() : Find(words[1]), Rest(line, 2)); break;
                     case "enter": AndroidDevice.PressEnter(Find(Arg(words, 1))); break;
                     case "drag": AndroidDevice.Drag(Find(Arg(words, 1)), words.Skip(2).Select(w => (float)Number(w)).ToArray()); break;
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
@@ -103,7 +103,7 @@ namespace Landatro.CSuite.AndroidHost
                         break;
                     case "answer":
                         OtherAppRequest request;
-                        lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.FirstOrDefault() ?? throw new UserError("no other app is asked");
+                        lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.LastOrDefault() ?? throw new UserError("no other app is asked");
                         var file = Rest(line, 1);
                         if (file == "cancel") AndroidDevice.Answer(request, Result.Canceled, null);
                         else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
@@ -233,6 +233,9 @@ namespace Landatro.CSuite.AndroidHost
             looper.RunUntil(() => { lock (AndroidDevice.Dialogs) return (dialog = AndroidDevice.Dialogs.LastOrDefault()) != null; }, Patience, Report);
             return dialog ?? throw new UserError("no dialog is shown");
         }
+
+        // A dialog's text field made in code has no id: the first one in the top dialog.
+        View DialogField() => TopDialog().ContentView is View content ? Tree(content).OfType<EditText>().FirstOrDefault() ?? throw new UserError("the dialog has no text field") : throw new UserError("the dialog has no text field");
 
         static int ButtonNumber(string which) => which.ToLowerInvariant() switch
         {
