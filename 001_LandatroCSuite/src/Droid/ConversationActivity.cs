@@ -266,6 +266,8 @@ namespace Landatro.CSuite.Droid
             flcancellayout = FindViewById<FrameLayout>(Resource.Id.fl_cancel_layout);
             tvCancelReplymsg = FindViewById<Button>(Resource.Id.tv_cancel_reply_msg);
             tvReplyUserName = FindViewById<TextView>(Resource.Id.tv_reply_user_name);
+            // The layout starts with the emoji and voice record panels hidden.
+            emojilayout.Visibility = recordLayout.Visibility = ViewStates.Gone;
 
             mLayoutManager = new ConversationLinearLayoutManger(this);
             var onScrollListener = new RecyclerViewOnScrollListener(mLayoutManager);
