@@ -87,6 +87,8 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public DateTimeOffset LastModifiedTime { get; set; }
 
+        // A picker's mark, not stored.
+        [Ignored]
         public bool IsSelected { get; set; }
     }
 }

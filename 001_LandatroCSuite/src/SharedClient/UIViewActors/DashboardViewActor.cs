@@ -128,6 +128,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                     switch (message.Mode)
                     {
                         case SelectionMode.None:
+                        case SelectionMode.ViewFriend:
                         case SelectionMode.Chat:
                             if (message.Items != null)
                             {

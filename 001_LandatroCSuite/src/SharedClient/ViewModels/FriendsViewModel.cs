@@ -72,7 +72,8 @@ namespace Landatro.CSuite.SharedClient.ViewModels
     public Errors Response
     {
       get { return this.response; }
-      set { this.Set(ref this.response, value); }
+      // Every reply is told, a success (None) too, though the starting value is None as well.
+      set { this.response = value; base.RaisePropertyChanged(nameof(this.Response)); }
     }
 
     public bool BroadCastResponce
