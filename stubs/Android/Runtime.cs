@@ -58,6 +58,7 @@ namespace Android.Runtime
         static readonly Dictionary<PendingIntent, Timer> alarms = new Dictionary<PendingIntent, Timer>();
         static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
         static int startId;
+        static Type launcher;
 
         // The app's files: SharedPreferences (shared_prefs), keystore keys (keystore), external storage (sdcard).
         public static string DataFolder { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -99,7 +100,7 @@ namespace Android.Runtime
             VersionName ??= app.GetName().Version.ToString();
             Application = (Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             Run(() => Application.OnCreate());
-            var launcher = types.First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            launcher = types.First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             var intent = launchIntent ?? new Intent(Intent.ActionMain);
             intent.SetClass(Application, launcher).AddFlags(ActivityFlags.NewTask);
             Application.StartActivity(intent);
@@ -107,6 +108,12 @@ namespace Android.Runtime
         }
 
         #region The host's hands
+
+        // The app's icon tapped: the launcher activity starts again when no screen of the app is left.
+        public static void Launch() => Run(() =>
+        {
+            if (Current == null) Application.StartActivity(new Intent(Intent.ActionMain).SetClass(Application, launcher).AddFlags(ActivityFlags.NewTask));
+        });
 
         // The fragments the activity shows (with their views), for the host.
         public static List<Android.Support.V4.App.Fragment> Fragments(Activity activity) =>

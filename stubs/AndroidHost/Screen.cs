@@ -29,6 +29,7 @@ namespace Landatro.CSuite.AndroidHost
   snackbar                      the action of the last snackbar
   answer cancel|ok|FILE         answer the last request to another app (a picker, settings): cancel, OK, or OK with a file
   back                          the Back key
+  launch                        the app's icon: the app opens again when none of its screens is left
   wait SECONDS | wait NAME      let the app work for SECONDS, or until the screen's name contains NAME (60 s at most)
   quit
 (the rest of a line from "" # "" on is a comment)";
@@ -109,6 +110,7 @@ namespace Landatro.CSuite.AndroidHost
                         else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
                         break;
                     case "back": AndroidDevice.Back(); break;
+                    case "launch": AndroidDevice.Launch(); break;
                     case "wait":
                         var arg = Arg(words, 1);
                         if (double.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) looper.RunUntil(() => false, TimeSpan.FromSeconds(seconds), Report);
