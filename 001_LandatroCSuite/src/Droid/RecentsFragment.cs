@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using Landatro.CSuite.Core.Requests;
 using Landatro.CSuite.SharedClient.Models;
 using Landatro.CSuite.SharedClient.ViewModels;
 
@@ -23,7 +24,9 @@ namespace Landatro.CSuite.Droid
         {
             var view = inflater.Inflate(Resource.Layout.fragment_recents, container, false);
             recentsListView = view.FindViewById<ListView>(Resource.Id.recentsListView);
-            adapter = new TextListAdapter<RecentActivity>(Activity, viewModel.RecentsList, recent => recent.DisplayName + ": " + recent.Message);
+            // A file's message text is its serialized details: the row names its kind instead.
+            adapter = new TextListAdapter<RecentActivity>(Activity, viewModel.RecentsList, recent => recent.DisplayName + ": " + (recent.MessageType.HasFlag(MessageType.Image) ? "Photo"
+                : recent.MessageType.HasFlag(MessageType.Video) ? "Video" : recent.MessageType.HasFlag(MessageType.Audio) ? "Audio" : recent.MessageType.HasFlag(MessageType.File) ? "File" : recent.Message));
             recentsListView.Adapter = adapter;
             recentsListView.ItemClick += RecentsListView_ItemClick;
             recentsListView.ItemLongClick += RecentsListView_ItemLongClick;
