@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Akka.Actor;
 using ESS.ServerClient.Core.Requests;
@@ -163,21 +164,22 @@ namespace Landatro.CSuite.Tests
         {
             var name = "Choir " + Guid.NewGuid();
             app.Switch(app.Alice);
-            app.Ui.Run(() => new DashboardViewModel().CreateTitleCommand.Execute(new SelectedFriends(new List<SelectedFriendInfo>(), SelectionMode.Group, name)));
+            app.Ui.Run(() => new DashboardViewModel().CreateTitleCommand.Execute(
+                new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("carol", FriendType.Friend) }, SelectionMode.Group, name)));
             Eventually(() => Group(app.Alice, name) != null);
             var group = Group(app.Alice, name).UserId;
             var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = group, Mode = SelectionMode.AddGroupContacts });
             // The contacts picked on the friends page come back to the group info screen.
             info.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.AddGroupContacts));
 
-            Eventually(() => RealmDatabase.GetGroupParticipants(app.Bob, group)?.Count == 2);
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Bob, group)?.Count == 3);
             Assert.Equal(name, Group(app.Bob, name).DisplayName);
             app.Switch(app.Bob);
             app.Ui.Run(() => new GroupInfoViewModel { GroupId = group }.LeaveFromGroupCommand.Execute(null));
             Eventually(() => RealmDatabase.GetFriend(group, app.Bob).IsGroupDeleted);
             Assert.DoesNotContain(RealmDatabase.GetGroupParticipants(app.Bob, group), p => p.FriendId == app.Bob);
             lock (app.Store)
-                Assert.Equal(new[] { app.Alice }, app.Store.Groups[group].Members);
+                Assert.Equal(new[] { app.Alice, "carol" }, app.Store.Groups[group].Members);
         }
 
         [Fact]
@@ -337,6 +339,85 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.NavigatedTo("DashboardPage", seen));
             Assert.False(new AccountSettings(frank).IsAccountLicenseExpired);
             Eventually(() => Actor($"/user/accountmanager/{frank}/connection") != null);
+        }
+        [Fact]
+        public void AFileSentArrivesThroughStorageAsTheOriginal()
+        {
+            var bytes = Enumerable.Range(0, 50000).Select(i => (byte)(i * 7)).ToArray();
+            app.Switch(app.Alice);
+            // The conversation screen copies the picked file into the chat's folder first.
+            var file = SharedUtils.LocalFileDirectory(app.Bob, Guid.NewGuid() + ".pdf", app.Alice);
+            File.WriteAllBytes(file, bytes);
+            ActorSystemRefs.FileInfo = Calls.Of<SharedClient.Services.IFileInfo>(out _);
+            var chat = app.Ui.Run(() => new ConversationViewModel(app.Bob));
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            app.Ui.Run(() => chat.SendFileMessage(file, MessageType.File, 0));
+
+            // The download's progress goes to the account in hand; its bytes go to Bob's folder.
+            string Received()
+            {
+                var sent = RealmDatabase.GetInstance(app.Alice).All<FileItem>().FirstOrDefault(f => f.Name == Path.GetFileName(file));
+                var item = sent == null ? null : RealmDatabase.GetFileItemFromMessageToken(app.Bob, sent.MessageToken);
+                return item == null ? null : Path.Combine(AppSettings.Instance.InternalStorageBasePath, item.Parent.TrimStart('/'), item.FilePath);
+            }
+            Eventually(() => File.Exists(Received()) && File.ReadAllBytes(Received()).SequenceEqual(bytes), 60);
+        }
+        [Fact]
+        public void AGroupMessageReachesItsMembers()
+        {
+            var group = CreateGroup("Band " + Guid.NewGuid());
+            var chat = app.Ui.Run(() => new ConversationViewModel(group) { Text = "rehearsal at 8", MessageType = MessageType.Text });
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            app.Ui.Run(() => chat.SendMessageCommand.Execute(0));
+
+            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.Sender == app.Alice && m.Text == "rehearsal at 8"));
+        }
+
+        [Fact]
+        public void MessagesAreRepliedToTaggedDraftedAndDeletedForMe()
+        {
+            var first = app.Send(app.Alice, app.Bob, "lunch?", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, first.MessageToken) != null);
+            var chat = app.Ui.Run(() => new ConversationViewModel(app.Bob) { MessageType = MessageType.Text });
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            List<Message> First() => new List<Message> { RealmDatabase.GetMessage(app.Alice, first.MessageToken) };
+
+            app.Ui.Run(() => { chat.Text = "12:30 then"; chat.isReplyMsg = true; chat.replyMsgToken = first.MessageToken; chat.SendMessageCommand.Execute(0); });
+            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.Text == "12:30 then" && m.IsReplyMsg && m.ReplyMessageToken == first.MessageToken));
+            app.Ui.Run(() => { chat.LoadMessagesCommand.Execute(0); chat.SelectedContextAction = "TagMessages"; chat.TagMsgssActionCommand.Execute(First()); });
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, first.MessageToken).IsTagged);
+            app.Ui.Run(() => { chat.Text = "see you"; chat.SaveDraftMsgCommand.Execute(null); });
+            Eventually(() => RealmDatabase.GetDraftMessage(app.Bob, app.Alice)?.DraftMsg == "see you");
+            app.Ui.Run(() => { chat.SelectedContextAction = "DeleteMessages"; chat.DeleteMsgsCommand.Execute(First()); });
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, first.MessageToken) == null);
+            Assert.NotNull(RealmDatabase.GetMessage(app.Bob, first.MessageToken));
+        }
+
+        [Fact]
+        public void WhatArrivesWhileOfflineIsDeliveredOnReconnecting()
+        {
+            app.Switch(app.Alice);
+            var chat = app.Ui.Run(() => { var vm = new ConversationViewModel(app.Bob); vm.OnAppearing(); return vm; });
+            var bobsLink = Actor($"/user/accountmanager/{app.Bob}/connection");
+            // Bob's phone loses its network (this process plays both phones).
+            ActorSystemRefs.NetworkAvailable = false;
+            bobsLink.Tell(NetworkDisconnected.Instance);
+            SharedClient.Messages.Message sent;
+            try
+            {
+                Eventually(() => app.Ui.Run(() => chat.LastSeen) == "Offline");
+                sent = app.Send(app.Alice, app.Bob, "call me when you're back", MessageType.Text);
+                Eventually(() => RealmDatabase.GetMessage(app.Alice, sent.MessageToken)?.Status == MessageStatus.Sent);
+                Assert.Null(RealmDatabase.GetMessage(app.Bob, sent.MessageToken));
+            }
+            finally
+            {
+                ActorSystemRefs.NetworkAvailable = true;
+                bobsLink.Tell(new NetworkConnected(NetworkType.WiFi));
+            }
+
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
+            Eventually(() => app.Ui.Run(() => chat.LastSeen) == "Online");
         }
     }
 }

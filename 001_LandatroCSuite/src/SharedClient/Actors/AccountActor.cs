@@ -524,7 +524,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                         switch (updatedDevices.Type)
                         {
                             case DeviceActionType.Add:
-                                if (myDevices == null)
+                                // This device is left out, as in the list fetched at start.
+                                if (myDevices == null || updatedDevices.DeviceId == this.DeviceId)
                                     break;
 
                                 // The Add branch never inserts an id that is already present, so
