@@ -419,5 +419,22 @@ namespace Landatro.CSuite.Tests
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
             Eventually(() => app.Ui.Run(() => chat.LastSeen) == "Online");
         }
+        [Fact]
+        public void ACallToAPhoneAlreadyInACallEndsBusyAndIsLoggedOnBoth()
+        {
+            var seen = app.Navigation.Log.Count;
+            app.Switch(app.Alice);
+            var dialing = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
+            var dashboard = app.Ui.Run(() => new DashboardViewModel());
+            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.OneToOneCall));
+            Eventually(() => app.NavigatedTo("DialingPage", seen));
+            var sid = (string)((object[])Args("DialingPage", seen)[1])[2];
+
+            // Bob's account is on this phone, which is dialing: his side answers busy.
+            Eventually(() => RealmDatabase.GetCallRecord(app.Bob, sid) != null);
+            Eventually(() => app.Ui.Run(() => dialing.DialStatusText) == "UserBusy");
+            Assert.Equal(SharedClient.Services.VOIP.CallState.Idle, SharedUtils.CurrentCallState);
+            Assert.NotNull(RealmDatabase.GetCallRecord(app.Alice, sid));
+        }
     }
 }
