@@ -436,5 +436,35 @@ namespace Landatro.CSuite.Tests
             Assert.Equal(SharedClient.Services.VOIP.CallState.Idle, SharedUtils.CurrentCallState);
             Assert.NotNull(RealmDatabase.GetCallRecord(app.Alice, sid));
         }
+        [Fact]
+        public void AProfilePictureReachesTheContactsThroughStorage()
+        {
+            app.Switch(app.Alice);
+            var picture = Enumerable.Range(0, 3000).Select(i => (byte)(i * 3)).ToArray();
+            // The crop screen keeps the cropped picture in the profile folder.
+            var path = Path.Combine(new AccountSettings(app.Alice).ProfileBasePath, app.Alice + ".jpg");
+            File.WriteAllBytes(path, picture);
+            app.Ui.Run(() => new CropImageViewModel { UserID = app.Alice, profileBitmap = picture }.SaveImageCommand.Execute(path));
+
+            var bobs = Path.Combine(new AccountSettings(app.Bob).ProfileBasePath, app.Alice + ".jpg");
+            Eventually(() => File.Exists(bobs) && File.ReadAllBytes(bobs).SequenceEqual(picture));
+        }
+        [Fact]
+        public void AnAccountDeletedLeavesThePhoneAndTheOthersRunOn()
+        {
+            lock (app.Store)
+                app.Store.Users.Add(new Server.User { UserId = "grace", Email = "grace@acme.example", Password = "grace-pass", DisplayName = "Grace Gray", TenantId = 1, Licence = "valid", DeviceLimit = 3 });
+            var grace = app.SignIn("grace@acme.example", "grace-pass");
+            var system = ActorSystemRefs.System;
+
+            app.Ui.Run(() => new DashboardViewModel { SelectedAccountId = grace }.DeleteCurrentAccountCommand.Execute(null));
+
+            Eventually(() => ActorSystemRefs.System != system && ActorSystemRefs.System != null);
+            Eventually(() => { lock (app.Store) return app.Store.DevicesOf(grace).Count == 0; });
+            Assert.DoesNotContain(grace, AppSettings.Instance.GetAccounts());
+            Assert.Null(Actor("/user/accountmanager/" + grace));
+            var sent = app.Send(app.Alice, app.Bob, "still here?", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
+        }
     }
 }
