@@ -466,5 +466,32 @@ namespace Landatro.CSuite.Tests
             var sent = app.Send(app.Alice, app.Bob, "still here?", MessageType.Text);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
         }
+        [Fact]
+        public void AFileUploadedFromTheFilesTabIsStoredInTheCloud()
+        {
+            app.Switch(app.Alice);
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllText(file, "minutes of the meeting");
+            app.Ui.Run(() => new FilesViewModel().UploadFileCommand.Execute(new List<string> { app.Alice, file }));
+
+            Eventually(() => RealmDatabase.GetInstance(app.Alice).All<FileItem>().FirstOrDefault(f => f.Name == Path.GetFileName(file))?.Status == FileStatus.Completed);
+        }
+        [Fact]
+        public void ABroadcastListKeepsItsMembersOnThePhone()
+        {
+            var name = "News " + Guid.NewGuid();
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new DashboardViewModel().CreateTitleCommand.Execute(
+                new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.Broadcast, name)));
+            Eventually(() => Group(app.Alice, name) != null);
+            var list = Group(app.Alice, name).UserId;
+            Assert.Equal(new[] { app.Bob }, RealmDatabase.GetGroupParticipants(app.Alice, list).Select(p => p.FriendId));
+
+            var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = list, SelectedGroupParticipants = new List<Friend> { RealmDatabase.GetFriend(app.Bob, app.Alice) } });
+            app.Ui.Run(() => info.RemoveBroadcastParticipaintCommand.Execute(null));
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Alice, list).Count == 0);
+            app.Ui.Run(() => info.DeleteBroadcastCommand.Execute(null));
+            Eventually(() => RealmDatabase.GetFriend(list, app.Alice) == null);
+        }
     }
 }
