@@ -99,11 +99,17 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
-        public void ContactsAndTheSupportChatAreFetchedOnConnecting()
+        public void ContactsAndTheSupportChatAreFetchedOnConnectingAndMarkedFavourite()
         {
             var friends = RealmDatabase.GetFriends(app.Alice);
             Assert.Equal("Bob Baker", friends.Single(f => f.UserId == app.Bob).DisplayName);
             Assert.Contains(friends, f => f.UserId == "landatrosupport");
+            app.Switch(app.Alice);
+            var favourite = RealmDatabase.GetFriend(app.Bob, app.Alice).IsFavourite;
+            var chat = app.Ui.Run(() => new ConversationViewModel(app.Bob));
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            app.Ui.Run(() => chat.UpdateFavouriteUserCommand.Execute(null));
+            Eventually(() => RealmDatabase.GetFriend(app.Bob, app.Alice).IsFavourite != favourite);
         }
 
         [Fact]
@@ -420,7 +426,7 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.Ui.Run(() => chat.LastSeen) == "Online");
         }
         [Fact]
-        public void ACallToAPhoneAlreadyInACallEndsBusyAndIsLoggedOnBoth()
+        public void ACallToAPhoneAlreadyInACallEndsBusyAndIsLoggedOnBothUntilDeleted()
         {
             var seen = app.Navigation.Log.Count;
             app.Switch(app.Alice);
@@ -434,7 +440,12 @@ namespace Landatro.CSuite.Tests
             Eventually(() => RealmDatabase.GetCallRecord(app.Bob, sid) != null);
             Eventually(() => app.Ui.Run(() => dialing.DialStatusText) == "UserBusy");
             Assert.Equal(SharedClient.Services.VOIP.CallState.Idle, SharedUtils.CurrentCallState);
-            Assert.NotNull(RealmDatabase.GetCallRecord(app.Alice, sid));
+
+            // The calls tab lists the call until it is deleted there.
+            var calls = app.Ui.Run(() => { var vm = new CallsLogViewModel(); vm.OnAppearing(); return vm; });
+            Eventually(() => app.Ui.Run(() => calls.CallsList?.Any(c => c.VoiceCallSid == sid) == true));
+            app.Ui.Run(() => calls.DeleteCallLogCommand.Execute(new List<VoiceCallLog> { RealmDatabase.GetCallRecord(app.Alice, sid) }));
+            Eventually(() => RealmDatabase.GetCallRecord(app.Alice, sid) == null);
         }
         [Fact]
         public void AProfilePictureReachesTheContactsThroughStorage()
