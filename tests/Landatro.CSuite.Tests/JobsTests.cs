@@ -143,6 +143,9 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.Ui.Run(() => bobs.LastSeen) == "Online");
         }
 
+        // After the app's actors start again, Alice and Bob are signed in to the chat server anew.
+        void SignedInAgain() => Eventually(() => new[] { app.Alice, app.Bob }.All(a => SharedUtils.DicAuthStatus.TryGetValue(a, out var on) && on));
+
         Friend Group(string account, string name) => RealmDatabase.GetInstance(account).All<Friend>().FirstOrDefault(f => f.DisplayName == name);
 
         string CreateGroup(string name)
@@ -474,6 +477,7 @@ namespace Landatro.CSuite.Tests
             Eventually(() => { lock (app.Store) return app.Store.DevicesOf(grace).Count == 0; });
             Assert.DoesNotContain(grace, AppSettings.Instance.GetAccounts());
             Assert.Null(Actor("/user/accountmanager/" + grace));
+            SignedInAgain();
             var sent = app.Send(app.Alice, app.Bob, "still here?", MessageType.Text);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
         }
@@ -503,6 +507,27 @@ namespace Landatro.CSuite.Tests
             Eventually(() => RealmDatabase.GetGroupParticipants(app.Alice, list).Count == 0);
             app.Ui.Run(() => info.DeleteBroadcastCommand.Execute(null));
             Eventually(() => RealmDatabase.GetFriend(list, app.Alice) == null);
+        }
+        [Fact]
+        public void WipingTheDataRemovesTheAccountAndItsDeviceAndLeadsToWelcome()
+        {
+            lock (app.Store)
+                app.Store.Users.Add(new Server.User { UserId = "henry", Email = "henry@acme.example", Password = "henry-pass", DisplayName = "Henry Hill", TenantId = 1, Licence = "valid", DeviceLimit = 3 });
+            var henry = app.SignIn("henry@acme.example", "henry-pass");
+            Eventually(() => RealmDatabase.GetDeviceInfo(new AccountSettings(henry).DeviceId, henry) != null);
+            var seen = app.Navigation.Log.Count;
+
+            app.Ui.Run(() => new SettingsViewModel().WipeDataCommand.Execute(null));
+
+            Eventually(() => app.NavigatedTo("WelcomePage", seen));
+            // The app starts again with the accounts left.
+            app.Ui.Run(() => { ActorSystemRefs.IsAccountActorsCreated = false; ActorSystemRefs.Initialize(); ActorSystemRefs.InitializeAccountActors(); });
+            Assert.Equal(new object[] { "WipeAction" }, Args("WelcomePage", seen)[1]);
+            Assert.DoesNotContain(henry, AppSettings.Instance.GetAccounts());
+            Eventually(() => { lock (app.Store) return app.Store.DevicesOf(henry).Count == 0; });
+            SignedInAgain();
+            var sent = app.Send(app.Alice, app.Bob, "after the wipe", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
         }
     }
 }

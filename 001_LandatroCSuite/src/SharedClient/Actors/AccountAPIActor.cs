@@ -170,7 +170,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 try
                 {
-                    if( accountSettings == null )
+                    // Read each time: the account of an earlier call may have been switched or deleted.
                     {
                         accountSettings = new AccountSettings( ActorSystemRefs.ActiveAccount );
                     }
