@@ -408,6 +408,9 @@ namespace Landatro.CSuite.Tests
             app.Switch(app.Alice);
             var chat = app.Ui.Run(() => { var vm = new ConversationViewModel(app.Bob); vm.OnAppearing(); return vm; });
             var bobsLink = Actor($"/user/accountmanager/{app.Bob}/connection");
+            // Acknowledgements of earlier chats go out first: a request on a closed link
+            // reconnects it at once.
+            System.Threading.Thread.Sleep(500);
             // Bob's phone loses its network (this process plays both phones).
             ActorSystemRefs.NetworkAvailable = false;
             bobsLink.Tell(NetworkDisconnected.Instance);
@@ -527,6 +530,27 @@ namespace Landatro.CSuite.Tests
             Eventually(() => { lock (app.Store) return app.Store.DevicesOf(henry).Count == 0; });
             SignedInAgain();
             var sent = app.Send(app.Alice, app.Bob, "after the wipe", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
+        }
+        [Fact]
+        public void TextSharedFromAnotherAppGoesToTheContactsPicked()
+        {
+            app.Switch(app.Alice);
+            var dashboard = app.Ui.Run(() => new DashboardViewModel { SharedContent = "\nhttps://example.org/article", SharedContentMsgType = MessageType.Text });
+            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.SendData));
+
+            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.Sender == app.Alice && m.Text == "https://example.org/article"));
+        }
+        [Fact]
+        public void SwitchingTheTransportReconnectsTheChatLink()
+        {
+            app.Switch(app.Bob);
+            // Set again once the new link has signed in.
+            SharedUtils.DicAuthStatus[app.Bob] = false;
+            app.Ui.Run(() => new SettingsViewModel().SwitchProtocolModeCommand.Execute(null));
+            SignedInAgain();
+
+            var sent = app.Send(app.Alice, app.Bob, "over the new link", MessageType.Text);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
         }
     }
