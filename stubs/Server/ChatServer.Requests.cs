@@ -46,7 +46,7 @@ namespace Landatro.CSuite.Server
                     }, MissedEventType.GetFriendsPage);
                     break;
                 case GetMyAccountInfoRequest r:
-                    Push(me.DeviceId, ServerEvent(ServerEventType.SaveAccountInformation, new MyAccountInfoV1(user.VoiceNumber, user.VoicePassword, "127.0.0.1",
+                    Push(me.DeviceId, ServerEvent(ServerEventType.SaveAccountInformation, new MyAccountInfoV1(user.VoiceNumber, user.VoicePassword, store.VoiceHost,
                         Program.ContainerSas(blobPort, user.TenantId), store.DevicesOf(user.UserId).ToArray())), MissedEventType.ServerEvent);
                     break;
                 case SendMessageRequestV2 r:

@@ -1,5 +1,6 @@
 // Stand-in for the back end of Landatro CSuite: one console program on 127.0.0.1 that serves the
-// REST routes and the chat server from users.json, and hands out SAS URIs for Azurite's blob store.
+// REST routes, the chat server and the voice server from users.json, and hands out SAS URIs for
+// Azurite's blob store.
 using System;
 using System.IO;
 using Microsoft.Extensions.Hosting;
@@ -15,15 +16,18 @@ namespace Landatro.CSuite.Server
             var restPort = int.Parse(Option(args, "--rest-port", "LANDATRO_REST_PORT", "5080"));
             var chatPort = int.Parse(Option(args, "--chat-port", "LANDATRO_CHAT_PORT", "5081"));
             var blobPort = int.Parse(Option(args, "--blob-port", "LANDATRO_BLOB_PORT", "10000"));
+            var voicePort = int.Parse(Option(args, "--voice-port", "LANDATRO_VOICE_PORT", "4569"));
             var data = Option(args, "--data", "LANDATRO_DATA", Path.Combine(AppContext.BaseDirectory, "users.json"));
 
             var store = Store.Load(data);
             store.ChatUrl = $"http://127.0.0.1:{chatPort}";
+            store.VoiceHost = $"127.0.0.1:{voicePort}";
+            new VoiceServer(store).Start(voicePort);
             var chat = new ChatServer(store, blobPort);
             chat.StartAsync(chatPort).Wait();
             var app = Rest.Build(store, chat, restPort);
             app.Start();
-            Console.WriteLine($"Landatro server stand-in: REST http://127.0.0.1:{restPort}, chat {store.ChatUrl}, blobs http://127.0.0.1:{blobPort}, users from {data}");
+            Console.WriteLine($"Landatro server stand-in: REST http://127.0.0.1:{restPort}, chat {store.ChatUrl}, voice {store.VoiceHost}, blobs http://127.0.0.1:{blobPort}, users from {data}");
             app.WaitForShutdown();
         }
 

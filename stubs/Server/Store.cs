@@ -44,6 +44,7 @@ namespace Landatro.CSuite.Server
         public List<Tenant> Tenants { get; set; }
         public List<User> Users { get; set; }
         [JsonIgnore] public string ChatUrl;
+        [JsonIgnore] public string VoiceHost;
         [JsonIgnore] public List<DeviceInfo> Devices = new List<DeviceInfo>();
         [JsonIgnore] public HashSet<string> RemovedDevices = new HashSet<string>();
         [JsonIgnore] public Dictionary<string, Group> Groups = new Dictionary<string, Group>();

@@ -39,7 +39,7 @@ namespace Landatro.CSuite.Tests
     /// </summary>
     public class Backend : IDisposable
     {
-        public readonly int RestPort = FreePort(), ChatPort = FreePort(), BlobPort = FreePort();
+        public readonly int RestPort = FreePort(), ChatPort = FreePort(), BlobPort = FreePort(), VoicePort = FreePort();
         public string RestUrl => $"http://127.0.0.1:{RestPort}";
         public readonly Store Store;
         public readonly Looper Ui = new Looper();
@@ -66,6 +66,8 @@ namespace Landatro.CSuite.Tests
             }
             Store = Store.Load(Path.Combine(server, "users.json"));
             Store.ChatUrl = $"http://127.0.0.1:{ChatPort}";
+            Store.VoiceHost = $"127.0.0.1:{VoicePort}";
+            new VoiceServer(Store).Start(VoicePort);
             var chat = new ChatServer(Store, BlobPort);
             chat.StartAsync(ChatPort).Wait();
             Rest.Build(Store, chat, RestPort).Start();

@@ -150,24 +150,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
         private async Task HandleSaveVoiceCallLog(SaveVoiceCallLog message)
         {
-            var realm = RealmDatabase.GetInstance(_accountId);
-            await realm.WriteAsync(delegate
-            {
-                // Each new call log starts with a rating of 2.5; UpdateVoiceCallRating replaces it
-                // later.
-                realm.Add(new VoiceCallLog
-                {
-                    GroupId = message.GroupId,
-                    Text = message.Text,
-                    SenderId = message.SenderId,
-                    ReceiverId = message.ReceiverId,
-                    VoiceCallType = message.VoiceCallType,
-                    VoiceCallSid = message.Sid,
-                    VoiceCallDuration = message.Duration,
-                    VoiceCallRating = 2.5m,
-                    CreationDateTime = message.Timestamp?.UtcDateTime
-                }, update: false);
-            });
+            await SaveCallLogsInLocalDB(message);
             foreach (var subscriber in VoiceCallLogSubscribers)
             {
                 subscriber.Tell(new VoiceCallLogUpdated(message.SenderId, message.Sid, message.VoiceCallType));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
 using Landatro.CSuite.Core.Events;
@@ -328,12 +327,6 @@ namespace Landatro.CSuite.SharedClient.Messages
         public string Initiator { get; private set; }
 
         public string AccountId { get; private set; }
-
-        public string ReceiverId => RecipientIds?.FirstOrDefault();
-        public string GroupId => IsGroupCall ? ConferenceCallId : null;
-        public string Text => DisplayName;
-        public int? Duration => (int)(CallEndTime - CallStartTime).TotalSeconds;
-        public DateTimeOffset? Timestamp => CallCreatedTime;
         /// <summary>
         /// accountId comes first here but last in JingleMessage and HangUpCall, so check the order
         /// when calling.

@@ -18,12 +18,6 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public string ReciverId { get; set; }
 
-        public string ReceiverId { get; set; }
-
-        public string GroupId { get; set; }
-
-        public string Text { get; set; }
-
         public string DisplayName { get; set; }
 
         public string ConferenceNumber { get; set; }
@@ -52,8 +46,6 @@ namespace Landatro.CSuite.SharedClient.Models
 
         public decimal VoiceCallRating { get; set; }
 
-        public int? VoiceCallDuration { get; set; }
-
         public int Count { get; set; }
 
         public bool? IsDirty { get; set; }
@@ -63,8 +55,6 @@ namespace Landatro.CSuite.SharedClient.Models
         public DateTimeOffset CallEndTime { get; set; }
 
         public DateTimeOffset CallCreatedTime { get; set; }
-
-        public DateTimeOffset? CreationDateTime { get; set; }
 
         /// <summary>
         /// The other parties of the call.

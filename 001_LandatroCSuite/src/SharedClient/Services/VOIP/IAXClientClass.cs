@@ -109,10 +109,13 @@ namespace Landatro.CSuite.SharedClient.Services.VOIP
 
         public void PlayDigit(byte digit) => IAXFunctions.Send_dtmf(digit);
 
-        private void IAXFunctions_EventReceived(EventType type, iaxc_event e)
+        private unsafe void IAXFunctions_EventReceived(EventType type, iaxc_event e)
         {
             switch (type)
             {
+                case EventType.etIAXC_EVENT_TEXT:
+                    OnTextState?.Invoke(e.text.callNo, (IAXTTextEventType)e.text.type, System.Runtime.InteropServices.Marshal.PtrToStringUTF8((System.IntPtr)e.text.message));
+                    break;
                 case EventType.etIAXC_EVENT_REGISTRATION:
                     switch ((IAXRegistrationReply)e.reg.reply)
                     {

@@ -15,6 +15,18 @@ namespace Landatro.CSuite.SharedClient.Services.VOIP
         public IAXFunctions()
         {
             IaxEngine.Event += OnEngineEvent;
+            IaxEngine.Text += OnEngineText;
+        }
+
+        private unsafe void OnEngineText(int callNo, int type, string message)
+        {
+            var e = new iaxc_event();
+            e.text.type = type;
+            e.text.callNo = callNo;
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(message);
+            for (int i = 0; i < bytes.Length && i < 255; i++)
+                e.text.message[i] = bytes[i];
+            EventReceived?.Invoke(EventType.etIAXC_EVENT_TEXT, e);
         }
 
         private void OnEngineEvent(int type, int number, int value)
@@ -60,6 +72,7 @@ namespace Landatro.CSuite.SharedClient.Services.VOIP
         public void ClearInstance()
         {
             IaxEngine.Event -= OnEngineEvent;
+            IaxEngine.Text -= OnEngineText;
             IaxEngine.Shutdown();
         }
 
