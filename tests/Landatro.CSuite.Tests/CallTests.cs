@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Akka.Actor;
+using Landatro.CSuite.Core;
+using Landatro.CSuite.Core.Entities;
+using Landatro.CSuite.Core.Events;
+using Landatro.CSuite.SharedClient;
+using Landatro.CSuite.SharedClient.Helpers;
+using Landatro.CSuite.SharedClient.Messages;
+using Landatro.CSuite.SharedClient.Models;
+using Landatro.CSuite.SharedClient.Services.VOIP;
+using Landatro.CSuite.SharedClient.ViewModels;
+using Xunit;
+using static Landatro.CSuite.Tests.Backend;
+
+namespace Landatro.CSuite.Tests
+{
+    /// <summary>
+    /// A call needs two phones (the voice actor and the call state are one per phone): Erin on this
+    /// one, Fred on the phone host (stubs/AndroidHost) in a process of its own, both against the
+    /// back end stand-in of this process.
+    /// </summary>
+    [Collection("Backend")]
+    public class CallTests
+    {
+        readonly Backend app;
+
+        public CallTests(Backend app) => this.app = app;
+
+        [Fact]
+        public void ACallAnsweredOnTheOtherPhoneConnectsBothAndIsLoggedWithTheName()
+        {
+            lock (app.Store)
+            {
+                app.Store.Tenants.Add(new Server.Tenant { Id = 3, Name = "Initech" });
+                app.Store.Users.Add(new Server.User { UserId = "erin", Email = "erin@initech.example", Password = "erin-pass", DisplayName = "Erin Evans", TenantId = 3, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e3001", VoicePassword = "v-erin" });
+                app.Store.Users.Add(new Server.User { UserId = "fred", Email = "fred@initech.example", Password = "fred-pass", DisplayName = "Fred Ford", TenantId = 3, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e3002", VoicePassword = "v-fred" });
+            }
+            var erin = app.SignIn("erin@initech.example", "erin-pass", "3");
+            Eventually(() => RealmDatabase.GetFriend("fred", erin) != null);
+            using var fred = new HostPhone();
+            fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
+                "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
+            fred.Until("DashbaordActivity", 90);
+            // Connected: the contacts have come.
+            fred.Until("Erin Evans", 30);
+            Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
+
+            var seen = app.Navigation.Log.Count;
+            app.Switch(erin);
+            var dialing = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
+            var dashboard = app.Ui.Run(() => new DashboardViewModel());
+            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, SelectionMode.OneToOneCall));
+            Eventually(() => app.NavigatedTo("DialingPage", seen));
+            var sid = (string)((object[])app.Navigation.Log.Skip(seen).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], "DialingPage")).Args[1])[2];
+
+            fred.Until("IncomingCallActivity", 30);
+            fred.Do("tap accept_call");
+            Eventually(() => app.Ui.Run(() => dialing.IsCallAnswered), 30);
+            Assert.Equal((CallState.InCall, CallStatus.Answered), (SharedUtils.CurrentCallState, SharedUtils.CurrentCallStatus));
+            fred.Do("wait 2", "show");
+            fred.Until("Connected 00:0", 30);
+
+            app.Ui.Run(() => dialing.EndCallCommand.Execute(new HangUpCall(sid, true, CallDisconnectedReason.CancelCall, erin)));
+            Eventually(() => SharedUtils.CurrentCallState == CallState.Idle);
+            Eventually(() => RealmDatabase.GetCallRecord(erin, sid)?.CallType == CallType.OutGoingCall);
+            Assert.Equal("Fred Ford", RealmDatabase.GetCallRecord(erin, sid).DisplayName);
+            fred.Until("DashbaordActivity", 30, from: "accept_call");
+            fred.Do("show");
+            fred.Until("Erin Evans, Incoming", 30);
+        }
+
+        /// <summary>
+        /// The app on the phone host, in its own process with its own data folder; what the user
+        /// does goes to its standard input, what it shows comes back from its standard output.
+        /// </summary>
+        sealed class HostPhone : IDisposable
+        {
+            readonly Process process;
+            readonly ConcurrentQueue<string> output = new ConcurrentQueue<string>();
+
+            public HostPhone()
+            {
+                var data = Path.Combine(Path.GetTempPath(), "landatro-phone-" + Guid.NewGuid().ToString("N"));
+                var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+                // With this assembly's dependencies, which are the ones copied beside the host.
+                foreach (var argument in new[] { "exec", "--depsfile", "Landatro.CSuite.Tests.deps.json", "--runtimeconfig", "Landatro.CSuite.Tests.runtimeconfig.json", "Landatro.CSuite.AndroidHost.dll" })
+                    start.ArgumentList.Add(argument.EndsWith(".json") || argument.EndsWith(".dll") ? Path.Combine(AppContext.BaseDirectory, argument) : argument);
+                start.ArgumentList.Add(data);
+                process = Process.Start(start);
+                process.OutputDataReceived += (_, e) => output.Enqueue(e.Data ?? "");
+                process.BeginOutputReadLine();
+            }
+
+            public void Do(params string[] commands)
+            {
+                foreach (var command in commands)
+                    process.StandardInput.WriteLine(command);
+            }
+
+            /// <summary>Waits until a line the phone printed (after the line holding <paramref name="from"/>) holds the text.</summary>
+            public void Until(string text, int seconds, string from = null)
+            {
+                Eventually(() => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => line.Contains(text)), seconds);
+            }
+
+            public void Dispose()
+            {
+                process.Kill(true);
+                process.WaitForExit();
+            }
+        }
+    }
+}
