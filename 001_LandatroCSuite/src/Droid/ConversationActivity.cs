@@ -757,6 +757,10 @@ namespace Landatro.CSuite.Droid
                 intent.SetData(Uri.Parse("http://maps.google.com/maps?q=" + "loc:" + mLocationSplitArray[0] + "," + mLocationSplitArray[1] + "(" + mLocationSplitArray[0] + "," + mLocationSplitArray[1] + ")"));
                 StartActivity(intent);
             }
+            else if (message.Type.HasFlag(MessageType.Image) || message.Type.HasFlag(MessageType.Video) || message.Type.HasFlag(MessageType.File))
+            {
+                viewModel.FileTappedCommand.Execute(message);
+            }
         }
         private void Chat_ItemLongClick(object sender, int e)
         {

@@ -351,7 +351,9 @@ namespace Landatro.CSuite.Droid
         /// </summary>
         public static string[] GetFileTrackInfo(string fileTrackId, TransactionType type)
         {
-            return new[] { IsNetworkAvailable.ToString(), fileTrackId, type.ToString() };
+            // Open and Close have second names (FileOpened, FileClosed) that ToString may give;
+            // the track item reads "Open" and "Close".
+            return new[] { IsNetworkAvailable.ToString(), fileTrackId, type == TransactionType.Open ? "Open" : type == TransactionType.Close ? "Close" : type.ToString() };
         }
 
         #endregion

@@ -891,6 +891,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                                 {
                                     switch (fileTrackInfo.Type)
                                     {
+                                        case TransactionType.Open:
+                                        case TransactionType.Close:
                                         case TransactionType.FileDownloaded:
                                         case TransactionType.FileUploaded:
                                         case TransactionType.VoiceCallStarted:
@@ -1217,6 +1219,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                                             {
                                                 switch (fileTrackInfo.Type)
                                                 {
+                                                    case TransactionType.Open:
+                                                    case TransactionType.Close:
                                                     case TransactionType.FileDownloaded:
                                                     case TransactionType.FileUploaded:
                                                     case TransactionType.VoiceCallStarted:
@@ -2015,6 +2019,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 {
                     TrackId = sendTrackItem.FileTrackId,
                     SenderUserId = sendTrackItem.SenderId,
+                    ReceiverUserId = userID,
                     Duration = TimeSpan.TryParse(sendTrackItem.Duration, out var duration) ? duration.TotalSeconds : 0,
                     Type = sendTrackItem.Type
                 })
