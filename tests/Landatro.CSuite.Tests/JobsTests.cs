@@ -225,6 +225,9 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new SettingsViewModel().UpdateUserStatusCommand.Execute(new List<UserStatus> { new UserStatus { Type = "Custom", _UserStatusMessage = "At lunch" } }));
 
             Eventually(() => RealmDatabase.GetInstance(app.Bob).Find<UserStatus>(app.Alice + "_userStatus")?._UserStatusMessage == "At lunch");
+            // Bob's contact screen shows it.
+            app.Switch(app.Bob);
+            Assert.Equal("At lunch", app.Ui.Run(() => new ContactInfoViewModel().GetFriendDetails(app.Alice).UserStatusmessage));
         }
 
         [Fact]

@@ -701,6 +701,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                         updateUserStatus._DateCreated = opponentUserStatus._DateCreated;
                         updateUserStatus._DateEdited = opponentUserStatus._DateEdited;
                         updateUserStatus._IsDefault = false;
+                        var friend = RealmDatabase.GetFriend(opponentUserStatus.InboxId, _accountId);
+                        if (friend != null)
+                            friend.UserStatusmessage = opponentUserStatus._UserStatusMessage;
                     });
                     // The connection actor is addressed by a path relative to this actor's parent,
                     // so it must be a sibling named "connection".
