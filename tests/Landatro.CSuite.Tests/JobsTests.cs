@@ -378,11 +378,20 @@ namespace Landatro.CSuite.Tests
         public void AGroupMessageReachesItsMembers()
         {
             var group = CreateGroup("Band " + Guid.NewGuid());
-            var chat = app.Ui.Run(() => new ConversationViewModel(group) { Text = "rehearsal at 8", MessageType = MessageType.Text });
+            // As the group's chat screen sends it.
+            var chat = app.Ui.Run(() => new ConversationViewModel(group) { Text = "rehearsal at 8", MessageType = MessageType.GroupMessage });
             Eventually(() => app.Ui.Run(() => chat.Friend) != null);
             app.Ui.Run(() => chat.SendMessageCommand.Execute(0));
 
-            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.Sender == app.Alice && m.Text == "rehearsal at 8"));
+            // Both group chats list it.
+            app.Ui.Run(() => chat.LoadMessagesCommand.Execute(0));
+            Eventually(() => app.Ui.Run(() => chat.Messages?.Any(m => m.Text == "rehearsal at 8")) == true);
+            Eventually(() => RealmDatabase.GetMessage(app.Bob, chat.Messages.First().MessageToken) != null);
+            app.Switch(app.Bob);
+            var bobs = app.Ui.Run(() => new ConversationViewModel(group));
+            Eventually(() => app.Ui.Run(() => bobs.Friend) != null);
+            app.Ui.Run(() => bobs.LoadMessagesCommand.Execute(0));
+            Eventually(() => app.Ui.Run(() => bobs.Messages?.Any(m => m.Sender == app.Alice && m.Text == "rehearsal at 8")) == true);
         }
 
         [Fact]

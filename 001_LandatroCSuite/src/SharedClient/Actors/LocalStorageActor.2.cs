@@ -415,7 +415,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 if (message.MessageItem.SenderId == _accountId)
                 {
                     var theid = string.Empty;
-                    if (message.MessageItem.Type.HasFlag(MessageType.Group))
+                    if (!string.IsNullOrEmpty(message.MessageItem.GroupId))
                     {
                         theid = message.MessageItem.GroupId;
                     }
@@ -451,7 +451,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                     // For incoming messages the conversation key is the group, or else the sender.
                     var theid = string.Empty;
-                    if (message.MessageItem.Type.HasFlag(MessageType.Group))
+                    if (!string.IsNullOrEmpty(message.MessageItem.GroupId))
                     {
                         theid = message.MessageItem.GroupId;
                     }

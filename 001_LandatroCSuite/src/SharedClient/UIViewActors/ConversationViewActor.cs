@@ -66,9 +66,9 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 
                     
                         IQueryable<Message> messages;
-                        // Device conversations pass true to GetMessages and every other friend
-                        // type passes false. A null Friend takes the false branch.
-                        if (_viewModel.Friend !=null && _viewModel.Friend.FriendType == FriendType.Device)
+                        // Device and group conversations pass true to GetMessages and every other
+                        // friend type passes false. A null Friend takes the false branch.
+                        if (_viewModel.Friend !=null && (_viewModel.Friend.FriendType == FriendType.Device || _viewModel.Friend.FriendType == FriendType.Group))
                         {
                             messages =
                             RealmDatabase.GetMessages(_viewModel.FriendId, ActorSystemRefs.ActiveAccount, true);

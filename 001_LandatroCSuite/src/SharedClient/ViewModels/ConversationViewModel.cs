@@ -267,9 +267,8 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                 case FriendType.Group:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
-                                                                             vaporTime, isReplyMsg, replyMsgToken, null, MessageStatus.Sent);
-                    ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(msg, friendId));
-                    return;
+                                                                             vaporTime, isReplyMsg, replyMsgToken, Friend.UserId, MessageStatus.Sent);
+                    break;
                 case FriendType.BroadcastCast:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
