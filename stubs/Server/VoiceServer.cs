@@ -1,7 +1,8 @@
 // Stand-in for the back end of Landatro CSuite: the voice server (an IAX2 PBX in the real service).
 // It speaks with the iaxclient stand-in (stubs/IAX) in lines of text over TCP: it registers the
 // voice numbers of users.json with their voice passwords, and puts a call to a registered number
-// through to that phone, passing the answer and the hang-up to the other end. No audio.
+// through to that phone, passing the answer and the hang-up to the other end; each user has a
+// conference room. No audio.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -64,13 +65,20 @@ namespace Landatro.CSuite.Server
                                 numbers.TryRemove(number, out _);
                             break;
                         // CALL <call id> <number>: rings the number's phone as RING <call id> <caller's number>.
+                        // A user's number with "c" for "e" (as the app makes it) is that user's conference room,
+                        // which takes every call at once.
                         case "CALL":
                             var from = numbers.FirstOrDefault(n => n.Value == phone).Key;
+                            bool room;
+                            lock (store)
+                                room = store.Users.Any(u => u.VoiceNumber?.Replace('e', 'c') == parts[2]);
                             if (from != null && numbers.TryGetValue(parts[2], out var callee))
                             {
                                 calls[parts[1]] = (phone, callee);
                                 Write(callee, $"RING {parts[1]} {from}");
                             }
+                            else if (from != null && room)
+                                Write(phone, $"ANSWER {parts[1]}");
                             else
                                 Write(phone, $"HANGUP {parts[1]} 1");
                             break;

@@ -32,7 +32,7 @@ namespace Landatro.CSuite.Tests
         public CallTests(Backend app) => this.app = app;
 
         [Fact]
-        public void ACallAnsweredOnTheOtherPhoneConnectsBothAndIsLoggedWithTheName()
+        public void ACallAndAConferenceAnsweredOnTheOtherPhoneConnectBothAndAreLogged()
         {
             lock (app.Store)
             {
@@ -72,6 +72,21 @@ namespace Landatro.CSuite.Tests
             fred.Until("DashbaordActivity", 30, from: "accept_call");
             fred.Do("show");
             fred.Until("Erin Evans, Incoming", 30);
+
+            // A conference: Fred joins Erin's room.
+            seen = app.Navigation.Log.Count;
+            var conferenceDialing = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
+            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, SelectionMode.P2GroupCall));
+            Eventually(() => app.NavigatedTo("DialingPage", seen));
+            var conference = (string)((object[])app.Navigation.Log.Skip(seen).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], "DialingPage")).Args[1])[2];
+            fred.Until("IncomingCallActivity", 30, from: "Erin Evans, Incoming");
+            fred.Do("tap accept_call");
+            Eventually(() => app.Ui.Run(() => conferenceDialing.IsCallAnswered), 30);
+            fred.Do("wait 2", "show");
+            fred.Until("Connected 00:0", 30, from: "Erin Evans, Incoming");
+            app.Ui.Run(() => conferenceDialing.EndCallCommand.Execute(new HangUpCall(conference, true, CallDisconnectedReason.CancelCall, erin)));
+            fred.Do("wait Dashbaord", "show");
+            fred.Until("Erin Evans( Initiator ), JoinedCall", 30);
         }
 
         /// <summary>

@@ -249,8 +249,9 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         public void NavigateTo(SelectionMode mode)
         {
             // The actor reference is passed to the friends page so its selection can come back to
-            // this view model.
-            ActorSystemRefs.Navigation.NavigateTo(PageKeys.FriendsPage, new object[] { Actor, mode }, NavigationType.None);
+            // this view model; no member list goes with it (the page reads a third entry in the
+            // group call and start chat modes).
+            ActorSystemRefs.Navigation.NavigateTo(PageKeys.FriendsPage, new object[] { Actor, mode, null }, NavigationType.None);
         }
 
         public override void OnAppearing()
