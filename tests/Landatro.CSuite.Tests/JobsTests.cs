@@ -516,6 +516,11 @@ namespace Landatro.CSuite.Tests
             Eventually(() => Group(app.Alice, name) != null);
             var list = Group(app.Alice, name).UserId;
             Assert.Equal(new[] { app.Bob }, RealmDatabase.GetGroupParticipants(app.Alice, list).Select(p => p.FriendId));
+            // A message in the list's chat reaches each member as a message of its own.
+            var chat = app.Ui.Run(() => new ConversationViewModel(list) { Text = "offer ends friday", MessageType = MessageType.Message });
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            app.Ui.Run(() => chat.SendMessageCommand.Execute(0));
+            Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Any(m => m.Text == "offer ends friday"));
 
             var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = list, SelectedGroupParticipants = new List<Friend> { RealmDatabase.GetFriend(app.Bob, app.Alice) } });
             app.Ui.Run(() => info.RemoveBroadcastParticipaintCommand.Execute(null));

@@ -259,16 +259,17 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                                                             this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
                                                                             vaporTime, isReplyMsg, replyMsgToken, null, MessageStatus.Unsent);
                     break;
-                case FriendType.Broadcast:
+                case FriendType.Group:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
                                                                              vaporTime, isReplyMsg, replyMsgToken, Friend.UserId, MessageStatus.Unsent);
                     break;
-                case FriendType.Group:
+                case FriendType.Broadcast:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
-                                                                             vaporTime, isReplyMsg, replyMsgToken, Friend.UserId, MessageStatus.Sent);
-                    break;
+                                                                             vaporTime, isReplyMsg, replyMsgToken, null, MessageStatus.Sent);
+                    ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(msg, friendId));
+                    return;
                 case FriendType.BroadcastCast:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
