@@ -163,7 +163,8 @@ namespace Android.Media
 
     public static class ThumbnailUtils
     {
-        public static Bitmap CreateVideoThumbnail(string filePath, [GeneratedEnum] Android.Provider.ThumbnailKind kind) => null;
+        // A blank frame of the micro size (96 x 96): no video is decoded here.
+        public static Bitmap CreateVideoThumbnail(string filePath, [GeneratedEnum] Android.Provider.ThumbnailKind kind) => Bitmap.CreateBitmap(96, 96, Bitmap.Config.Argb8888);
     }
 }
 

@@ -36,6 +36,8 @@ namespace Landatro.CSuite.AndroidHost
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
             Directory.CreateDirectory(Path.Combine(data, "Documents"));
             AndroidDevice.DataFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            // The phone's address book: one contact (a picker answers content://com.android.contacts/data/phones/0).
+            AndroidDevice.Contacts.Add(new System.Collections.Generic.Dictionary<string, string> { ["display_name"] = "Dan Driver", ["data1"] = "+15550100", ["data2"] = "2" });
 
             // Another app's share (ACTION_SEND) opens the launcher activity with the text or the file.
             Intent launch = null;

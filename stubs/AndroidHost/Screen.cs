@@ -27,7 +27,7 @@ namespace Landatro.CSuite.AndroidHost
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
   radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
   snackbar                      the action of the last snackbar
-  answer cancel|ok|FILE         answer the last request to another app (a picker, settings): cancel, OK, or OK with a file
+  answer cancel|ok|FILE|URI     answer the last request to another app (a picker, settings): cancel, OK, or OK with a file or a content:// Uri
   back                          the Back key
   launch                        the app's icon: the app opens again when none of its screens is left
   wait SECONDS | wait NAME      let the app work for SECONDS, or until the screen's name contains NAME (60 s at most)
@@ -107,7 +107,7 @@ namespace Landatro.CSuite.AndroidHost
                         lock (AndroidDevice.OtherApps) request = AndroidDevice.OtherApps.LastOrDefault() ?? throw new UserError("no other app is asked");
                         var file = Rest(line, 1);
                         if (file == "cancel") AndroidDevice.Answer(request, Result.Canceled, null);
-                        else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
+                        else AndroidDevice.Answer(request, Result.Ok, file.Length == 0 || file == "ok" ? null : new Android.Content.Intent().SetData(Android.Net.Uri.Parse(file.Contains("://") ? file : new Uri(System.IO.Path.GetFullPath(file)).AbsoluteUri)));
                         break;
                     case "back": AndroidDevice.Back(); break;
                     case "launch": AndroidDevice.Launch(); break;

@@ -243,7 +243,7 @@ namespace Landatro.CSuite.Droid.Adapters
                 }
                 // In forward mode, a friend who is selected and already in the existing list is
                 // greyed out, disabled and labelled as not contactable.
-                if (_viewModel.SelectionMode == SelectionMode.ForwardMessage && fri.IsSelected && _viewModel.ExistedFriendList.Contains(fri))
+                if (_viewModel.SelectionMode == SelectionMode.ForwardMessage && fri.IsSelected && _viewModel.ExistedFriendList != null && _viewModel.ExistedFriendList.Contains(fri))
                 {
                     friendListItemViewHolder.NameTextView.SetTextColor(Color.Gray);
 					friendListItemViewHolder.EmailTextView.Text = context.GetString(Resource.String.CantContact);
