@@ -387,6 +387,11 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => chat.LoadMessagesCommand.Execute(0));
             Eventually(() => app.Ui.Run(() => chat.Messages?.Any(m => m.Text == "rehearsal at 8")) == true);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, chat.Messages.First().MessageToken) != null);
+            // A text of a one-to-one chat forwarded into the group reaches it as a group message.
+            var text = app.Send(app.Alice, app.Bob, "bring the amp", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, text.MessageToken) != null);
+            app.Ui.Run(() => chat.ForwardMessage(new List<Message> { RealmDatabase.GetMessage(app.Alice, text.MessageToken) }, new List<SelectedFriendInfo> { new SelectedFriendInfo(group, FriendType.Group) }));
+            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.GroupId == group && m.Text == "bring the amp"));
             app.Switch(app.Bob);
             var bobs = app.Ui.Run(() => new ConversationViewModel(group));
             Eventually(() => app.Ui.Run(() => bobs.Friend) != null);

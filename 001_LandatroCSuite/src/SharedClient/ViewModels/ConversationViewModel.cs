@@ -1000,8 +1000,8 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                 case FriendType.Group:
                                     serializedMessage = new Landatro.CSuite.SharedClient.Messages.Message(messageToken, ActorSystemRefs.ActiveAccount, friendId,
                                                                                    msgs.Text, MessageType.GroupText, DateTimeOffset.UtcNow.UtcDateTime, msgs.TrackId,
-                                                                                  0, isReplyMsg, replyMsgToken, null, MessageStatus.Sent);
-                                    ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(serializedMessage, friendId));
+                                                                                  0, isReplyMsg, replyMsgToken, friendId, MessageStatus.Unsent);
+                                    Actor.Tell(new SendMessage(serializedMessage));
                                     break;
                                 default:
                                     break;
@@ -1039,7 +1039,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                     break;
                                 case FriendType.Group:
                                     imgMessagetype = MessageType.GroupImage;
-                                    imgTo = string.Empty;
+                                    imgTo = friendId;
                                     break;
                             }
 
@@ -1085,7 +1085,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                     break;
                                 case FriendType.Group:
                                     videoMsgtype = MessageType.GroupVideo;
-                                    videoTo = string.Empty;
+                                    videoTo = friendId;
                                     break;
                             }
 
@@ -1130,7 +1130,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                     break;
                                 case FriendType.Group:
                                     audioMsgtype = MessageType.GroupAudio;
-                                    audioTo = string.Empty;
+                                    audioTo = friendId;
                                     break;
                             }
 
@@ -1170,7 +1170,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                     break;
                                 case FriendType.Group:
                                     fileMsgtype = MessageType.GroupFile;
-                                    fileTo = string.Empty;
+                                    fileTo = friendId;
                                     break;
                             }
 
