@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Akka.Actor;
 using Landatro.CSuite.Core;
 using Landatro.CSuite.Core.Entities;
@@ -62,16 +63,14 @@ namespace Landatro.CSuite.Tests
             fred.Do("tap accept_call");
             Eventually(() => app.Ui.Run(() => dialing.IsCallAnswered), 30);
             Assert.Equal((CallState.InCall, CallStatus.Answered), (SharedUtils.CurrentCallState, SharedUtils.CurrentCallStatus));
-            fred.Do("wait 2", "show");
-            fred.Until("Connected 00:0", 30);
+            fred.Shows("Connected 00:0", 30);
 
             app.Ui.Run(() => dialing.EndCallCommand.Execute(new HangUpCall(sid, true, CallDisconnectedReason.CancelCall, erin)));
             Eventually(() => SharedUtils.CurrentCallState == CallState.Idle);
             Eventually(() => RealmDatabase.GetCallRecord(erin, sid)?.CallType == CallType.OutGoingCall);
             Assert.Equal("Fred Ford", RealmDatabase.GetCallRecord(erin, sid).DisplayName);
             fred.Until("DashbaordActivity", 30, from: "accept_call");
-            fred.Do("show");
-            fred.Until("Erin Evans, Incoming", 30);
+            fred.Shows("Erin Evans, Incoming", 30);
 
             // A conference: Fred joins Erin's room.
             seen = app.Navigation.Log.Count;
@@ -82,11 +81,9 @@ namespace Landatro.CSuite.Tests
             fred.Until("IncomingCallActivity", 30, from: "Erin Evans, Incoming");
             fred.Do("tap accept_call");
             Eventually(() => app.Ui.Run(() => conferenceDialing.IsCallAnswered), 30);
-            fred.Do("wait 2", "show");
-            fred.Until("Connected 00:0", 30, from: "Erin Evans, Incoming");
+            fred.Shows("Connected 00:0", 30, from: "Erin Evans, Incoming");
             app.Ui.Run(() => conferenceDialing.EndCallCommand.Execute(new HangUpCall(conference, true, CallDisconnectedReason.CancelCall, erin)));
-            fred.Do("wait Dashbaord", "show");
-            fred.Until("Erin Evans( Initiator ), JoinedCall", 30);
+            fred.Shows("Erin Evans( Initiator ), JoinedCall", 30);
         }
 
         /// <summary>
@@ -120,8 +117,20 @@ namespace Landatro.CSuite.Tests
             /// <summary>Waits until a line the phone printed (after the line holding <paramref name="from"/>) holds the text.</summary>
             public void Until(string text, int seconds, string from = null)
             {
-                Eventually(() => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => line.Contains(text)), seconds);
+                Eventually(() => Printed(text, from), seconds);
             }
+
+            /// <summary>Shows the screen every second until it holds the text.</summary>
+            public void Shows(string text, int seconds, string from = null)
+            {
+                for (var end = DateTime.UtcNow.AddSeconds(seconds); !Printed(text, from); Thread.Sleep(1000))
+                {
+                    Assert.True(DateTime.UtcNow < end, "Timed out waiting for the phone.");
+                    Do("show");
+                }
+            }
+
+            bool Printed(string text, string from) => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => line.Contains(text));
 
             public void Dispose()
             {

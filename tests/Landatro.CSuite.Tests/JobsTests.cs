@@ -526,6 +526,9 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.Ui.Run(() => chat.Friend) != null);
             app.Ui.Run(() => chat.SendMessageCommand.Execute(0));
             Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Any(m => m.Text == "offer ends friday"));
+            // So does a message forwarded to the list.
+            app.Ui.Run(() => chat.ForwardMessage(new List<Message> { RealmDatabase.GetMessages(list, app.Alice).ToList().First(m => m.Text == "offer ends friday") }, new List<SelectedFriendInfo> { new SelectedFriendInfo(list, FriendType.Broadcast) }));
+            Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Count(m => m.Text == "offer ends friday") == 2);
 
             var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = list, SelectedGroupParticipants = new List<Friend> { RealmDatabase.GetFriend(app.Bob, app.Alice) } });
             app.Ui.Run(() => info.RemoveBroadcastParticipaintCommand.Execute(null));

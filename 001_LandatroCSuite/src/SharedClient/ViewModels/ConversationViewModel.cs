@@ -995,7 +995,8 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                 case FriendType.Broadcast:
                                     serializedMessage = new Landatro.CSuite.SharedClient.Messages.Message(messageToken, ActorSystemRefs.ActiveAccount, friendId,
                                                                                     msgs.Text, MessageType.TextForBroadcast, DateTimeOffset.UtcNow.UtcDateTime, msgs.TrackId,
-                                                                                   0, isReplyMsg, replyMsgToken, friendId, MessageStatus.Unsent);
+                                                                                   0, isReplyMsg, replyMsgToken, null, MessageStatus.Sent);
+                                    ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(serializedMessage, friendId));
                                     break;
                                 case FriendType.Group:
                                     serializedMessage = new Landatro.CSuite.SharedClient.Messages.Message(messageToken, ActorSystemRefs.ActiveAccount, friendId,
@@ -1006,7 +1007,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                 default:
                                     break;
                             }
-                            if (friendType != FriendType.Group)
+                            if (friendType == FriendType.User)
                             {
                                 Actor.Tell(new SendMessage(serializedMessage));
                             }
