@@ -560,11 +560,12 @@ namespace Landatro.CSuite.Tests
         [Fact]
         public void TextSharedFromAnotherAppGoesToTheContactsPicked()
         {
-            app.Switch(app.Alice);
+            var group = CreateGroup("Readers " + Guid.NewGuid());
             var dashboard = app.Ui.Run(() => new DashboardViewModel { SharedContent = "\nhttps://example.org/article", SharedContentMsgType = MessageType.Text });
-            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.SendData));
+            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend), new SelectedFriendInfo(group, FriendType.Group) }, SelectionMode.SendData));
 
-            Eventually(() => RealmDatabase.GetInstance(app.Bob).All<Message>().Any(m => m.Sender == app.Alice && m.Text == "https://example.org/article"));
+            Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Any(m => m.Text == "https://example.org/article"));
+            Eventually(() => RealmDatabase.GetMessages(group, app.Bob, true).ToList().Any(m => m.Sender == app.Alice && m.Text == "https://example.org/article"));
         }
         [Fact]
         public void SwitchingTheTransportReconnectsTheChatLink()

@@ -386,9 +386,9 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                    friend.UserId,
                    MessageStatus.Unsent);
                     break;
-                // Private groups leave the method here through SendBroadcastMessage, already
+                // Broadcast lists leave the method here through SendBroadcastMessage, already
                 // marked Sent, and never reach the SendMessage below.
-                case FriendType.PrivateGroup:
+                case FriendType.Broadcast:
                     message = new Message(
                    Guid.NewGuid().ToString(),
                    ActorSystemRefs.ActiveAccount,
@@ -406,7 +406,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                     // target.
                     ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(message,friend.UserId));
                     return;
-                case FriendType.Broadcast:
+                case FriendType.PrivateGroup:
                     message = new Message(
                     Guid.NewGuid().ToString(),
                     ActorSystemRefs.ActiveAccount,
@@ -418,7 +418,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                     vaporTime,
                     false,
                     string.Empty,
-                    null,
+                    friend.UserId,
                     MessageStatus.Unsent);
                     break;
 
