@@ -47,8 +47,10 @@ namespace Landatro.CSuite.Tests
             fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
                 "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
             fred.Until("DashbaordActivity", 90);
-            // Connected: the contacts have come.
-            fred.Until("Erin Evans", 30);
+            // Connected, and the contacts stored: the new chat's picker lists Erin.
+            fred.Do("radial New Chat");
+            fred.Shows("TextView \"Erin Evans\"", 30);
+            fred.Do("back");
             Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
 
             var seen = app.Navigation.Log.Count;
@@ -125,7 +127,7 @@ namespace Landatro.CSuite.Tests
             {
                 for (var end = DateTime.UtcNow.AddSeconds(seconds); !Printed(text, from); Thread.Sleep(1000))
                 {
-                    Assert.True(DateTime.UtcNow < end, "Timed out waiting for the phone.");
+                    Assert.True(DateTime.UtcNow < end, "Timed out waiting for the phone, which shows:\n" + string.Join("\n", output.TakeLast(40)));
                     Do("show");
                 }
             }
