@@ -87,9 +87,9 @@ namespace Landatro.CSuite.AndroidHost
                 switch (words[0].ToLowerInvariant())
                 {
                     case "show": Show(); break;
-                    case "tap" when words.Length == 3: AndroidDevice.TapItem(Find(words[1]), Number(words[2])); break;
+                    case "tap" when words.Length == 3: AndroidDevice.TapItem(List(words[1], Number(words[2])), Number(words[2])); break;
                     case "tap": AndroidDevice.Tap(Target(words)); break;
-                    case "long" when words.Length == 3: AndroidDevice.LongPressItem(Find(words[1]), Number(words[2])); break;
+                    case "long" when words.Length == 3: AndroidDevice.LongPressItem(List(words[1], Number(words[2])), Number(words[2])); break;
                     case "long": AndroidDevice.LongPress(Target(words)); break;
                     case "type": AndroidDevice.Type(Arg(words, 1) == "dialog" ? DialogField() : Find(words[1]), Rest(line, 2)); break;
                     case "enter": AndroidDevice.PressEnter(Find(Arg(words, 1))); break;
@@ -198,6 +198,15 @@ namespace Landatro.CSuite.AndroidHost
             View view = null;
             looper.RunUntil(() => (view = Roots().SelectMany(Tree).FirstOrDefault(v => v.Id == id)) != null, Patience, Report);
             return view ?? throw new UserError(name + " is not on the screen (or not visible)");
+        }
+
+        // A list once it has the row: a list fills after its screen opens.
+        View List(string name, int position)
+        {
+            var list = Find(name);
+            looper.RunUntil(() => !(list is Android.Support.V7.Widget.RecyclerView || list is AdapterView)
+                || (list is Android.Support.V7.Widget.RecyclerView recycler ? recycler.ItemViews : list.Children).Count > position, Patience, Report);
+            return list;
         }
 
         View Find(IEnumerable<View> roots, string name)
