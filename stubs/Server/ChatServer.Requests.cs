@@ -248,8 +248,14 @@ namespace Landatro.CSuite.Server
                     PushToUsers(tenant, me.DeviceId, MissedEventType.ServerEvent, d => ServerEvent(ServerEventType.UserStatusMessage,
                         new UserStatusMessage(me.UserId, request.Data, DateTimeOffset.UtcNow.UtcTicks)));
                     break;
+                // The last-seen request of a chat: online, or when last seen.
                 case ClientEventType.UserFineTuning:
-                    Push(me.DeviceId, ServerEvent(ServerEventType.UserLivePresence, PresenceOf(request.ReceiverUserId)), MissedEventType.ServerEvent, false);
+                    var presence = PresenceOf(request.ReceiverUserId);
+                    response.Type = ClientEventType.LastSeenChange;
+                    response.OpponentUserId = request.ReceiverUserId;
+                    response.Status = presence.Status == Presence.Online ? UserStatus.Online : UserStatus.LastSeen;
+                    response.LastSeendate = presence.LastSeenTime;
+                    response.Error = presence.LastSeenTime == 0 ? Errors.UserLastSeenNotFound : Errors.OK;
                     break;
                 case ClientEventType.DeleteMessageTrackForAll:
                     var group = store.Groups.ContainsKey(request.ReceiverUserId ?? "");

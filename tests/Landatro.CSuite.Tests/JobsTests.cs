@@ -435,6 +435,9 @@ namespace Landatro.CSuite.Tests
             try
             {
                 Eventually(() => app.Ui.Run(() => chat.LastSeen) == "Offline");
+                // The chat asks when he was last seen.
+                app.Ui.Run(() => chat.LastSeenTime());
+                Eventually(() => app.Ui.Run(() => chat.LastSeen).StartsWith("last seen today at "));
                 sent = app.Send(app.Alice, app.Bob, "call me when you're back", MessageType.Text);
                 Eventually(() => RealmDatabase.GetMessage(app.Alice, sent.MessageToken)?.Status == MessageStatus.Sent);
                 Assert.Null(RealmDatabase.GetMessage(app.Bob, sent.MessageToken));

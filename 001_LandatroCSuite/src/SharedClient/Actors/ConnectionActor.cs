@@ -649,6 +649,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         switch (res9.Type)
                         {
+                            case ClientEventType.LastSeenChange:
                             case ClientEventType.DeleteAvtar:
                                 Context.ActorSelection("../localstorage").Tell(res9);
                                 break;
