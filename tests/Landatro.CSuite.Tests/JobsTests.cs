@@ -561,7 +561,7 @@ namespace Landatro.CSuite.Tests
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
         }
         [Fact]
-        public void TextSharedFromAnotherAppGoesToTheContactsPicked()
+        public void WhatIsSharedFromAnotherAppGoesToTheContactsAndGroupsPicked()
         {
             var group = CreateGroup("Readers " + Guid.NewGuid());
             var dashboard = app.Ui.Run(() => new DashboardViewModel { SharedContent = "\nhttps://example.org/article", SharedContentMsgType = MessageType.Text });
@@ -569,6 +569,14 @@ namespace Landatro.CSuite.Tests
 
             Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Any(m => m.Text == "https://example.org/article"));
             Eventually(() => RealmDatabase.GetMessages(group, app.Bob, true).ToList().Any(m => m.Sender == app.Alice && m.Text == "https://example.org/article"));
+
+            // A file shared to the group goes through storage into the group's chat.
+            var shared = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+            File.WriteAllBytes(shared, new byte[] { 1, 2, 3 });
+            ActorSystemRefs.FileInfo = Calls.Of<SharedClient.Services.IFileInfo>(out _);
+            var files = app.Ui.Run(() => new DashboardViewModel { SharedContent = shared, SharedContentMsgType = MessageType.File });
+            files.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(group, FriendType.Group) }, SelectionMode.SendData));
+            Eventually(() => RealmDatabase.GetMessages(group, app.Bob, true).ToList().Any(m => m.Sender == app.Alice && m.Type.HasFlag(MessageType.File)), 60);
         }
         [Fact]
         public void SwitchingTheTransportReconnectsTheChatLink()

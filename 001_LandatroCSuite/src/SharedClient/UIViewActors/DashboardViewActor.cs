@@ -272,9 +272,8 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                                                 break;
                                                             case FriendType.SystemGroup:
                                                                 friendMessageTypeEvent = MessageType.SystemGroupFile;
-                                                                // Only system groups pass their UserId as the group
-                                                                // id of the file message; the other types pass an
-                                                                // empty string.
+                                                                // Groups pass their UserId as the group id of the
+                                                                // file message; the other types pass an empty string.
                                                                 recieverVoipId = friendFile.UserId;
                                                                 break;
                                                             case FriendType.Broadcast:
@@ -283,7 +282,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                                                 break;
                                                             case FriendType.PrivateGroup:
                                                                 friendMessageTypeEvent = MessageType.PrivateGroupFile;
-                                                                recieverVoipId = string.Empty;
+                                                                recieverVoipId = friendFile.UserId;
                                                                 break;
                                                         }
                                                         SendFileMessage(friendFile, filePath, friendMessageTypeEvent, 0, recieverVoipId);
