@@ -95,10 +95,10 @@ namespace IAXClient
             {
                 selected = callNo;
                 string callId = Guid.NewGuid().ToString("N");
-                string host = dialString.Substring(dialString.IndexOf('@') + 1);
+                string[] hostAndNumber = dialString.Substring(dialString.IndexOf('@') + 1).Split('/');
                 callIds[callNo] = callId;
                 SetState(callNo, Active | Outgoing | Ringing);
-                if (!Send(host.Substring(0, host.IndexOf('/')), $"CALL {callId} {host.Substring(host.IndexOf('/') + 1)}"))
+                if (!Send(hostAndNumber[0], $"CALL {callId} {hostAndNumber[1]}"))
                     Ended(callId, "3");
             }
         }

@@ -61,8 +61,7 @@ namespace Landatro.CSuite.Server
                             Write(phone, $"REG {parts[1]} {(known ? "ok" : "no")}");
                             break;
                         case "UNREG":
-                            foreach (var number in numbers.Where(n => n.Value == phone).Select(n => n.Key).ToList())
-                                numbers.TryRemove(number, out _);
+                            Unregister(phone);
                             break;
                         // CALL <call id> <number>: rings the number's phone as RING <call id> <caller's number>.
                         // A user's number with "c" for "e" (as the app makes it) is that user's conference room,
@@ -97,13 +96,18 @@ namespace Landatro.CSuite.Server
             {
             }
             // A phone gone hangs up its calls and leaves its numbers.
-            foreach (var number in numbers.Where(n => n.Value == phone).Select(n => n.Key).ToList())
-                numbers.TryRemove(number, out _);
+            Unregister(phone);
             foreach (var call in calls.Where(c => c.Value.Caller == phone || c.Value.Callee == phone).ToList())
             {
                 calls.TryRemove(call.Key, out _);
                 Write(call.Value.Caller == phone ? call.Value.Callee : call.Value.Caller, $"HANGUP {call.Key} 16");
             }
+        }
+
+        void Unregister(StreamWriter phone)
+        {
+            foreach (var number in numbers.Where(n => n.Value == phone).Select(n => n.Key).ToList())
+                numbers.TryRemove(number, out _);
         }
 
         static void Write(StreamWriter phone, string line)

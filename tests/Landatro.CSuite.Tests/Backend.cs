@@ -122,6 +122,9 @@ namespace Landatro.CSuite.Tests
         /// <summary>Whether the app navigated to the page after the first <paramref name="after"/> recorded calls.</summary>
         public bool NavigatedTo(string page, int after = 0) => Navigation.Log.Skip(after).Any(c => c.Method == "NavigateTo" && Equals(c.Args[0], page));
 
+        /// <summary>The arguments of the app's last navigation to the page after the first <paramref name="after"/> recorded calls.</summary>
+        public object[] Args(string page, int after) => Navigation.Log.Skip(after).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], page)).Args;
+
         /// <summary>Makes the account active, as the dashboard's account switch does.</summary>
         public void Switch(string account)
         {

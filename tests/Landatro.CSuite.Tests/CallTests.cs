@@ -53,13 +53,18 @@ namespace Landatro.CSuite.Tests
             fred.Do("back");
             Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
 
-            var seen = app.Navigation.Log.Count;
             app.Switch(erin);
-            var dialing = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
             var dashboard = app.Ui.Run(() => new DashboardViewModel());
-            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, SelectionMode.OneToOneCall));
-            Eventually(() => app.NavigatedTo("DialingPage", seen));
-            var sid = (string)((object[])app.Navigation.Log.Skip(seen).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], "DialingPage")).Args[1])[2];
+            // Erin calls Fred from the dashboard's contact picker: the dialing screen and the call's id.
+            (DialingViewModel, string) Call(SelectionMode mode)
+            {
+                var seen = app.Navigation.Log.Count;
+                var screen = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
+                dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, mode));
+                Eventually(() => app.NavigatedTo("DialingPage", seen));
+                return (screen, (string)((object[])app.Args("DialingPage", seen)[1])[2]);
+            }
+            var (dialing, sid) = Call(SelectionMode.OneToOneCall);
 
             fred.Until("IncomingCallActivity", 30);
             fred.Do("tap accept_call");
@@ -75,11 +80,7 @@ namespace Landatro.CSuite.Tests
             fred.Shows("Erin Evans, Incoming", 30);
 
             // A conference: Fred joins Erin's room.
-            seen = app.Navigation.Log.Count;
-            var conferenceDialing = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
-            dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, SelectionMode.P2GroupCall));
-            Eventually(() => app.NavigatedTo("DialingPage", seen));
-            var conference = (string)((object[])app.Navigation.Log.Skip(seen).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], "DialingPage")).Args[1])[2];
+            var (conferenceDialing, conference) = Call(SelectionMode.P2GroupCall);
             fred.Until("IncomingCallActivity", 30, from: "Erin Evans, Incoming");
             fred.Do("tap accept_call");
             Eventually(() => app.Ui.Run(() => conferenceDialing.IsCallAnswered), 30);

@@ -29,8 +29,6 @@ namespace Landatro.CSuite.Tests
 
         public JobsTests(Backend app) => this.app = app;
 
-        object[] Args(string page, int after) => app.Navigation.Log.Skip(after).Last(c => c.Method == "NavigateTo" && Equals(c.Args[0], page)).Args;
-
         [Fact]
         public void TheFirstScreensLeadToTheEmailWithTheServerChoice()
         {
@@ -39,7 +37,7 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new DataServerSelectionViewModel { IsEnterpriseServer = true }.SelectAccountCommand.Execute(null));
 
             Assert.True(app.NavigatedTo("DataServerSelectionPage", seen));
-            Assert.Equal(new object[] { true }, Args("EmailPage", seen)[1]);
+            Assert.Equal(new object[] { true }, app.Args("EmailPage", seen)[1]);
         }
 
         [Fact]
@@ -58,7 +56,7 @@ namespace Landatro.CSuite.Tests
             var bob = Lookup("bob@acme.example");
 
             Eventually(() => app.NavigatedTo("TeamSelectionPage", seen));
-            var teams = (List<TenantInfo>)((object[])Args("TeamSelectionPage", seen)[1])[1];
+            var teams = (List<TenantInfo>)((object[])app.Args("TeamSelectionPage", seen)[1])[1];
             Assert.Equal(new[] { "Acme", "Globex" }, teams.Select(t => t.TenantName));
             Eventually(() => app.Ui.Run(() => nobody.ShowNoTeamsError) == "Account not found, please contact admin!!");
             // Bob's account is on this phone already.
@@ -74,7 +72,7 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new TeamsViewModel { Email = "alice@acme.example", Teams = teams, EnterpriseServerUrl = app.RestUrl }.ContinueCommand.Execute(1));
 
             Eventually(() => app.NavigatedTo("SignInPage", seen));
-            Assert.Equal(new object[] { "alice@acme.example", teams[1], app.RestUrl }, Args("SignInPage", seen)[1]);
+            Assert.Equal(new object[] { "alice@acme.example", teams[1], app.RestUrl }, app.Args("SignInPage", seen)[1]);
         }
 
         [Fact]
@@ -322,7 +320,7 @@ namespace Landatro.CSuite.Tests
             app.Switch(app.Bob);
             app.Ui.Run(() => new SettingsViewModel().LogoutCommand.Execute(null));
             Assert.True(new AccountSettings(app.Bob).IsLogoutOrRelogin);
-            Assert.Equal(new object[] { "Logout" }, Args("WelcomePage", seen)[1]);
+            Assert.Equal(new object[] { "Logout" }, app.Args("WelcomePage", seen)[1]);
 
             app.Ui.Run(() => new SignInViewModel { Email = "bob@acme.example", Password = "bob-pass", TenantId = "1", TenantName = "Acme", RegistrationUrl = app.RestUrl }.SignInCommand.Execute(null));
             Eventually(() => app.NavigatedTo("DashboardPage", seen));
@@ -460,7 +458,7 @@ namespace Landatro.CSuite.Tests
             var dashboard = app.Ui.Run(() => new DashboardViewModel());
             dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.OneToOneCall));
             Eventually(() => app.NavigatedTo("DialingPage", seen));
-            var sid = (string)((object[])Args("DialingPage", seen)[1])[2];
+            var sid = (string)((object[])app.Args("DialingPage", seen)[1])[2];
 
             // Bob's account is on this phone, which is dialing: his side answers busy.
             Eventually(() => RealmDatabase.GetCallRecord(app.Bob, sid) != null);
@@ -553,7 +551,7 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.NavigatedTo("WelcomePage", seen));
             // The app starts again with the accounts left.
             app.Ui.Run(() => { ActorSystemRefs.IsAccountActorsCreated = false; ActorSystemRefs.Initialize(); ActorSystemRefs.InitializeAccountActors(); });
-            Assert.Equal(new object[] { "WipeAction" }, Args("WelcomePage", seen)[1]);
+            Assert.Equal(new object[] { "WipeAction" }, app.Args("WelcomePage", seen)[1]);
             Assert.DoesNotContain(henry, AppSettings.Instance.GetAccounts());
             Eventually(() => { lock (app.Store) return app.Store.DevicesOf(henry).Count == 0; });
             SignedInAgain();
