@@ -26,6 +26,7 @@ namespace Landatro.CSuite.AndroidHost
   button positive|negative|neutral|N   a button of the top dialog, or its item N
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
   radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
+  long radial TEXT              long-press an item of a radial menu, by its text
   snackbar                      the action of the last snackbar
   answer cancel|ok|FILE|URI     answer the last request to another app (a picker, settings): cancel, OK, or OK with a file or a content:// Uri
   back                          the Back key
@@ -89,6 +90,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "show": Show(); break;
                     case "tap" when words.Length == 3: AndroidDevice.TapItem(List(words[1], Number(words[2])), Number(words[2])); break;
                     case "tap": AndroidDevice.Tap(Target(words)); break;
+                    case "long" when Arg(words, 1) == "radial": TapRadialItem(Rest(line, 2), true); break;
                     case "long" when words.Length == 3: AndroidDevice.LongPressItem(List(words[1], Number(words[2])), Number(words[2])); break;
                     case "long": AndroidDevice.LongPress(Target(words)); break;
                     case "type": AndroidDevice.Type(Arg(words, 1) == "dialog" ? DialogField() : Find(words[1]), Rest(line, 2)); break;
@@ -227,15 +229,17 @@ namespace Landatro.CSuite.AndroidHost
         }
 
         // A radial menu's items have no ids: the item is found by its text in the menu that holds it.
-        void TapRadialItem(string text)
+        void TapRadialItem(string text, bool longPress = false)
         {
             Syncfusion.SfRadialMenu.Android.SfRadialMenu menu = null;
-            View item = null;
+            Syncfusion.SfRadialMenu.Android.SfRadialMenuItem item = null;
             looper.RunUntil(() => (menu = Roots().SelectMany(Tree).OfType<Syncfusion.SfRadialMenu.Android.SfRadialMenu>()
                 .FirstOrDefault(m => (item = Tree(m).OfType<Syncfusion.SfRadialMenu.Android.SfRadialMenuItem>().FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))) != null)) != null, Patience, Report);
             if (menu == null) throw new UserError("no radial menu item " + Quote(text) + " is on the screen");
             AndroidDevice.Run(menu.Show);
-            AndroidDevice.Tap(item);
+            // A long press reaches the item's own view, as a finger held on it does.
+            if (longPress) AndroidDevice.LongPress(item.View ?? item);
+            else AndroidDevice.Tap(item);
         }
 
         Dialog TopDialog()

@@ -112,11 +112,15 @@ namespace Landatro.CSuite.Server
                     break;
                 case RemoveUserDeviceRequest r:
                     var removed = r.ClientEventRequest.ReceiverDeviceId;
+                    // A logout may come over the link of another account on the same phone (an
+                    // account deleted while another is active): it names that account's device.
+                    string owner;
+                    lock (store) owner = r.ClientEventRequest.Type == Landatro.CSuite.Core.Events.ClientEventType.Logout ? store.Devices.FirstOrDefault(d => d.DeviceId == removed)?.UserId ?? me.UserId : me.UserId;
                     Answer(channel, new RemoveUserDeviceResponse
                     {
-                        RemovedDeviceId = removed, Error = store.DevicesOf(me.UserId).Any(d => d.DeviceId == removed) ? Errors.OK : Errors.DeviceAlreadyRemoved
+                        RemovedDeviceId = removed, Error = store.DevicesOf(owner).Any(d => d.DeviceId == removed) ? Errors.OK : Errors.DeviceAlreadyRemoved
                     });
-                    RemoveDevice(me.UserId, removed);
+                    RemoveDevice(owner, removed);
                     break;
                 case CreateGroupChatRequestV1 r:
                     var created = new Group { Id = NewId(), Name = r.GroupName, Members = new[] { me.UserId }.Union(r.Participants).ToList(), Admins = { me.UserId } };

@@ -296,6 +296,29 @@ namespace Landatro.CSuite.Tests
             Enter("246810", "Settings");
             Assert.False(new AccountSettings(app.Bob).IsTurnPasscodeEnable);
             Assert.Equal("", new AccountSettings(app.Bob).PassCode);
+            // A PIN of 4 digits is checked when the entry reaches its length.
+            app.Ui.Run(() => new PinViewModel { Pin = "4321", ReEnterPin = "4321" }.SubmitCommand.Execute(null));
+            Eventually(() => new AccountSettings(app.Bob).PassCode == "4321");
+            Assert.Equal("Invalid", Enter("1234", "Splash").ProgressTo);
+            Assert.Equal("Dashboard", Enter("4321", "Splash").ProgressTo);
+            Enter("4321", "Settings");
+        }
+        [Fact]
+        public void TheDevicesListIsAskedForTheAccountThatAsks()
+        {
+            // As after a wipe: the actor starts while the active account has no settings left.
+            var active = ActorSystemRefs.ActiveAccount;
+            ActorSystemRefs.ActiveAccount = "wiped-" + Guid.NewGuid().ToString("N");
+            try
+            {
+                var accounts = ActorSystemRefs.System.ActorOf(Props.Create(() => new SharedClient.Actors.AccountAPIActor()));
+                var devices = accounts.Ask<List<UserDevicesList>>(new GetUserDevicesListRequest(app.Bob, "1"), TimeSpan.FromSeconds(30)).Result;
+                Assert.Contains(devices, d => d.DeviceId == new AccountSettings(app.Bob).DeviceId);
+            }
+            finally
+            {
+                ActorSystemRefs.ActiveAccount = active;
+            }
         }
 
         [Fact]
@@ -491,8 +514,9 @@ namespace Landatro.CSuite.Tests
                 app.Store.Users.Add(new Server.User { UserId = "grace", Email = "grace@acme.example", Password = "grace-pass", DisplayName = "Grace Gray", TenantId = 1, Licence = "valid", DeviceLimit = 3 });
             var grace = app.SignIn("grace@acme.example", "grace-pass");
             var system = ActorSystemRefs.System;
-
-            app.Ui.Run(() => new DashboardViewModel { SelectedAccountId = grace }.DeleteCurrentAccountCommand.Execute(null));
+            // As the dashboard's long press on another account than the active one does.
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new DashboardViewModel { SelectedAccountId = grace, DeleteModeNextAccountId = "" }.DeleteCurrentAccountCommand.Execute(null));
 
             Eventually(() => ActorSystemRefs.System != system && ActorSystemRefs.System != null);
             Eventually(() => { lock (app.Store) return app.Store.DevicesOf(grace).Count == 0; });

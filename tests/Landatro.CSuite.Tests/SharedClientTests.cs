@@ -179,6 +179,26 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
+        public void DotNettyClientRetriesAfterAReconnectThatFailsAtOnce()
+        {
+            // The host name doesn't resolve, so each connect fails before it awaits anything.
+            var client = new DotNettyClient("nothing.invalid:5081", ActorRefs.Nobody, "7");
+            var (platform, network) = (ActorSystemRefs.PlatformService, ActorSystemRefs.NetworkAvailable);
+            ActorSystemRefs.PlatformService = Calls.Of<SharedClient.Services.IPlatformService>(out var calls);
+            ActorSystemRefs.NetworkAvailable = true;
+            try
+            {
+                client.ConnectAsync();
+                Backend.Eventually(() => calls.Log.Count(c => c.Method == "RefreshNetworkState") >= 2);
+            }
+            finally
+            {
+                ((System.Timers.Timer)typeof(DotNettyClient).GetField("reconnectTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client)).Stop();
+                (ActorSystemRefs.PlatformService, ActorSystemRefs.NetworkAvailable) = (platform, network);
+            }
+        }
+
+        [Fact]
         public async Task AccountManagerRoutesToTheActiveAccount()
         {
             var system = ActorSystem.Create("shared-client-tests");

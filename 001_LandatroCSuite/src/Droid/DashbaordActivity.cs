@@ -850,6 +850,8 @@ namespace Landatro.CSuite.Droid
                 };
                 imgView.Click -= AcntImageView_Click;
                 imgView.Click += AcntImageView_Click;
+                imgView.LongClick -= AcntImageView_LongClick;
+                imgView.LongClick += AcntImageView_LongClick;
                 // Account entries are nested under the first top-level item, so every value array
                 // passed in must start with "Accounts".
                 radialMenu.Items[0].Items.Add(menuItem);

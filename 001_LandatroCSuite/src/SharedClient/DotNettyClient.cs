@@ -142,13 +142,12 @@ namespace Landatro.CSuite.SharedClient
 
         void ReconnectTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // AutoReset is false, so the timer is stopped before connecting; otherwise a failure
-            // inside ConnectAsync would see Enabled and skip its own ScheduleReconnect.
+            // AutoReset is false, so the timer is stopped before connecting and not after: a
+            // failure inside ConnectAsync sees it stopped and schedules its own retry.
             reconnectTimer.Enabled = false;
             ActorSystemRefs.PlatformService.RefreshNetworkState();
             if (ActorSystemRefs.NetworkAvailable)
                 ConnectAsync();
-            reconnectTimer.Stop();
         }
 
         IActorRef Parent;
@@ -213,11 +212,13 @@ namespace Landatro.CSuite.SharedClient
 
         public void OnConnected()
         {
-            // Only the first caller leaving Connecting resets the backoff and asks the parent to
-            // authenticate; a repeat call after Open is ignored.
+            // Only the first caller leaving Connecting resets the backoff, cancels a pending retry
+            // (closing the old channel schedules one) and asks the parent to authenticate; a
+            // repeat call after Open is ignored.
             if (this.TryStateTransition(TransportState.Connecting, TransportState.Open))
             {
                 FailureCount = 0;
+                reconnectTimer.Stop();
                 Parent.Tell(new SendAuthenticationRequestMessage());
                 this.connectCompletion.TryComplete();
             }

@@ -141,17 +141,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                     try
                     {
                         var sender = Context.Sender;
-                        if (accountSettings == null)
-                        {
-                            accountSettings = new AccountSettings(message.UserId);
-                        }
-                        if (accountSettings != null)
-                        {
-                            if (deviceDeletionService == null)
-                            {
-                                deviceDeletionService = new DeviceDeletionService(accountSettings.TenantURL);
-                            }
-                        }
+                        // Read for the asked account each time: the active account of an earlier
+                        // call may have been switched or deleted.
+                        accountSettings = new AccountSettings(message.UserId);
+                        deviceDeletionService = new DeviceDeletionService(accountSettings.TenantURL);
                         var result = await deviceDeletionService.GetUserDevicesList(message.UserId, Convert.ToInt32(message.TenantId));
                         if (result != null)
                         {

@@ -80,9 +80,9 @@ namespace Landatro.CSuite.SharedClient.ViewModels
             {
                 Set<string>(nameof(Passcode), ref passcode, value);
 
-                // Reaching exactly six characters triggers validation. Passcode must never be null
+                // Reaching the stored PIN's length triggers validation. Passcode must never be null
                 // here, which is why the constructor starts it as an empty string.
-                if (Passcode.Length == 6)
+                if (Passcode.Length == accountSettings.PassCode.Length)
                 {
                     CheckPinValid();
                 }
