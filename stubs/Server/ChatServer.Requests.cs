@@ -120,7 +120,7 @@ namespace Landatro.CSuite.Server
                     {
                         RemovedDeviceId = removed, Error = store.DevicesOf(owner).Any(d => d.DeviceId == removed) ? Errors.OK : Errors.DeviceAlreadyRemoved
                     });
-                    RemoveDevice(owner, removed);
+                    RemoveDevice(owner, removed, me.DeviceId);
                     break;
                 case CreateGroupChatRequestV1 r:
                     var created = new Group { Id = NewId(), Name = r.GroupName, Members = new[] { me.UserId }.Union(r.Participants).ToList(), Admins = { me.UserId } };

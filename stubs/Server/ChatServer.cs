@@ -175,10 +175,11 @@ namespace Landatro.CSuite.Server
         }
 
         /// <summary>
-        /// Removes a device of a user: its other devices and the tenant hear of it, and the device
-        /// itself is closed and, on its next sign-in, told it was removed.
+        /// Removes a device of a user: its other devices and the tenant hear of it (but the device
+        /// that asked, which has its answer), and the device itself is closed and, on its next
+        /// sign-in, told it was removed.
         /// </summary>
-        public bool RemoveDevice(string userId, string deviceId)
+        public bool RemoveDevice(string userId, string deviceId, string askingDeviceId = null)
         {
             lock (store)
             {
@@ -195,7 +196,7 @@ namespace Landatro.CSuite.Server
                     online.Remove(deviceId);
                     channel.CloseAsync();
                 }
-                PushToUsers(TenantUserIds(userId), deviceId, MissedEventType.ServerEvent, d => ServerEvent(ServerEventType.UserDeviceRemoved, device));
+                PushToUsers(TenantUserIds(userId), askingDeviceId, MissedEventType.ServerEvent, d => ServerEvent(ServerEventType.UserDeviceRemoved, device));
                 return true;
             }
         }
