@@ -93,7 +93,7 @@ namespace Landatro.CSuite.Tests
         /// The app on the phone host, in its own process with its own data folder; what the user
         /// does goes to its standard input, what it shows comes back from its standard output.
         /// </summary>
-        sealed class HostPhone : IDisposable
+        internal sealed class HostPhone : IDisposable
         {
             readonly Process process;
             readonly ConcurrentQueue<string> output = new ConcurrentQueue<string>();
@@ -123,17 +123,17 @@ namespace Landatro.CSuite.Tests
                 Eventually(() => Printed(text, from), seconds);
             }
 
-            /// <summary>Shows the screen every second until it holds the text.</summary>
-            public void Shows(string text, int seconds, string from = null)
+            /// <summary>Shows the screen every second until it holds the text (as a whole line, with <paramref name="whole"/>).</summary>
+            public void Shows(string text, int seconds, string from = null, bool whole = false)
             {
-                for (var end = DateTime.UtcNow.AddSeconds(seconds); !Printed(text, from); Thread.Sleep(1000))
+                for (var end = DateTime.UtcNow.AddSeconds(seconds); !Printed(text, from, whole); Thread.Sleep(1000))
                 {
                     Assert.True(DateTime.UtcNow < end, "Timed out waiting for the phone, which shows:\n" + string.Join("\n", output.TakeLast(40)));
                     Do("show");
                 }
             }
 
-            bool Printed(string text, string from) => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => line.Contains(text));
+            bool Printed(string text, string from, bool whole = false) => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => whole ? line.Trim() == text : line.Contains(text));
 
             public void Dispose()
             {

@@ -126,6 +126,7 @@ namespace Landatro.CSuite.Droid
             }
             vh.MessageTextView.Text = context.GetReplyMessageData(message);
             vh.TimeTextView.Text = message.CreatedAt.LocalDateTime.ToString("HH:mm") + (isOwnMessage ? " " + message.Status : string.Empty);
+            vh.TagImageView.Visibility = message.IsTagged ? ViewStates.Visible : ViewStates.Gone;
             vh.ItemView.SetBackgroundColor(selectedItems.Get(position) ? Color.ParseColor("#E6E6E6") : Color.Transparent);
         }
 
@@ -160,6 +161,7 @@ namespace Landatro.CSuite.Droid
                 ThumbnailImageView = itemView.FindViewById<ImageView>(Resource.Id.conversation_item_thumbnail);
                 MessageTextView = itemView.FindViewById<TextView>(Resource.Id.conversation_item_message);
                 TimeTextView = itemView.FindViewById<TextView>(Resource.Id.conversation_item_time);
+                TagImageView = itemView.FindViewById<ImageView>(Resource.Id.ivtag);
                 // LayoutPosition is read at the time of the tap, so it matches the current list.
                 itemView.Click += (sender, e) => adapter.ItemClick?.Invoke(adapter, LayoutPosition);
                 itemView.LongClick += (sender, e) => adapter.ItemLongClick?.Invoke(adapter, LayoutPosition);
@@ -171,6 +173,7 @@ namespace Landatro.CSuite.Droid
             public ImageView ThumbnailImageView { get; private set; }
             public TextView MessageTextView { get; private set; }
             public TextView TimeTextView { get; private set; }
+            public ImageView TagImageView { get; private set; }
         }
 
         private class Subscription : IDisposable
