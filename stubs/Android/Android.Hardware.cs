@@ -1,6 +1,7 @@
 // Stand-in for the Android framework (Mono.Android): Android.Hardware, Android.Media, Android.Webkit
 // and Android.Security, holding only what this app calls. The camera "takes" AndroidDevice.CameraPicture
-// (or a random picture); sound and video play nothing; a web view only records the page it loads.
+// (or a random picture); sound and video play nothing (a player keeps its state and duration);
+// a web view only records the page it loads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -128,27 +129,46 @@ namespace Android.Media
         public void RegisterMediaButtonEventReceiver(ComponentName eventReceiver) { }
     }
 
-    // Plays nothing: a started sound completes at once.
+    // Plays nothing, but keeps the player's state: Prepare reads the file's duration (a WAV file's,
+    // from its header; other sounds have none), Start plays from where a pause left it (from the
+    // start once completed), and the sound completes when the rest of its duration has passed.
     public class MediaPlayer : Java.Lang.Object
     {
+        int position, run;
+        DateTime started;
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer { DataSource = "res:" + resid };
         public int VideoWidth => 0;
         public int VideoHeight => 0;
         public string DataSource { get; private set; }
         public bool IsPlaying { get; private set; }
         public bool Looping { get; set; }
-        public int Duration => 0;
+        public int Duration { get; private set; }
         public event EventHandler Completion;
         public void SetDataSource(string path) => DataSource = path;
-        public void Prepare() { }
+        public void Prepare()
+        {
+            var header = new byte[44];
+            using (var file = System.IO.File.OpenRead(DataSource)) file.Read(header, 0, header.Length);
+            // Canonical PCM WAV: byte rate at 28, data size at 40.
+            Duration = System.Text.Encoding.ASCII.GetString(header, 8, 4) == "WAVE" ? (int)(BitConverter.ToUInt32(header, 40) * 1000L / BitConverter.ToInt32(header, 28)) : 0;
+            position = 0;
+        }
         public void Start()
         {
+            if (IsPlaying) return;
+            if (position >= Duration) position = 0;
             IsPlaying = true;
-            if (!Looping) Runtime.AndroidDevice.RunLater(() => { if (!IsPlaying) return; IsPlaying = false; Completion?.Invoke(this, EventArgs.Empty); }, 0);
+            started = DateTime.UtcNow;
+            var current = ++run;
+            if (!Looping) Runtime.AndroidDevice.RunLater(() => { if (!IsPlaying || run != current) return; IsPlaying = false; position = Duration; Completion?.Invoke(this, EventArgs.Empty); }, Duration - position);
         }
-        public void Pause() => IsPlaying = false;
-        public void Stop() => IsPlaying = false;
-        public void Reset() { IsPlaying = false; DataSource = null; }
+        public void Pause()
+        {
+            if (IsPlaying) position = Math.Min(Duration, position + (int)(DateTime.UtcNow - started).TotalMilliseconds);
+            IsPlaying = false;
+        }
+        public void Stop() { IsPlaying = false; position = 0; }
+        public void Reset() { IsPlaying = false; DataSource = null; Duration = 0; position = 0; }
         public void Release() => IsPlaying = false;
 
     }

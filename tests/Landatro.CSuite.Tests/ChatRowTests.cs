@@ -1,4 +1,7 @@
+using System.IO;
+using System.Linq;
 using Landatro.CSuite.Core.Requests;
+using Landatro.CSuite.SharedClient.Helpers;
 using Xunit;
 using static Landatro.CSuite.Tests.Backend;
 
@@ -16,7 +19,7 @@ namespace Landatro.CSuite.Tests
         public ChatRowTests(Backend app) => this.app = app;
 
         [Fact]
-        public void ATaggedRowShowsItsMark()
+        public void ATaggedRowShowsItsMarkAndARecordedAudioMessagePlaysFromItsRow()
         {
             lock (app.Store)
             {
@@ -39,6 +42,14 @@ namespace Landatro.CSuite.Tests
             gina.Shows("ivtag ImageView", 30, from: "menu_item_Tag", whole: true);
             gina.Do("long conversation_recycler_view 0", "menu menu_item_UnTag");
             gina.Shows("ivtag ImageView gone", 30, from: "menu_item_UnTag", whole: true);
+
+            // A voice message recorded in the chat reaches Hank; its row plays it and pauses it.
+            gina.Do("radial Audio", "tap iv_start_voice_record", "wait 4", "tap iv_start_voice_record", "wait 1", "tap iv_send_recorded_voice");
+            Eventually(() => RealmDatabase.GetMessages("gina", hank).ToList().Any(m => m.Type.HasFlag(MessageType.Audio) && File.Exists(SharedUtils.GetFileAbsolutePath(m, hank))), 60);
+            gina.Do("tap conversation_recycler_view 1");
+            gina.Shows("tb_play_pause ToggleButton checked", 30, from: "tap conversation_recycler_view 1", whole: true);
+            gina.Do("tap conversation_recycler_view 1 tb_play_pause");
+            gina.Shows("tb_play_pause ToggleButton unchecked", 30, from: "1 tb_play_pause", whole: true);
         }
     }
 }

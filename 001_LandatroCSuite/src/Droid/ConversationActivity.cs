@@ -761,6 +761,10 @@ namespace Landatro.CSuite.Droid
             {
                 viewModel.FileTappedCommand.Execute(message);
             }
+            else if (message.Type.HasFlag(MessageType.Audio))
+            {
+                mAdapter.PlayPause(message);
+            }
         }
         private void Chat_ItemLongClick(object sender, int e)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using Android.Graphics;
+using Android.Media;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
@@ -31,6 +32,8 @@ namespace Landatro.CSuite.Droid
         /// Disposing it stops the redraws on changes to the messages.
         /// </summary>
         public IDisposable realmNotificationToken;
+        private MediaPlayer player;
+        private string playingMessageToken;
         public event EventHandler<int> ItemClick;
         public event EventHandler<int> ItemLongClick;
         public event EventHandler<int> ReplyMsgItemClick;
@@ -92,6 +95,38 @@ namespace Landatro.CSuite.Droid
             selectedItems.Clear();
         }
 
+        /// <summary>
+        /// Plays the audio message's file as the recorder preview plays a take; a tap while it plays
+        /// pauses it, and the next resumes it. Another message's file takes the player's place.
+        /// </summary>
+        public void PlayPause(Message message)
+        {
+            try
+            {
+                if (message.MessageToken != playingMessageToken)
+                {
+                    player?.Release();
+                    player = new MediaPlayer();
+                    player.SetDataSource(SharedUtils.GetFileAbsolutePath(message, ActorSystemRefs.ActiveAccount));
+                    player.Prepare();
+                    player.Completion += (sender, e) => NotifyDataSetChanged();
+                    playingMessageToken = message.MessageToken;
+                }
+                if (player.IsPlaying)
+                {
+                    player.Pause();
+                }
+                else
+                {
+                    player.Start();
+                }
+            }
+            catch (Exception)
+            {
+            }
+            NotifyDataSetChanged();
+        }
+
         public int GetSelectedCount()
         {
             return selectedItems.Size();
@@ -127,6 +162,8 @@ namespace Landatro.CSuite.Droid
             vh.MessageTextView.Text = context.GetReplyMessageData(message);
             vh.TimeTextView.Text = message.CreatedAt.LocalDateTime.ToString("HH:mm") + (isOwnMessage ? " " + message.Status : string.Empty);
             vh.TagImageView.Visibility = message.IsTagged ? ViewStates.Visible : ViewStates.Gone;
+            vh.PlayPauseButton.Visibility = message.Type.HasFlag(MessageType.Audio) ? ViewStates.Visible : ViewStates.Gone;
+            vh.PlayPauseButton.Checked = message.MessageToken == playingMessageToken && player.IsPlaying;
             vh.ItemView.SetBackgroundColor(selectedItems.Get(position) ? Color.ParseColor("#E6E6E6") : Color.Transparent);
         }
 
@@ -162,10 +199,12 @@ namespace Landatro.CSuite.Droid
                 MessageTextView = itemView.FindViewById<TextView>(Resource.Id.conversation_item_message);
                 TimeTextView = itemView.FindViewById<TextView>(Resource.Id.conversation_item_time);
                 TagImageView = itemView.FindViewById<ImageView>(Resource.Id.ivtag);
+                PlayPauseButton = itemView.FindViewById<ToggleButton>(Resource.Id.tb_play_pause);
                 // LayoutPosition is read at the time of the tap, so it matches the current list.
                 itemView.Click += (sender, e) => adapter.ItemClick?.Invoke(adapter, LayoutPosition);
                 itemView.LongClick += (sender, e) => adapter.ItemLongClick?.Invoke(adapter, LayoutPosition);
                 ReplyTextView.Click += (sender, e) => adapter.ReplyMsgItemClick?.Invoke(adapter, LayoutPosition);
+                PlayPauseButton.Click += (sender, e) => adapter.ItemClick?.Invoke(adapter, LayoutPosition);
             }
 
             public TextView SenderTextView { get; private set; }
@@ -174,6 +213,7 @@ namespace Landatro.CSuite.Droid
             public TextView MessageTextView { get; private set; }
             public TextView TimeTextView { get; private set; }
             public ImageView TagImageView { get; private set; }
+            public ToggleButton PlayPauseButton { get; private set; }
         }
 
         private class Subscription : IDisposable

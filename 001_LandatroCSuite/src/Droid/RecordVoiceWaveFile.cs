@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Android.Media;
 using Landatro.CSuite.SharedClient;
+using Landatro.CSuite.SharedClient.Helpers;
 
 namespace Landatro.CSuite.Droid
 {
@@ -18,12 +19,11 @@ namespace Landatro.CSuite.Droid
         public static bool IsRecording { get; set; }
 
         /// <summary>
-        /// The file goes to the account's temporary files; sending it moves it to the chat's
-        /// folder.
+        /// The file goes to the chat's folder (made on first use), where sending renames it.
         /// </summary>
         public static string RecordVoice(string friendId)
         {
-            var filePath = Path.Combine(new AccountSettings(ActorSystemRefs.ActiveAccount).TempFilesBasePath, $"AUD_SM{Util.GetDateFileFormat}.wav");
+            var filePath = SharedUtils.LocalFileDirectory(friendId, $"AUD_SM{Util.GetDateFileFormat}.wav", ActorSystemRefs.ActiveAccount);
             int bufferSize = AudioRecord.GetMinBufferSize(SampleRate, ChannelIn.Mono, Encoding.Pcm16bit);
             var buffer = new byte[bufferSize];
             using (var pcm = new MemoryStream())
