@@ -92,14 +92,18 @@ namespace Landatro.CSuite.Server
                     ClientEvent(channel, me, r);
                     break;
                 case SendJingleEventRequestV1 r:
-                    foreach (var device in store.Devices.Where(d => d.DeviceId == r.ReceiverDeviceId || (string.IsNullOrEmpty(r.ReceiverDeviceId) && r.RecipientIds.Contains(d.UserId) && d.DeviceId != me.DeviceId)).ToList())
+                    var callees = store.Devices.Where(d => d.DeviceId == r.ReceiverDeviceId || (string.IsNullOrEmpty(r.ReceiverDeviceId) && r.RecipientIds.Contains(d.UserId) && d.DeviceId != me.DeviceId)).ToList();
+                    // A call to someone with no phone on line is turned away at once, as a PBX turns away a
+                    // call to a number that isn't registered: the caller's call ends, the callee unavailable.
+                    var unreachable = r.Action == CallActionType.JingleRequest && !callees.Any(d => online.ContainsKey(d.DeviceId));
+                    foreach (var device in unreachable ? new List<DeviceInfo> { me } : callees)
                     {
                         Push(device.DeviceId, new JingleEventV1
                         {
                             SenderUserId = me.UserId, Initiator = r.Initiator, RecipientId = r.RecipientIds, SenderDeviceId = me.DeviceId, ReceiverDeviceId = device.DeviceId,
-                            CallType = r.CallType, Displayname = r.Displayname, Action = r.Action, VoiceCallSid = r.VoiceCallSid, VoiceCallType = r.VoiceCallType,
+                            CallType = r.CallType, Displayname = r.Displayname, Action = unreachable ? CallActionType.SessionTerminate : r.Action, VoiceCallSid = r.VoiceCallSid, VoiceCallType = r.VoiceCallType,
                             ConferenceRoomNo = r.ConferenceRoomNo, ConferenceCallName = r.ConferenceCallName, IsCallActive = r.IsCallActive, IsGroupCall = r.IsGroupCall,
-                            ReasonForCallDisconnection = r.ReasonForCallDisconnection, CallCreatedTime = r.CallCreatedTime, ConferenceCallId = r.ConferenceCallId
+                            ReasonForCallDisconnection = unreachable ? CallDisconnectedReason.Unavailable : r.ReasonForCallDisconnection, CallCreatedTime = r.CallCreatedTime, ConferenceCallId = r.ConferenceCallId
                         }, MissedEventType.ServerEvent, false);
                     }
                     break;

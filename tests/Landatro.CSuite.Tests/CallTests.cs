@@ -43,6 +43,21 @@ namespace Landatro.CSuite.Tests
             }
             var erin = app.SignIn("erin@initech.example", "erin-pass", "3");
             Eventually(() => RealmDatabase.GetFriend("fred", erin) != null);
+            var dashboard = app.Ui.Run(() => new DashboardViewModel());
+            // Erin calls Fred from the dashboard's contact picker: the dialing screen and the call's id.
+            (DialingViewModel, string) Call(SelectionMode mode)
+            {
+                var seen = app.Navigation.Log.Count;
+                var screen = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
+                dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, mode));
+                Eventually(() => app.NavigatedTo("DialingPage", seen));
+                return (screen, (string)((object[])app.Args("DialingPage", seen)[1])[2]);
+            }
+            // Fred's phone isn't on yet: the call is turned away at once and its screen closes.
+            var (unreachable, _) = Call(SelectionMode.OneToOneCall);
+            Eventually(() => app.Ui.Run(() => unreachable.IsCallScreenClose), 30);
+            Eventually(() => SharedUtils.CurrentCallState == CallState.Idle);
+
             using var fred = new HostPhone();
             fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
                 "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
@@ -54,16 +69,6 @@ namespace Landatro.CSuite.Tests
             Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
 
             app.Switch(erin);
-            var dashboard = app.Ui.Run(() => new DashboardViewModel());
-            // Erin calls Fred from the dashboard's contact picker: the dialing screen and the call's id.
-            (DialingViewModel, string) Call(SelectionMode mode)
-            {
-                var seen = app.Navigation.Log.Count;
-                var screen = app.Ui.Run(() => { var vm = new DialingViewModel(); vm.OnAppearing(); return vm; });
-                dashboard.Actor.Tell(new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo("fred", FriendType.Friend) }, mode));
-                Eventually(() => app.NavigatedTo("DialingPage", seen));
-                return (screen, (string)((object[])app.Args("DialingPage", seen)[1])[2]);
-            }
             var (dialing, sid) = Call(SelectionMode.OneToOneCall);
 
             fred.Until("IncomingCallActivity", 30);
