@@ -67,6 +67,10 @@ namespace Landatro.CSuite.Tests
             fred.Shows("TextView \"Erin Evans\"", 30);
             fred.Do("back");
             Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
+            // His devices screen shows his phone's platform and the version it registered with.
+            fred.Do("menu #1", "tap tv_devices");
+            fred.Shows("\"Android 1.", 30);
+            fred.Do("back", "back");
 
             app.Switch(erin);
             var (dialing, sid) = Call(SelectionMode.OneToOneCall);

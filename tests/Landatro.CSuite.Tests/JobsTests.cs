@@ -229,12 +229,18 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
-        public void ARemovedDeviceLeavesTheList()
+        public void ADeviceIsListedWithTheDayItCameAndLeavesTheListWhenRemoved()
         {
+            var tablet = new Core.Entities.DeviceInfo(app.Alice, "alice-tablet", "Tablet", Core.Enums.Platform.Android, "1.0", 1);
             lock (app.Store)
-                app.Store.Devices.Add(new Core.Entities.DeviceInfo(app.Alice, "alice-tablet", "Tablet", Core.Enums.Platform.Android, "1.0", 1));
-            Actor($"/user/accountmanager/{app.Alice}/connection").Tell(new FetchAccountInfo(app.Alice));
+                app.Store.Devices.Add(tablet);
+            // The server tells of the device as it registers: it is stored with the day it came.
+            Actor($"/user/accountmanager/{app.Alice}/connection").Tell(new Core.Events.IncomingServerEvent
+            {
+                EventId = Guid.NewGuid().ToString(), Type = Core.Events.ServerEventType.UserDeviceAdded, Data = Newtonsoft.Json.JsonConvert.SerializeObject(tablet)
+            });
             Eventually(() => RealmDatabase.GetDeviceInfo("alice-tablet", app.Alice) != null);
+            Assert.Equal(DateTime.UtcNow.Date, RealmDatabase.GetDeviceInfo("alice-tablet", app.Alice).CreatedTime.Date);
             app.Switch(app.Alice);
             var devices = app.Ui.Run(() => { var vm = new DevicesInfoViewModel { IsAutherized = true }; vm.OnAppearing(); vm.LoadStateDataCommand.Execute(null); return vm; });
             Eventually(() => app.Ui.Run(() => devices.DevicesList.Any(d => d.DeviceId == "alice-tablet")));

@@ -11,7 +11,8 @@ using Landatro.CSuite.SharedClient.ViewModels;
 namespace Landatro.CSuite.Droid
 {
     /// <summary>
-    /// The account's devices, each as its name over its model, system and registration date;
+    /// The account's devices, each as its name (the phone's model) over its platform, the version it
+    /// registered with and its registration date;
     /// the list follows the view model's DevicesList. Selected rows are shaded.
     /// </summary>
     public class DevicesInfoAdapter : RecyclerView.Adapter
@@ -92,7 +93,7 @@ namespace Landatro.CSuite.Droid
             var vh = (DeviceViewHolder)holder;
             var device = viewModel.DevicesList[position];
             vh.NameTextView.Text = device.DeviceName;
-            vh.DetailsTextView.Text = $"{device.Model} {device.OSVersion}, {device.CreatedTime.ToLocalTime():d}";
+            vh.DetailsTextView.Text = $"{device.Platform} {device.OSVersion}, {device.CreatedTime.ToLocalTime():d}";
             vh.ItemView.SetBackgroundColor(selectedItems.Get(position) ? Color.ParseColor("#E6E6E6") : Color.Transparent);
         }
 

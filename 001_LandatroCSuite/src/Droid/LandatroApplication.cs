@@ -57,6 +57,7 @@ namespace Landatro.CSuite.Droid
             // Native libraries load before any database work. A library missing from the package
             // throws here and stops startup.
             LoadLibs();
+            SharedClient.Helpers.SharedUtils.AppVersion = AppVersion;
             if (SharedClient.Helpers.SharedUtils.IsDBFileExists)
             {
                 keyStoreCryptoService = new KeystoreCryptoService(this);
@@ -68,7 +69,6 @@ namespace Landatro.CSuite.Droid
                     SharedClient.Helpers.SharedUtils.DBPwd = dbPwd;
                 }
                 SharedClient.Helpers.RealmDatabase.PerformMigration();
-                SharedClient.Helpers.SharedUtils.AppVersion = AppVersion;
                 var AppSettings = SharedClient.AppSettings.Instance;
                 // With no last active account, the first stored account is chosen. A null or empty
                 // list leaves it empty, so the encryption service below is not created.

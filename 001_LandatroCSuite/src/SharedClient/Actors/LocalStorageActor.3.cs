@@ -343,7 +343,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     realm.Add(new Device { UserId = message.DeviceInfo.UserId, DeviceId = message.DeviceInfo.DeviceId }, true);
                     if (_accountId == message.DeviceInfo.UserId)
                     {
-                        realm.Add(new DeviceInfo { UserId = message.DeviceInfo.UserId, DeviceId = message.DeviceInfo.DeviceId, DeviceName = message.DeviceInfo.DeviceName, OSVersion = message.DeviceInfo.Version, Platform = message.DeviceInfo.DevicePlatform }, true);
+                        realm.Add(new DeviceInfo { UserId = message.DeviceInfo.UserId, DeviceId = message.DeviceInfo.DeviceId, DeviceName = message.DeviceInfo.DeviceName, OSVersion = message.DeviceInfo.Version, Platform = message.DeviceInfo.DevicePlatform, CreatedTime = DateTimeOffset.UtcNow.UtcDateTime }, true);
                         foreach (var actorRef in DeviceSubscribers)
                         {
                             actorRef.Tell(new DevicesUpdated(message.DeviceInfo.DeviceId, DeviceActionType.Add, Errors.NoError));
