@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen and the user's finger: shows the top activity, its fragments,
-// views, menu, dialogs, toasts and snackbars, and does what each typed command says. Views are named
+// views, menu, dialogs, toasts, snackbars and notifications, and does what each typed command says. Views are named
 // by their field names in the app's Resource.Id class (the framework's as android:Content, android:Home).
 using System;
 using System.Collections.Generic;
@@ -57,7 +57,7 @@ namespace Landatro.CSuite.AndroidHost
             }
         }
 
-        // Tells what changed since the last time: another screen, a new dialog, toast or snackbar.
+        // Tells what changed since the last time: another screen, a new dialog, toast, snackbar or notification.
         public void Report()
         {
             var name = Name;
@@ -72,7 +72,10 @@ namespace Landatro.CSuite.AndroidHost
             List<Android.Support.Design.Widget.Snackbar> bars;
             lock (AndroidDevice.Snackbars) bars = AndroidDevice.Snackbars.ToList();
             foreach (var s in bars.Where(s => shown.Add(s))) Console.WriteLine("snackbar: " + Quote(s.Text) + (s.ActionText == null ? "" : " action " + Quote(s.ActionText)));
-            shown.RemoveWhere(o => !dialogs.Contains(o) && !bars.Contains(o));
+            List<Notification> notes;
+            lock (AndroidDevice.Notifications) notes = AndroidDevice.Notifications.Values.ToList();
+            foreach (var n in notes.Where(n => shown.Add(n))) Console.WriteLine("notification: " + Quote(n.ContentTitle) + " " + Quote(n.ContentText));
+            shown.RemoveWhere(o => !dialogs.Contains(o) && !bars.Contains(o) && !notes.Contains(o));
         }
 
         // Does what the command says; false for quit.
@@ -264,6 +267,7 @@ namespace Landatro.CSuite.AndroidHost
         {
             var activity = AndroidDevice.Current;
             Console.WriteLine("== " + Name);
+            lock (AndroidDevice.Notifications) foreach (var n in AndroidDevice.Notifications.Values) Console.WriteLine("notification: " + Quote(n.ContentTitle) + " " + Quote(n.ContentText));
             if (activity == null) return;
             if (activity is Android.Support.V7.App.AppCompatActivity compat && compat.SupportActionBar != null)
             {
