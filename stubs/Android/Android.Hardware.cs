@@ -1,10 +1,14 @@
 // Stand-in for the Android framework (Mono.Android): Android.Hardware, Android.Media, Android.Webkit
 // and Android.Security, holding only what this app calls. The camera "takes" AndroidDevice.CameraPicture
-// (or a random picture); sound and video play nothing; a web view only records the page it loads.
+// (or a random picture); sound and video play nothing; a web view loads a page's text and links.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -183,19 +187,43 @@ namespace Android.Webkit
         public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
     }
 
-    // Loads nothing: it records the address and reports the page as started and finished.
+    // Loads the page over HTTP and keeps its text and links (no script, no styles), reporting it as
+    // started and finished; a link followed goes to the client first, as a tap on it does.
     public class WebView : Android.Widget.AbsoluteLayout
     {
+        static readonly HttpClient http = new HttpClient();
         WebViewClient client;
         public WebView(Context context) : base(context) { }
         public WebSettings Settings { get; } = new WebSettings();
         public string Url { get; private set; }
+        public string Page { get; private set; }
+        public List<(string Text, string Url)> Links { get; } = new List<(string, string)>();
         public void SetWebViewClient(WebViewClient client) => this.client = client;
         public void LoadUrl(string url)
         {
             Url = url;
-            Runtime.AndroidDevice.Run(() => { client?.OnPageStarted(this, url, null); client?.OnPageFinished(this, url); });
+            Runtime.AndroidDevice.Run(() => client?.OnPageStarted(this, url, null));
+            Task.Run(async () =>
+            {
+                string html;
+                try { html = await http.GetStringAsync(url); }
+                catch (Exception e) { html = "Webpage not available: " + e.Message; }
+                Runtime.AndroidDevice.Run(() =>
+                {
+                    if (Url != url) return;
+                    Links.Clear();
+                    foreach (Match a in Regex.Matches(html, "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", RegexOptions.Singleline))
+                        Links.Add((Text(a.Groups[2].Value), new Uri(new Uri(url), WebUtility.HtmlDecode(a.Groups[1].Value)).AbsoluteUri));
+                    Page = Text(html);
+                    client?.OnPageFinished(this, url);
+                });
+            });
         }
+
+        // A tap on a link: the client may take it, else the view loads it.
+        public void FollowLink(string url) => Runtime.AndroidDevice.Run(() => { if (client?.ShouldOverrideUrlLoading(this, url) != true) LoadUrl(url); });
+
+        static string Text(string html) => WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, "<[^>]*>", " "), "\\s+", " ").Trim());
     }
 }
 

@@ -27,6 +27,7 @@ namespace Landatro.CSuite.AndroidHost
   menu ID                       an item of the options menu or action mode (android:Home: the Up arrow)
   radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
   snackbar                      the action of the last snackbar
+  link TEXT                     follow a link of the web view on the screen, by its text
   answer cancel|ok|FILE|URI     answer the last request to another app (a picker, settings): cancel, OK, or OK with a file or a content:// Uri
   back                          the Back key
   launch                        the app's icon: the app opens again when none of its screens is left
@@ -100,6 +101,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
                     case "menu": AndroidDevice.SelectMenuItem(Id(Arg(words, 1))); break;
                     case "radial": TapRadialItem(Rest(line, 1)); break;
+                    case "link": FollowLink(Rest(line, 1)); break;
                     case "snackbar":
                         Android.Support.Design.Widget.Snackbar bar;
                         lock (AndroidDevice.Snackbars) bar = AndroidDevice.Snackbars.LastOrDefault();
@@ -241,6 +243,17 @@ namespace Landatro.CSuite.AndroidHost
             AndroidDevice.Tap(item);
         }
 
+        // A link of a web view by its text, once its page has loaded.
+        void FollowLink(string text)
+        {
+            Android.Webkit.WebView web = null;
+            string url = null;
+            looper.RunUntil(() => (web = Roots().SelectMany(Tree).OfType<Android.Webkit.WebView>()
+                .FirstOrDefault(w => (url = w.Links.FirstOrDefault(l => string.Equals(l.Text, text, StringComparison.OrdinalIgnoreCase)).Url) != null)) != null, Patience, Report);
+            if (web == null) throw new UserError("no link " + Quote(text) + " is on the screen");
+            web.FollowLink(url);
+        }
+
         Dialog TopDialog()
         {
             Dialog dialog = null;
@@ -332,6 +345,7 @@ namespace Landatro.CSuite.AndroidHost
             Android.Support.V7.Widget.SearchView search => search.Query,
             EditText edit => edit.Text.Length == 0 && edit.Hint != null ? "" : edit.Text,
             Syncfusion.SfRadialMenu.Android.SfRadialMenuItem item => item.Text,
+            Android.Webkit.WebView web => web.Url,
             TextView textView => textView.Text.Length == 0 ? null : textView.Text,
             _ => null,
         };
@@ -347,6 +361,11 @@ namespace Landatro.CSuite.AndroidHost
             if (view is EditText edit && edit.Hint != null) s.Append(" hint " + Quote(edit.Hint));
             if (view is RatingBar rating) s.Append(" rating " + rating.Rating.ToString(CultureInfo.InvariantCulture));
             else if (view is ProgressBar progress) s.Append(" progress " + progress.Progress);
+            if (view is Android.Webkit.WebView web && web.Page != null)
+            {
+                s.Append(" page " + Quote(web.Page));
+                foreach (var (text, url) in web.Links) s.Append(" link " + Quote(text) + " " + url);
+            }
             if (view is Spinner spinner) s.Append(" selected item " + spinner.SelectedItemPosition);
             if (view is Android.Support.V4.View.ViewPager pager) s.Append(" page " + pager.CurrentItem + " of " + (pager.Adapter?.Count ?? 0));
             if (view is Android.Support.Design.Widget.TabLayout tabs)

@@ -1,8 +1,10 @@
 // Stand-in for the back end of Landatro CSuite: the REST routes of the client's Refit interfaces
-// (the IServices.cs set, the one the client builds), answered from the store.
+// (the IServices.cs set, the one the client builds), answered from the store, and the portal's
+// forgot-password page.
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using ESS.ServerClient.Core.Entities;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -89,6 +91,22 @@ namespace Landatro.CSuite.Server
                     user.Password = Arg(q, b, "Password");
                 return user != null;
             }, "/user/resetpassword");
+
+            // The portal's page for a forgotten password, which the app shows in a web view: the reset
+            // itself (the mail with its link) is the portal's; the page's link leads back to signing in.
+            app.MapGet("/account/forgot-password", async ctx =>
+            {
+                var email = (string)ctx.Request.Query["Email"];
+                bool known;
+                lock (store)
+                    known = store.Users.Any(u => Store.Same(u.Email, email));
+                if (known)
+                    Console.WriteLine($"Password reset asked for {email}");
+                ctx.Response.ContentType = "text/html";
+                await ctx.Response.WriteAsync("<html><body><h1>Forgot password</h1><p>" + WebUtility.HtmlEncode(known
+                    ? $"A link to reset your password has been sent to {email}."
+                    : $"No account has the e-mail address {email}.") + "</p><a href=\"/account/login\">Back to sign in</a></body></html>");
+            });
 
             return app;
         }
