@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen and the user's finger: shows the top activity, its fragments,
-// views, menu, dialogs, toasts and snackbars, and does what each typed command says. Views are named
+// views, menu, dialogs, toasts, snackbars and notifications, and does what each typed command says. Views are named
 // by their field names in the app's Resource.Id class (the framework's as android:Content, android:Home).
 using System;
 using System.Collections.Generic;
@@ -28,6 +28,7 @@ namespace Landatro.CSuite.AndroidHost
   radial TEXT                   an item of a radial menu, by its text (the menu is opened first)
   long radial TEXT              long-press an item of a radial menu, by its text
   snackbar                      the action of the last snackbar
+  link TEXT                     follow a link of the web view on the screen, by its text
   answer cancel|ok|FILE|URI     answer the last request to another app (a picker, settings): cancel, OK, or OK with a file or a content:// Uri
   back                          the Back key
   launch                        the app's icon: the app opens again when none of its screens is left
@@ -58,7 +59,7 @@ namespace Landatro.CSuite.AndroidHost
             }
         }
 
-        // Tells what changed since the last time: another screen, a new dialog, toast or snackbar.
+        // Tells what changed since the last time: another screen, a new dialog, toast, snackbar or notification.
         public void Report()
         {
             var name = Name;
@@ -73,7 +74,10 @@ namespace Landatro.CSuite.AndroidHost
             List<Android.Support.Design.Widget.Snackbar> bars;
             lock (AndroidDevice.Snackbars) bars = AndroidDevice.Snackbars.ToList();
             foreach (var s in bars.Where(s => shown.Add(s))) Console.WriteLine("snackbar: " + Quote(s.Text) + (s.ActionText == null ? "" : " action " + Quote(s.ActionText)));
-            shown.RemoveWhere(o => !dialogs.Contains(o) && !bars.Contains(o));
+            List<Notification> notes;
+            lock (AndroidDevice.Notifications) notes = AndroidDevice.Notifications.Values.ToList();
+            foreach (var n in notes.Where(n => shown.Add(n))) Console.WriteLine("notification: " + Quote(n.ContentTitle) + " " + Quote(n.ContentText));
+            shown.RemoveWhere(o => !dialogs.Contains(o) && !bars.Contains(o) && !notes.Contains(o));
         }
 
         // Does what the command says; false for quit.
@@ -99,6 +103,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
                     case "menu": AndroidDevice.SelectMenuItem(Id(Arg(words, 1))); break;
                     case "radial": TapRadialItem(Rest(line, 1)); break;
+                    case "link": FollowLink(Rest(line, 1)); break;
                     case "snackbar":
                         Android.Support.Design.Widget.Snackbar bar;
                         lock (AndroidDevice.Snackbars) bar = AndroidDevice.Snackbars.LastOrDefault();
@@ -242,6 +247,17 @@ namespace Landatro.CSuite.AndroidHost
             else AndroidDevice.Tap(item);
         }
 
+        // A link of a web view by its text, once its page has loaded.
+        void FollowLink(string text)
+        {
+            Android.Webkit.WebView web = null;
+            string url = null;
+            looper.RunUntil(() => (web = Roots().SelectMany(Tree).OfType<Android.Webkit.WebView>()
+                .FirstOrDefault(w => (url = w.Links.FirstOrDefault(l => string.Equals(l.Text, text, StringComparison.OrdinalIgnoreCase)).Url) != null)) != null, Patience, Report);
+            if (web == null) throw new UserError("no link " + Quote(text) + " is on the screen");
+            web.FollowLink(url);
+        }
+
         Dialog TopDialog()
         {
             Dialog dialog = null;
@@ -268,6 +284,7 @@ namespace Landatro.CSuite.AndroidHost
         {
             var activity = AndroidDevice.Current;
             Console.WriteLine("== " + Name);
+            lock (AndroidDevice.Notifications) foreach (var n in AndroidDevice.Notifications.Values) Console.WriteLine("notification: " + Quote(n.ContentTitle) + " " + Quote(n.ContentText));
             if (activity == null) return;
             if (activity is Android.Support.V7.App.AppCompatActivity compat && compat.SupportActionBar != null)
             {
@@ -332,6 +349,7 @@ namespace Landatro.CSuite.AndroidHost
             Android.Support.V7.Widget.SearchView search => search.Query,
             EditText edit => edit.Text.Length == 0 && edit.Hint != null ? "" : edit.Text,
             Syncfusion.SfRadialMenu.Android.SfRadialMenuItem item => item.Text,
+            Android.Webkit.WebView web => web.Url,
             TextView textView => textView.Text.Length == 0 ? null : textView.Text,
             _ => null,
         };
@@ -347,6 +365,11 @@ namespace Landatro.CSuite.AndroidHost
             if (view is EditText edit && edit.Hint != null) s.Append(" hint " + Quote(edit.Hint));
             if (view is RatingBar rating) s.Append(" rating " + rating.Rating.ToString(CultureInfo.InvariantCulture));
             else if (view is ProgressBar progress) s.Append(" progress " + progress.Progress);
+            if (view is Android.Webkit.WebView web && web.Page != null)
+            {
+                s.Append(" page " + Quote(web.Page));
+                foreach (var (text, url) in web.Links) s.Append(" link " + Quote(text) + " " + url);
+            }
             if (view is Spinner spinner) s.Append(" selected item " + spinner.SelectedItemPosition);
             if (view is Android.Support.V4.View.ViewPager pager) s.Append(" page " + pager.CurrentItem + " of " + (pager.Adapter?.Count ?? 0));
             if (view is Android.Support.Design.Widget.TabLayout tabs)

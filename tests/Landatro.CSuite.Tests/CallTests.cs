@@ -43,17 +43,6 @@ namespace Landatro.CSuite.Tests
             }
             var erin = app.SignIn("erin@initech.example", "erin-pass", "3");
             Eventually(() => RealmDatabase.GetFriend("fred", erin) != null);
-            using var fred = new HostPhone();
-            fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-            fred.Until("DashbaordActivity", 90);
-            // Connected, and the contacts stored: the new chat's picker lists Erin.
-            fred.Do("radial New Chat");
-            fred.Shows("TextView \"Erin Evans\"", 30);
-            fred.Do("back");
-            Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
-
-            app.Switch(erin);
             var dashboard = app.Ui.Run(() => new DashboardViewModel());
             // Erin calls Fred from the dashboard's contact picker: the dialing screen and the call's id.
             (DialingViewModel, string) Call(SelectionMode mode)
@@ -64,6 +53,26 @@ namespace Landatro.CSuite.Tests
                 Eventually(() => app.NavigatedTo("DialingPage", seen));
                 return (screen, (string)((object[])app.Args("DialingPage", seen)[1])[2]);
             }
+            // Fred's phone isn't on yet: the call is turned away at once and its screen closes.
+            var (unreachable, _) = Call(SelectionMode.OneToOneCall);
+            Eventually(() => app.Ui.Run(() => unreachable.IsCallScreenClose), 30);
+            Eventually(() => SharedUtils.CurrentCallState == CallState.Idle);
+
+            using var fred = new HostPhone();
+            fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
+                "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
+            fred.Until("DashbaordActivity", 90);
+            // Connected, and the contacts stored: the new chat's picker lists Erin.
+            fred.Do("radial New Chat");
+            fred.Shows("TextView \"Erin Evans\"", 30);
+            fred.Do("back");
+            Eventually(() => app.Store.DevicesOf("fred").Any(), 30);
+            // His devices screen shows his phone's platform and the version it registered with.
+            fred.Do("menu #1", "tap tv_devices");
+            fred.Shows("\"Android 1.", 30);
+            fred.Do("back", "back");
+
+            app.Switch(erin);
             var (dialing, sid) = Call(SelectionMode.OneToOneCall);
 
             fred.Until("IncomingCallActivity", 30);
