@@ -51,7 +51,7 @@ namespace Landatro.CSuite.Server
                     break;
                 case SendMessageRequestV2 r:
                     var targets = store.Groups.TryGetValue(r.ReceiverDeviceId ?? "", out var toGroup)
-                        ? store.Devices.Where(d => toGroup.Members.Contains(d.UserId) && d.DeviceId != me.DeviceId).ToList()
+                        ? store.Devices.Where(d => toGroup.Members.Contains(me.UserId) && toGroup.Members.Contains(d.UserId) && d.DeviceId != me.DeviceId).ToList()
                         : store.Devices.Where(d => d.DeviceId == r.ReceiverDeviceId).ToList();
                     senders[r.MessageToken] = me.DeviceId;
                     trackers[r.TrackId ?? ""] = me.UserId;

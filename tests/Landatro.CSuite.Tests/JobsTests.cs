@@ -190,6 +190,41 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
+        public void AMemberRemovedOrLeavingIsDroppedOnTheOtherPhones()
+        {
+            var name = "Trio " + Guid.NewGuid();
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new DashboardViewModel().CreateTitleCommand.Execute(new SelectedFriends(new List<SelectedFriendInfo>
+                { new SelectedFriendInfo(app.Bob, FriendType.Friend), new SelectedFriendInfo("carol", FriendType.Friend) }, SelectionMode.Group, name)));
+            Eventually(() => Group(app.Bob, name) != null && RealmDatabase.GetGroupParticipants(app.Bob, Group(app.Bob, name).UserId).Count == 3);
+            var group = Group(app.Bob, name).UserId;
+            bool Told(string account, string text) => RealmDatabase.GetInstance(account).All<Message>().Any(m => m.GroupId == group && m.Text == text);
+            app.Switch(app.Bob);
+            var bobsInfo = app.Ui.Run(() => { var vm = new GroupInfoViewModel { GroupId = group }; vm.OnAppearing(); return vm; });
+            Eventually(() => app.Ui.Run(() => bobsInfo.GroupFriends.Any(f => f.UserId == "carol")));
+
+            // Alice removes Carol: Bob's group info drops her and his chat tells of it.
+            app.Switch(app.Alice);
+            var info = app.Ui.Run(() => new GroupInfoViewModel { GroupId = group, SelectedGroupParticipants = new List<Friend> { RealmDatabase.GetFriend("carol", app.Alice) } });
+            app.Ui.Run(() => info.KickParticipantFromGroupCommand.Execute(null));
+            Eventually(() => app.Ui.Run(() => bobsInfo.GroupFriends.All(f => f.UserId != "carol")) && Told(app.Bob, "Alice Archer removed Carol Cooper"));
+
+            // Bob leaves: his phone says so and turns leaving off, Alice's drops him with the notice.
+            app.Switch(app.Bob);
+            app.Ui.Run(() => bobsInfo.LeaveFromGroupCommand.Execute(null));
+            Eventually(() => Told(app.Bob, "You left") && !app.Ui.Run(() => bobsInfo.IsDeleteEnabled));
+            Eventually(() => RealmDatabase.GetGroupParticipants(app.Alice, group).All(p => p.FriendId != app.Bob) && Told(app.Alice, "Bob Baker left "));
+            // What he sends to the group no longer reaches it (a message sent after it to Alice does).
+            var chat = app.Ui.Run(() => new ConversationViewModel(group) { Text = "after leaving", MessageType = MessageType.GroupMessage });
+            Eventually(() => app.Ui.Run(() => chat.Friend) != null);
+            app.Ui.Run(() => chat.SendMessageCommand.Execute(0));
+            Eventually(() => Told(app.Bob, "after leaving"));
+            var after = app.Send(app.Bob, app.Alice, "I left the trio", MessageType.Text);
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, after.MessageToken) != null);
+            Assert.False(Told(app.Alice, "after leaving"));
+        }
+
+        [Fact]
         public void AMemberMadeAdminHearsOfItAndCanBeKicked()
         {
             var group = CreateGroup("Quiz " + Guid.NewGuid());

@@ -991,9 +991,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                         switch (grpEvent.Type)
                         {
                             case ChangesType.Joined:
-                            case ChangesType.Exited:
                                 Context.ActorSelection("../localstorage").Tell(new SaveGroupParticipants(grpEvent));
                                 break;
+                            case ChangesType.Exited:
                             case ChangesType.Removed:
                             case ChangesType.Make_As_Admin:
                             case ChangesType.New_Admin:
@@ -1119,10 +1119,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                                     switch (evt1.Type)
                                     {
                                         case ChangesType.Joined:
-                                        case ChangesType.Exited:
                                             Context.ActorSelection("../localstorage")
                                                 .Tell(new SaveGroupParticipants(evt1));
                                             break;
+                                        case ChangesType.Exited:
                                         case ChangesType.Removed:
                                         case ChangesType.Make_As_Admin:
                                         case ChangesType.New_Admin:

@@ -351,13 +351,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                             {
                                 realmInstance.Remove(existedRecord);
                             });
-                            var friendInfo = RealmDatabase.GetFriend(leavegroupargs.LeftByUserId, _accountId);
-                            // The event text is always "You left", whoever LeftByUserId names. It
-                            // is written only when that user's Friend record exists.
-                            if (friendInfo != null)
-                            {
-                                SaveGroupEventMessage(leavegroupargs.GroupId, "You left", string.Empty, DateTimeOffset.UtcNow);
-                            }
+                            friends.Add(leavegroupargs.LeftByUserId);
+                            // The event text is always "You left", whoever LeftByUserId names.
+                            SaveGroupEventMessage(leavegroupargs.GroupId, "You left", string.Empty, DateTimeOffset.UtcNow);
                             var groupFriend = RealmDatabase.GetFriend(leavegroupargs.GroupId, _accountId);
                             if (groupFriend != null)
                             {

@@ -173,6 +173,31 @@ namespace Landatro.CSuite.SharedClient.Actors
                             }
 
                             break;
+
+                        // A member left or was removed: the row goes and the group's chat tells of it.
+                        case ChangesType.Exited:
+                        case ChangesType.Removed:
+                            foreach (var participant in response.GroupChangedNotification.Participants)
+                            {
+                                var groupparticipant = realm.All<GroupParticipants>().Where(f =>
+                                    f.GroupId == response.GroupChangedNotification.GroupId &&
+                                    f.FriendId == participant.UserId).SingleOrDefault();
+
+                                if (groupparticipant != null)
+                                {
+                                    realm.Write(() =>
+                                    {
+                                        realm.Remove(groupparticipant);
+                                    });
+                                    friends.Add(participant.UserId);
+                                    AddMessageToRecents(response.GroupChangedNotification, participant.UserId != _accountId ? participant.Name : "you", true);
+                                }
+                            }
+                            foreach (var actor in GroupInfoSubscribers)
+                            {
+                                actor.Tell(new UpdateGroupInfo(response.GroupChangedNotification.GroupId, Errors.Success, ChangesType.Remove, friends));
+                            }
+                            break;
                         case ChangesType.Delete:
                             foreach (var participant in response.GroupChangedNotification.Participants)
                             {
@@ -317,6 +342,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             break;
 
                         case ChangesType.Delete:
+                        case ChangesType.Exited:
                             // More than one participant is treated as the whole group being
                             // deleted. Exactly one is treated as a leave or a removal. An empty
                             // array makes Participants[0] throw, which the catch swallows, so no
