@@ -93,7 +93,7 @@ namespace Landatro.CSuite.Tests
         /// The app on the phone host, in its own process with its own data folder; what the user
         /// does goes to its standard input, what it shows comes back from its standard output.
         /// </summary>
-        sealed class HostPhone : IDisposable
+        internal sealed class HostPhone : IDisposable
         {
             readonly Process process;
             readonly ConcurrentQueue<string> output = new ConcurrentQueue<string>();

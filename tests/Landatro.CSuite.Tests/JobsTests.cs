@@ -429,7 +429,7 @@ namespace Landatro.CSuite.Tests
             var bobs = app.Ui.Run(() => new ConversationViewModel(group));
             Eventually(() => app.Ui.Run(() => bobs.Friend) != null);
             app.Ui.Run(() => bobs.LoadMessagesCommand.Execute(0));
-            Eventually(() => app.Ui.Run(() => bobs.Messages?.Any(m => m.Sender == app.Alice && m.Text == "rehearsal at 8")) == true);
+            Eventually(() => app.Ui.Run(() => bobs.Messages?.Any(m => m.Sender == app.Alice && m.SenderName == "Alice Archer" && m.Text == "rehearsal at 8")) == true);
         }
 
         [Fact]

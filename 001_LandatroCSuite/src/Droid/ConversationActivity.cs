@@ -3694,7 +3694,7 @@ namespace Landatro.CSuite.Droid
                     string[] contacts = selectedMessage.Text.Split(',');
                     replyMsg = contacts[0];
                 }
-                else if (selectedMessage.Type.HasFlag(MessageType.Text))
+                else if (selectedMessage.Type.HasFlag(MessageType.Text) || selectedMessage.Type.HasFlag(MessageType.Info))
                 {
                     replyMsg = selectedMessage.Text;
                 }

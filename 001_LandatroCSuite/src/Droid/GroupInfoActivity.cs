@@ -56,6 +56,10 @@ namespace Landatro.CSuite.Droid
             tvDeleteGroup = FindViewById<TextView>(Resource.Id.tv_delete_group);
 
             editGroupName.Text = RealmDatabase.GetFriend(viewModel.GroupId, ActorSystemRefs.ActiveAccount)?.DisplayName;
+            // Save follows the view model's check of the typed name against the group's name.
+            viewModel.Title = editGroupName.Text;
+            saveButton.Enabled = viewModel.SaveEnabled;
+            editGroupName.TextChanged += (sender, e) => viewModel.EditGroupName = editGroupName.Text;
             adapter = new TextListAdapter<Friend>(this, viewModel.GroupFriends, member => member.DisplayName + (viewModel.IsGroupAdmin(viewModel.GroupId, member.UserId) ? " (admin)" : ""));
             membersListView.Adapter = adapter;
             membersListView.ItemClick += MembersListView_ItemClick;
@@ -148,7 +152,11 @@ namespace Landatro.CSuite.Droid
                         adapter.Items = viewModel.GroupFriends;
                         break;
                     case nameof(GroupInfoViewModel.NewGroupName):
+                        viewModel.Title = viewModel.NewGroupName;
                         editGroupName.Text = viewModel.NewGroupName;
+                        break;
+                    case GroupInfoViewModel.SaveEnabledPropertyName:
+                        saveButton.Enabled = viewModel.SaveEnabled;
                         break;
                     case nameof(GroupInfoViewModel.IsDeleteEnabled):
                         tvLeaveGroup.Enabled = viewModel.IsDeleteEnabled;

@@ -396,6 +396,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     }
 
                     msg.Sender = message.MessageItem.SenderId;
+                    msg.SenderName = RealmDatabase.GetFriend(message.MessageItem.SenderId, _accountId)?.DisplayName;
                     msg.Text = message.MessageItem.Text;
                     msg.MessageToken = message.MessageItem.MessageToken;
                     msg.CreatedAt = message.MessageItem.CreatedAt;
