@@ -44,7 +44,7 @@ namespace Landatro.CSuite.Tests
             gina.Shows("ivtag ImageView gone", 30, from: "menu_item_UnTag", whole: true);
 
             // A voice message recorded in the chat reaches Hank; its row plays it and pauses it.
-            gina.Do("radial Audio", "tap iv_start_voice_record", "wait 4", "tap iv_start_voice_record", "wait 1", "tap iv_send_recorded_voice");
+            gina.Do("radial Audio", "tap iv_start_voice_record", "wait 10", "tap iv_start_voice_record", "wait 1", "tap iv_send_recorded_voice");
             Eventually(() => RealmDatabase.GetMessages("gina", hank).ToList().Any(m => m.Type.HasFlag(MessageType.Audio) && File.Exists(SharedUtils.GetFileAbsolutePath(m, hank))), 60);
             gina.Do("tap conversation_recycler_view 1");
             gina.Shows("tb_play_pause ToggleButton checked", 30, from: "tap conversation_recycler_view 1", whole: true);
