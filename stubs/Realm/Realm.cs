@@ -1,7 +1,7 @@
 // Stand-in for Realm .NET (not served on NuGet): a small embedded object store with only the members
-// the project calls. Every Realm of one file shares one live store (RealmStore.cs), so an object is
-// the same instance wherever it is read; a write transaction belongs to the store and the thread that
-// began it, as with Realm's per-thread instances.
+// the project calls. Every Realm of one file shares one live store (RealmStore.cs), so a write
+// committed through one object is seen through every object of its row; a write transaction belongs
+// to the store and the thread that began it, as with Realm's per-thread instances.
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -32,7 +32,7 @@ namespace Realms
         /// <summary>True while this thread holds a write transaction on this file.</summary>
         public bool IsInTransaction => store.IsInTransaction;
 
-        /// <summary>A live query: each run sees the objects of T as they are then.</summary>
+        /// <summary>A live query: each run sees the objects of T as they are then, each a fresh object.</summary>
         public IQueryable<T> All<T>() where T : RealmObject
         {
             return store.All<T>();

@@ -1,6 +1,9 @@
 // Stand-in for the storage engine of Realm .NET (not served on NuGet). One live store per file: the
-// managed objects of each type in memory, written on every commit as JSON (encrypted with AES-GCM
-// under a key hashed from the configuration's EncryptionKey when one is set).
+// rows of each type in memory as objects of the store's own, written on every commit as JSON
+// (encrypted with AES-GCM under a key hashed from the configuration's EncryptionKey when one is set).
+// As Realm does, a query or Find hands out a fresh object for each row, with [Ignored] members at
+// their defaults; it stays live: what is written to it reaches the row when the transaction commits
+// (or runs a query), and it takes the row's values after each commit.
 // What is stored of an object is what Realm stores: its automatic properties with a getter and a
 // setter of any visibility, getter-only IList<T> properties and [WovenProperty] properties, less
 // [Ignored] ones. A property holding a RealmObject or an IList of them is kept as ids of objects
@@ -11,6 +14,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -138,6 +142,7 @@ namespace Realms
                 {
                     var obj = (RealmObject)Activator.CreateInstance(type, true);
                     obj.Store = this;
+                    obj.Row = obj;
                     obj.Id = (long)json["$id"];
                     byId[obj.Id] = obj;
                     list.Add(obj);
@@ -172,20 +177,129 @@ namespace Realms
 
         internal IQueryable<T> All<T>() where T : RealmObject
         {
-            return new RealmQuery<T>(this, Live<T>());
+            return new RealmQuery<T>(this, null);
         }
 
-        IEnumerable<T> Live<T>() where T : RealmObject
+        /// <summary>The rows a query runs over, as they are now (with this thread's writes when it writes).</summary>
+        internal IQueryable<T> Rows<T>()
         {
-            T[] items;
             lock (sync)
             {
-                items = ListOf(typeof(T)).Cast<T>().ToArray();
+                if (IsInTransaction)
+                {
+                    Gather();
+                }
+                return ListOf(typeof(T)).Cast<T>().ToArray().AsQueryable();
             }
-            foreach (var item in items)
+        }
+
+        /// <summary>What a query gives: a row as a fresh object of its own, anything else as it is.</summary>
+        internal object Hand(object result)
+        {
+            if (result is RealmObject row && row.Store == this && ReferenceEquals(row.Row, row))
             {
-                yield return item;
+                lock (sync)
+                {
+                    return Show(row);
+                }
             }
+            return result;
+        }
+
+        RealmObject Show(RealmObject row)
+        {
+            var obj = (RealmObject)Activator.CreateInstance(row.GetType(), true);
+            obj.Store = this;
+            obj.Id = row.Id;
+            obj.Row = row;
+            Take(obj);
+            (row.Shown ??= new List<WeakReference<RealmObject>>()).Add(new WeakReference<RealmObject>(obj));
+            return obj;
+        }
+
+        /// <summary>The object takes its row's stored values; its links are fresh objects too.</summary>
+        void Take(RealmObject obj)
+        {
+            foreach (var property in SchemaOf(obj.GetType()).Properties)
+            {
+                object value = property.Info.GetValue(obj.Row);
+                if (property.IsLink)
+                {
+                    value = value == null ? null : Show(((RealmObject)value).Row);
+                }
+                else if (property.ItemIsLink)
+                {
+                    value = ((IEnumerable)value ?? Array.Empty<object>()).Cast<RealmObject>().Select(item => Show(item.Row)).ToList();
+                }
+                property.Set(obj, value);
+            }
+            obj.Seen = Values(obj.Row);
+        }
+
+        /// <summary>The stored values of an object, a link as its row.</summary>
+        static object[] Values(RealmObject obj)
+        {
+            return SchemaOf(obj.GetType()).Properties.Select(property =>
+            {
+                object value = property.Info.GetValue(obj);
+                if (property.IsLink)
+                {
+                    return ((RealmObject)value)?.Row ?? value;
+                }
+                if (property.ItemType != null)
+                {
+                    return ((IEnumerable)value ?? Array.Empty<object>()).Cast<object>().Select(item => property.ItemIsLink ? ((RealmObject)item).Row ?? item : item).ToArray();
+                }
+                return value;
+            }).ToArray();
+        }
+
+        /// <summary>Values written to the objects handed out go to their rows, which the other objects of the row then take.</summary>
+        void Gather()
+        {
+            foreach (var row in live.Values.SelectMany(l => l))
+            {
+                if (row.Shown == null)
+                {
+                    continue;
+                }
+                row.Shown.RemoveAll(w => !w.TryGetTarget(out _));
+                var properties = SchemaOf(row.GetType()).Properties;
+                bool changed = false;
+                foreach (var weak in row.Shown)
+                {
+                    if (!weak.TryGetTarget(out var obj))
+                    {
+                        continue;
+                    }
+                    var values = Values(obj);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        if (values[i] is object[] items ? !items.SequenceEqual((object[])obj.Seen[i]) : !Equals(values[i], obj.Seen[i]))
+                        {
+                            properties[i].Set(row, values[i]);
+                            changed = true;
+                        }
+                    }
+                }
+                if (changed)
+                {
+                    Shown(row).ForEach(Take);
+                }
+            }
+        }
+
+        static List<RealmObject> Shown(RealmObject row)
+        {
+            var objects = new List<RealmObject>();
+            foreach (var weak in row.Shown ?? new List<WeakReference<RealmObject>>())
+            {
+                if (weak.TryGetTarget(out var obj))
+                {
+                    objects.Add(obj);
+                }
+            }
+            return objects;
         }
 
         internal T Find<T>(string primaryKey) where T : RealmObject
@@ -197,7 +311,12 @@ namespace Realms
             }
             lock (sync)
             {
-                return (T)FindByKey(typeof(T), schema, primaryKey);
+                if (IsInTransaction)
+                {
+                    Gather();
+                }
+                var row = FindByKey(typeof(T), schema, primaryKey);
+                return row == null ? null : (T)Show(row);
             }
         }
 
@@ -267,7 +386,7 @@ namespace Realms
             EnsureInTransaction();
             lock (sync)
             {
-                return Manage(obj, update);
+                return obj.Store == this ? obj : Manage(obj, update);
             }
         }
 
@@ -280,9 +399,10 @@ namespace Realms
                 {
                     throw new InvalidOperationException("Cannot remove an object that is not managed by this realm.");
                 }
-                ListOf(obj.GetType()).Remove(obj);
-                obj.Store = null;
-                Unlink(new HashSet<RealmObject>(ReferenceEqualityComparer.Instance) { obj });
+                var row = obj.Row;
+                ListOf(row.GetType()).Remove(row);
+                Drop(row);
+                Unlink(new HashSet<RealmObject>(ReferenceEqualityComparer.Instance) { row });
             }
         }
 
@@ -296,7 +416,7 @@ namespace Realms
                 list.Clear();
                 foreach (var obj in removed)
                 {
-                    obj.Store = null;
+                    Drop(obj);
                 }
                 Unlink(removed);
             }
@@ -314,11 +434,18 @@ namespace Realms
             }
         }
 
+        /// <summary>A removed row's objects are no longer managed.</summary>
+        static void Drop(RealmObject row)
+        {
+            row.Store = null;
+            Shown(row).ForEach(obj => obj.Store = null);
+        }
+
         RealmObject Manage(RealmObject obj, bool update)
         {
             if (obj.Store == this)
             {
-                return obj;
+                return obj.Row;
             }
             if (obj.Store != null)
             {
@@ -345,6 +472,7 @@ namespace Realms
                 }
             }
             obj.Store = this;
+            obj.Row = obj;
             obj.Id = ++nextId;
             ListOf(type).Add(obj);
             ManageLinks(obj);
@@ -359,7 +487,7 @@ namespace Realms
                 if (property.IsLink)
                 {
                     var target = (RealmObject)property.Info.GetValue(obj);
-                    if (target != null && target.Store != this)
+                    if (target != null && !ReferenceEquals(target.Row, target))
                     {
                         property.Set(obj, Manage(target, true));
                     }
@@ -372,7 +500,7 @@ namespace Realms
                         for (int i = 0; i < list.Count; i++)
                         {
                             var item = (RealmObject)list[i];
-                            if (item.Store != this)
+                            if (!ReferenceEquals(item.Row, item))
                             {
                                 list[i] = Manage(item, true);
                             }
@@ -421,6 +549,7 @@ namespace Realms
 
         void Commit(List<(RealmObject, string)> changedProperties, HashSet<Type> changedTypes)
         {
+            Gather();
             // Values set on managed objects may link objects that are not managed yet.
             foreach (var obj in live.Values.SelectMany(l => l).ToList())
             {
@@ -435,13 +564,19 @@ namespace Realms
                     changedTypes.Add(entry.Key.GetType());
                     continue;
                 }
+                var shown = Shown(entry.Key);
                 foreach (var property in entry.Value.Properties())
                 {
                     if (!JToken.DeepEquals(property.Value, before[property.Name]))
                     {
                         changedProperties.Add((entry.Key, property.Name));
+                        shown.ForEach(obj => changedProperties.Add((obj, property.Name)));
                         changedTypes.Add(entry.Key.GetType());
                     }
+                }
+                if (!JToken.DeepEquals(entry.Value, before))
+                {
+                    shown.ForEach(Take);
                 }
             }
             foreach (var removed in previous.Keys)
@@ -466,6 +601,10 @@ namespace Realms
             {
                 entry.Key.Store = this;
                 Populate(entry.Key, entry.Value, byId);
+            }
+            foreach (var row in committed.Keys)
+            {
+                Shown(row).ForEach(Take);
             }
         }
 
@@ -725,14 +864,59 @@ namespace Realms
         }
     }
 
-    /// <summary>The root of a realm query: LINQ runs over the live objects, and AsRealmCollection finds the store from it.</summary>
-    internal sealed class RealmQuery<T> : EnumerableQuery<T>
+    /// <summary>
+    /// A realm query: LINQ runs over the rows as they are when it runs, and each row it gives is
+    /// handed out as a fresh object. AsRealmCollection finds the store from its root.
+    /// </summary>
+    internal sealed class RealmQuery<T> : IOrderedQueryable<T>, IQueryProvider
     {
         internal readonly RealmStore Store;
 
-        internal RealmQuery(RealmStore store, IEnumerable<T> live) : base(live)
+        internal RealmQuery(RealmStore store, Expression expression)
         {
             Store = store;
+            Expression = expression ?? Expression.Constant(this);
+        }
+
+        public Type ElementType => typeof(T);
+
+        public Expression Expression { get; }
+
+        public IQueryProvider Provider => this;
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            foreach (var item in new EnumerableQuery<T>(new RowsOf().Visit(Expression)))
+            {
+                yield return (T)Store.Hand(item);
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public IQueryable<TElement> CreateQuery<TElement>(Expression expression) => new RealmQuery<TElement>(Store, expression);
+
+        public IQueryable CreateQuery(Expression expression) => (IQueryable)Activator.CreateInstance(typeof(RealmQuery<>).MakeGenericType(expression.Type.GetGenericArguments()[0]), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { Store, expression }, null);
+
+        public TResult Execute<TResult>(Expression expression) => (TResult)Store.Hand(((IQueryProvider)new EnumerableQuery<T>(Array.Empty<T>())).Execute<TResult>(new RowsOf().Visit(expression)));
+
+        public object Execute(Expression expression) => Store.Hand(((IQueryProvider)new EnumerableQuery<T>(Array.Empty<T>())).Execute(new RowsOf().Visit(expression)));
+
+        internal IQueryable<T> Rows() => Store.Rows<T>();
+
+        /// <summary>Puts the rows of each query root in its place.</summary>
+        sealed class RowsOf : ExpressionVisitor
+        {
+            protected override Expression VisitConstant(ConstantExpression node)
+            {
+                var type = node.Value?.GetType();
+                if (type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(RealmQuery<>) && node.Value is IQueryable root && root.Expression == node)
+                {
+                    var rows = type.GetMethod(nameof(Rows), BindingFlags.Instance | BindingFlags.NonPublic).Invoke(node.Value, null);
+                    return Expression.Constant(rows, typeof(IQueryable<>).MakeGenericType(root.ElementType));
+                }
+                return node;
+            }
         }
     }
 }
