@@ -93,19 +93,23 @@ namespace Landatro.CSuite.Tests
         /// The app on the phone host, in its own process with its own data folder; what the user
         /// does goes to its standard input, what it shows comes back from its standard output.
         /// </summary>
-        sealed class HostPhone : IDisposable
+        internal sealed class HostPhone : IDisposable
         {
             readonly Process process;
             readonly ConcurrentQueue<string> output = new ConcurrentQueue<string>();
+            /// <summary>The phone's data folder, for a later start on the same phone.</summary>
+            public readonly string Data;
 
-            public HostPhone()
+            public HostPhone(string data = null, params string[] arguments)
             {
-                var data = Path.Combine(Path.GetTempPath(), "landatro-phone-" + Guid.NewGuid().ToString("N"));
+                Data = data ?? Path.Combine(Path.GetTempPath(), "landatro-phone-" + Guid.NewGuid().ToString("N"));
                 var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
                 // With this assembly's dependencies, which are the ones copied beside the host.
                 foreach (var argument in new[] { "exec", "--depsfile", "Landatro.CSuite.Tests.deps.json", "--runtimeconfig", "Landatro.CSuite.Tests.runtimeconfig.json", "Landatro.CSuite.AndroidHost.dll" })
                     start.ArgumentList.Add(argument.EndsWith(".json") || argument.EndsWith(".dll") ? Path.Combine(AppContext.BaseDirectory, argument) : argument);
-                start.ArgumentList.Add(data);
+                start.ArgumentList.Add(Data);
+                foreach (var argument in arguments)
+                    start.ArgumentList.Add(argument);
                 process = Process.Start(start);
                 process.OutputDataReceived += (_, e) => output.Enqueue(e.Data ?? "");
                 process.BeginOutputReadLine();

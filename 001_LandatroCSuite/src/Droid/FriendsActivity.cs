@@ -76,14 +76,14 @@ namespace Landatro.CSuite.Droid
             object[] parameters = LandatroApplication.NavigationService.GetAndRemoveParameter<object[]>(Intent);
             if (parameters != null)
             {
-                if((SelectionMode)parameters[1] == SelectionMode.StartChat)
+                if((SelectionMode)parameters[1] == SelectionMode.StartChat || (SelectionMode)parameters[1] == SelectionMode.AddGroupContacts)
                 {
-                    // In StartChat mode these are the people already in the chat. Further down
-                    // they cannot be deselected.
+                    // In StartChat mode these are the people already in the chat, in
+                    // AddGroupContacts the group's members. Further down they cannot be deselected.
                     existingFriendList = parameters[2] as List<Friend>;
                     if (parameters[0] != null)
                         parent = parameters[0] as IActorRef;
-                    mode = SelectionMode.StartChat;
+                    mode = (SelectionMode)parameters[1];
                 }
                 else if ((SelectionMode)parameters[1] == SelectionMode.GroupCall)
                 {
@@ -407,6 +407,8 @@ namespace Landatro.CSuite.Droid
                     case SelectionMode.GroupAudioCall:
                     case SelectionMode.GroupCall:
                     case SelectionMode.StartChat:
+                    case SelectionMode.ShareContentContact:
+                    case SelectionMode.AddGroupContacts:
                         {
                             if (item != null)
                             {
@@ -435,7 +437,7 @@ namespace Landatro.CSuite.Droid
                                 }
                                 else
                                 {
-                                    if (mode == SelectionMode.StartChat)
+                                    if (mode == SelectionMode.StartChat || mode == SelectionMode.AddGroupContacts)
                                     {
                                         if (viewModel.ExistedFriendList != null)
                                         {
@@ -565,8 +567,8 @@ namespace Landatro.CSuite.Droid
                                 {
                                     SelectedFriends ack = new SelectedFriends(viewModel.SelectedFriendInfoList, viewModel.SelectionMode, "");
                                     viewModel.SelectionDoneCommand.Execute(ack);
-                                    // With exactly one recipient, the screen goes on into that
-                                    // chat instead of closing. With several, it just closes.
+                                    // With exactly one recipient, that chat opens as well. The
+                                    // screen closes either way.
                                     if (viewModel.SelectedFriendInfoList.Count == 1)
                                     {
                                        foreach (SelectedFriendInfo friend in viewModel.SelectedFriendInfoList)
@@ -574,10 +576,7 @@ namespace Landatro.CSuite.Droid
                                             viewModel.ForwardMsgChatConversationCommand.Execute(friend.FriendId);
                                        }
                                     }
-                                    else
-                                    {
-                                       Finish();
-                                    }
+                                    Finish();
                                 }
                                 else
                                 {
@@ -585,6 +584,8 @@ namespace Landatro.CSuite.Droid
                                 }
                                 break;
                             case SelectionMode.StartChat:
+                            case SelectionMode.ShareContentContact:
+                            case SelectionMode.AddGroupContacts:
                                 if (viewModel.SelectedFriendInfoList.Count > 0)
                                 {
                                     SelectedFriends ack = new SelectedFriends(viewModel.SelectedFriendInfoList, viewModel.SelectionMode, "");

@@ -129,10 +129,10 @@ namespace Landatro.CSuite.Droid
             if (friend == null)
                 return false;
             // A case-insensitive substring match; an empty filter matches every name. Only the
-            // four listed friend types are ever shown.
+            // four listed friend types are shown, but a share lists its groups too.
             if (friend.DisplayName.ToLower().Contains(filter.ToLower()))
             {
-                if (friend.FriendType == FriendType.Friend || friend.FriendType == FriendType.Recents || friend.FriendType == FriendType.Favorite || friend.FriendType == FriendType.Missed)
+                if (friend.FriendType == FriendType.Friend || friend.FriendType == FriendType.Recents || friend.FriendType == FriendType.Favorite || friend.FriendType == FriendType.Missed || _viewModel.SelectionMode == SelectionMode.ShareContentContact)
                 {
                     return true;
                 }

@@ -211,6 +211,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                             ActorSystemRefs.VoipCallManagerActor.Tell(new MakeCall(selectedFriends, groupNames, false, VoiceCallType.GroupCall, voiceUserId, groupNames, callsId, ActorSystemRefs.ActiveAccount,groupId));
                             break;
                         case SelectionMode.SendData:
+                        case SelectionMode.ShareContentContact:
                             // Each recipient gets its own message or its own copy of the file.
                             // Unknown friends and empty shared content are skipped without any
                             // notice.

@@ -85,6 +85,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 						case SelectionMode.Forward:
 						case SelectionMode.GroupInvite:
 						case SelectionMode.GroupRemove:
+						case SelectionMode.ShareContentContact:
 							friends = RealmDatabase.GetFriends(ActorSystemRefs.ActiveAccount)
 								.Where(i => i.UserId != ActorSystemRefs.ActiveAccount && i.IsGroupDeleted == false)
 								.OrderBy(x => x.DisplayName);
@@ -150,6 +151,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 						case SelectionMode.StartVoipCall:
 						case SelectionMode.GroupCall:
 						case SelectionMode.Broadcast:
+						case SelectionMode.AddGroupContacts:
 							friends = RealmDatabase.GetFriends(ActorSystemRefs.ActiveAccount)
 								.Where(i => i.UserId != ActorSystemRefs.ActiveAccount && i._friendType == 0 && i.IsGroupDeleted == false)
 								.OrderBy(x => x.DisplayName);
@@ -161,7 +163,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 								friendList.Remove(supportUser1);
 							}
 							_viewModel.FriendsList = new ObservableCollection<Friend>(friendList);
-							if (_viewModel.SelectionMode == SelectionMode.FriendSelection)
+							if (_viewModel.SelectionMode == SelectionMode.FriendSelection || _viewModel.SelectionMode == SelectionMode.AddGroupContacts)
 							{
 								// Runs after FriendsList is assigned, because the filter works on
 								// the list that was just set.

@@ -139,9 +139,9 @@ namespace Landatro.CSuite.SharedClient.ViewModels
     }
 
     /// <summary>
-    /// Rules: ForwardMessage is always enabled; GroupCall needs at least one pick; any mode is
-    /// enabled with two or more. For example, one pick in GroupCall enables Done, but one pick in
-    /// other modes does not.
+    /// Rules: ForwardMessage is always enabled; GroupCall, a share and adding group members need at
+    /// least one pick; any mode is enabled with two or more. For example, one pick in GroupCall
+    /// enables Done, but one pick in other modes does not.
     /// </summary>
     public bool CheckDoneEnabled(Core.SelectionMode mode)
     {
@@ -150,7 +150,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         // SelectedFriendInfoList stays null until the first pick; the NullReferenceException is
         // caught and reported as false, and DoneEnabled is left unchanged.
         if (SelectedFriendInfoList.Count >= 2 || mode == Core.SelectionMode.ForwardMessage ||
-            (mode == Core.SelectionMode.GroupCall && SelectedFriendInfoList.Count >= 1))
+            ((mode == Core.SelectionMode.GroupCall || mode == Core.SelectionMode.ShareContentContact || mode == Core.SelectionMode.AddGroupContacts) && SelectedFriendInfoList.Count >= 1))
         {
           DoneEnabled = true;
         }
