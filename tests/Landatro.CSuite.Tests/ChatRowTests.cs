@@ -8,7 +8,7 @@ using static Landatro.CSuite.Tests.Backend;
 namespace Landatro.CSuite.Tests
 {
     /// <summary>
-    /// The chat's rows as the phone shows them: Gina on the phone host (as in CallTests), Hank on
+    /// The chat's rows as the phone shows them: Nina on the phone host (as in CallTests), Otto on
     /// this phone.
     /// </summary>
     [Collection("Backend")]
@@ -23,33 +23,35 @@ namespace Landatro.CSuite.Tests
         {
             lock (app.Store)
             {
-                app.Store.Tenants.Add(new Server.Tenant { Id = 4, Name = "Hooli" });
-                app.Store.Users.Add(new Server.User { UserId = "gina", Email = "gina@hooli.example", Password = "gina-pass", DisplayName = "Gina Green", TenantId = 4, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e4001", VoicePassword = "v-gina" });
-                app.Store.Users.Add(new Server.User { UserId = "hank", Email = "hank@hooli.example", Password = "hank-pass", DisplayName = "Hank Hill", TenantId = 4, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e4002", VoicePassword = "v-hank" });
+                app.Store.Tenants.Add(new Server.Tenant { Id = 5, Name = "Initech" });
+                app.Store.Users.Add(new Server.User { UserId = "nina", Email = "nina@initech.example", Password = "nina-pass", DisplayName = "Nina North", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5001", VoicePassword = "v-nina" });
+                app.Store.Users.Add(new Server.User { UserId = "otto", Email = "otto@initech.example", Password = "otto-pass", DisplayName = "Otto Oak", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5002", VoicePassword = "v-otto" });
             }
-            var hank = app.SignIn("hank@hooli.example", "hank-pass", "4");
-            using var gina = new CallTests.HostPhone();
-            gina.Do("tap btnstarted", "tap btnenterprise", "type edemail gina@hooli.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                "type edpassword gina-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-            gina.Until("DashbaordActivity", 90);
-            gina.Do("radial New Chat");
-            gina.Shows("TextView \"Hank Hill\"", 30);
-            gina.Do("tap rvguest_users 0");
-            app.Send(hank, "gina", "tag me", MessageType.Text);
-            gina.Shows("TextView \"tag me\"", 30);
+            var otto = app.SignIn("otto@initech.example", "otto-pass", "5");
+            using var nina = new CallTests.HostPhone();
+            nina.Do("tap btnstarted", "tap btnenterprise", "type edemail nina@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
+                "type edpassword nina-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
+            nina.Until("DashbaordActivity", 90);
+            nina.Do("radial New Chat");
+            nina.Shows("TextView \"Otto Oak\"", 30);
+            nina.Do("tap rvguest_users 0");
+            // Otto's message goes to the phones his contacts list for Nina.
+            Eventually(() => RealmDatabase.GetDevices("nina", otto).Any(), 30);
+            app.Send(otto, "nina", "tag me", MessageType.Text);
+            nina.Shows("TextView \"tag me\"", 30);
 
-            gina.Do("long conversation_recycler_view 0", "menu menu_item_Tag");
-            gina.Shows("ivtag ImageView", 30, from: "menu_item_Tag", whole: true);
-            gina.Do("long conversation_recycler_view 0", "menu menu_item_UnTag");
-            gina.Shows("ivtag ImageView gone", 30, from: "menu_item_UnTag", whole: true);
+            nina.Do("long conversation_recycler_view 0", "menu menu_item_Tag");
+            nina.Shows("ivtag ImageView", 30, from: "menu_item_Tag", whole: true);
+            nina.Do("long conversation_recycler_view 0", "menu menu_item_UnTag");
+            nina.Shows("ivtag ImageView gone", 30, from: "menu_item_UnTag", whole: true);
 
-            // A voice message recorded in the chat reaches Hank; its row plays it and pauses it.
-            gina.Do("radial Audio", "tap iv_start_voice_record", "wait 10", "tap iv_start_voice_record", "wait 1", "tap iv_send_recorded_voice");
-            Eventually(() => RealmDatabase.GetMessages("gina", hank).ToList().Any(m => m.Type.HasFlag(MessageType.Audio) && File.Exists(SharedUtils.GetFileAbsolutePath(m, hank))), 60);
-            gina.Do("tap conversation_recycler_view 1");
-            gina.Shows("tb_play_pause ToggleButton checked", 30, from: "tap conversation_recycler_view 1", whole: true);
-            gina.Do("tap conversation_recycler_view 1 tb_play_pause");
-            gina.Shows("tb_play_pause ToggleButton unchecked", 30, from: "1 tb_play_pause", whole: true);
+            // A voice message recorded in the chat reaches Otto; its row plays it and pauses it.
+            nina.Do("radial Audio", "tap iv_start_voice_record", "wait 10", "tap iv_start_voice_record", "wait 1", "tap iv_send_recorded_voice");
+            Eventually(() => RealmDatabase.GetMessages("nina", otto).ToList().Any(m => m.Type.HasFlag(MessageType.Audio) && File.Exists(SharedUtils.GetFileAbsolutePath(m, otto))), 60);
+            nina.Do("tap conversation_recycler_view 1");
+            nina.Shows("tb_play_pause ToggleButton checked", 30, from: "tap conversation_recycler_view 1", whole: true);
+            nina.Do("tap conversation_recycler_view 1 tb_play_pause");
+            nina.Shows("tb_play_pause ToggleButton unchecked", 30, from: "1 tb_play_pause", whole: true);
         }
     }
 }

@@ -27,11 +27,11 @@ namespace Landatro.CSuite.Tests
         {
             lock (app.Store)
             {
-                app.Store.Tenants.Add(new Server.Tenant { Id = 4, Name = "Umbrella" });
+                app.Store.Tenants.Add(new Server.Tenant { Id = 6, Name = "Umbrella" });
                 foreach (var (id, name) in new[] { ("gina", "Gina Grant"), ("hank", "Hank Hill"), ("ivy", "Ivy Irwin"), ("jack", "Jack Jones") })
-                    app.Store.Users.Add(new Server.User { UserId = id, Email = id + "@umbrella.example", Password = id + "-pass", DisplayName = name, TenantId = 4, Licence = "valid", DeviceLimit = 3 });
+                    app.Store.Users.Add(new Server.User { UserId = id, Email = id + "@umbrella.example", Password = id + "-pass", DisplayName = name, TenantId = 6, Licence = "valid", DeviceLimit = 3 });
             }
-            var hank = app.SignIn("hank@umbrella.example", "hank-pass", "4");
+            var hank = app.SignIn("hank@umbrella.example", "hank-pass", "6");
             string data, club;
             using (var gina = new HostPhone())
             {
@@ -44,6 +44,7 @@ namespace Landatro.CSuite.Tests
                 gina.Do("back");
 
                 // Hank's message, forwarded back to him twice from the chat (the picker lists him under Recent chats).
+                Eventually(() => RealmDatabase.GetDevices("gina", hank).Any(), 30);
                 app.Send(hank, "gina", "pass it on", MessageType.Text);
                 gina.Shows("Hank Hill: pass it on", 30);
                 gina.Do("tap recentsListView 0");
