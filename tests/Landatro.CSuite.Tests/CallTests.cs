@@ -59,9 +59,7 @@ namespace Landatro.CSuite.Tests
             Eventually(() => SharedUtils.CurrentCallState == CallState.Idle);
 
             using var fred = new HostPhone();
-            fred.Do("tap btnstarted", "tap btnenterprise", "type edemail fred@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                "type edpassword fred-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-            fred.Until("DashbaordActivity", 90);
+            fred.SignIn("fred@initech.example", "fred-pass", app.RestUrl);
             // Connected, and the contacts stored: the new chat's picker lists Erin.
             fred.Do("radial New Chat");
             fred.Shows("TextView \"Erin Evans\"", 30);
@@ -128,6 +126,14 @@ namespace Landatro.CSuite.Tests
             {
                 foreach (var command in commands)
                     process.StandardInput.WriteLine(command);
+            }
+
+            /// <summary>Signs in through the screens, as a new user does, on the server at the URL.</summary>
+            public void SignIn(string email, string password, string url)
+            {
+                Do("tap btnstarted", "tap btnenterprise", $"type edemail {email}", $"type edurl {url}", "tap btn_continue",
+                    $"type edpassword {password}", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
+                Until("DashbaordActivity", 90);
             }
 
             /// <summary>Waits until a line the phone printed (after the line holding <paramref name="from"/>) holds the text.</summary>

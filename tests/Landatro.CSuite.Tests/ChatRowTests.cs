@@ -23,15 +23,13 @@ namespace Landatro.CSuite.Tests
         {
             lock (app.Store)
             {
-                app.Store.Tenants.Add(new Server.Tenant { Id = 5, Name = "Initech" });
-                app.Store.Users.Add(new Server.User { UserId = "nina", Email = "nina@initech.example", Password = "nina-pass", DisplayName = "Nina North", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5001", VoicePassword = "v-nina" });
-                app.Store.Users.Add(new Server.User { UserId = "otto", Email = "otto@initech.example", Password = "otto-pass", DisplayName = "Otto Oak", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5002", VoicePassword = "v-otto" });
+                app.Store.Tenants.Add(new Server.Tenant { Id = 5, Name = "Stark" });
+                app.Store.Users.Add(new Server.User { UserId = "nina", Email = "nina@stark.example", Password = "nina-pass", DisplayName = "Nina North", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5001", VoicePassword = "v-nina" });
+                app.Store.Users.Add(new Server.User { UserId = "otto", Email = "otto@stark.example", Password = "otto-pass", DisplayName = "Otto Oak", TenantId = 5, Licence = "valid", DeviceLimit = 3, VoiceNumber = "e5002", VoicePassword = "v-otto" });
             }
-            var otto = app.SignIn("otto@initech.example", "otto-pass", "5");
+            var otto = app.SignIn("otto@stark.example", "otto-pass", "5");
             using var nina = new CallTests.HostPhone();
-            nina.Do("tap btnstarted", "tap btnenterprise", "type edemail nina@initech.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                "type edpassword nina-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-            nina.Until("DashbaordActivity", 90);
+            nina.SignIn("nina@stark.example", "nina-pass", app.RestUrl);
             nina.Do("radial New Chat");
             nina.Shows("TextView \"Otto Oak\"", 30);
             nina.Do("tap rvguest_users 0");

@@ -32,9 +32,7 @@ namespace Landatro.CSuite.Tests
             }
             var hana = app.SignIn("hana@hooli.example", "hana-pass", "4");
             using var ivan = new CallTests.HostPhone();
-            ivan.Do("tap btnstarted", "tap btnenterprise", "type edemail ivan@hooli.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                "type edpassword ivan-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-            ivan.Until("DashbaordActivity", 90);
+            ivan.SignIn("ivan@hooli.example", "ivan-pass", app.RestUrl);
             // Connected, and the contacts stored: the new chat's picker lists Hana.
             ivan.Do("radial New Chat");
             ivan.Shows("TextView \"Hana Hill\"", 30);

@@ -35,9 +35,7 @@ namespace Landatro.CSuite.Tests
             string data, club;
             using (var gina = new HostPhone())
             {
-                gina.Do("tap btnstarted", "tap btnenterprise", "type edemail gina@umbrella.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                    "type edpassword gina-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
-                gina.Until("DashbaordActivity", 90);
+                gina.SignIn("gina@umbrella.example", "gina-pass", app.RestUrl);
                 // Connected, and the contacts stored: the new chat's picker lists Hank.
                 gina.Do("radial New Chat");
                 gina.Shows("TextView \"Hank Hill\"", 30);
