@@ -101,7 +101,7 @@ namespace Landatro.CSuite.AndroidHost
                     case "enter": AndroidDevice.PressEnter(Find(Arg(words, 1))); break;
                     case "drag": AndroidDevice.Drag(Find(Arg(words, 1)), words.Skip(2).Select(w => (float)Number(w)).ToArray()); break;
                     case "button": AndroidDevice.TapDialogButton(TopDialog(), ButtonNumber(Arg(words, 1))); break;
-                    case "menu": AndroidDevice.SelectMenuItem(Id(Arg(words, 1))); break;
+                    case "menu": TapMenuItem(Id(Arg(words, 1))); break;
                     case "radial": TapRadialItem(Rest(line, 1)); break;
                     case "link": FollowLink(Rest(line, 1)); break;
                     case "snackbar":
@@ -256,6 +256,16 @@ namespace Landatro.CSuite.AndroidHost
                 .FirstOrDefault(w => (url = w.Links.FirstOrDefault(l => string.Equals(l.Text, text, StringComparison.OrdinalIgnoreCase)).Url) != null)) != null, Patience, Report);
             if (web == null) throw new UserError("no link " + Quote(text) + " is on the screen");
             web.FollowLink(url);
+        }
+
+        // An item the app hid (SetVisible(false)) is not on the screen to tap.
+        void TapMenuItem(int id)
+        {
+            var activity = AndroidDevice.Current;
+            var menu = activity?.CurrentActionMode?.Menu ?? activity?.OptionsMenu;
+            for (int i = 0; i < (menu?.Size() ?? 0); i++)
+                if (menu.GetItem(i).ItemId == id && !menu.GetItem(i).IsVisible) throw new UserError("the menu item " + IdName(id) + " is hidden");
+            AndroidDevice.SelectMenuItem(id);
         }
 
         Dialog TopDialog()
