@@ -55,6 +55,8 @@ namespace Landatro.CSuite.Tests
                     "wait ConversationActivity", "tap action_bar_info_layout", "tap addUser", "tap rvguest_users 0", "tap rvguest_users 2");
                 gina.Shows("menu: action_done", 30, from: "> tap addUser");
                 gina.Do("menu action_done");
+                // Gina's own group info lists him too.
+                gina.Shows("- TextView \"Jack Jones\"", 30, from: "> tap addUser");
                 Eventually(() => RealmDatabase.GetInstance(hank).All<Friend>().Any(f => f.DisplayName == "Club"), 30);
                 club = RealmDatabase.GetInstance(hank).All<Friend>().First(f => f.DisplayName == "Club").UserId;
                 Eventually(() => RealmDatabase.GetGroupParticipants(hank, club).Any(p => p.FriendId == "jack"), 30);

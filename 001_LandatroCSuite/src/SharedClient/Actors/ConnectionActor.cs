@@ -585,8 +585,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                     var res2 = message as AddParticipantsResponse;
                     if (res2 != null)
                     {
+                        // The answer names no members: they are the ones picked, as for a new group.
                         Context.ActorSelection("../localstorage").Tell(new AddParticipantsResult(res2.GroupId,
-                            res2.ReceiverDeviceId, res2.Error));
+                            res2.ReceiverDeviceId, res2.Error, SharedUtils.SelectedFriendItems.Select(f => new GroupChatParticipant { UserId = f.FriendId }).ToList()));
                     }
 
                     break;
