@@ -41,7 +41,7 @@ namespace Landatro.CSuite.Droid.Services
                 return;
             }
             messageCount++;
-            var text = messageCount > 1 ? $"{messageCount} new messages" : msg.Type.HasFlag(MessageType.Text) ? msg.Text : msg.Type.ToString();
+            var text = messageCount > 1 ? $"{messageCount} new messages" : msg.Type.HasFlag(MessageType.Text) || msg.Type.HasFlag(MessageType.Info) ? msg.Text : msg.Type.ToString();
             Notify(NotifyId.Message, msg.SenderName, text, ConversationIntent(conversationId, accountId));
         }
 
