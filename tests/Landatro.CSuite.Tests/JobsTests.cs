@@ -449,6 +449,9 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => chat.LoadMessagesCommand.Execute(0));
             Eventually(() => app.Ui.Run(() => chat.Messages?.Any(m => m.Text == "rehearsal at 8")) == true);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, chat.Messages.First().MessageToken) != null);
+            // The group's message forwarded to Bob reaches his chat with Alice.
+            app.Ui.Run(() => chat.ForwardMessage(new List<Message> { RealmDatabase.GetMessage(app.Alice, chat.Messages.First().MessageToken) }, new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.User) }));
+            Eventually(() => RealmDatabase.GetMessages(app.Alice, app.Bob).ToList().Any(m => m.Text == "rehearsal at 8"));
             // A text of a one-to-one chat forwarded into the group reaches it as a group message.
             var text = app.Send(app.Alice, app.Bob, "bring the amp", MessageType.Text);
             Eventually(() => RealmDatabase.GetMessage(app.Alice, text.MessageToken) != null);

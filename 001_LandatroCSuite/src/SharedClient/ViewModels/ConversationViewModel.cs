@@ -978,7 +978,8 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                     FileMessage fileMessage = null;
                     Landatro.CSuite.SharedClient.Messages.Message serializedMessage = null;
 
-                    switch (msgs.Type)
+                    // A group chat's message forwards as the same kind from a one-to-one chat.
+                    switch (msgs.Type & ~MessageType.GroupChat)
                     {
                         case MessageType.Text:
                         case MessageType.TextReadNotification:
