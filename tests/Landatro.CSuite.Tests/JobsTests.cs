@@ -15,6 +15,7 @@ using Xunit;
 using Message = Landatro.CSuite.SharedClient.Models.Message;
 using UserStatus = Landatro.CSuite.SharedClient.Models.UserStatus;
 using static Landatro.CSuite.Tests.Backend;
+using HostPhone = Landatro.CSuite.Tests.CallTests.HostPhone;
 
 namespace Landatro.CSuite.Tests
 {
@@ -617,7 +618,7 @@ namespace Landatro.CSuite.Tests
             app.Ui.Run(() => new SettingsViewModel().WipeDataCommand.Execute(null));
 
             Eventually(() => app.NavigatedTo("WelcomePage", seen));
-            // The app starts again with the accounts left.
+            // As the welcome screen does after a wipe with accounts left.
             app.Ui.Run(() => { ActorSystemRefs.IsAccountActorsCreated = false; ActorSystemRefs.Initialize(); ActorSystemRefs.InitializeAccountActors(); });
             Assert.Equal(new object[] { "WipeAction" }, app.Args("WelcomePage", seen)[1]);
             Assert.DoesNotContain(henry, AppSettings.Instance.GetAccounts());
@@ -625,6 +626,32 @@ namespace Landatro.CSuite.Tests
             SignedInAgain();
             var sent = app.Send(app.Alice, app.Bob, "after the wipe", MessageType.Text);
             Eventually(() => RealmDatabase.GetMessage(app.Bob, sent.MessageToken) != null);
+        }
+        [Fact]
+        public void AfterAWipeOnThePhoneTheAccountLeftIsConnectedAgain()
+        {
+            lock (app.Store)
+            {
+                app.Store.Tenants.Add(new Server.Tenant { Id = 7, Name = "Wayne" });
+                app.Store.Tenants.Add(new Server.Tenant { Id = 8, Name = "Oscorp" });
+                foreach (var (id, tenant) in new[] { ("kim", 7), ("kim.oscorp", 8) })
+                    app.Store.Users.Add(new Server.User { UserId = id, Email = "kim@wayne.example", Password = "kim-pass", DisplayName = "Kim Kerr", TenantId = tenant, Licence = "valid", DeviceLimit = 3 });
+                app.Store.Users.Add(new Server.User { UserId = "leo", Email = "leo@wayne.example", Password = "leo-pass", DisplayName = "Leo Lane", TenantId = 7, Licence = "valid", DeviceLimit = 3 });
+            }
+            var leo = app.SignIn("leo@wayne.example", "leo-pass", "7");
+            using var kim = new HostPhone();
+            // Kim's Wayne account, then her Oscorp account added from the radial menu, which the wipe removes.
+            string[] SignIn(int team) => new[] { "tap btnenterprise", "type edemail kim@wayne.example", $"type edurl {app.RestUrl}", "tap btn_continue",
+                $"tap teamselectionlist {team}", "type edpassword kim-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord" };
+            kim.Do("tap btnstarted");
+            kim.Do(SignIn(0));
+            kim.Do("radial Add Account", "button positive");
+            kim.Do(SignIn(1));
+            kim.Shows("SfRadialMenuItem \"kim.oscorp\"", 90);
+            kim.Do("menu #1", "tap tv_wipe", "button positive", "wait Welcome", "back", "launch", "wait Dashbaord");
+
+            app.Send(leo, "kim", "after the wipe", MessageType.Text);
+            kim.Shows("Leo Lane: after the wipe", 60);
         }
         [Fact]
         public void WhatIsSharedFromAnotherAppGoesToTheContactsAndGroupsPicked()

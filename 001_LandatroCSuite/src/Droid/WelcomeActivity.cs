@@ -106,6 +106,7 @@ namespace Landatro.CSuite.Droid
                         LandatroApplication.NotificationService.notificationManager.CancelAll();
                         ActorSystemRefs.IsAccountActorsCreated = false;
                         ActorSystemRefs.Initialize();
+                        ActorSystemRefs.InitializeAccountActors();
                         NavigateScreen();
                     }
                     else
