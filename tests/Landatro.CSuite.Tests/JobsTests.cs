@@ -650,6 +650,8 @@ namespace Landatro.CSuite.Tests
             kim.Shows("SfRadialMenuItem \"kim.oscorp\"", 90);
             kim.Do("menu #1", "tap tv_wipe", "button positive", "wait Welcome", "back", "launch", "wait Dashbaord");
 
+            kim.Until("== DashbaordActivity", 60, from: "> launch");
+            Eventually(() => RealmDatabase.GetDevices("kim", leo).Any(), 30);
             app.Send(leo, "kim", "after the wipe", MessageType.Text);
             kim.Shows("Leo Lane: after the wipe", 60);
         }
