@@ -128,11 +128,19 @@ namespace Landatro.CSuite.Tests
                     process.StandardInput.WriteLine(command);
             }
 
-            /// <summary>Signs in through the screens, as a new user does, on the server at the URL.</summary>
-            public void SignIn(string email, string password, string url)
+            /// <summary>
+            /// Signs in through the screens, as a new user does, on the server at the URL: from the
+            /// welcome screen, or from the server choice for an <paramref name="added"/> account;
+            /// <paramref name="team"/> is the row of the team choice, for an e-mail with more than one team.
+            /// </summary>
+            public void SignIn(string email, string password, string url, int? team = null, bool added = false)
             {
-                Do("tap btnstarted", "tap btnenterprise", $"type edemail {email}", $"type edurl {url}", "tap btn_continue",
-                    $"type edpassword {password}", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
+                if (!added)
+                    Do("tap btnstarted");
+                Do("tap btnenterprise", $"type edemail {email}", $"type edurl {url}", "tap btn_continue");
+                if (team != null)
+                    Do($"tap teamselectionlist {team}");
+                Do($"type edpassword {password}", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord");
                 Until("DashbaordActivity", 90);
             }
 

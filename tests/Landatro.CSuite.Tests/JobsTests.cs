@@ -641,12 +641,9 @@ namespace Landatro.CSuite.Tests
             var leo = app.SignIn("leo@wayne.example", "leo-pass", "7");
             using var kim = new HostPhone();
             // Kim's Wayne account, then her Oscorp account added from the radial menu, which the wipe removes.
-            string[] SignIn(int team) => new[] { "tap btnenterprise", "type edemail kim@wayne.example", $"type edurl {app.RestUrl}", "tap btn_continue",
-                $"tap teamselectionlist {team}", "type edpassword kim-pass", "tap btn_signin", "tap takePhotoBtn", "button positive", "tap cameracapture", "wait Dashbaord" };
-            kim.Do("tap btnstarted");
-            kim.Do(SignIn(0));
+            kim.SignIn("kim@wayne.example", "kim-pass", app.RestUrl, 0);
             kim.Do("radial Add Account", "button positive");
-            kim.Do(SignIn(1));
+            kim.SignIn("kim@wayne.example", "kim-pass", app.RestUrl, 1, added: true);
             kim.Shows("SfRadialMenuItem \"kim.oscorp\"", 90);
             kim.Do("menu #1", "tap tv_wipe", "button positive", "wait Welcome", "back", "launch", "wait Dashbaord");
 
