@@ -52,7 +52,10 @@ namespace Landatro.CSuite.Tests
 
                 // A group of Hank and Ivy, to which the group's screen adds Jack (Hank, a member, stays picked).
                 gina.Do("back", "wait Dashbaord", "radial New Group", "tap rvguest_users 0", "tap rvguest_users 1", "menu action_done", "type dialog Club", "button positive",
-                    "wait ConversationActivity", "tap action_bar_info_layout", "tap addUser", "tap rvguest_users 0", "tap rvguest_users 2");
+                    "wait ConversationActivity");
+                // The chat has loaded its group once the action bar shows its name.
+                gina.Shows("action_bar_user_name TextView \"Club\"", 30, from: "> radial New Group");
+                gina.Do("tap action_bar_info_layout", "tap addUser", "tap rvguest_users 0", "tap rvguest_users 2");
                 gina.Shows("menu: action_done", 30, from: "> tap addUser");
                 gina.Do("menu action_done");
                 // Gina's own group info lists him too.
