@@ -3,8 +3,9 @@
 # stubs/Server/start.sh; their output goes to a log file) and then the phone stand-in
 # (stubs/AndroidHost), whose commands are read from standard input. The first argument is the
 # phone's data folder (default: ~/.landatro-phone); a second start on it finds the first one's
-# database, preferences and keys. Further arguments go to the host (--share-text TEXT,
-# --share-file PATH --type MIME). Ports as stubs/Server/start.sh takes them (LANDATRO_REST_PORT...).
+# database, preferences and keys, and the back end's state (in DATA-FOLDER/backend). Further
+# arguments go to the host (--share-text TEXT, --share-file PATH --type MIME). Ports as
+# stubs/Server/start.sh takes them (LANDATRO_REST_PORT...).
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 data=${1:-$HOME/.landatro-phone}
@@ -13,7 +14,8 @@ for project in "$here/AndroidHost.csproj" "$here/../Server/Server.csproj"; do
     out=$(dotnet build "$project" --nologo -v q) || { echo "$out" >&2; exit 1; }
 done
 log=$(mktemp "${TMPDIR:-/tmp}/landatro-server.XXXXXX.log")
-setsid "$here/../Server/start.sh" >"$log" 2>&1 &
+# The back end keeps its state in the data folder too, so the same folder brings back the same back end.
+LANDATRO_STATE="$data/backend" setsid "$here/../Server/start.sh" >"$log" 2>&1 &
 server=$!
 # Azurite outlives a SIGTERM (it closes but its process stays), so what is left after a second is killed.
 trap 'kill -- -$server 2>/dev/null; sleep 1; kill -KILL -- -$server 2>/dev/null' EXIT

@@ -1,7 +1,8 @@
 // Stand-in for the back end of Landatro CSuite: the chat server. MQTT PUBLISH packets over TCP
 // with the client's own pieces (the Mqtt stand-in, Hyperion, AesEncryption and the Core wire
 // types): requests come in on encrequestV1, answers go out on encresponseV1 and events on
-// encpushedeventV1. Events for a device that is offline wait for it in OfflineMissedEventV1.
+// encpushedeventV1. Events for a device that is offline wait for it in OfflineMissedEventV1. With a
+// state folder, what it holds is written there as it changes and read at its start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,10 +34,56 @@ namespace Landatro.CSuite.Server
         readonly Dictionary<IChannel, DeviceInfo> sessions = new Dictionary<IChannel, DeviceInfo>();
         readonly Dictionary<string, List<(MissedEventType Type, PushedEvent Event)>> missed = new Dictionary<string, List<(MissedEventType, PushedEvent)>>();
 
-        public ChatServer(Store store, int blobPort)
+        // The file that keeps the back end's state between starts (none: in memory only).
+        readonly string statePath;
+        static readonly JsonSerializerSettings StateSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+
+        public ChatServer(Store store, int blobPort, string stateFolder = null)
         {
             this.store = store;
             this.blobPort = blobPort;
+            if (stateFolder != null)
+            {
+                Directory.CreateDirectory(stateFolder);
+                statePath = Path.Combine(stateFolder, "server.json");
+                if (File.Exists(statePath))
+                {
+                    JsonConvert.PopulateObject(File.ReadAllText(statePath), State(), StateSettings);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the back end keeps between starts, beside users.json: the devices, the removed
+        /// devices, the groups, the events waiting for offline devices, and who sent each message,
+        /// each tracked file and when each user was last seen.
+        /// </summary>
+        class Kept
+        {
+            public List<DeviceInfo> Devices { get; set; }
+            public HashSet<string> RemovedDevices { get; set; }
+            public Dictionary<string, Group> Groups { get; set; }
+            public Dictionary<string, List<(MissedEventType Type, PushedEvent Event)>> Missed { get; set; }
+            public Dictionary<string, string> Senders { get; set; }
+            public Dictionary<string, string> Trackers { get; set; }
+            public Dictionary<string, long> LastSeen { get; set; }
+        }
+
+        Kept State()
+        {
+            return new Kept { Devices = store.Devices, RemovedDevices = store.RemovedDevices, Groups = store.Groups, Missed = missed, Senders = senders, Trackers = trackers, LastSeen = lastSeen };
+        }
+
+        /// <summary>
+        /// Writes the state to its file, when there is one, after a change (the store locked).
+        /// </summary>
+        void Save()
+        {
+            if (statePath != null)
+            {
+                File.WriteAllText(statePath + ".new", JsonConvert.SerializeObject(State(), StateSettings));
+                File.Move(statePath + ".new", statePath, true);
+            }
         }
 
         public Task StartAsync(int port)
@@ -77,6 +124,7 @@ namespace Landatro.CSuite.Server
                     lock (server.store)
                     {
                         server.Handle(context.Channel, request);
+                        server.Save();
                     }
                 }
             }
@@ -86,6 +134,7 @@ namespace Landatro.CSuite.Server
                 lock (server.store)
                 {
                     server.Closed(context.Channel);
+                    server.Save();
                 }
                 base.ChannelInactive(context);
             }
@@ -197,6 +246,7 @@ namespace Landatro.CSuite.Server
                     channel.CloseAsync();
                 }
                 PushToUsers(TenantUserIds(userId), askingDeviceId, MissedEventType.ServerEvent, d => ServerEvent(ServerEventType.UserDeviceRemoved, device));
+                Save();
                 return true;
             }
         }

@@ -18,16 +18,17 @@ namespace Landatro.CSuite.Server
             var blobPort = int.Parse(Option(args, "--blob-port", "LANDATRO_BLOB_PORT", "10000"));
             var voicePort = int.Parse(Option(args, "--voice-port", "LANDATRO_VOICE_PORT", "4569"));
             var data = Option(args, "--data", "LANDATRO_DATA", Path.Combine(AppContext.BaseDirectory, "users.json"));
+            var state = Option(args, "--state", "LANDATRO_STATE", null);
 
             var store = Store.Load(data);
             store.ChatUrl = $"http://127.0.0.1:{chatPort}";
             store.VoiceHost = $"127.0.0.1:{voicePort}";
             new VoiceServer(store).Start(voicePort);
-            var chat = new ChatServer(store, blobPort);
+            var chat = new ChatServer(store, blobPort, state);
             chat.StartAsync(chatPort).Wait();
             var app = Rest.Build(store, chat, restPort);
             app.Start();
-            Console.WriteLine($"Landatro server stand-in: REST http://127.0.0.1:{restPort}, chat {store.ChatUrl}, voice {store.VoiceHost}, blobs http://127.0.0.1:{blobPort}, users from {data}");
+            Console.WriteLine($"Landatro server stand-in: REST http://127.0.0.1:{restPort}, chat {store.ChatUrl}, voice {store.VoiceHost}, blobs http://127.0.0.1:{blobPort}, users from {data}, state {state ?? "in memory"}");
             app.WaitForShutdown();
         }
 

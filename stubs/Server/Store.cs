@@ -1,5 +1,5 @@
-// Stand-in for the back end of Landatro CSuite: the tenants and users of users.json, and in memory
-// the devices, groups and the events kept for devices that are offline.
+// Stand-in for the back end of Landatro CSuite: the tenants and users of users.json, and the devices
+// and groups (kept between starts by ChatServer, with the events for devices that are offline).
 using System;
 using System.Collections.Generic;
 using System.IO;
