@@ -70,6 +70,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case MessageReceivedStatusAcknowledgeRequestV1 r:
+                    missed.GetValueOrDefault(me.DeviceId)?.RemoveAll(e => r.MessagesTokens.Contains(e.Event.EventId));
                     foreach (var token in r.MessagesTokens.Where(senders.ContainsKey))
                     {
                         Push(senders[token], new DeliveryNotification { EventId = token, SenderDeviceId = me.DeviceId, CreatedAt = r.ReceivedAt }, MissedEventType.DeliveryNotification);
@@ -192,7 +193,7 @@ namespace Landatro.CSuite.Server
                     });
                     break;
             }
-            // The acknowledgements need nothing more: an event is dropped once it has been sent.
+            // The other acknowledgements need nothing more: an event other than a message is dropped once sent.
         }
 
         void Authenticate(IChannel channel, AuthenticationRequestV1 request)
@@ -213,9 +214,11 @@ namespace Landatro.CSuite.Server
             device = device ?? new DeviceInfo(request.UserId, request.DeviceId, request.DeviceName, request.PlatformType, request.Version, request.TenantId);
             online[device.DeviceId] = channel;
             sessions[channel] = device;
-            if (missed.TryGetValue(device.DeviceId, out var events))
+            if (missed.TryGetValue(device.DeviceId, out var waiting))
             {
-                missed.Remove(device.DeviceId);
+                // The messages wait on until the device acknowledges them.
+                missed[device.DeviceId] = waiting.Where(e => e.Type == MissedEventType.Message).ToList();
+                var events = waiting.ToList();
                 while (events.Count > 0)
                 {
                     var type = events[0].Type;

@@ -163,7 +163,8 @@ namespace Landatro.CSuite.Server
 
         /// <summary>
         /// Sends the event to the device, or keeps it for the device's next session when it is
-        /// offline and the event is one that waits.
+        /// offline and the event is one that waits. A message waits even when sent, until the device
+        /// acknowledges it: a link the phone closes at once (as at its start) drops what it was sent.
         /// </summary>
         void Push(string deviceId, PushedEvent evt, MissedEventType type, bool waits = true)
         {
@@ -172,7 +173,7 @@ namespace Landatro.CSuite.Server
             {
                 Send(channel, evt, "encpushedeventV1");
             }
-            else if (waits)
+            if (waits && (channel == null || type == MissedEventType.Message))
             {
                 if (!missed.ContainsKey(deviceId))
                 {

@@ -507,6 +507,15 @@ namespace Landatro.CSuite.Tests
                 sent = app.Send(app.Alice, app.Bob, "call me when you're back", MessageType.Text);
                 Eventually(() => RealmDatabase.GetMessage(app.Alice, sent.MessageToken)?.Status == MessageStatus.Sent);
                 Assert.Null(RealmDatabase.GetMessage(app.Bob, sent.MessageToken));
+                // A link of his phone closed once it has been sent what waited, as the phone's start
+                // connects twice, acknowledges nothing: the message waits on.
+                var inbox = Inbox.Create(ActorSystemRefs.System);
+                var link = new DotNettyClient(app.Store.ChatUrl, inbox.Receiver, "1");
+                link.ConnectAsync().Wait();
+                lock (app.Store)
+                    link.SendRequest(new AuthenticationRequestV1 { UserId = app.Bob, DeviceId = app.Store.DevicesOf(app.Bob).Single().DeviceId });
+                inbox.ReceiveWhere(m => m is ESS.ServerClient.Core.Events.OfflineMissedEventV1, TimeSpan.FromSeconds(20));
+                link.CloseAsync().Wait();
             }
             finally
             {
