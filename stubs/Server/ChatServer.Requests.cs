@@ -70,11 +70,29 @@ namespace Landatro.CSuite.Server
                     });
                     break;
                 case MessageReceivedStatusAcknowledgeRequestV1 r:
-                    missed.GetValueOrDefault(me.DeviceId)?.RemoveAll(e => r.MessagesTokens.Contains(e.Event.EventId));
+                    Acknowledged(me, MissedEventType.Message, r.MessagesTokens);
                     foreach (var token in r.MessagesTokens.Where(senders.ContainsKey))
                     {
                         Push(senders[token], new DeliveryNotification { EventId = token, SenderDeviceId = me.DeviceId, CreatedAt = r.ReceivedAt }, MissedEventType.DeliveryNotification);
                     }
+                    break;
+                case MessageDeliveredStatusAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.DeliveryNotification, r.MessageTokens);
+                    break;
+                case MessageSeenStatusAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.SeenNotification, r.MessageTokens);
+                    break;
+                case GroupChangedAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.GroupEvent, r.EventId);
+                    break;
+                case ServerEventReceivedStatusAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.ServerEvent, r.EventIds);
+                    break;
+                case IncomingFriendsPageReceivedAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.GetFriendsPage, r.EventIds);
+                    break;
+                case MessageTrackingEventReceivedAcknowledgeRequestV1 r:
+                    Acknowledged(me, MissedEventType.MessageTrackEvent, r.EventIds);
                     break;
                 case MarkMessageAsSeenRequestV1 r:
                     foreach (var token in r.MessageAsSeenTokens.Where(senders.ContainsKey))
@@ -193,7 +211,14 @@ namespace Landatro.CSuite.Server
                     });
                     break;
             }
-            // The other acknowledgements need nothing more: an event other than a message is dropped once sent.
+        }
+
+        /// <summary>
+        /// The device has the events of this kind with these ids: they wait for it no longer.
+        /// </summary>
+        void Acknowledged(DeviceInfo me, MissedEventType type, IEnumerable<string> ids)
+        {
+            missed.GetValueOrDefault(me.DeviceId)?.RemoveAll(e => e.Type == type && ids.Contains(e.Event.EventId));
         }
 
         void Authenticate(IChannel channel, AuthenticationRequestV1 request)
@@ -216,8 +241,7 @@ namespace Landatro.CSuite.Server
             sessions[channel] = device;
             if (missed.TryGetValue(device.DeviceId, out var waiting))
             {
-                // The messages wait on until the device acknowledges them.
-                missed[device.DeviceId] = waiting.Where(e => e.Type == MissedEventType.Message).ToList();
+                // They wait on until the device acknowledges them.
                 var events = waiting.ToList();
                 while (events.Count > 0)
                 {
@@ -256,8 +280,9 @@ namespace Landatro.CSuite.Server
                     break;
                 case ClientEventType.CreateCustomUserStatus:
                     response.Status = string.IsNullOrEmpty(request.Data) ? UserStatus.Default : UserStatus.StatusMessage;
+                    // A cleared status does not wait: the client neither keeps nor acknowledges an empty one.
                     PushToUsers(tenant, me.DeviceId, MissedEventType.ServerEvent, d => ServerEvent(ServerEventType.UserStatusMessage,
-                        new UserStatusMessage(me.UserId, request.Data, DateTimeOffset.UtcNow.UtcTicks)));
+                        new UserStatusMessage(me.UserId, request.Data, DateTimeOffset.UtcNow.UtcTicks)), response.Status == UserStatus.StatusMessage);
                     break;
                 // The last-seen request of a chat: online, or when last seen.
                 case ClientEventType.UserFineTuning:

@@ -1,8 +1,9 @@
 // Stand-in for the back end of Landatro CSuite: the chat server. MQTT PUBLISH packets over TCP
 // with the client's own pieces (the Mqtt stand-in, Hyperion, AesEncryption and the Core wire
 // types): requests come in on encrequestV1, answers go out on encresponseV1 and events on
-// encpushedeventV1. Events for a device that is offline wait for it in OfflineMissedEventV1. With a
-// state folder, what it holds is written there as it changes and read at its start.
+// encpushedeventV1. Events wait for their device until it acknowledges them, and go to its next
+// session in OfflineMissedEventV1. With a state folder, what it holds is written there as it changes
+// and read at its start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,7 +56,7 @@ namespace Landatro.CSuite.Server
 
         /// <summary>
         /// What the back end keeps between starts, beside users.json: the devices, the removed
-        /// devices, the groups, the events waiting for offline devices, and who sent each message,
+        /// devices, the groups, the events waiting for their devices, and who sent each message,
         /// each tracked file and when each user was last seen.
         /// </summary>
         class Kept
@@ -162,9 +163,9 @@ namespace Landatro.CSuite.Server
         }
 
         /// <summary>
-        /// Sends the event to the device, or keeps it for the device's next session when it is
-        /// offline and the event is one that waits. A message waits even when sent, until the device
-        /// acknowledges it: a link the phone closes at once (as at its start) drops what it was sent.
+        /// Sends the event to the device when it is online. An event that waits is kept for the
+        /// device's next session, even when sent, until the device acknowledges it: a link the phone
+        /// closes at once (as at its start) drops what it was sent.
         /// </summary>
         void Push(string deviceId, PushedEvent evt, MissedEventType type, bool waits = true)
         {
@@ -173,7 +174,7 @@ namespace Landatro.CSuite.Server
             {
                 Send(channel, evt, "encpushedeventV1");
             }
-            if (waits && (channel == null || type == MissedEventType.Message))
+            if (waits)
             {
                 if (!missed.ContainsKey(deviceId))
                 {
