@@ -44,7 +44,7 @@ namespace Landatro.CSuite.Droid
         {
             Bitmap bitmap = BitmapFactory.DecodeFile(uri.Path);
             var circleDrawable = new CircleDrawable(bitmap);
-            base.SetImageURI(uri);
+            base.SetImageDrawable(circleDrawable);
         }
 
         public override void SetImageResource(int resId)
