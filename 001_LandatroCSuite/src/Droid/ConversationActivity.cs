@@ -1072,6 +1072,7 @@ namespace Landatro.CSuite.Droid
                     {
                         mPlayer.Stop();
                         mPlayer.Release();
+                        mPlayer = null;
                     }
                     // An empty _fileDuration means the clock never ticked, so there is no
                     // recording to send.
@@ -1091,15 +1092,15 @@ namespace Landatro.CSuite.Droid
                                     break;
                                 case FriendType.PrivateGroup:
                                     viewModel.MessageType = evaporateTime == 0 ? MessageType.GroupAudio : MessageType.GroupPrivateAudio;
-                                    viewModel.SendAudioMessage(audfilePath, MessageType.GroupAudio, evaporateTime,"");
+                                    viewModel.SendAudioMessage(audfilePath, viewModel.MessageType, evaporateTime,"");
                                     break;
                                 case FriendType.PublicGroup:
                                     viewModel.MessageType = evaporateTime == 0 ? MessageType.PublicGroupAudio : MessageType.PublicGroupPrivateAudio;
-                                    viewModel.SendAudioMessage(audfilePath, MessageType.PublicGroupAudio, evaporateTime, friendId);
+                                    viewModel.SendAudioMessage(audfilePath, viewModel.MessageType, evaporateTime, friendId);
                                     break;
                                 default:
                                     viewModel.MessageType = evaporateTime == 0 ? MessageType.Audio : MessageType.PrivateAudio;
-                                    viewModel.SendAudioMessage(audfilePath, MessageType.Audio, evaporateTime,"");
+                                    viewModel.SendAudioMessage(audfilePath, viewModel.MessageType, evaporateTime,"");
                                     break;
                             }
                             // Clearing the duration marks the recording as consumed, so a second
@@ -1645,6 +1646,7 @@ namespace Landatro.CSuite.Droid
                 viewModel.OnClose();
             }
             Util.EditYesButtonClicked -= Util_EditYesButtonClicked;
+            AppPermissions.PermissionGranted -= AppPermissions_PermissionGranted;
             if (mRecyclerView != null)
             {
                 mRecyclerView.LayoutChange -= MRecyclerView_LayoutChange;
@@ -1923,7 +1925,7 @@ namespace Landatro.CSuite.Droid
 
                             #region "UserName"
                             
-                            if (msgItem.Sender == viewModel.Friend.UserId)
+                            if (msgItem.Sender == ActorSystemRefs.ActiveAccount)
                             {
                                 displayName = accSettings.DisplayName;
                             }
@@ -3467,13 +3469,11 @@ namespace Landatro.CSuite.Droid
                     else
                     {
                         ImageMessageInfo msginfo = null;
-                        switch (msg.Type)
+                        if (msg.Type.HasFlag(MessageType.Image))
                         {
-                            case MessageType.Image:
-                                msginfo = JsonConvert.DeserializeObject<ImageMessageInfo>(msg.Text);
-                                break;
+                            msginfo = JsonConvert.DeserializeObject<ImageMessageInfo>(msg.Text);
                         }
-                        // msginfo is set only for plain Image messages. Any other non-text type
+                        // msginfo is set only for image messages. Any other non-text type
                         // reaches here with msginfo null and fails to the outer catch, so no note
                         // is saved.
                         if (msginfo.Thumbnail != null)
