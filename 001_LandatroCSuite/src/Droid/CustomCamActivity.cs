@@ -158,7 +158,7 @@ namespace Landatro.CSuite.Droid
                         camera.StartPreview();
                         previewing = true;
                     }
-                    catch (Java.IO.IOException)
+                    catch (Java.Lang.Exception)
                     {
                         // If opening or starting the camera fails, it is released and set to null,
                         // so the capture button falls back to the placeholder image.
@@ -166,6 +166,7 @@ namespace Landatro.CSuite.Droid
                         camera = null;
                         previewing = false;
                     }
+                    surfaceview.Holder.AddCallback(this);
                 }
             }
             else
