@@ -212,8 +212,8 @@ namespace Landatro.CSuite.Droid
                 }
             }
 
-            // The event is static, so it outlives this activity. Removing the handler before
-            // adding it keeps it from being attached twice when the activity is created again.
+            // The event is static, so it outlives this activity. The handler is removed in
+            // OnDestroy, so no old instance stays attached when the activity is created again.
             LandatroBackgroundService.NetworkConnectionStateChanged -= NetworkConnectionStateChanged;
             LandatroBackgroundService.NetworkConnectionStateChanged += NetworkConnectionStateChanged;
 
@@ -710,6 +710,7 @@ namespace Landatro.CSuite.Droid
 
         protected override void OnDestroy()
         {
+            LandatroBackgroundService.NetworkConnectionStateChanged -= NetworkConnectionStateChanged;
             base.OnDestroy();
         }
         /// <summary>
