@@ -135,6 +135,7 @@ namespace Landatro.CSuite.Droid
                         if (viewModel.DevicesList[e] != null)
                         {
                             string message = this.Resources.GetString(Resource.String.message_deletedevice);
+                            viewModel.SelectedDeviceInfoList.Clear();
                             viewModel.SelectedDeviceInfoList.Add(viewModel.DevicesList[e]);
                             Util.DisplayAlertDialog(this, message + " " + viewModel.DevicesList[e].DeviceName + "?", false, "", "");
                         }
@@ -156,7 +157,10 @@ namespace Landatro.CSuite.Droid
         /// <param name="e"></param>
         void ItemLongClick(object sender, int e)
         {
-            OnListItemSelect(e);
+            if (viewModel.DevicesList[e].DeviceId != accountSettings.DeviceId)
+            {
+                OnListItemSelect(e);
+            }
         }
 
         /// <summary>
@@ -212,6 +216,7 @@ namespace Landatro.CSuite.Droid
                 // Only entries whose value is true are checked rows; positions map straight into
                 // DevicesList, so the list must not change while the action mode is open.
                 var selected = _adapter.GetSelectedIds();
+                viewModel.SelectedDeviceInfoList.Clear();
                 for (var i = (selected.Size() - 1); i >= 0; i--)
                 {
                     if (selected.ValueAt(i))
@@ -278,12 +283,13 @@ namespace Landatro.CSuite.Droid
             {
                 // View-model notifications may arrive off the UI thread, so every view change is
                 // marshalled here.
+                bool isBusy = viewModel.IsBusy;
                 RunOnUiThread(() =>
                 {
                     switch (e.PropertyName)
                     {
                         case "IsBusy":
-                            if (viewModel.IsBusy)
+                            if (isBusy)
                             {
                                 busyIndicator.SetBackgroundColor(Resources.GetColor(Resource.Color.busyindicator_background));
                                 busyIndicator.TextColor = Resources.GetColor(Resource.Color.busyindicator);
