@@ -170,8 +170,7 @@ namespace Landatro.CSuite.Droid
 
         /// <summary>
         /// Request codes 3 and 6 must match the codes used by AppPermissions when it asks.
-        /// grantResults[0] is read without a length check, so an empty result, as on a cancelled
-        /// request, throws.
+        /// An empty result, as on a cancelled request, is ignored.
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
         {
@@ -180,13 +179,13 @@ namespace Landatro.CSuite.Droid
                 case 3: //Microphone
                     // Once the microphone is granted, the VOIP actor is started and the phone
                     // permission is asked for next, so both are requested in a fixed order.
-                    if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
                     {
                         SharedUtils.IsAudioPermissionEnabled = true; //For Chat Audio
                         ActorSystemRefs.AccountManager.Tell(InitializeVoipActor.Instance);
                         AppPermissions.CheckCallPhonePermission(main_layout, "Telephone");
                     }
-                    else if (grantResults[0] == Android.Content.PM.Permission.Denied)
+                    else if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Denied)
                     {
                         var shouldShowRationale = ActivityCompat.ShouldShowRequestPermissionRationale(this, permissions[0]);
                         // If no rationale can be shown after a denial, the user chose "don't ask
@@ -203,7 +202,7 @@ namespace Landatro.CSuite.Droid
 
                 case 6: //Telephone
                     // A granted phone permission needs no follow-up, so only a denial is handled.
-                    if (grantResults[0] == Android.Content.PM.Permission.Denied)
+                    if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Denied)
                     {
                         var shouldShowRationale = ActivityCompat.ShouldShowRequestPermissionRationale(this, permissions[0]);
                         if (!shouldShowRationale)
@@ -365,11 +364,9 @@ namespace Landatro.CSuite.Droid
                                 // same RecyclerView.
                                 forwardFriendsAdapter = new ForwardFriendsAdapter(this, viewModel);
                                 mRecyclerView.SetAdapter(forwardFriendsAdapter);
+                                // The handler is attached to each newly created forward adapter.
+                                forwardFriendsAdapter.ItemClick += forwardFriendsAdapter_ItemClick;
                             }
-                            // The handler is attached on every change of ForwardFriendsList. A
-                            // second change adds the handler again, and it will throw if the list
-                            // was empty the first time, because no adapter was created.
-                            forwardFriendsAdapter.ItemClick += forwardFriendsAdapter_ItemClick;
                             break;
                         }
                 }
@@ -690,9 +687,9 @@ namespace Landatro.CSuite.Droid
 
             if (viewModel != null)
             {
-                // The handler is added on each resume but removed only in OnDestroy. Repeated
-                // resume cycles stack duplicate handlers, and each change is then handled more
-                // than once.
+                // The handler is removed and then added on each resume, so repeated resume
+                // cycles never attach it twice.
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
                 viewModel.PropertyChanged += ViewModelPropertyChanged;
                 viewModel.OnAppearing();
             }
