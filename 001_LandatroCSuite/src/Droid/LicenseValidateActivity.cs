@@ -149,14 +149,15 @@ namespace Landatro.CSuite.Droid
             base.OnResume();
             if (viewModel != null)
             {
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
+                viewModel.PropertyChanged += ViewModelPropertyChanged;
                 viewModel.OnAppearing();
             }
         }
         protected override void OnStop()
         {
             base.OnStop();
-            // The subscription is dropped on stop and not added back in OnResume, so later changes
-            // after a restart are not shown.
+            // The subscription is dropped on stop and added back in OnResume.
             viewModel.PropertyChanged -= ViewModelPropertyChanged;
         }
 
