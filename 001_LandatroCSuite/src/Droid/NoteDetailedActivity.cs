@@ -800,7 +800,10 @@ namespace Landatro.CSuite.Droid
                     }
                     else
                     {
-                        File.Delete(imgeFilePath.Split('@')[0]);
+                        if (photoFile != null && imgeFilePath.Split('@')[0] == photoFile.AbsolutePath)
+                        {
+                            File.Delete(imgeFilePath.Split('@')[0]);
+                        }
                         _note.FilePath = string.Empty;
                     }
                 }
