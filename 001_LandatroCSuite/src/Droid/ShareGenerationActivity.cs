@@ -286,6 +286,8 @@ namespace Landatro.CSuite.Droid
             base.OnResume();
             if (viewModel != null)
             {
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
+                viewModel.PropertyChanged += ViewModelPropertyChanged;
                 viewModel.OnAppearing();
                 // Covers a join that finished while the activity was stopped and unsubscribed, so
                 // navigation still happens.
