@@ -112,6 +112,7 @@ namespace Android.Util
     public static class Log
     {
         public static int Info(string tag, string msg) { Console.Error.WriteLine($"I/{tag}: {msg}"); return 0; }
+        public static int Error(string tag, string msg) { Console.Error.WriteLine($"E/{tag}: {msg}"); return 0; }
     }
 
     [Flags] public enum Base64Flags { Default = 0, NoWrap = 2 }

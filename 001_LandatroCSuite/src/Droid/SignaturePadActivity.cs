@@ -87,8 +87,8 @@ namespace Landatro.CSuite.Droid
                         System.Drawing.PointF[] points = signaturepad.Points;
                         var bitmap = signaturepad.GetImage(false, true);
                         // Every signature is scaled to 220x220, a fixed size the share generation
-                        // receives; this throws if GetImage returns null, and the empty catch
-                        // swallows it.
+                        // receives; this throws if GetImage returns null, and the catch below
+                        // reports it.
                         bitmap = Bitmap.CreateScaledBitmap(bitmap, 220, 220, false);
                         if (bitmap != null)
                         {
@@ -104,7 +104,8 @@ namespace Landatro.CSuite.Droid
                     }
                     catch(Exception ex)
                     {
-
+                        Android.Util.Log.Error(nameof(SignaturePadActivity), ex.ToString());
+                        Toast.MakeText(this, GetString(Resource.String.try_again), ToastLength.Long).Show();
                     }
                 }
             };
