@@ -108,12 +108,11 @@ namespace Landatro.CSuite.Droid
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Permission[] grantResults)
         {
+            if (grantResults.Length == 0) return;
             switch (requestCode)
             {
                 case 0:
                     {
-                        // grantResults can be empty when the request is cancelled, and index 0
-                        // would then throw.
                         if (grantResults[0] == Permission.Granted)
                         {
                             AppPermissions.CheckStorageAndAudioPermissions(layout, "StorageForCamera");
@@ -227,6 +226,7 @@ namespace Landatro.CSuite.Droid
         {
             Util.YesButtonClicked -= YesButtonClicked;
             Util.NoButtonClicked -= NoButtonClicked;
+            AppPermissions.PermissionGranted -= AppPermissions_PermissionGranted;
             base.OnDestroy();
         }
     }
