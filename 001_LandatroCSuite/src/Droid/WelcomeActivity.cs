@@ -156,7 +156,7 @@ namespace Landatro.CSuite.Droid
                                 }
                                 else
                                 {
-                                    ProcessShareContentData(false); //Process data from Share content
+                                    ProcessShareContentData(true); //Process data from Share content
                                 }
                             }
                             else
