@@ -45,7 +45,7 @@ namespace ESS.ChatServer.NetCore.Handler
         {
             MemoryStream stream = new MemoryStream();
             serializer.Serialize(data, stream);
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
         private object Deserialize<T>(byte[] data)
         {
