@@ -161,7 +161,12 @@ namespace Landatro
 
             // Long names are cut to 30 characters plus "...". For example, a 35-character name
             // shows its first 30 characters followed by the ellipsis.
-            if (incallMessage.DisplayName.Length < 30)
+            if (incallMessage == null)
+            {
+                this.Finish();
+                return;
+            }
+            else if (incallMessage.DisplayName.Length < 30)
             {
                 name.Text = incallMessage.DisplayName;
             }
@@ -629,6 +634,20 @@ namespace Landatro
             StopProximitySensor(this, this);
             proximityWakeLock = null;
             BroadcastReceivers.RejectHeadSetEvent -= CallRejectHeadSetHook_TickEvent;
+
+            if (callTimer != null)
+            {
+                callTimer.Stop();
+                callTimer.Dispose();
+                callTimer = null;
+            }
+
+            if (_timer != null)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+                _timer = null;
+            }
 
             if (dialingViewModel != null)
             {
