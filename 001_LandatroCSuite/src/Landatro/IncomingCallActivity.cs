@@ -244,7 +244,8 @@ namespace Landatro
                     _incomingCallTimer = null;
                 }
                 isAccepted = true;
-                viewModel.AcceptCallCommand.Execute(incomingMessage.SID);
+                if (incomingMessage != null)
+                    viewModel.AcceptCallCommand.Execute(incomingMessage.SID);
                 Finish();
             }
             catch (Exception)
@@ -272,7 +273,8 @@ namespace Landatro
                     isAccepted = false;
                     if (viewModel != null)
                     {
-                        viewModel.RejectCallCommand.Execute(new HangUpCall(incomingMessage.SID, true, CallDisconnectedReason.Declined, accountId, 0));
+                        if (incomingMessage != null)
+                            viewModel.RejectCallCommand.Execute(new HangUpCall(incomingMessage.SID, true, CallDisconnectedReason.Declined, accountId, 0));
                         Finish();
                     }
                 }
@@ -299,12 +301,12 @@ namespace Landatro
         }
 
         /// <summary>
-        /// An incoming cellular call ends this VoIP call as Busy. This handler uses the timer
-        /// without a null check, and the other paths set it to null.
+        /// An incoming cellular call ends this VoIP call as Busy. This handler checks the timer
+        /// for null, because the other paths set it to null.
         /// </summary>
         private void GSMState_Changed()
         {
-            if (_incomingCallTimer.Enabled)
+            if (_incomingCallTimer != null && _incomingCallTimer.Enabled)
                 _incomingCallTimer.Stop();
             if (incomingMessage != null)
             {
@@ -329,7 +331,8 @@ namespace Landatro
                 }
                 if (viewModel != null )
                 {
-                    viewModel.RejectCallCommand.Execute(new HangUpCall(incomingMessage.SID, false, CallDisconnectedReason.Missed, accountId, 0));
+                    if (incomingMessage != null)
+                        viewModel.RejectCallCommand.Execute(new HangUpCall(incomingMessage.SID, false, CallDisconnectedReason.Missed, accountId, 0));
                     Finish();
 
                 }
