@@ -91,12 +91,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                     try
                     {
                         var sender = Context.Sender;
-                        // Once set, the service is reused, so a later ValidateAccount with another
-                        // tenant URL still goes to the first tenant.
-                        if (registrationService == null)
-                        {
-                            registrationService = new RegistrationService(message.TenantUrl);
-                        }
+                        // The service is rebuilt on each call so the check targets the tenant URL
+                        // given in the message.
+                        registrationService = new RegistrationService(message.TenantUrl);
                         var validatedUser = await this.registrationService.ValidateUser(message.EmailID, message.Password, message.TeamName);
                         if (validatedUser != null)
                         {
@@ -153,9 +150,9 @@ namespace Landatro.CSuite.SharedClient.Actors
                     }
                     catch (Exception e)
                     {
-                        // The devices list used here is never assigned, so a failure replies with
-                        // null; Sender is read after the await, unlike the captured one above.
-                        Sender.Tell(_devicesException);
+                        // A failure replies with the exception; Sender is read after the await,
+                        // unlike the captured one above.
+                        Sender.Tell(new Status.Failure(e));
                     }
                 });
 
@@ -177,8 +174,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                 }
                 catch( Exception e )
                 {
-                    // A failure replies with null, so callers must treat a null result as failed.
-                    Sender.Tell( null );
+                    // A failure replies Error, which callers show as a failed request.
+                    Sender.Tell( ChangePasswordResponse.Error );
                 }
             } );
 
