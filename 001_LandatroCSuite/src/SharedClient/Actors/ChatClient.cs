@@ -64,7 +64,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     var msg = message as Tcp.Received;
 
                     var data = msg.Data.ToArray();
-                    Console.Write(data.ToString());
+                    Console.Write(System.Text.Encoding.UTF8.GetString(data));
                 }
                 else if (message is AuthenticationRequest)
                 {
