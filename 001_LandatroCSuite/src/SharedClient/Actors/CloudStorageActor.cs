@@ -128,7 +128,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             // path and does not treat Parent as a rooted path.
                             var destdirpath = Path.Combine(settings.InternalStorageBasePath, file.Parent.TrimStart('/'));
                             var sourceFilePath = Path.Combine(destdirpath, file.FilePath);
-                            ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(file.FileId, MessageStatus.FileUploading, DateTimeOffset.UtcNow));
+                            ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(file.MessageToken, MessageStatus.FileUploading, DateTimeOffset.UtcNow));
                             ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(file.FileId, FileStatus.Uploading));
                             RealmDatabase.ChangeTransferHistoryStatus(_accountId, file.FileId, TransferStatus.InProgress); // set it to progress. it will change to failed again when exception.
                             // This goes through UploadFile, so the retry is encrypted again before
@@ -140,7 +140,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                             // Here Parent is joined by string concatenation, so it needs its own
                             // leading separator, for example "/data" + "/x" gives "/data/x".
                             var destdirpath = Path.Combine(settings.InternalStorageBasePath + file.Parent, file.Name);
-                            ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(file.FileId, MessageStatus.FileDownloading, DateTimeOffset.UtcNow));
+                            ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(file.MessageToken, MessageStatus.FileDownloading, DateTimeOffset.UtcNow));
                             ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(file.FileId, FileStatus.Downloading));
                             // The two branches differ only in the extra false argument given for
                             // files from the "landatrosupport" sender.
