@@ -1439,9 +1439,9 @@ namespace Landatro.CSuite.SharedClient.Actors
             var userstatus = JsonConvert.DeserializeObject<UserPresenceMessage>(message.Data);
             if (userstatus != null)
             {
-                if (TypingEventSubscribers.ContainsKey(userstatus.UserId))
+                if (LiveEventSubscribers.ContainsKey(userstatus.UserId))
                 {
-                    foreach (var subscriber in TypingEventSubscribers[userstatus.UserId])
+                    foreach (var subscriber in LiveEventSubscribers[userstatus.UserId])
                     {
                         switch (userstatus.Status)
                         {
@@ -2045,7 +2045,7 @@ namespace Landatro.CSuite.SharedClient.Actors
         protected override void PreRestart(Exception reason, object message)
         {
             Log.Error(reason, "Conenction Actor PreRestart");
-            Self.Forward(message);
+            base.PreRestart(reason, message);
         }
 
         protected override void PostStop()
