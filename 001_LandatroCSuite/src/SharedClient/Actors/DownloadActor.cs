@@ -103,9 +103,9 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 try
                 {
-                    // Stored in a field because the progress handler and the transfer history
-                    // updates read callBackID, not the callId argument; a later message overwrites
-                    // it while an earlier download may still be running.
+                    // Stored in a field for reference only; the progress handler and the transfer
+                    // history updates use the callId argument, so a later message does not affect
+                    // an earlier download that may still be running.
                     callBackID = message.callBackID;
                     DownloadFile(message.callBackID, message.sourceFilePath, message.destinationFilePath, message.Size, message.Type, message.Decrypt);
                 }
@@ -126,7 +126,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             context.ProgressHandler = new Progress<Microsoft.Azure.Storage.DataMovement.TransferStatus>(progress =>
             {
                 var tranferredSize = (progress.BytesTransferred / ((double)totalFileSize)) * 100;
-                ActorSystemRefs.AccountManager.Tell(new TransferProgress(_accountId, callBackID, tranferredSize));
+                ActorSystemRefs.AccountManager.Tell(new TransferProgress(_accountId, callbackId, tranferredSize));
                 Console.ResetColor();
             });
             return context;
@@ -174,7 +174,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     // called with a null blob and the catch block reports failure a second time.
                     if (blob == null)
                     {
-                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, CSuite.Core.TransferStatus.Failed);
+                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callId, CSuite.Core.TransferStatus.Failed);
                         if (fileItem.MessageToken != null)
                         {
                             ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(fileItem.MessageToken, MessageStatus.FileDownloadFailed, DateTimeOffset.UtcNow));
@@ -216,7 +216,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                 // Transfer history is marked complete before decryption; a decryption failure then
                 // overwrites it with Failed.
-                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, CSuite.Core.TransferStatus.Complete);
+                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callId, CSuite.Core.TransferStatus.Complete);
 
                 if (decrypt)
                 {
@@ -257,7 +257,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     }
                     else
                     {
-                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, CSuite.Core.TransferStatus.Failed);
+                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callId, CSuite.Core.TransferStatus.Failed);
                         if (fileItem.MessageToken != null)
                         {
                             ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(fileItem.MessageToken, MessageStatus.FileDownloadFailed, DateTimeOffset.UtcNow));
@@ -286,7 +286,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             catch (Exception)
             {
                 FileItem gFileitem = RealmDatabase.GetFileItemFromFileId(_accountId, callId);
-                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, CSuite.Core.TransferStatus.Failed);
+                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callId, CSuite.Core.TransferStatus.Failed);
                 // A missing file item makes this throw inside the catch, and the exception escapes
                 // the async method unobserved.
                 if (gFileitem.MessageToken != null)
