@@ -46,7 +46,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 // SingleOrDefault throws if more than one row shares this sid, which fails the
                 // whole write transaction.
-                var voiceCallLog = realm.All<VoiceCallLog>().Where(x => x.VoiceCallSid == message.Sid).SingleOrDefault();
+                var voiceCallLog = temprealm.All<VoiceCallLog>().Where(x => x.VoiceCallSid == message.Sid).SingleOrDefault();
                 if (voiceCallLog != null)
                 {                   
                     VoiceCallLog newVoiceCallLog = new VoiceCallLog()
@@ -65,6 +65,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         CallEndTime = message.CallEndTime,
                         CallCreatedTime = voiceCallLog.CallCreatedTime
                     };
+                    foreach (var recipent in voiceCallLog.RecipentIds)
+                    {
+                        newVoiceCallLog.RecipentIds.Add(recipent);
+                    }
                     // Adding with update set to true overwrites the row that has the same primary
                     // key, so no duplicate log is created.
                     temprealm.Add(newVoiceCallLog, true);
@@ -126,7 +130,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     // Adding with update set to false throws if a row with the same primary key
                     // already exists.
                     var voiceCallLogInput = temprealm.Add(voiceCallLogTable, false);
-                    var voiceCallLog1 = realm.All<VoiceCallLog>();
+                    var voiceCallLog1 = temprealm.All<VoiceCallLog>();
                     // Each recipient becomes a Recipent row under the log, with the own account
                     // swapped for the initiator. For recipients [me, B] and initiator A, this
                     // gives [A, B].
@@ -169,23 +173,23 @@ namespace Landatro.CSuite.SharedClient.Actors
                     // same transaction.
                     try
                     {
-                        var callLogItems = realm.All<VoiceCallLog>().Where(m => m.VoiceCallSid == recentItem.VoiceCallSid ||
+                        var callLogItems = temprealm.All<VoiceCallLog>().Where(m => m.VoiceCallSid == recentItem.VoiceCallSid ||
                         m.ReciverId == recentItem.ReciverId).
                      OrderByDescending(x => x.CallCreatedTime).ToList();
                         if (callLogItems!=null && callLogItems.Count > 0)
                         {
                             foreach (var item in callLogItems)
                             {
-                                realm.Remove(item);
+                                temprealm.Remove(item);
                                 // Recipents are looked up by the requested item's sid, not by the
                                 // sid of the log being removed. The query repeats for each matched
                                 // log and finds nothing after the first pass.
-                                var recipentIds = realm.All<Recipent>().Where(m => m.VoiceCallSid == recentItem.VoiceCallSid).ToList();
+                                var recipentIds = temprealm.All<Recipent>().Where(m => m.VoiceCallSid == recentItem.VoiceCallSid).ToList();
                                 if (recipentIds != null && recipentIds.Count > 0)
                                 {
                                     foreach (var recipent in recipentIds)
                                     {
-                                        realm.Remove(recipent);
+                                        temprealm.Remove(recipent);
                                     }
                                 }
                             }
