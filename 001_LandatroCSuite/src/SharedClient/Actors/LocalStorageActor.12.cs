@@ -15,33 +15,6 @@ namespace Landatro.CSuite.SharedClient.Actors
 
         public LocalStorageActor(IActorRef unused)
         {
-            // ReceiveAny is registered before every typed handler. Storage requests are forwarded
-            // to the account's dispatcher.
-            ReceiveAny(msg =>
-            {
-                // The dispatcher is used directly only once a context has been cached and the
-                // message is a StorageRequest or GroupStorageRequest. Any other message goes
-                // through the lookup branch below.
-                if (context?.AccountDispatcher != null && (msg is StorageRequest message || msg is GroupStorageRequest))
-                {
-                    context.AccountDispatcher.Tell(msg);
-                }
-                else
-                {
-                    // With no current user the message is silently dropped. Otherwise the current
-                    // user's context is cached here, so later storage requests take the direct
-                    // branch above.
-                    if (SharedUtils.CurrentUser != null)
-                    {
-                        // This indexer lookup is keyed by CurrentUser.Id, while the Realm lookups
-                        // elsewhere use CurrentUser.UserId. The dictionary must already hold an
-                        // entry for that id, or the indexer throws.
-                        context = SharedUtils.UserContexts[SharedUtils.CurrentUser.Id];
-                        context.AccountDispatcher.Tell(msg);
-                    }
-                }
-            });
-
             ///Friends Storage request
             ReceiveAsync<SaveFriendsListMessage>(async msg =>
             {
@@ -197,7 +170,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         if (msg.GroupRealTimeAction == Convert.ToInt32(GroupRealTimeActions.RemoveAdmin) || msg.GroupRealTimeAction == Convert.ToInt32(GroupRealTimeActions.MakeAdmin))
                         {
                             var realm = SharedUtils.RealmFactory.get(SharedUtils.CurrentUser.UserId);
-                            var groupparticipant = realm.All<GroupParticipants>().FirstOrDefault(p => p.GroupId == msg.GroupId && p.FriendId == msg.ActionUserId);
+                            var groupparticipant = realm.All<GroupParticipants>().FirstOrDefault(p => p.GroupId == msg.GroupId && p.FriendId == msg.UserId);
                             if (groupparticipant != null)
                             {
                                 // MakeAdmin is written directly as the new admin flag. True makes
@@ -286,13 +259,6 @@ namespace Landatro.CSuite.SharedClient.Actors
                                 if (friend != null)
                                 {
                                     SaveGroupEventMessage(msg.GroupId, actionUserName + " left ", friend.DisplayName, msg.RealTimeNotificationTime);
-                                }
-
-                                // IsGroupDeleted is set on the Friend row of the member who left,
-                                // which was looked up by msg.UserId.
-                                if (friend != null)
-                                {
-                                    friend.IsGroupDeleted = true;
                                 }
 
                                 if (friends.Count > 0)
@@ -514,15 +480,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                         }
                         if (msg.FriendId == context.UserId)
                         {
-                            var groupFriend = realm.All<Friend>().FirstOrDefault(p => p.UserId == msg.ActionId);
-                            if (groupFriend != null)
-                            {
-                                groupFriend.IsGroupDeleted = true;
-                            }
-                            RealmDatabase.HandleRemovingChatActivity(_accountId, msg.ActionId);
-                            // When the current user's own entry is the subject, the group is
-                            // marked deleted and its chat activity removed before the notification
-                            // step is skipped.
+                            // When the current user's own entry is the subject, only the admin
+                            // flag changes and the notification step is skipped.
                             return;
                         }
 
@@ -570,6 +529,33 @@ namespace Landatro.CSuite.SharedClient.Actors
                 // StoreGroupUpdation runs after every participant row has been removed and the
                 // group has been marked deleted.
                 StoreGroupUpdation(msg.GroupId);
+            });
+
+            // ReceiveAny is registered after every typed handler. Storage requests are forwarded
+            // to the account's dispatcher.
+            ReceiveAny(msg =>
+            {
+                // The dispatcher is used directly only once a context has been cached and the
+                // message is a StorageRequest or GroupStorageRequest. Any other message goes
+                // through the lookup branch below.
+                if (context?.AccountDispatcher != null && (msg is StorageRequest message || msg is GroupStorageRequest))
+                {
+                    context.AccountDispatcher.Tell(msg);
+                }
+                else
+                {
+                    // With no current user the message is silently dropped. Otherwise the current
+                    // user's context is cached here, so later storage requests take the direct
+                    // branch above.
+                    if (SharedUtils.CurrentUser != null)
+                    {
+                        // This indexer lookup is keyed by CurrentUser.Id, while the Realm lookups
+                        // elsewhere use CurrentUser.UserId. The dictionary must already hold an
+                        // entry for that id, or the indexer throws.
+                        context = SharedUtils.UserContexts[SharedUtils.CurrentUser.Id];
+                        context.AccountDispatcher.Tell(msg);
+                    }
+                }
             });
         }
 
@@ -655,7 +641,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         if (msg.GroupRealTimeAction == Convert.ToInt32(GroupRealTimeActions.RemoveAdmin) || msg.GroupRealTimeAction == Convert.ToInt32(GroupRealTimeActions.MakeAdmin))
                         {
                             var realm = SharedUtils.RealmFactory.get(context.UserId);
-                            var groupparticipant = realm.All<GroupParticipants>().FirstOrDefault(p => p.GroupId == msg.GroupId && p.FriendId == msg.ActionUserId);
+                            var groupparticipant = realm.All<GroupParticipants>().FirstOrDefault(p => p.GroupId == msg.GroupId && p.FriendId == msg.UserId);
                             if (groupparticipant != null)
                             {
                                 groupparticipant.IsAdmin = msg.MakeAdmin;
@@ -732,11 +718,6 @@ namespace Landatro.CSuite.SharedClient.Actors
                                 if (friend != null)
                                 {
                                     localStorageActor.SaveGroupEventMessage(msg.GroupId, actionUserName + " left ", friend.DisplayName, msg.RealTimeNotificationTime);
-                                }
-
-                                if (friend != null)
-                                {
-                                    friend.IsGroupDeleted = true;
                                 }
 
                                 var localStorageActorTask = localStorageActor.ListOfParticipantsGroupAsync(msg.GroupId);
