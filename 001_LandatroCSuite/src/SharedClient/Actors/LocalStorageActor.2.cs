@@ -89,6 +89,9 @@ namespace Landatro.CSuite.SharedClient.Actors
         /// </summary>
         private async void HandleReceivedFriends(ReceivedFriends message)
         {
+            var self = Self;
+            var connection = Context.ActorSelection("../connection");
+
             #region For Temporary
 
             // On the last page with at least one friend, pending device ids are requested and
@@ -125,7 +128,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                 try
                 {
                     // All friends in the batch go into a single transaction, so one failure rolls
-                    // back the whole batch, and the exception is only printed.
+                    // back the whole batch, and the exception is printed and the page is not
+                    // acknowledged.
                     realm.Write(() =>
                     {
                         foreach (var frnds in message.Friends)
@@ -149,6 +153,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
+                    return;
                 }
 
                 if (message.PageEnd)
@@ -157,12 +162,12 @@ namespace Landatro.CSuite.SharedClient.Actors
                     // other AckType sends no acknowledgement, but subscribers are still notified.
                     if (message.AckType == FetchAckType.Self)
                     {
-                        Context.ActorSelection("../connection")
+                        connection
                             .Tell(new SendFriendsReceivedPageAck(message.EventIds));
                     }
                     else if (message.AckType == FetchAckType.History)
                     {
-                        Context.ActorSelection("../connection")
+                        connection
                             .Tell(new SendAdminEventAck(message.EventIds));
                     }
 
@@ -178,7 +183,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                         var pendingDevices = RealmDatabase.GetPendingDeviceIds(message.UserGoogleId, _accountId);
                         if (pendingDevices != null && pendingDevices.Any())
                         {
-                            Self.Tell(new FetchDeviceInfo(pendingDevices.ToList()));
+                            self.Tell(new FetchDeviceInfo(pendingDevices.ToList()));
                         }
 
                         await RealmDatabase.SetDefaultGroupAsync("Family,Co-Workers,Friends", _accountId);
@@ -248,20 +253,16 @@ namespace Landatro.CSuite.SharedClient.Actors
                             .SingleOrDefault();
 
 
-                        // The matching recent entry is removed through a DeleteRecents message to
+                        // The matching recent entries are removed through a DeleteRecents message to
                         // this actor. That message is handled after this handler, so the friend
                         // removal commits first.
-                        var rctItem = realm.All<RecentActivity>()
+                        var rctItems = realm.All<RecentActivity>()
                             .Where(x => x.UserName == message.Friend.UserId)
-                            .SingleOrDefault();
-                        if (rctItem != null)
+                            .ToList();
+                        if (rctItems.Count > 0)
                         {
-                            // A copy is sent instead of the stored object.
-                            var item = rctItem.Clone();
-                            Self.Tell(new DeleteRecents(new List<RecentActivity>
-                            {
-                                item
-                            }));
+                            // Copies are sent instead of the stored objects.
+                            Self.Tell(new DeleteRecents(new List<RecentActivity>(rctItems.Select(x => x.Clone()))));
                         }
 
                         if (existedFreind != null)
