@@ -210,9 +210,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                         File.Delete(filePath);
                     }
                 }
-                // Only non-directory entries count, so a folder that still has subfolders but no
-                // files is removed too.
-                var files = realm.All<FileItem>().Where(x => x.Parent == parentPath && x.IsDirectory == false).ToList();
+                // Files and subfolders both count, so a folder that still has subfolders is kept.
+                var files = realm.All<FileItem>().Where(x => x.Parent == parentPath).ToList();
                 if (files.Count==0)
                 {
                     DeleteDirectory(filePath, parentPath);
