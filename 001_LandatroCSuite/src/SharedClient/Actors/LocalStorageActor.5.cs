@@ -32,7 +32,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 // Whether the group is known is decided by its participant rows, not by its Friend
                 // record. So a group whose Friend exists but whose participants were all removed
-                // gets a second Friend added here.
+                // reuses that Friend here and has its deleted flag cleared.
                 var existedRecord = realmInstance.All<GroupParticipants>().Where(x => x.GroupId == participants.Notification.GroupId).ToList();
 
                 if (existedRecord != null && existedRecord.Count == 0)
@@ -43,9 +43,13 @@ namespace Landatro.CSuite.SharedClient.Actors
                     newGroup.DisplayName = participants.Notification.Name;
                     newGroup.FriendType = FriendType.Group;
                     newGroup.IsAvatar = participants.Notification.IsAvatarExist;
+                    var existingGroup = RealmDatabase.GetFriend(participants.Notification.GroupId, _accountId);
                     realmInstance.Write(() =>
                     {
-                        realmInstance.Add(newGroup);
+                        if (existingGroup == null)
+                            realmInstance.Add(newGroup);
+                        else
+                            existingGroup.IsGroupDeleted = false;
                     });
                 }
                 else
@@ -279,12 +283,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                     if(groupParticipants.Response==Errors.NONE)
                     {
                         var realmInstance = RealmDatabase.GetInstance(_accountId);
-                        // WriteAsync runs in the background, so friends is usually still empty
-                        // when subscribers are told below. Rows are added without a duplicate
-                        // check.
-                        realmInstance.WriteAsync(realm =>
+                        // Rows are written before subscribers are told below. Rows are added
+                        // without a duplicate check.
                         {
-                            var groupConversation = realm.All<Friend>().SingleOrDefault(m => m.UserId == groupParticipants.GroupId);
+                            var groupConversation = realmInstance.All<Friend>().SingleOrDefault(m => m.UserId == groupParticipants.GroupId);
                             if (groupConversation != null)
                             {
                                 foreach (var item in groupParticipants.ParticipantsArray)
@@ -296,7 +298,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                                         FriendId = item.UserId,
                                         IsAdmin = item.IsAdmin
                                     };
-                                    realm.Add(newParticipant);
+                                    realmInstance.Write(() =>
+                                    {
+                                        realmInstance.Add(newParticipant);
+                                    });
                                     // A null friend or this account both fall through to "You". An
                                     // unknown participant is therefore shown as You.
                                     var friendInfo = RealmDatabase.GetFriend(item.UserId, _accountId);
@@ -306,9 +311,8 @@ namespace Landatro.CSuite.SharedClient.Actors
                                         AddMessageToRecents(groupParticipants, "You", true, false);
                                 }
                             }
-                        });
-                        // The selection is cleared right after the write is queued, not after it
-                        // completes.
+                        }
+                        // The selection is cleared after the rows are written.
                         SharedUtils.SelectedFriendItems.Clear();
                     }
 
