@@ -98,16 +98,17 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                 case BroadcastActionType.Remove:
                     var participants = RealmDatabase.GetGroupParticipants(_accountId, broadcastAction.UserId);
-                    // Only the first id in ParticipantsIds is removed, and a missing list element
-                    // throws. SingleOrDefault throws if the same friend appears twice in the
-                    // group.
-                    GroupParticipants ParticipantExist = participants.Where(x => x.FriendId == broadcastAction.ParticipantsIds[0]).SingleOrDefault();
-                    if (ParticipantExist != null)
+                    // Every id in ParticipantsIds is removed, including all rows for a friend that
+                    // appears more than once in the group.
+                    foreach (var participantId in broadcastAction.ParticipantsIds)
                     {
-                        _realm.Write(() =>
-                       {
-                           _realm.Remove(ParticipantExist);
-                       });
+                        foreach (var ParticipantExist in participants.Where(x => x.FriendId == participantId).ToList())
+                        {
+                            _realm.Write(() =>
+                           {
+                               _realm.Remove(ParticipantExist);
+                           });
+                        }
                     }
                     break;
 
@@ -245,8 +246,10 @@ namespace Landatro.CSuite.SharedClient.Actors
         {
             Realm _realm = RealmDatabase.GetInstance(_accountId);
             // SingleOrDefault throws on duplicate ids. When the friend is unknown, user is null
-            // and the write below throws.
+            // and nothing is changed.
             var user = _realm.All<Friend>().Where(x => x.UserId == friendid).SingleOrDefault();
+            if (user == null)
+                return;
 
             _realm.Write(() =>
             {
@@ -467,9 +470,6 @@ namespace Landatro.CSuite.SharedClient.Actors
             // Expiry is measured in whole Unix seconds, so a message stays until the first run at
             // or after the second its expiry falls on.
             long currentTimeSeconds = DateTimeOffset.Now.ToUnixTimeSeconds();
-            // The message list is read on the actor's thread before the Task.Run below, so the
-            // objects iterated inside the write belong to the realm instance that loaded them.
-            var vaporMessages = _accountId.GetVaporMessages(currentTimeSeconds);
 
             //Create a thread safe realm instance
             Realm tempRealm = null;
@@ -480,9 +480,10 @@ namespace Landatro.CSuite.SharedClient.Actors
 
             await Task.Run(async () =>
             {
-                // This instance is opened inside Task.Run, so it may live on a different thread
-                // from the realm that produced the messages in the list.
+                // The message list is read on this same thread, so the objects iterated inside
+                // the write belong to the realm instance opened here.
                 tempRealm = RealmDatabase.GetInstance(_accountId);
+                var vaporMessages = _accountId.GetVaporMessages(currentTimeSeconds);
                 //With thread safe realm instance perform required operations
                 try
                 {
