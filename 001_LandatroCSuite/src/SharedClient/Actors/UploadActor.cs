@@ -39,6 +39,7 @@ namespace Landatro.CSuite.SharedClient.Actors
         string callBackID;
         long fileLength;
         bool isresume = true;
+        FileItemType fileType;
 
         CloudBlockBlob cloudblob;
         CloudBlobContainer container;
@@ -109,6 +110,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     sourcePath = message.SourceFilePath;
                     destinationPath = message.DestinationFilePath;
                     callBackID = message.CallBackID;
+                    fileType = message.Type;
                     await UploadFileWithPauseAndResume(message.CallBackID, message.SourceFilePath, message.DestinationFilePath, message.Type);
                 }
                 catch (Exception ex)
@@ -149,9 +151,9 @@ namespace Landatro.CSuite.SharedClient.Actors
             RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Started);
             String fileName = Path.GetFileName(localpath);
             String destinationFile = destinationPath;
-            fileLength = new System.IO.FileInfo(localpath).Length;
             try
             {
+                fileLength = new System.IO.FileInfo(localpath).Length;
                 // The S3 path uploads in a single call, with no checkpoint, progress or pause
                 // support.
                 if (fileStorageType == FileStorageType.Minio)
@@ -276,9 +278,15 @@ namespace Landatro.CSuite.SharedClient.Actors
                 checkpoint = context.LastCheckpoint;
                 // The new context is built from the last checkpoint taken before the pause, so the
                 // transfer continues from the bytes already sent instead of starting over.
-                context = GetSingleTransferContext(checkpoint, fileLength, destinationPath);
-
-                await TransferManager.UploadAsync(sourcePath, cloudblob, null, context);
+                try
+                {
+                    await UploadFileWithPauseAndResume(callBackID, sourcePath, destinationPath, fileType);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex, "Resume failed");
+                }
+                checkpoint = null;
             }
         }
 
