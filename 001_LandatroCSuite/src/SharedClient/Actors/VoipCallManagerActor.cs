@@ -321,9 +321,10 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                 if (!IaxClient.IsInitialized)
                 {
-                    // Throws if no AddVoIPNumber has been received for this account. Only the
-                    // first number in the list is used.
-                    var accountNumbers = numbers[call.AccountId];
+                    // Skips initialisation if no AddVoIPNumber has been received for this account.
+                    // Only the first number in the list is used.
+                    List<VoIPNumber> accountNumbers;
+                    numbers.TryGetValue(call.AccountId, out accountNumbers);
 
                     if (accountNumbers != null && accountNumbers.Count > 0)
                     {
@@ -332,6 +333,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 }
 
                 accountId = call.AccountId;
+                CallerDisplayName = call.DisplayName;
 
                 // The device list holds just this device's id. DialCall reads Devices[0] as the
                 // single target device. The result task is not awaited, so dialing continues after
@@ -369,8 +371,8 @@ namespace Landatro.CSuite.SharedClient.Actors
 
             if (message is ClearVoiceNumbers)
             {
-                // Removing the account means a later MakeCall, or an incoming call that needs
-                // initialisation, for it throws on lookup.
+                // Removing the account means an incoming call that needs initialisation for it
+                // throws on lookup, and a later MakeCall skips initialisation.
                 numbers.Remove((message as ClearVoiceNumbers).AccountId);
             }
 
@@ -1465,7 +1467,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 CallType CallType = GetVoiceCallType(message);
 
                 // Uses the CallerDisplayName field, which holds the name from the most recent
-                // incoming call or terminate, not a name built for this session.
+                // dial, incoming call or terminate.
                 SaveVoiceCallLog voiceCallSaveArguments = new SaveVoiceCallLog(message.AccountId, message.AccountId, message.Initiator,
                     message.RecipientIds, CallType, message.VoiceCallType, CallerDisplayName, message.Sid, message.ConferenceRoomNumber, message.IsCallActive, message.IsGroupCall,
                    startTime, EndTime, message.CallCreatedTime, message.ConferenceCallId,CallRating);
@@ -1749,7 +1751,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 if (ActiveVoiceCallList != null)
                 {
                     var recorded = ActiveVoiceCallList.Where(x => ((ActiveVoiceCalls)x.Value).OpponentUserId == oppentUserId);
-                    if (recorded != null)
+                    if (recorded.Any())
                     {
 
                         foreach (var item in recorded.ToList())
