@@ -26,7 +26,7 @@ namespace Landatro.CSuite.SharedClient.Extensions
 
         public static string ToLandatroLastSeen(this DateTimeOffset date)
         {
-            var res = date;
+            var res = date.ToLocalTime();
             if (res.Date == DateTimeOffset.Now.AddDays(0).Date)
             {
                 return "last seen today at " + res.UtcDateTime.ToLocalTime().ToShortTimeString();
