@@ -176,13 +176,12 @@ namespace Landatro.CSuite.SharedClient.Helpers
             }
         }
         /// <summary>
-        /// The offset parameter is not applied. This returns all of the friend's messages, group
-        /// ones included, with no ordering.
+        /// Returns the friend's one-to-one messages created after offset, ordered oldest first.
         /// </summary>
         public static IQueryable<Message> GetMessages(string friendId, string account, DateTimeOffset offset)
         {
             Realm realm = RealmDatabase.GetInstance(account);
-            return realm.All<Message>().Where(m => m.Sender == friendId || m.Recipient == friendId);
+            return realm.All<Message>().Where(m => (m.Sender == friendId || m.Recipient == friendId) && string.IsNullOrEmpty(m.GroupId) && m.CreatedAt > offset).OrderBy(m => m.CreatedAt);
         }
         /// <summary>
         /// Statuses Saved and PendingSend are both treated as unsent. The list is materialised, but
@@ -233,22 +232,23 @@ namespace Landatro.CSuite.SharedClient.Helpers
         }
         /// <summary>
         /// Clears all recent-activity rows and builds one per friend from their latest message.
-        /// RemoveAll outside a Write throws in Realm, and the rows built here are never added to
-        /// the realm.
+        /// The rows built here are never added to the realm.
         /// </summary>
         public static void MigrateRecentMessages(string account)
         {
             var realm = RealmDatabase.GetInstance(account);
-            realm.RemoveAll<RecentActivity>();
+            realm.Write(() =>
+            {
+                realm.RemoveAll<RecentActivity>();
+            });
             var allFriends = realm.All<Friend>();
             if (allFriends != null)
             {
                 foreach (var friend in allFriends)
                 {
-                    // SingleOrDefault throws when a friend has more than one message. Only zero or
-                    // one message passes.
+                    // The newest message of the friend is taken, or null when there is none.
                     var message = realm.All<Message>()
-                        .Where(i => (i.Recipient == friend.UserId || i.Sender == friend.UserId)).OrderByDescending(x => x.CreatedAt).SingleOrDefault();
+                        .Where(i => (i.Recipient == friend.UserId || i.Sender == friend.UserId)).OrderByDescending(x => x.CreatedAt).FirstOrDefault();
                     if (message != null)
                     {
                         var recentActivity = new RecentActivity();
