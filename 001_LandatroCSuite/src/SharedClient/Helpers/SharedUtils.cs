@@ -130,10 +130,10 @@ namespace Landatro.CSuite.SharedClient.Helpers
                 {
                     Directory.CreateDirectory(dirPath);
                     // The folder name is expected to be a friend's UserId; if no friend matches,
-                    // friend is null and the method returns an empty string through the catch.
+                    // the folder name itself is used as the display name.
                     var friend = realmDb.All<Friend>().SingleOrDefault(x => x.UserId == folderName);
                     var fileItem = new FileItem();
-                    fileItem.Name = friend.DisplayName;
+                    fileItem.Name = friend != null ? friend.DisplayName : folderName;
                     fileItem.FilePath = folderName;
                     fileItem.IsDirectory = true;
                     fileItem.CreatedTime = DateTime.Now;
@@ -289,7 +289,7 @@ namespace Landatro.CSuite.SharedClient.Helpers
         /// Walks the cloud directory tree depth-first, adding a record for each new folder and file
         /// and queuing a download for every file.
         /// </summary>
-        public static async Task GetEnboxFiles(string direct)
+        public static async Task GetEnboxFiles(string direct, bool nested = false)
         {
             try
             {
@@ -323,7 +323,7 @@ namespace Landatro.CSuite.SharedClient.Helpers
                         string Newdir = folder.Parent.Prefix + strName;
                         // Recurses into each subfolder before the remaining items of the current
                         // level are handled.
-                        await GetEnboxFiles(Newdir);
+                        await GetEnboxFiles(Newdir, true);
                     }
                     else if (item is CloudBlockBlob)
                     {
@@ -364,12 +364,14 @@ namespace Landatro.CSuite.SharedClient.Helpers
                 }
                 // This is reached only if the whole walk finishes; any exception leaves the flag
                 // unset, so the walk can run again.
-                accountSettings.IsEnboxFilesLoded = true;
+                if (!nested)
+                    accountSettings.IsEnboxFilesLoded = true;
 
             }
             catch (Exception ex)
             {
-
+                if (nested)
+                    throw;
             }
         }
         /// <summary>
