@@ -24,6 +24,7 @@ namespace Landatro.CSuite.SharedClient
         string DeviceId;
         int TenantId;
         bool IsConnected = false;
+        bool StopRequested = false;
         int FailureCount = 0;
         System.Timers.Timer reconnectTimer = new System.Timers.Timer();
         private readonly Serializer serializer = new Serializer();
@@ -41,6 +42,7 @@ namespace Landatro.CSuite.SharedClient
         {
             try
             {
+                StopRequested = true;
                 hubConnection.StopAsync();
                 IsConnected = false;
                 Parent.Tell(new SendConnectionResponse(false));
@@ -55,6 +57,7 @@ namespace Landatro.CSuite.SharedClient
         {
             try
             {
+                StopRequested = false;
                 await hubConnection.StartAsync();
                 Log.Information("Hub Connection Start Event.UserId:{0} and DeviceId:{1}", this.UserID, this.DeviceId);
             }
@@ -140,7 +143,10 @@ namespace Landatro.CSuite.SharedClient
                 IsConnected = false;
                 Log.Information("Hub Connection Closed Event.UserId:{0} and DeviceId:{1}", this.UserID, this.DeviceId);
                 Parent.Tell(new SendConnectionResponse(false));
-                ScheduleReconnect();
+                if (!StopRequested)
+                {
+                    ScheduleReconnect();
+                }
             }
             catch (Exception)
             {
