@@ -44,7 +44,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 
                 // Only new calls are added, at the top. A call that is already listed keeps its
                 // old data.
-                if (item != null && selectedVoiceCall == null)
+                if (item != null && selectedVoiceCall == null && item.ReciverId == _viewModel.SelectedLogItem.ReciverId)
                 {
                     _viewModel.CallInfoList.Insert(0, item);
                 }
