@@ -47,9 +47,14 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
             Receive<VoiceCallLogUpdated>(message =>
             {
                 var item = ActorSystemRefs.DbIO.GetInstance(ActorSystemRefs.ActiveAccount).All<VoiceCallLog>().FirstOrDefault(x => x.SenderId == message.UserName && x.VoiceCallSid == message.Sid);
-                // Matching is by Sid only. An already listed call is replaced at its current index
+                if (item == null)
+                {
+                    return;
+                }
+                // Matching is by Sid, then by ReciverId. An already listed call is replaced at its current index
                 // so its position holds, and an unlisted one is appended at the end.
-                var chatItem = _viewModel.CallsList.FirstOrDefault(x => x.VoiceCallSid == message.Sid);
+                var chatItem = _viewModel.CallsList.FirstOrDefault(x => x.VoiceCallSid == message.Sid)
+                    ?? _viewModel.CallsList.FirstOrDefault(x => x.ReciverId == item.ReciverId);
                 if (chatItem == null)
                 {
                     _viewModel.CallsList.Add(item);
