@@ -507,10 +507,12 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                         switch(typingMsg)
                         {
                             // Updates with no sender are ignored. A sender that is not a stored
-                            // friend makes the friend null and throws here.
+                            // friend is ignored as well.
                             case UpdateTypingMessage msg when !string.IsNullOrEmpty(msg.SenderUserId):
            
                                     var friend = RealmDatabase.GetFriend(msg.SenderUserId, ActorSystemRefs.ActiveAccount);
+                                    if (friend == null)
+                                        break;
                                     _viewModel.UpdateUserTyping = friend.DisplayName;
                                     _viewModel.IsTyping = msg.IsTyping;
                                 break;
