@@ -73,6 +73,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                     _viewModel.ErrorMessage = "Something went wrong, Please try again";
                                     break;
                             }
+                            _viewModel.IsBusy = false;
                         }
                         catch (Exception)
                         {
