@@ -55,8 +55,8 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                 // wait indefinitely for the account API.
                                 var response = await ActorSystemRefs.AccountAPIActor.Ask(new DeleteSelecetedDevices(_viewModel.SelectedDeviceInfoList.ToList()), null);
                                 var ss = (List<DevicesState>)response;
-                                // A null or empty reply leaves IsBusy unchanged and skips the
-                                // re-register and navigation steps.
+                                // A null or empty reply clears IsBusy, marks the delete as failed
+                                // and skips the re-register and navigation steps.
                                 if (ss != null && ss.Count() > 0)
                                 {
                                     _viewModel.IsBusy = false;
@@ -89,6 +89,11 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                     // Leaves the screen after any non-empty reply, even when every
                                     // device came back as not found.
                                     ActorSystemRefs.Navigation.NavigateTo("DashboardPage");
+                                }
+                                else
+                                {
+                                    _viewModel.DeleteDeviceStatus = false;
+                                    _viewModel.IsBusy = false;
                                 }
                             }
                         }
@@ -135,8 +140,10 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                         }
                         catch (Exception s)
                         {
-                            // The busy flag is not cleared on this path.
-                            Serilog.Log.Error($"Exception at calling Get Devicesfrom service", s.Message);
+                            // The busy flag is cleared and the error text is set on this path.
+                            Serilog.Log.Error("Exception at calling Get Devicesfrom service: {Message}", s.Message);
+                            _viewModel.GetDevicesException = "Not able to get the deviceslist.Please try again";
+                            _viewModel.IsBusy = false;
                         }
                         break;
                 }
