@@ -56,7 +56,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                 }
             });
 
-            Receive<VoiceCallSessionTerminate>(async message =>
+            ReceiveAsync<VoiceCallSessionTerminate>(async message =>
             {
                 _viewModel.DialStatusText = message.ReasonForDisconnectcall.ToString();
                 await Task.Delay(1500);
