@@ -180,7 +180,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                             TransferHistory newTransferItem = new TransferHistory()
                             {
                                 FileId = item.FileId,
-                                IsDownload = true,
+                                IsDownload = false,
                                 Status = Core.TransferStatus.NotStarted,
                                 CurrentSize = 0,
                                 Priority = 1
@@ -275,7 +275,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                     {
                         // A parent like "/account/enboxfiles" splits into "", "account" and
                         // "enboxfiles", so index 2 is the folder under the account root.
-                        firstItemParent = messageList[0].Parent.Split('/')[2];
+                        firstItemParent = messageList[0].Parent.Split('/').ElementAtOrDefault(2) ?? string.Empty;
                     }
 
                     //If Parent equal to enboxFile then call the below method.
