@@ -97,8 +97,8 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 								 * If there is activity, we grab all the users and add them to a new observable collection so we can test values.
 								 */
 								var recentActivity = RealmDatabase.GetRecenActivityItems(ActorSystemRefs.ActiveAccount);
-								// When there is no recent activity, ForwardFriendsList is left
-								// untouched and nothing is shown for Forward mode.
+								// When there is no recent activity, the recent section is empty and
+								// all contacts are shown under "Other contacts".
 								if (recentActivity.Count() > 0)
 								{
 									var recentFriends = new ObservableCollection<Friend>();
@@ -134,6 +134,14 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 									// "Recent chats" is inserted first.
 									var list = new Dictionary<string, ObservableCollection<Friend>>();
 									list.Add("Recent chats", recentFriends);
+									list.Add("Other contacts", otherFriends);
+									_viewModel.ForwardFriendsList = list;
+								}
+								else
+								{
+									var otherFriends = new ObservableCollection<Friend>(friendList.Where(x => x.UserId != "landatrosupport"));
+									var list = new Dictionary<string, ObservableCollection<Friend>>();
+									list.Add("Recent chats", new ObservableCollection<Friend>());
 									list.Add("Other contacts", otherFriends);
 									_viewModel.ForwardFriendsList = list;
 								}
@@ -181,7 +189,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
 					break;
 				case FriendsViewActorCommands.SelectFriendOption:
 					// With no filter set, the current list is left unchanged.
-					if (_viewModel.FriendsFilter == null) return;
+					if (_viewModel.FriendsFilter == null || friendList == null) return;
 					switch (_viewModel.FriendsFilter)
 					{
 						case "Groups":
