@@ -297,8 +297,11 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                             Email = accountsettings.Email,
                                             FriendType = Core.FriendType.Account
                                         };
-                                        _viewModel.GroupFriends.Add(me);
-                                        _viewModel.IsDataUpdated = true;
+                                        if (!_viewModel.GroupFriends.Any(x => x.UserId == friend))
+                                        {
+                                            _viewModel.GroupFriends.Add(me);
+                                            _viewModel.IsDataUpdated = true;
+                                        }
                                     }
                                     else
                                     {
@@ -337,19 +340,22 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                         }
                                     }
                                     break;
-                                // When someone leaves, the user's own row is also removed and
-                                // deleting is turned off, whoever left.
+                                // When the user leaves, the user's own row is removed and
+                                // deleting is turned off.
                                 case Core.Events.ChangesType.LeftGroup:
                                     if (dbItem != null)
                                     {
                                         _viewModel.GroupFriends.Remove(dbItem);
                                     }
-                                    var me1 = _viewModel.GroupFriends.Where(x => x.UserId == accountId).SingleOrDefault();
-                                    if (me1 != null)
+                                    if (friend == accountId)
                                     {
-                                        _viewModel.GroupFriends.Remove(me1);
+                                        var me1 = _viewModel.GroupFriends.Where(x => x.UserId == accountId).SingleOrDefault();
+                                        if (me1 != null)
+                                        {
+                                            _viewModel.GroupFriends.Remove(me1);
+                                        }
+                                        _viewModel.IsDeleteEnabled = false;
                                     }
-                                    _viewModel.IsDeleteEnabled = false;
                                     break;
                                 default:
                                     break;
