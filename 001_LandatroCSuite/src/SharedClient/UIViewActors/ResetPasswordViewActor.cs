@@ -72,6 +72,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                     _viewModel.IsBusy = false;
                                     break;
                             }
+                            _viewModel.IsBusy = false;
                         }
                         catch (Exception)
                         {
