@@ -26,7 +26,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
         }
         private void Ready()
         {
-            Receive <SharesGenerationViewActorCommands>(async (message) => 
+            ReceiveAsync <SharesGenerationViewActorCommands>(async (message) => 
             {
                 try
                 {
@@ -65,6 +65,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    _viewModel.IsBusy = false;
                 }
             });
         }
