@@ -82,7 +82,7 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                     }
 
                                 });
-                                if (!shredMsg.Type.HasFlag(MessageType.Audio) && !shredMsg.Type.HasFlag(MessageType.File) && !shredMsg.Type.HasFlag(MessageType.Image))
+                                if (shredMsg.Type.HasFlag(MessageType.Audio) || shredMsg.Type.HasFlag(MessageType.File) || shredMsg.Type.HasFlag(MessageType.Image) || shredMsg.Type.HasFlag(MessageType.Video))
                                 {
                                     DeleteFileItems(shredMsg, _accountId);
                                 }
