@@ -269,6 +269,9 @@ namespace Landatro.CSuite.SharedClient.ViewModels
                                                                              this.Text, this.MessageType, DateTimeOffset.UtcNow.UtcDateTime, Guid.NewGuid().ToString(),
                                                                              vaporTime, isReplyMsg, replyMsgToken, null, MessageStatus.Sent);
                     ActorSystemRefs.AccountManager.Tell(new SendBroadcastMessage(msg, friendId));
+                    if (isReplyMsg) { UpdateReplyUI = "SentTextMessage"; }
+                    isReplyMsg = false;
+                    replyMsgToken = string.Empty;
                     return;
                 case FriendType.BroadcastCast:
                     msg = new Landatro.CSuite.SharedClient.Messages.Message(Guid.NewGuid().ToString(), ActorSystemRefs.ActiveAccount, Friend.UserId,
@@ -389,7 +392,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
 
         private void ExecuteSendFileMessageCommand()
         {
-            Actor.Tell(ConversationViewActorCommands.SendVideoMessage);
+            Actor.Tell(ConversationViewActorCommands.SendFileMessage);
         }
         #endregion
 
