@@ -284,7 +284,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         void ExecuteCallRatingDontAskPrompteCommand(bool IsFlag)
         {
             var accountSetting = new AccountSettings(ActorSystemRefs.ActiveAccount);
-            accountSetting.IsCallRatingEnabled = isFlag;
+            accountSetting.IsCallRatingEnabled = IsFlag;
         }
 
 
