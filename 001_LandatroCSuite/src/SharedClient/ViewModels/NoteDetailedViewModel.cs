@@ -223,8 +223,9 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         public override void OnAppearing()
         {
             // This uses this instance's own Actor, which the constructor never sets. The
-            // subscription therefore depends on a value assigned elsewhere.
-            ActorSystemRefs.AccountManager.Tell(new SubscribeToNotes(Actor));
+            // subscription is sent only when a value has been assigned elsewhere.
+            if (Actor != null)
+                ActorSystemRefs.AccountManager.Tell(new SubscribeToNotes(Actor));
             base.OnAppearing();
 
         }
