@@ -222,11 +222,12 @@ namespace Landatro.CSuite.SharedClient.ViewModels
 
             set
             {
-                if (shredMode != accountSettings.IsShredEnabled)
+                if (value != accountSettings.IsShredEnabled)
                 {
-                    accountSettings.IsShredEnabled = shredMode;
-                    Set(nameof(IsShredModeEnabled), ref shredMode, value);
+                    accountSettings.IsShredEnabled = value;
                 }
+
+                Set(nameof(IsShredModeEnabled), ref shredMode, value);
             }
         }
 
@@ -242,11 +243,12 @@ namespace Landatro.CSuite.SharedClient.ViewModels
 
             set
             {
-                if (shredMessagesMode != accountSettings.IsShredMessagesEnabled)
+                if (value != accountSettings.IsShredMessagesEnabled)
                 {
-                    accountSettings.IsShredMessagesEnabled = shredMessagesMode;
-                    Set(nameof(IsShredMessagesModeEnabled), ref shredMessagesMode, value);
+                    accountSettings.IsShredMessagesEnabled = value;
                 }
+
+                Set(nameof(IsShredMessagesModeEnabled), ref shredMessagesMode, value);
             }
         }
 
@@ -262,11 +264,12 @@ namespace Landatro.CSuite.SharedClient.ViewModels
 
             set
             {
-                if (shredFilesMode != accountSettings.IsShredFilesEnabled)
+                if (value != accountSettings.IsShredFilesEnabled)
                 {
-                    accountSettings.IsShredFilesEnabled = shredFilesMode;
-                    Set(nameof(IsShredFilesModeEnabled), ref shredFilesMode, value);
+                    accountSettings.IsShredFilesEnabled = value;
                 }
+
+                Set(nameof(IsShredFilesModeEnabled), ref shredFilesMode, value);
             }
         }
 
