@@ -428,6 +428,7 @@ namespace Landatro.CSuite.Droid
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnumAttribute] Permission[] grantResults)
         {
+            if (grantResults.Length == 0) return;
             switch (requestCode)
             {
                 case 0:

@@ -192,6 +192,7 @@ namespace Landatro.CSuite.Droid
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
+            if (grantResults.Length == 0) return;
             switch (requestCode)
             {
                 case 0:
