@@ -1181,6 +1181,7 @@ namespace Landatro.CSuite.Droid
                 {
                     mPlayer.Stop();
                     mPlayer.Release();
+                    mPlayer = null;
                 }
             }
             catch (Exception ex)
