@@ -274,6 +274,7 @@ namespace Landatro.CSuite.Droid
             if(viewModel != null)
             {         
                 viewModel.OnAppearing();
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
                 viewModel.PropertyChanged += ViewModelPropertyChanged;
             }
         }

@@ -1009,6 +1009,7 @@ namespace Landatro.CSuite.Droid
             if (viewModel != null)
             {
                 viewModel.OnAppearing();
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
                 viewModel.PropertyChanged += ViewModelPropertyChanged;
             }
         }

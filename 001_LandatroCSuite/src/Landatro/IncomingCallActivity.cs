@@ -394,8 +394,8 @@ namespace Landatro
             return false;
         }
         /// <summary>
-        /// A handler is added on every resume and never removed, so each resume adds another
-        /// subscription.
+        /// The handler is removed and then added on each resume, so repeated resume cycles never
+        /// attach it twice.
         /// </summary>
         protected override void OnResume()
         {
@@ -403,6 +403,7 @@ namespace Landatro
             if (viewModel != null)
             {
                 viewModel.OnAppearing();
+                viewModel.PropertyChanged -= ViewModelPropertyChanged;
                 viewModel.PropertyChanged += ViewModelPropertyChanged;
             }
         }
