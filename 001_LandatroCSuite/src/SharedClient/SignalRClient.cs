@@ -161,7 +161,7 @@ namespace Landatro.CSuite.SharedClient
                 request.TenantId = this.TenantId;
                 MemoryStream memoryStream = new MemoryStream();
                 this.serializer.Serialize(request, memoryStream);
-                await hubConnection.SendAsync("SendRequest", memoryStream.GetBuffer());
+                await hubConnection.SendAsync("SendRequest", memoryStream.ToArray());
             }
             catch (Exception ex)
             {
