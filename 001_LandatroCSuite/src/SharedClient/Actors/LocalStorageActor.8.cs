@@ -506,10 +506,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                                usersWithVaporMsgs.Add(item.Recipient);
 
                            //Delete corresponding FileItem
-                           if (item.Type.HasFlag(MessageType.CameraPhoto) || item.Type.HasFlag(MessageType.CameraVideo) || item.Type.HasFlag(MessageType.GalleryPhoto) || item.Type.HasFlag(MessageType.File))
+                           if (item.Type.HasFlag(MessageType.CameraPhoto) || item.Type.HasFlag(MessageType.CameraVideo) || item.Type.HasFlag(MessageType.GalleryPhoto) || item.Type.HasFlag(MessageType.File) || item.Type.HasFlag(MessageType.Audio))
                            {
                                // File rows are removed inside the same write as the message. A
-                               // message carrying any one of the four flags qualifies.
+                               // message carrying any one of the five flags qualifies.
                                RealmDatabase.DeleteFileItems(item, _accountId);
                            }
 
