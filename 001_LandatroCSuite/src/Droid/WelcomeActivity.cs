@@ -451,20 +451,25 @@ namespace Landatro.CSuite.Droid
 
             if (!string.IsNullOrEmpty(selectedemail))
             {
+                AccountSettings accountSettings = new AccountSettings(selectedemail);
+                // As with a single account, the share waits for the chosen account's passcode
+                // when one is turned on.
+                bool isPinEnabled = accountSettings.IsTurnPasscodeEnable && accountSettings.PassCode != string.Empty;
+                string page = isPinEnabled ? "ValidatePinPage" : "DashboardPage";
+                object[] args = isPinEnabled ? new object[] { "Share", messsageType, sharedMsgContnet } : new object[] { messsageType, sharedMsgContnet };
                 // When the active account is chosen, no switch message is sent.
                 if (selectedemail.Equals(ActorSystemRefs.ActiveAccount))
                 {
-                    ActorSystemRefs.Navigation.NavigateTo("DashboardPage", new object[] { messsageType, sharedMsgContnet });
+                    ActorSystemRefs.Navigation.NavigateTo(page, args);
                 }
                 else
                 {
-                    AccountSettings accountSettings = new AccountSettings(selectedemail);
                     // The active account is set before SwitchAccount is broadcast to every actor
                     // under /user, so those actors see the new account.
                     ActorSystemRefs.ActiveAccount = selectedemail;
                     Toast.MakeText(this, GetString(Resource.String.opening_msg) + " " + accountSettings.DisplayName + " account in " + accountSettings.TenantName, ToastLength.Long).Show();
                     ActorSystemRefs.System.ActorSelection("/user/*").Tell(SwitchAccount.Instance);
-                    ActorSystemRefs.Navigation.NavigateTo("DashboardPage", new object[] { messsageType, sharedMsgContnet });
+                    ActorSystemRefs.Navigation.NavigateTo(page, args);
                 }
             }
             else
