@@ -97,10 +97,18 @@ namespace Landatro.CSuite.Tests
             var realm = RealmDatabase.GetInstance(app.Alice);
             var old = Guid.NewGuid().ToString();
             realm.Write(() => realm.Add(new SharedClient.Models.Message { MessageToken = old, Sender = app.Bob, Recipient = app.Alice, CreatedAt = DateTimeOffset.UtcNow.AddDays(-30) }));
+            // A file message's file goes with it.
+            var cloudName = Guid.NewGuid().ToString();
+            var file = System.IO.Path.Combine(new AccountSettings(app.Alice).ChatFilesBasePath, app.Bob, cloudName + ".pdf");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            System.IO.File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+            var text = Newtonsoft.Json.JsonConvert.SerializeObject(new FileMessageInfo { CloudName = cloudName, FileName = "report.pdf", Size = 3, Extension = ".pdf" });
+            realm.Write(() => realm.Add(new SharedClient.Models.Message { MessageToken = Guid.NewGuid().ToString(), Sender = app.Bob, Recipient = app.Alice, Type = MessageType.File, Text = text, CreatedAt = DateTimeOffset.UtcNow.AddDays(-30) }));
 
             app.Ui.Run(() => new SettingsViewModel().DeleteShredMessagesCommand.Execute(DateTime.UtcNow.AddDays(-7)));
 
             Eventually(() => RealmDatabase.GetMessage(app.Alice, old) == null);
+            Eventually(() => !System.IO.File.Exists(file));
         }
 
         [Fact]
