@@ -160,7 +160,7 @@ namespace Landatro.CSuite.Tests
                 }
             }
 
-            bool Printed(string text, string from, bool whole = false) => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => whole ? line.Trim() == text : line.Contains(text));
+            internal bool Printed(string text, string from, bool whole = false) => output.SkipWhile(line => from != null && !line.Contains(from)).Any(line => whole ? line.Trim() == text : line.Contains(text));
 
             public void Dispose()
             {

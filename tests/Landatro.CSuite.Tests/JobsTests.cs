@@ -288,6 +288,32 @@ namespace Landatro.CSuite.Tests
             lock (app.Store)
                 Assert.DoesNotContain(app.Store.Devices, d => d.DeviceId == "alice-tablet");
         }
+        [Fact]
+        public void OnTheDevicesScreenOnlyTheDeviceConfirmedIsRemoved()
+        {
+            lock (app.Store)
+            {
+                app.Store.Users.Add(new Server.User { UserId = "paula", Email = "paula@acme.example", Password = "paula-pass", DisplayName = "Paula Park", TenantId = 1, Licence = "valid", DeviceLimit = 5 });
+                app.Store.Devices.Add(new Core.Entities.DeviceInfo("paula", "paula-tablet", "Paula Tablet", Core.Enums.Platform.Android, "1.0", 1));
+                app.Store.Devices.Add(new Core.Entities.DeviceInfo("paula", "paula-laptop", "Paula Laptop", Core.Enums.Platform.Android, "1.0", 1));
+            }
+            using var paula = new HostPhone();
+            paula.SignIn("paula@acme.example", "paula-pass", app.RestUrl);
+            paula.Do("menu 1");
+            paula.Shows("tv_devices TextView", 30);
+            // Until the phone has stored its own device, the tap only tells that there is none.
+            Eventually(() => { paula.Do("tap tv_devices"); System.Threading.Thread.Sleep(1000); return paula.Printed("== DevicesInfoActivity", null); }, 30);
+            paula.Shows("Paula Laptop", 30);
+            // The tablet's removal is declined, the laptop's confirmed.
+            paula.Do("tap devicesRecyclerView 0");
+            paula.Shows("Paula Tablet?", 30);
+            paula.Do("button negative", "tap devicesRecyclerView 1");
+            paula.Shows("Paula Laptop?", 30);
+            paula.Do("button positive");
+            Eventually(() => { lock (app.Store) return app.Store.DevicesOf("paula").All(d => d.DeviceId != "paula-laptop"); }, 30);
+            lock (app.Store)
+                Assert.Contains(app.Store.DevicesOf("paula"), d => d.DeviceId == "paula-tablet");
+        }
 
         [Fact]
         public void ThePasswordIsChangedOnTheServerAndKept()
