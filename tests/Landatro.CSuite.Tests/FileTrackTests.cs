@@ -9,7 +9,7 @@ using static Landatro.CSuite.Tests.Backend;
 namespace Landatro.CSuite.Tests
 {
     /// <summary>
-    /// File tracking (issue 12): a track event sent by the receiver of a tracked message reaches its
+    /// File tracking: a track event sent by the receiver of a tracked message reaches its
     /// sender's store and file-track screen, against the back end stand-in.
     /// </summary>
     [Collection("Backend")]

@@ -20,8 +20,7 @@ using HostPhone = Landatro.CSuite.Tests.CallTests.HostPhone;
 namespace Landatro.CSuite.Tests
 {
     /// <summary>
-    /// The jobs of shared/gaps/Jobs.md §1, each from the screen that starts it, against the back
-    /// end stand-in.
+    /// The app's jobs, each from the screen that starts it, against the back end stand-in.
     /// </summary>
     [Collection("Backend")]
     public class JobsTests

@@ -15,8 +15,8 @@ using static Landatro.CSuite.Tests.Backend;
 namespace Landatro.CSuite.Tests
 {
     /// <summary>
-    /// The jobs whose parts were joined (issue 12), each from where the app starts it, against the
-    /// back end stand-in.
+    /// The jobs whose parts were joined, each from where the app starts it, against the back end
+    /// stand-in.
     /// </summary>
     [Collection("Backend")]
     public class JoinedJobsTests
