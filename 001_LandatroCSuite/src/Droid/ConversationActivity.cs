@@ -2993,8 +2993,6 @@ namespace Landatro.CSuite.Droid
                                             // The temporary camera file is removed after copying.
                                             // Only the copy in the conversation folder is sent.
                                             Util.DeleteLocalDirectory(photoFile.AbsolutePath, true);                                                
-                                            Java.IO.File file = new Java.IO.File(photoFile.AbsolutePath);
-                                            var tt = file.Exists();
                                             viewModel.FilePath = newFilePath;
                                             viewModel.MessageType = Landatro.CSuite.Core.Requests.MessageType.Image;
                                             var thumb = Util.GetScaledBitmapImage(newFilePath, 50, 50);

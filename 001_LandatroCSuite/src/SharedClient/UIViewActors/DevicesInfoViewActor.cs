@@ -54,13 +54,13 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                                 // A null timeout falls back to the Ask default, so this call may
                                 // wait indefinitely for the account API.
                                 var response = await ActorSystemRefs.AccountAPIActor.Ask(new DeleteSelecetedDevices(_viewModel.SelectedDeviceInfoList.ToList()), null);
-                                var ss = (List<DevicesState>)response;
+                                var states = (List<DevicesState>)response;
                                 // A null or empty reply clears IsBusy, marks the delete as failed
                                 // and skips the re-register and navigation steps.
-                                if (ss != null && ss.Count() > 0)
+                                if (states != null && states.Count() > 0)
                                 {
                                     _viewModel.IsBusy = false;
-                                    foreach (var device in ss)
+                                    foreach (var device in states)
                                     {
                                         switch (device.Status)
                                         {
