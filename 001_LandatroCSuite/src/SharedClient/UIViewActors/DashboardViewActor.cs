@@ -310,11 +310,12 @@ namespace Landatro.CSuite.SharedClient.UIViewActors
                 ActorSystemRefs.AccountManager.Tell(message);
             });
 
-            // Handle the event for group creation response from backend
+            // Handle the event for group creation response from backend; a broadcast list's
+            // reply goes on to the handler below.
             Receive<GroupCreationResponse>((message) =>
             {
                 _viewModel.ExecuteGroupCreation(message);
-            });
+            }, message => _viewModel.SelectedFriends?.Mode != SelectionMode.Broadcast);
 
            
             Receive<GroupCreationResponse>((message) =>
