@@ -292,6 +292,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         break;
                     case nameof(UnsubscribeFromLiveEvent):
                         var message15 = obj as UnsubscribeFromLiveEvent;
+                        if (!LiveEventSubscribers.ContainsKey(message15.Friend))
+                        {
+                            break;
+                        }
                         LiveEventSubscribers[message15.Friend].Remove(message15.Subscriber);
                         if (LiveEventSubscribers[message15.Friend].Count == 0)
                         {
@@ -312,6 +316,10 @@ namespace Landatro.CSuite.SharedClient.Actors
                         break;
                     case nameof(UnsubscribeFromTypingEvent):
                         var message17 = obj as UnsubscribeFromTypingEvent;
+                        if (!TypingEventSubscribers.ContainsKey(message17.Friend))
+                        {
+                            break;
+                        }
                         TypingEventSubscribers[message17.Friend].Remove(message17.Subscriber);
                         if (TypingEventSubscribers[message17.Friend].Count == 0)
                         {

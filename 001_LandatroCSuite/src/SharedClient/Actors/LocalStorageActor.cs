@@ -118,8 +118,12 @@ namespace Landatro.CSuite.SharedClient.Actors
                         break;
                     case nameof(UnsubscribeFromFriend):
                         UnsubscribeFromFriend utff = obj as UnsubscribeFromFriend;
-                        // The indexer throws KeyNotFoundException when no one subscribed to this
-                        // friend, for example after a repeated unsubscribe.
+                        // Nothing to remove when no one subscribed to this friend, for example
+                        // after a repeated unsubscribe.
+                        if (!FriendSubscribers.ContainsKey(utff.Friend))
+                        {
+                            break;
+                        }
                         FriendSubscribers[utff.Friend].Remove(utff.Subscriber);
                         // Drop the key once its last subscriber leaves, so the dictionary does not
                         // keep empty sets for friends no screen watches.
@@ -564,6 +568,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         UserStatus userStatus = new UserStatus
                         {
+                            Type = "OwnUserStatus",
                             _ExpiresAfter = message.ExpireTime
                         };
 
@@ -616,6 +621,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
                         UserStatus userStatus = new UserStatus
                         {
+                            Type = "OwnUserStatus",
                             _ExpiresAfter = message.ExpireTime
                         };
 
