@@ -69,7 +69,7 @@ namespace Landatro.CSuite.SharedClient.Actors
 
         /// <summary>
         /// seconds is an absolute Unix-like time in seconds compared with UtcNow ticks divided into
-        /// seconds; times already past schedule nothing.
+        /// seconds; times already due are deleted at once.
         /// </summary>
         private void ScheduleVaporMessageForDeletion(long seconds)
         {
@@ -77,6 +77,10 @@ namespace Landatro.CSuite.SharedClient.Actors
             if (time.Ticks > 0)
             {
                 ActorSystemRefs.System.Scheduler.ScheduleTellOnce(time, Context.Self, new DeleteEvaporateMessages(), Context.Self);
+            }
+            else
+            {
+                Context.Self.Tell(new DeleteEvaporateMessages());
             }
         }
 
