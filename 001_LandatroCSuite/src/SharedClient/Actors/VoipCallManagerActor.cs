@@ -592,10 +592,14 @@ namespace Landatro.CSuite.SharedClient.Actors
 
 
 
-                    // Runs for both GSM branches, including after a decline.
+                    // Runs for both GSM branches, including after a decline; only a call that was
+                    // not declined rings.
                     ActorSystemRefs.NotificationActor.Tell(msg);
                     AudioService.StopRingtone();
-                    AudioService.PlayRings(TypeOfRingTone.CallsRingTones, "");
+                    if (SharedUtils.GsmIdle)
+                    {
+                        AudioService.PlayRings(TypeOfRingTone.CallsRingTones, "");
+                    }
                 }
                 else
                 {
