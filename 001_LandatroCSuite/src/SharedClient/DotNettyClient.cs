@@ -361,8 +361,10 @@ namespace Landatro.CSuite.SharedClient
                 catch (Exception ex)
                 {
                     Parent.Tell(new SendConnectionResponse(false));
-                    // Marks the transport Closed so the next ConnectAsync may proceed; the parent
-                    // is told the connection is down first.
+                    // Closes the channel and its event loop group and marks the transport Closed,
+                    // so the next ConnectAsync may proceed; the parent is told the connection is
+                    // down first.
+                    await CloseAsync();
                     state = (int)TransportState.Closed; ;
                     ScheduleReconnect();
                     Log.Error(ex, "Exception in Send Request");
@@ -414,11 +416,9 @@ namespace Landatro.CSuite.SharedClient
             }
             else
             {
-                if (channel != null)
-                {
-                    channel.CloseAsync();
-                    eventLoopGroup.ShutdownGracefullyAsync(TimeSpan.FromMilliseconds(100.0), TimeSpan.FromSeconds(1.0));
-                }
+                // A connect that failed before any channel existed still has its event loop group.
+                channel?.CloseAsync();
+                eventLoopGroup?.ShutdownGracefullyAsync(TimeSpan.FromMilliseconds(100.0), TimeSpan.FromSeconds(1.0));
                 // Moves whatever state was read to Closed; if another thread changes the state in
                 // between, the transition fails and the state is left as is.
                 this.TryStateTransition(State, TransportState.Closed);
