@@ -148,7 +148,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             // settings saved later still take effect.
             if (string.IsNullOrEmpty(connectionstring))
                 UpdateStorageDetails();
-            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Started);
+            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Started);
             String fileName = Path.GetFileName(localpath);
             String destinationFile = destinationPath;
             try
@@ -182,7 +182,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     cloudblob = GetCloudBlobAsync("", destinationFile, BlobType.BlockBlob);
                     // At the first upload, checkpoint is null, so the transfer starts from the
                     // beginning.
-                    context = GetSingleTransferContext(checkpoint, fileLength, destinationPath);
+                    context = GetSingleTransferContext(checkpoint, fileLength, callbackid);
                     // Always returning true replaces any existing blob at the destination without
                     // asking.
                     context.ShouldOverwriteCallbackAsync = (source, destination) => Task.FromResult(true);
@@ -197,7 +197,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                     {
                         var fileItem = RealmDatabase.GetFileItemFromFileId(_accountId, callbackid);
                         ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(fileItem.MessageToken, MessageStatus.FileUploadFailed, DateTimeOffset.UtcNow));
-                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Failed);
+                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Failed);
                         ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(callbackid, FileStatus.Failed));
 
                     }
@@ -220,7 +220,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 {
                     case FileItemType.Chat:
                         ActorSystemRefs.AccountManager.Tell(new FileTransferCompleted(callbackid));
-                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Completed);
+                        RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Completed);
                         ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(callbackid, FileStatus.Completed));
                         break;
                     case FileItemType.Profile:
@@ -231,13 +231,13 @@ namespace Landatro.CSuite.SharedClient.Actors
                         {
                             ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(callbackid, FileStatus.Completed));
                             ActorSystemRefs.AccountManager.Tell(new ProfileChanged(message, FriendType.Self, true));
-                            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Completed);
+                            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Completed);
                         }
                         else
                         {
                             ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(callbackid, FileStatus.Completed));
                             ActorSystemRefs.AccountManager.Tell(new ProfileChanged(message, FriendType.Friend, true));
-                            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Completed);
+                            RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Completed);
                         }
                         break;
                     default:
@@ -250,7 +250,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             {
                 var fileItem = RealmDatabase.GetFileItemFromFileId(_accountId, callbackid);
                 ActorSystemRefs.AccountManager.Tell(new UpdateMessageStatus(fileItem.MessageToken, MessageStatus.FileUploadFailed, DateTimeOffset.UtcNow));
-                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callBackID, TransferStatus.Failed);
+                RealmDatabase.ChangeTransferHistoryStatus(_accountId, callbackid, TransferStatus.Failed);
                 ActorSystemRefs.AccountManager.Tell(new UpdateFileStatus(callbackid, FileStatus.Failed));
             }
             finally
@@ -314,7 +314,7 @@ namespace Landatro.CSuite.SharedClient.Actors
             //need to create a new checkpoint in case of new transfer
             TransferCheckpoint checkpoint = null;
 
-            SingleTransferContext context = GetSingleTransferContext(checkpoint, size, destinationPath);
+            SingleTransferContext context = GetSingleTransferContext(checkpoint, size, callbackid);
 
             CancellationTokenSource cancellationSource = new CancellationTokenSource();
 
@@ -344,9 +344,7 @@ namespace Landatro.CSuite.SharedClient.Actors
                 // Example: 2,500 of 10,000 bytes gives 25. Because this is double division, a
                 // zero-length file gives NaN or infinity rather than an exception.
                 var progressPercentage = (Convert.ToDouble(progress.BytesTransferred) / totalFileSize) * 100;
-                // The callBackID field is read when progress is reported, so it reflects the most
-                // recent UploadFile message.
-                ActorSystemRefs.AccountManager.Tell(new TransferProgress(_accountId, callBackID, progressPercentage));
+                ActorSystemRefs.AccountManager.Tell(new TransferProgress(_accountId, callbackId, progressPercentage));
                 Console.ResetColor();
             });
 
