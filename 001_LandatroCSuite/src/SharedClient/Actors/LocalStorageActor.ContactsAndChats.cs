@@ -239,29 +239,38 @@ namespace Landatro.CSuite.SharedClient.Actors
                 var realm = RealmDatabase.GetInstance(_accountId);
 
                 // On create, the contact is inserted without updating, so an existing contact with
-                // the same UserId makes Realm throw instead of overwriting it.
+                // the same UserId makes Realm throw instead of overwriting it, and the sender is
+                // told the add failed.
                 if (message.IsCreate)
                 {
-                    realm.Write(() =>
+                    try
                     {
-                        // Insert only if this is not existing.
-                        var friend = new Friend
+                        realm.Write(() =>
                         {
-                            UserId = message.Friend.UserId,
-                            Email = message.Friend.Email,
-                            DialingNumber = message.Friend.DialingNumber,
-                            FriendType = message.Friend.Type,
-                            DisplayName = message.Friend.DisplayName,
-                            IsAvatar = message.Friend.iSAvatar
-                        };
+                            // Insert only if this is not existing.
+                            var friend = new Friend
+                            {
+                                UserId = message.Friend.UserId,
+                                Email = message.Friend.Email,
+                                DialingNumber = message.Friend.DialingNumber,
+                                FriendType = message.Friend.Type,
+                                DisplayName = message.Friend.DisplayName,
+                                IsAvatar = message.Friend.iSAvatar
+                            };
 
-                        realm.Add(friend, false);
+                            realm.Add(friend, false);
 
-                        // The success reply is sent from inside the write, before the transaction
-                        // commits.
+                            // The success reply is sent from inside the write, before the transaction
+                            // commits.
+                            Sender.Tell(new Landatro.CSuite.Core.Messages.FriendActionResult(
+                                Landatro.CSuite.Core.Messages.FriendActionResultType.Success, message.Friend.UserId));
+                        });
+                    }
+                    catch
+                    {
                         Sender.Tell(new Landatro.CSuite.Core.Messages.FriendActionResult(
-                            Landatro.CSuite.Core.Messages.FriendActionResultType.Success, message.Friend.UserId));
-                    });
+                            Landatro.CSuite.Core.Messages.FriendActionResultType.AddFriendFailedError, message.Friend.UserId));
+                    }
                     return;
                 }
 

@@ -429,7 +429,7 @@ namespace Landatro.CSuite.SharedClient.ViewModels
         private void ExecuteSendContactMessageCommand()
         {
             
-            Actor.Tell(ConversationViewActorCommands.SendVideoMessage);
+            Actor.Tell(ConversationViewActorCommands.SendContactMessage);
             
         }
 
