@@ -304,16 +304,9 @@ namespace Landatro.CSuite.Droid
                 _auserIconView.Click += _auserIconView_Click;
                 imgCancelReplymsg.Click += CancelReplymsg_Click;
                 tvCancelReplymsg.Click += CancelReplymsg_Click;
-                // These handlers go onto static events and are never removed in OnDestroy, so each
-                // new instance of this screen adds another pair.
-                EmojiconsFragment.EmojiClicked += (emojicon) =>
-                {
-                    EmojiconsFragment.Input(edMessageIdentifier, emojicon);
-                };
-                EmojiconsFragment.EmojiconBackspaceClicked += (view) =>
-                {
-                    EmojiconsFragment.Backspace(edMessageIdentifier);
-                };
+                // These handlers go onto static events, so OnDestroy removes them.
+                EmojiconsFragment.EmojiClicked += EmojiconsFragment_EmojiClicked;
+                EmojiconsFragment.EmojiconBackspaceClicked += EmojiconsFragment_EmojiconBackspaceClicked;
 
                 if (viewModel != null && viewModel.Messages != null && viewModel.Messages.Count > 0)
                 {
@@ -590,6 +583,14 @@ namespace Landatro.CSuite.Droid
                 };
                 mRecyclerView.PostDelayed(runnable, 100);
             }
+        }
+        private void EmojiconsFragment_EmojiClicked(Emojicon emojicon)
+        {
+            EmojiconsFragment.Input(edMessageIdentifier, emojicon);
+        }
+        private void EmojiconsFragment_EmojiconBackspaceClicked(View view)
+        {
+            EmojiconsFragment.Backspace(edMessageIdentifier);
         }
         /// <summary>
         /// Cancelling a reply clears both the flag and the token on the view model, so the next
@@ -1649,6 +1650,8 @@ namespace Landatro.CSuite.Droid
             }
             Util.EditYesButtonClicked -= Util_EditYesButtonClicked;
             AppPermissions.PermissionGranted -= AppPermissions_PermissionGranted;
+            EmojiconsFragment.EmojiClicked -= EmojiconsFragment_EmojiClicked;
+            EmojiconsFragment.EmojiconBackspaceClicked -= EmojiconsFragment_EmojiconBackspaceClicked;
             if (mRecyclerView != null)
             {
                 mRecyclerView.LayoutChange -= MRecyclerView_LayoutChange;

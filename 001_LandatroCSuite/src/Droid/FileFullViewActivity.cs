@@ -54,6 +54,7 @@ namespace Landatro.CSuite.Droid
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            pager.Adapter.Dispose();
             if (trackedMessage != null)
             {
                 viewModel.SendFileTrackInfoCommand.Execute(Util.GetFileTrackInfo(trackedMessage.TrackId, TransactionType.Close));

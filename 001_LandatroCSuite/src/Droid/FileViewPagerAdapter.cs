@@ -496,6 +496,15 @@ namespace Landatro.CSuite.Droid
             ((ViewPager)viewPager).RemoveView((RelativeLayout)objectValue);
         }
 
+        /// <summary>
+        /// The rotate event is static, so the adapter leaves it when its screen is destroyed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            Util.ImageRotateClicked -= Util_ImageRotateClicked;
+            base.Dispose(disposing);
+        }
+
         private void Util_ImageRotateClicked(Bitmap bitmap)
         {
             FileViewPagerViewHolder holder = new FileViewPagerViewHolder();
