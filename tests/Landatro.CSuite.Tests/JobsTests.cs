@@ -124,6 +124,19 @@ namespace Landatro.CSuite.Tests
         }
 
         [Fact]
+        public void AChatLeftTwiceLeavesTheOpenChatSeeingNewMessages()
+        {
+            app.Switch(app.Bob);
+            app.Ui.Run(() => new ConversationViewModel(app.Alice).OnAppearing());
+            // Another chat's screen leaves twice: its second leave finds no one watching that chat.
+            app.Ui.Run(() => { var left = new ConversationViewModel("carol"); left.OnAppearing(); left.OnDisappearing(); left.OnDisappearing(); });
+            var sent = new SharedClient.Messages.Message(Guid.NewGuid().ToString(), app.Alice, app.Bob, "still there?", MessageType.Text, DateTimeOffset.UtcNow, Guid.NewGuid().ToString(), 0, false, null, null, MessageStatus.Unsent);
+            Actor("/user/accountmanager/" + app.Alice).Tell(new SendMessage(sent));
+
+            Eventually(() => RealmDatabase.GetMessage(app.Alice, sent.MessageToken)?.Status == MessageStatus.Seen);
+        }
+
+        [Fact]
         public void TypingAndPresenceReachTheOpenChat()
         {
             app.Switch(app.Bob);
@@ -261,6 +274,10 @@ namespace Landatro.CSuite.Tests
             // Bob's contact screen shows it.
             app.Switch(app.Bob);
             Assert.Equal("At lunch", app.Ui.Run(() => new ContactInfoViewModel().GetFriendDetails(app.Alice).UserStatusmessage));
+            // A cleared status is kept as the account's own, under its key.
+            app.Switch(app.Alice);
+            app.Ui.Run(() => new SettingsViewModel().UpdateUserStatusCommand.Execute(new List<UserStatus> { new UserStatus { Type = "", _UserStatusMessage = "" } }));
+            Eventually(() => RealmDatabase.GetInstance(app.Alice).Find<UserStatus>("OwnUserStatus") != null);
         }
 
         [Fact]
@@ -624,6 +641,7 @@ namespace Landatro.CSuite.Tests
                 new SelectedFriends(new List<SelectedFriendInfo> { new SelectedFriendInfo(app.Bob, FriendType.Friend) }, SelectionMode.Broadcast, name)));
             Eventually(() => Group(app.Alice, name) != null);
             var list = Group(app.Alice, name).UserId;
+            Eventually(() => RealmDatabase.GetMessages(list, app.Alice).ToList().Any(m => m.Text == "You created broadcast " + name));
             Assert.Equal(new[] { app.Bob }, RealmDatabase.GetGroupParticipants(app.Alice, list).Select(p => p.FriendId));
             // A message in the list's chat reaches each member as a message of its own.
             var chat = app.Ui.Run(() => new ConversationViewModel(list) { Text = "offer ends friday", MessageType = MessageType.Message });
